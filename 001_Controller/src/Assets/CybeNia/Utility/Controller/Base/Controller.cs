@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+public enum ControllerState
+{
+    Free,
+    Open,
+    Close
+}
+
+namespace GARMERO.Utility
+{
+    public class Controller<T> : IDisposable
+    {
+        private System.Collections.Generic.Dictionary<int, T> levelStates;
+        private System.Func<Controller<T>, T> _getStateFunction;
+        private System.Func<Controller<T>, int> _getLevelStrategy;
+        private System.Action<Controller<T>, T, int> _setStateStrategy;
+        private T defaultState;
+
+        public Controller(T defaultState, Action<Controller<T>, T, int> setStateStrategy,
+            Func<Controller<T>, T> getStateStrategy, Func<Controller<T>, int> getLevelStrategy)
+        {
+            levelStates = new Dictionary<int, T>();
+            this.defaultState = defaultState;
+            _getStateFunction = getStateStrategy;
+            _getLevelStrategy = getLevelStrategy;
+            _setStateStrategy = setStateStrategy;
+        }
+
+        public T GetDefaultState => defaultState;
+
+        public void SetData(T state, int level)
+        {
+            levelStates[level] = state;
+        }
+
+        public void RemoveData(int level)
+        {
+            levelStates.Remove(level);
+        }
+
+        public (int level, T state)? Find(System.Func<int, T, bool> find)
+        {
+            foreach (var levelState in levelStates)
+            {
+                if (find.Invoke(levelState.Key, levelState.Value))
+                {
+                    return (levelState.Key, levelState.Value);
+                }
+            }
+
+            return null;
+        }
+
+        public void SetStateUseStrategy(T state, int level)
+        {
+            _setStateStrategy?.Invoke(this, state, level);
+        }
+
+        public T GetState()
+        {
+            if (_getStateFunction != null)
+                return _getStateFunction.Invoke(this);
+
+            return defaultState;
+        }
+
+        public int GetLevel()
+        {
+            if (_getLevelStrategy != null)
+                return _getLevelStrategy.Invoke(this);
+
+            return 0;
+        }
+
+        public void Reset()
+        {
+            foreach (var key in levelStates.Keys.ToList())
+            {
+                levelStates[key] = defaultState;
+            }
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}

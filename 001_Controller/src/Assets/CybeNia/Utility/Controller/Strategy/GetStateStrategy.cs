@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+
+namespace GARMERO.Utility
+{
+    public class GetStateStrategy<T>
+	{
+		public static T HighestGetState<T>(Controller<T> stateLevels)
+		{
+			var maxLevel = int.MinValue;
+			var highestState = stateLevels.GetDefaultState;
+			EqualityComparer<T> comparer = EqualityComparer<T>.Default;
+			var maxLevelFind = stateLevels.Find((level, state) =>
+			{
+				if (level >= maxLevel && !comparer.Equals(highestState, state))
+				{
+					return true;
+				}
+
+				return false;
+			});
+			if (maxLevelFind == null)
+				return highestState;
+
+			return maxLevelFind.Value.state;
+		}
+	}
+}

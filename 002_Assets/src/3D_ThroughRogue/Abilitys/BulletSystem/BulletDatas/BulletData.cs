@@ -1,0 +1,20 @@
+using GARMERO;
+using MyTools;
+using MyTools.SoundSystem;
+using UnityEngine;
+
+public abstract class BulletData : Item.ItemData
+{
+    public  BulletImpactRuleData BulletImpactRuleData; //子弹撞击规则
+    public SoundDataNormal ShootSound;
+    public readonly float WoundCd;
+    public virtual GameObject CreateBullet(Vector3 postion)
+    {
+        var bullet = ManagerBase<BulletManager>.Instance.CreateBullet(this, postion);
+        if (bullet.TryGetInterface<Bullet.IBulletDefault>(out var bulletInterface))
+        {
+            bulletInterface.SetBulletDefault(this);
+        }
+        return bullet;
+    }
+}

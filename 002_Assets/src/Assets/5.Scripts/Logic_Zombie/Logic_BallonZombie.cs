@@ -1,0 +1,8 @@
+public class Logic_BallonZombie : Logic_Zombie
+{
+    protected override void OnShow()
+    {
+        base.OnShow();
+        ((IMovement)gameObject.GetInterface<IFlyAble>()).EnableMovement();
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+
+public class Logic_ChenganZombie : Logic_Zombie
+{
+    protected override void OnShow()
+    {
+        base.OnShow();
+        ((IMovement)gameObject.GetInterface<IWalkAble>()).EnableMovement();
+    }
+
+}

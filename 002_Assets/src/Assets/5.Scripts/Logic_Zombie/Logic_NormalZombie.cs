@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Logic_NormalZombie : Logic_Zombie
+{
+    protected override void OnShow()
+    {
+        base.OnShow();
+        ((IMovement)gameObject.GetInterface<IWalkAble>()).EnableMovement();
+    }
+}

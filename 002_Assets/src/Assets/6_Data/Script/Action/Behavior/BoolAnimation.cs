@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public struct BoolAnimation
+{
+    public string AnimationName;
+    public bool State;
+}

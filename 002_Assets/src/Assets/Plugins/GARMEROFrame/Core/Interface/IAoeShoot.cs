@@ -1,0 +1,8 @@
+using UnityEngine;
+using GARMERO.Data;
+
+public interface IAoeShoot:IAttackAble
+{
+    void AoeShoot();
+    void AoeReload();
+}

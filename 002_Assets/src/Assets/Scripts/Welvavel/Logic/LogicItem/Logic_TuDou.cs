@@ -1,0 +1,14 @@
+using DG.Tweening;
+using GARMERO.Combat;
+using UnityEngine;
+
+public class Logic_TuDou : Logic
+{
+    
+
+    protected override void OnShow()
+    {
+        base.OnShow();
+       
+    }
+}

@@ -1,0 +1,8 @@
+using DG.Tweening;
+using GARMERO.Combat;
+using UnityEngine;
+
+public class Logic_Lajiao : Logic
+{
+   
+}

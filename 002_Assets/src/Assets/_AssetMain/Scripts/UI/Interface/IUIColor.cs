@@ -1,0 +1,7 @@
+namespace BelmeLix.UI
+{
+    public interface IUIColor : IInterface
+    {
+        void SetColor(UIColorData color);
+    }
+}

@@ -1,0 +1,7 @@
+namespace BelmeLix.UI
+{
+    public interface IUIDefault : IInterface
+    {
+        void SetDefaultData(UIData uiData);
+    }
+}

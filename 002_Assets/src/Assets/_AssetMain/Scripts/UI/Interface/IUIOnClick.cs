@@ -1,0 +1,9 @@
+using System;
+
+namespace BelmeLix.UI
+{
+    public interface IUIOnClick : IInterface
+    {
+        void SetOnClick(Action callback);
+    }
+}

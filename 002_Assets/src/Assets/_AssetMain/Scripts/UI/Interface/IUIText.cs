@@ -1,0 +1,7 @@
+namespace BelmeLix.UI
+{
+    public interface IUIText : IInterface
+    {
+        void SetText(string text);
+    }
+}

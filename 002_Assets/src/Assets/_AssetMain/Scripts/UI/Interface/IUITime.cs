@@ -1,0 +1,7 @@
+namespace BelmeLix.UI
+{
+    public interface IUITime : IInterface
+    {
+        void SetTime(UITimeData time);
+    }
+}

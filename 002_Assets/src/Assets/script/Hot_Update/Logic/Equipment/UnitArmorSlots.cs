@@ -1,0 +1,7 @@
+using GARMERO;
+using GARMERO.Equipment;
+using UnityEngine;
+
+public class UnitArmorSlots:UnitEquipAbleSlots,IArmorSlots
+{
+}

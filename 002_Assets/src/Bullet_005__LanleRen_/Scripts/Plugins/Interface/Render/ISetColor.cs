@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace InterfaceRender
+{
+    public interface ISetColorAble
+    {
+        Color Color { get; set; }
+    }
+}

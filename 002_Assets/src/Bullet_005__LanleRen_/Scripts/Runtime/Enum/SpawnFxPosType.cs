@@ -1,0 +1,5 @@
+public enum SpawnFxPosType
+{
+    AimTarget,
+    ShootPoint
+}

@@ -1,0 +1,6 @@
+public enum TriggerType
+{
+    Sphere,
+    Cube,
+    Custom
+}

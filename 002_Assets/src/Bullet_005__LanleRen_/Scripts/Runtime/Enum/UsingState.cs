@@ -1,0 +1,5 @@
+public enum UsingState
+{
+    Free,
+    Using
+}

@@ -1,0 +1,8 @@
+public interface IChargeShootAble : IAttackAble
+{
+    void ChargeShoot(float normalize);
+
+    bool CanShoot();
+
+    void Reload();
+}

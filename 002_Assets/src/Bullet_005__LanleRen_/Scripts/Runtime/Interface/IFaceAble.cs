@@ -1,0 +1,6 @@
+public interface IFaceAble : IInterface
+{
+    int GetFace();
+    
+    void SetFace(float getface);
+}

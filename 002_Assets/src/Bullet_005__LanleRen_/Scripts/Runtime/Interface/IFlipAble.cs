@@ -1,0 +1,10 @@
+public interface IFlipAble : IFaceAble
+{
+    int GetFlipValue();
+    
+    void OpenJudgeFlip();
+    
+    void CloseJudgeFlip();
+    
+    bool IsNegation();
+}

@@ -1,0 +1,4 @@
+public interface IFlowerSkill : IAttackAble
+{
+    void UseFlower();
+}

@@ -1,0 +1,4 @@
+public interface IFlyAble : IMovement
+{
+    void Fly();
+}

@@ -1,0 +1,4 @@
+public interface IFormula
+{
+    float GetResult(float level);
+}

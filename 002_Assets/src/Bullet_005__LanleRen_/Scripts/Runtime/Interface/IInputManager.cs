@@ -1,0 +1,4 @@
+public interface IInputManager : IInterface
+{
+    void SetPlayerInputEnable(ControllerState controllerState, int level = 1);
+}

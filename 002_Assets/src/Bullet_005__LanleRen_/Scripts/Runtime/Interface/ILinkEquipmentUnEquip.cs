@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface ILinkEquipmentUnEquip : ILinkLogicResult, ILinkToPool, ILinkToGroundLogic
+{
+    GameObject GetEquipment();
+    
+    ILinkLogicResult UnEquip();
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface ILinkToGroundLogic
+{
+    ILinkToPool CreateDropThing(Vector3 pos, out GameObject dropthing);
+}

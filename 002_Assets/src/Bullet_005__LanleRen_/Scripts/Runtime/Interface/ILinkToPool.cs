@@ -1,0 +1,4 @@
+public interface ILinkToPool
+{
+    void BackToPool();
+}

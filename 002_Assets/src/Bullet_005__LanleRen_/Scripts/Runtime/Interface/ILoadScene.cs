@@ -1,0 +1,12 @@
+using Cysharp.Threading.Tasks;
+
+public interface ILoadScene
+{
+    UniTask Load();
+    UniTask UnLoad();
+}
+
+public interface ILoadSceneProgress
+{
+    float GetProgress();
+}

@@ -1,0 +1,4 @@
+public interface IResetState
+{
+    void ResetState();
+}

@@ -1,0 +1,10 @@
+internal interface IRushAble
+{
+    bool BeginRush();
+
+    void RushOver();
+
+    bool IsRushing();
+
+    void SetEnbale(bool enable);
+}

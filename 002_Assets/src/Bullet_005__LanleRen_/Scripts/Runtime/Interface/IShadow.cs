@@ -1,0 +1,4 @@
+internal interface IShadow
+{
+    void ShowShadow(bool isShow);
+}

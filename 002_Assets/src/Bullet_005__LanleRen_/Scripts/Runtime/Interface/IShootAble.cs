@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public interface IShootAble : IAttackAble
+{
+    void Shoot();
+    
+    bool CanShoot();
+    
+    void Reload();
+}

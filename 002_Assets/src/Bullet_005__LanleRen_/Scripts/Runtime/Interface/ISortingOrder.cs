@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public interface ISortingOrder
+{
+    void FreshLayer();
+
+    void SetDefault();
+
+    void SetLayer(int layer);
+}

@@ -1,0 +1,7 @@
+using BehaviorDesigner.Runtime;
+using UnityEngine;
+
+public interface IUnitAIStateMachine
+{
+    BehaviorTree GetBehaviorTree();
+}

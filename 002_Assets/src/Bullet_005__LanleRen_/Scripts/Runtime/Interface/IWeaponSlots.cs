@@ -1,0 +1,9 @@
+using GARMERO.Data;
+using UnityEngine;
+
+public interface IWeaponSlots: IEquipAbleSlots
+{
+    T GetAttackByType<T>() where T : class, IInterface;
+    
+    IAttackAble[] GetAttacks();
+}

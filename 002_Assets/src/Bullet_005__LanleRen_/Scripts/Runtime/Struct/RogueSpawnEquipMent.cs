@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public struct RogueSpawnEquipMent
+{
+    public readonly float HealthAddMax;
+    public readonly AnimationCurve HealthAddCurve;
+}

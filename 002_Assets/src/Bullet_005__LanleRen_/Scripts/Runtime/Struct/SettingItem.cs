@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public struct SettingItem
+{
+    public string Key;
+    public string Value;
+}

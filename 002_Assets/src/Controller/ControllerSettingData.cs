@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace GARMERO.Item
+{
+    [CreateAssetMenu(fileName = "ItemSetting", menuName = "WG/Setting/ItemSetting")]
+    public class ControllerSettingData : SettingDataBase
+    {
+
+    }
+}

@@ -1,0 +1,7 @@
+namespace GARMERO.Data
+{
+    public interface IActiveData<T> : IInterface
+    {
+        T ActiveData { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace GARMERO.Data
+{
+    public interface IBindData<T>: IInterface
+    {
+        void BindData(T data);
+    }
+}

@@ -1,0 +1,9 @@
+namespace GARMERO.Data
+{
+    public enum LoadMode
+    {
+        Editor,
+        Resouces,
+        AssetsBundle
+    }
+}

@@ -1,0 +1,8 @@
+namespace GARMERO
+{
+    public enum ShakeType
+    {
+        CameraMatrix,
+        LocalPosition
+    }
+}

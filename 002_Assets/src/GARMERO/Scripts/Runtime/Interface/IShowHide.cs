@@ -1,0 +1,9 @@
+namespace GARMERO
+{
+    public interface IShowHide
+    {
+        void Show();
+    
+        void Hide();
+    }
+}

@@ -1,0 +1,8 @@
+namespace GARMERO.Combat
+{
+    public interface ICombat : ICampType, IInterface, IHaveTarget
+    {
+        float AttackCd();
+    }
+    
+}

@@ -1,0 +1,9 @@
+namespace GARMERO.FSM
+{
+    public interface IGameMain
+    {
+        void ChangeLevel(ILevel level);
+
+        void OnExit();
+    }
+}

@@ -1,0 +1,9 @@
+namespace GARMERO.FSM
+{
+    public interface ILevel
+    {
+        void Start();
+
+        void Exit();
+    }
+}

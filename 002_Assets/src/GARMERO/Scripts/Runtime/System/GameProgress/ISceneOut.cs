@@ -1,0 +1,7 @@
+namespace GARMERO.GameProgress
+{
+    public interface ISceneExit : IInterface
+    {
+        void OnSceneExit();
+    }
+}

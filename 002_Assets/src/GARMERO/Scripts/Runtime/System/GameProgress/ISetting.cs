@@ -1,0 +1,11 @@
+using VContainer;
+
+namespace GARMERO.GameProgress
+{
+    public interface ISetting
+    {
+        void LoadSetting(IContainerBuilder builder);
+        
+        void SaveSetting();
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace GARMERO.GameProgress
+{
+    public struct RandomPrefab
+    {
+        public float weight;
+        public GameObject FxPrefab;
+    }
+}

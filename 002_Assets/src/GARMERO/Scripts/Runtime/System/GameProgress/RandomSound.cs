@@ -1,0 +1,8 @@
+namespace GARMERO.GameProgress
+{
+    public struct RandomSound
+    {
+        public float weight;
+        public string sound;
+    }
+}

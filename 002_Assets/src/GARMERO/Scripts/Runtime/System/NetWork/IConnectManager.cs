@@ -1,0 +1,10 @@
+namespace GARMERO.NetWork
+{
+    public interface IConnectManager
+    {
+        bool Connect();
+
+        bool DisConnect();
+
+    }
+}

@@ -1,0 +1,9 @@
+namespace GARMERO.Pool
+{
+    public interface IObjectPool
+    {
+        void OnBackToPool();
+        
+        void GetFromPool();
+    }
+}

@@ -1,0 +1,9 @@
+using Cysharp.Threading.Tasks;
+
+namespace GARMERO.Pool
+{
+    public interface IReference
+    {
+        void Clear();
+    }
+}

@@ -1,0 +1,8 @@
+namespace GARMERO.Pool
+{
+    public struct ReferencPoolData
+    {
+        public string type;
+        public int UsedCount;
+    }
+}

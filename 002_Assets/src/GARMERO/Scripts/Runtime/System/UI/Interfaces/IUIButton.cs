@@ -1,0 +1,7 @@
+namespace GARMERO.UI
+{
+    public interface IUIButton: IInterface
+    {
+        void SetButton(UIButtonData buttonData);
+    }
+}

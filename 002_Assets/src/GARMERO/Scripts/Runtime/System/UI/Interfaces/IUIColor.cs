@@ -1,0 +1,7 @@
+namespace GARMERO.UI
+{
+    public interface IUIColor: IInterface
+    {
+        void SetColor(UIColorData color);
+    }
+}

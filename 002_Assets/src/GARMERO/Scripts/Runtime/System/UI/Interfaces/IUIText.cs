@@ -1,0 +1,7 @@
+namespace GARMERO.UI
+{
+    public interface IUIText: IInterface
+    {
+        void SetText(string text);
+    }
+}

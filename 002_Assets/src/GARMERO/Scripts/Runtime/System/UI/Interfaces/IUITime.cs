@@ -1,0 +1,7 @@
+namespace GARMERO.UI
+{
+    public interface IUITime: IInterface
+    {
+        void SetTime(UITimeData time);
+    }
+}

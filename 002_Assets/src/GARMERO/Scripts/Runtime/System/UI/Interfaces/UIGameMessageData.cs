@@ -1,0 +1,12 @@
+namespace GARMERO.UI
+{
+    public struct UIGameMessageData
+    {
+        
+        public string Title;
+        public string Content;
+        
+        public float Surtime;
+        
+    }
+}

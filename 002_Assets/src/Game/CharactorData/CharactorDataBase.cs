@@ -1,0 +1,3 @@
+using GARMERO.GameProgress;
+
+public abstract class CharactorDataBase : ScriptDataBase { }

@@ -1,0 +1,7 @@
+using UnityEngine;
+namespace GARMERO.Item
+{
+    public partial class GroundItemLogic : GameEntry.GameLogicBase
+    {
+    }
+}

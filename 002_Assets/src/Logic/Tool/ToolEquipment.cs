@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public struct ToolEquipment
+{
+    public GameObject equipment;
+
+    public ToolEquipment(GameObject equipment)
+    {
+        this.equipment = equipment;
+    }
+}

@@ -1,0 +1,7 @@
+using GARMERO.Attack;
+using GARMERO.Item;
+using GARMERO.Pool;
+
+public abstract class ItemZombie : ItemData
+{
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using GARMERO;
+using GARMERO.GameProgress;
+using UnityEngine;
+
+
+public abstract class LogicDataContainer<T> : ScriptDataBase
+{
+    public readonly Dictionary<int, T> DataList;
+    public readonly List<T> NeedAdd;
+
+    public void 添加()
+    {
+        foreach (var needAddId in NeedAdd)
+        {
+            DataList.Add(DataList.Count + 1, needAddId);
+        }
+
+        NeedAdd.Clear();
+    }
+}

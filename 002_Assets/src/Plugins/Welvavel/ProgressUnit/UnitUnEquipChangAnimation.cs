@@ -1,0 +1,33 @@
+using UnityEngine;
+
+namespace Welvavel
+{
+    public class UnitUnEquipChangAnimation : UnitBase
+    {
+        public string describe = "";
+        public string animationName ;
+        public override void Show()
+        {
+            if (gameObject.TryGetInterface(out IEquipAble temp))
+            {
+                temp.OnUnEquip += ChangAnimation;
+            }
+        }
+
+        void ChangAnimation(GameObject self,GameObject equiper)
+        {
+            if (animationName.Length>0 && equiper.TryGetInterface(out IPlayAnimation temp))
+            {
+                temp.PlayAnimation(animationName);
+            }
+        }
+        public override void Hide()
+        {
+            if (gameObject.TryGetInterface(out IEquipAble temp))
+            {
+                temp.OnUnEquip -= ChangAnimation;
+            }
+        }
+        
+    }
+}

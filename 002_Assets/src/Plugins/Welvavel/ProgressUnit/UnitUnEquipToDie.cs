@@ -1,0 +1,31 @@
+using SickDev.CommandSystem.Examples;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.PlayerLoop;
+
+namespace Welvavel
+{
+    public class UnitUnEquipToDie : UnitBase
+    {
+        public string describe = "";
+
+        public override void Show()
+        {
+            gameObject.GetInterface<IEquipAble>().OnUnEquip += ToDie;
+        }
+
+        void ToDie(GameObject self,GameObject equiper)
+        {
+            if (gameObject.TryGetInterface(out IHealth temp))
+            {
+                temp.CurrentHealth.Value = 0;
+            }
+        }
+
+        public override void Hide()
+        {
+            gameObject.GetInterface<IEquipAble>().OnUnEquip -= ToDie;
+        }
+        
+    }
+}

@@ -1,0 +1,182 @@
+using System;
+using System.Collections.Generic;
+using GARMERO.Data;
+using GARMERO.Frame;
+using GARMERO.Item;
+using Welvavel;
+using GARMERO.Item.DragSystem;
+using GARMERO.UI;
+using UnityEngine;
+using UnityEngine.UI;
+using IContainer = GARMERO.Data.IContainer;
+
+public class UI_StorageItem : MonoBehaviour,IContainer<GameObject>
+{
+   
+    List<ActiveItemData> _playersStorages =>Application.isPlaying ? RoleData.Player.GetStorages() : null;
+
+    public static UI_StorageItem Instance;
+    public event Action<GameObject> OnChange;
+    
+    public RectTransform Container;
+
+    private List<GameObject> _nowitems;
+    public UIData UIItem;
+
+    private void Awake()
+    {
+        Instance = this;
+        
+        _nowitems = new List<GameObject>();
+    }
+
+    public void ShowItems()
+    {
+
+        if (_playersStorages != null)
+        {
+            foreach (var temp in _playersStorages)
+            {
+                if(temp==null)
+                    continue;
+                var temp1 = UIItem.SpawnUI(new UIActiveData(null,temp.ItemData.ItemName,null),temp, Container);
+                temp1.GetComponent<IClickAble>().UpdateContainer(this);
+            
+                _nowitems.Add(temp1); 
+            }
+        }
+    }
+
+    public void HideItems()
+    {
+        
+        foreach (var temp in _nowitems)
+        {
+           
+            temp.GetComponent<IActiveItemData>().ActiveData.ItemData.BackToPool(temp);
+        }
+        _nowitems.Clear();
+    }
+
+    public bool Contains(GameObject item)
+    {
+        var temp = item.GetComponent<IActiveItemData>();
+        if (_playersStorages.Contains(temp.ActiveData))
+        {
+            return true;
+        }
+        return false;
+    }
+
+    public bool AddItem(GameObject item)
+    {
+        Debug_M.Log("Storage InsertItem 1");
+        var temp = item.GetComponent<IActiveItemData>();
+        if (temp == null)
+        {
+            return false;
+        }
+
+        if(RoleData.Player.EquipItems.GetInventory.Contains(item.GetActiveItemData()))
+        {
+            ManagerBase<GameMessageManager>.Instance.Show(new NormalTips("此物品正在装备"));
+            return false;
+
+        }
+        Debug_M.Log("Storage InsertItem 3");
+        if (RoleData.Player.AddStoragesItem(temp.ActiveData))
+        {
+            Debug_M.Log("Storage InsertItem 4");
+            _nowitems.Add(item);
+            if (item.GetComponent<IClickAble>().GetContainer() is not UI_Welvavel_ItemSlot)
+            {
+                UI_BagItem.Instance.DeleteItem(item.GetInterface<IActiveItemData>().ActiveData);
+            }
+            item.GetComponent<IClickAble>().UpdateContainer(this);
+            item.transform.SetParent(Container);
+            item.transform.localScale = Vector3.one;
+            return true;
+        }
+        if (RoleData.Player.GetStorages().Contains(item.GetActiveItemData()))
+        {
+            
+            item.transform.SetParent(Container);
+            item.transform.localScale = Vector3.one;
+            
+            return true; 
+        }
+        Debug_M.Log("Storage InsertItem 5");
+        return false;
+    }
+
+    public bool AddItem(GameObject item, int index)
+    {
+        return false;
+    }
+
+    public bool RemovedItem(GameObject item)
+    {
+        var temp = item.GetComponent<IActiveItemData>();
+        RoleData.Player.RemoveStoragesItem(temp.ActiveData);
+        Debug_M.Log("Menu移除:"+temp.ActiveData.ItemData.ItemName);
+        return _nowitems.Remove(item);
+    }
+
+    public bool RemovedItemAt(int index, out GameObject removeitem)
+    {
+        removeitem = null;
+        return true;
+    }
+
+    public int GetIndex(GameObject item)
+    {
+        return _nowitems.IndexOf(item);
+    }
+
+    public GameObject GetItem(int index)
+    {
+        if (index < 0 || index >= _nowitems.Count)
+            return null;
+        return _nowitems[index];
+    }
+
+    public GameObject FindByRule(Func<GameObject, bool> rule)
+    {
+        if (rule == null)
+            return null;
+        return _nowitems.Find(x => rule(x));
+    }
+
+    public bool IsEmpty()
+    {
+        return _nowitems.Count == 0;
+    }
+
+    public void Clear()
+    {
+        _nowitems.Clear();
+    }
+
+    public GameObject[] GetAllItem(Func<GameObject, bool> rule)
+    {
+        return _nowitems.FindAll(x => rule == null || rule(x)).ToArray();
+    }
+
+    public bool DeleteItem(ActiveItemData activeItemData)
+    {
+        for(int i =0;i<_nowitems.Count;i++)
+        {
+            if (_nowitems[i].GetInterface<IActiveItemData>().ActiveData == activeItemData)
+            {
+                UIItem.BackToPool(_nowitems[i]);
+                _nowitems.RemoveAt(i);
+                RoleData.Player.RemoveStoragesItem(activeItemData);
+                
+                return true;
+            }
+        }
+
+        return false;
+    }
+    
+}

@@ -1,0 +1,11 @@
+using System;
+using BehaviorDesigner;
+using BehaviorDesigner.Runtime.Tasks;
+using BehaviorDesigner.Runtime;
+using UnityEngine;
+
+
+[TaskCategory("Ai")]
+public class AI_Action_JumpToTarget : Action
+{
+}

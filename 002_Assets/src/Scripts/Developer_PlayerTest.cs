@@ -1,0 +1,12 @@
+using BelmeLix.Actions;
+using BelmeLix.DataStore.DataStore_Logic;
+using UnityEngine;
+
+public class Debug_Holder : MonoBehaviour {
+
+    public GameObject holder;
+
+    public void SetHolder(GameObject holder) {
+        this.holder = holder;
+    }
+}

@@ -1,0 +1,71 @@
+using VContainer;
+using VContainer.Unity;
+using BelmeLix;
+using BelmeLix.Combat;
+using BelmeLix.DataStore.DataStore_Logic;
+using BelmeLix.Developer;
+using BelmeLix.SaveData;
+using BelmeLix.Utility;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Tilemaps;
+using TMPro;
+using MyTools.Extension;
+using BelmeLix.Item;
+using BelmeLix.UI;
+using Spine.Unity;
+using MyTools;
+
+public class UI_AmountShow : UI_Logic, BelmeLix.UI.IUISprite, IInterface, BelmeLix.UI.IUIText, BelmeLix.UI.IUIBindData<BelmeLix.IntegerVariable> {
+
+    [SerializeField]
+    Image image;
+
+    [SerializeField]
+    TMP_Text text;
+    [SerializeField]
+    Animator animator;
+    public BelmeLix.IntegerVariable IntegerVariable;
+    public bool EnableShow = false;
+    private void OnEnable() {
+        if (EnableShow) {
+            IntegerVariable = RoleData.Player.GetSunData();
+            OnShow();
+        }
+    }
+    private void OnDisable() {
+        if (EnableShow) {
+            OnHide();
+        }
+    }
+    protected override void OnShow() {
+        if (defaultData != null) {
+            RectTransform.anchoredPosition = defaultData.AnchorPos;
+        }
+
+        IntegerVariable.OnValueChanged += OnValueChange;
+        OnValueChange(IntegerVariable.Value);
+    }
+
+    protected override void OnHide() {
+        IntegerVariable.OnValueChanged -= OnValueChange;
+    }
+
+    private void OnValueChange(int value) {
+        SetText($"{value}");
+        animator.Play($"trigger");
+    }
+
+    public void SetImage(Sprite sprite) {
+        image.sprite = sprite;
+    }
+
+    public void SetText(string text) {
+        this.text.text = text;
+    }
+
+    public void BindData(BelmeLix.IntegerVariable data) {
+        IntegerVariable = data;
+    }
+
+}

@@ -1,0 +1,14 @@
+using BelmeLix.GameProgress;
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "BattleAttackRule", menuName = "GARMEROFrame/Battle/BattleAttackRule", order = 1)]
+public class BattleAttackRule : ScriptDataBase
+{
+    [SerializeField]
+    private readonly LayerMask targetLayerMasks;
+
+    public LayerMask GetTargetLayerMask()
+    {
+        return targetLayerMasks;
+    }
+}

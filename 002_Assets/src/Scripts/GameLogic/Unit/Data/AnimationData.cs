@@ -1,0 +1,37 @@
+using GARMERO.GameProgress;
+using GARMERO.Save;
+using Sirenix.OdinInspector;
+using System.Collections.Generic;
+using UnityEngine;
+using static ScriptDatas;
+
+
+[CreateAssetMenu(fileName = "AnimationData", menuName = "GARMEROFrame/EntityData/Animation/AnimationData", order = 1)]
+public class AnimationData : ScriptDataBase
+{
+    [SerializeField] private readonly Dictionary<string, SavedAnimation> animationData = new Dictionary<string, SavedAnimation>();
+
+    public SavedAnimation GetAnimation(string commondName)
+    {
+        if (this.animationData.TryGetValue(commondName, out SavedAnimation savedAnimation))
+        {
+            if (!savedAnimation.normalized.HasValue)
+            {
+                savedAnimation.normalized = float.NegativeInfinity;
+                animationData[commondName] = savedAnimation;
+            }
+            return savedAnimation;
+        }
+        return SavedAnimation.Empty();
+    }
+
+    public readonly RuntimeAnimatorController DefaultRuntimeAnimatorController;
+    public readonly string IdleAnimiation = "idle";
+
+    public SavedAnimation NeedAdd;
+
+    public void AddToAnimationData()
+    {
+        animationData[NeedAdd.AnimationName] = NeedAdd;
+    }
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+
+public struct SavedAnimation
+{
+    public readonly string AnimationName;
+    public readonly int Layer;
+    public float? normalized;
+    public readonly BoolAnimation[] Bools;
+    public readonly string[] OtherAnimation;
+    public readonly string[] Triggers;
+
+    public SavedAnimation(string thisname, int layer = 0, float? normalized = null, BoolAnimation[] bools = null, string[] othersAnimation = null, string[] triggers = null)
+    {
+        AnimationName = thisname;
+        Layer = layer;
+        if (!normalized.HasValue)
+        {
+            this.normalized = float.NegativeInfinity;
+        }
+        else
+        {
+            this.normalized = normalized;
+        }
+        Triggers = triggers;
+        Bools = bools;
+        OtherAnimation = othersAnimation;
+    }
+
+    public static SavedAnimation Empty()
+    {
+        return new SavedAnimation("");
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class UnitArmor :UnitBase
+{
+    public override void Show()
+    {
+    }
+
+    public override void Hide()
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using GARMERO.Animation;
+using GARMERO.GameProgress;
+using UnityEngine;
+
+
+[CreateAssetMenu(fileName = "UnitActiveShowHideData", menuName = "GARMEROFrame/UnitData/UnitActiveShowHide/UnitActiveShowHideData", order = 1)]
+public class UnitActiveShowHideData : ScriptDataBase
+{
+    
+   
+
+    /// <summary>
+    /// 隐藏显示
+    /// </summary>
+    public readonly TriggerData HideShowTrigger ;
+}

@@ -1,0 +1,42 @@
+using GARMERO.Animation;
+using GARMERO.GameProgress;
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "UnitMoveData", menuName = "GameMain/EntityData/UnitPlayerWalk/UnitMoveData", order = 1)]
+public class UnitMoveData : ScriptDataBase
+{
+    public readonly string Name;
+
+
+    /// <summary>
+    /// 重力加速度，控制角色下落的速度
+    /// </summary>
+    public readonly float Gravity = 20f;
+
+    /// <summary>
+    /// 地面检测半径，用于检测角色是否在地面上
+    /// </summary>
+    public readonly float JudgeGroundRadius = 0.3f;
+
+    /// <summary>
+    /// 角色最大移动速度，控制角色的移动极限
+    /// </summary>
+    public readonly float MaxMoveSpeed = 3;
+
+    /// <summary>
+    /// 角色身体半径，用于碰撞检测
+    /// </summary>
+    public readonly float BodyRadius = 0.3f;
+
+    /// <summary>
+    /// 角色身体高度，用于碰撞检测和站立高度
+    /// </summary>
+    public readonly float BodyHeight = 2.46f;
+
+    public readonly Vector3 Offset = Vector3.zero;
+    
+    public readonly float JumpSpeed = 7f;
+
+    public readonly RayData JugdeGround;
+    public readonly RayData FindGroundRay;
+}
