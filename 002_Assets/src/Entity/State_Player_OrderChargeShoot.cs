@@ -1,4 +1,3 @@
-using HotUpdate;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,14 +1,42 @@
 using System.Collections.Generic;
 using System.Threading;
 
-namespace GARMERO.Item
-{
     public class GlobalCancel 
     {
         public enum TockenType
         {
             Scene, 
-            Item,PlayerControl,NetWork,LoadGame,Other
+            Item,PlayerControl,NetWork,LoadGame,Other,
+            NowScene,UI,Fx,Bullet,Buff,Main
+        }
+
+        public static void Init()
+        {
+            foreach (TockenType type in System.Enum.GetValues(typeof(TockenType)))
+            {
+                ResetCancle(type);
+            }
+        }
+
+        public static void Dispose()
+        {
+            foreach (var cancle in CancelTockens.Values)
+            {
+                if (cancle.IsCancellationRequested) continue;
+                cancle.Cancel();
+                cancle.Dispose();
+            }
+            CancelTockens.Clear();
+        }
+
+        public static CancellationToken GetTocken(TockenType tockenType = TockenType.NowScene)
+        {
+            return GetCancellationToken(tockenType).Token;
+        }
+
+        public static bool GetNotCancle(TockenType tockenType)
+        {
+            return !TockenIsCancleRequested(tockenType);
         }
 
         public static Dictionary<TockenType, CancellationTokenSource> CancelTockens = new Dictionary<TockenType, CancellationTokenSource> ();
@@ -125,4 +153,3 @@ namespace GARMERO.Item
 
       
     }
-}

@@ -1,5 +1,3 @@
-using BelmeLix.Actions;
-using BelmeLix.DataStore.DataStore_Logic;
 using UnityEngine;
 
 public class Debug_Holder : MonoBehaviour {

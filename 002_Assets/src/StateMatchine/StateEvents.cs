@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyTools;
 using UnityEngine.Serialization;
 
 

@@ -1,4 +1,3 @@
-using MyTools;
 using UnityEngine;
 
 public abstract class StateMatchineBase : StateMachineBehaviour

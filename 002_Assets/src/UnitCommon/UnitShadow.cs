@@ -1,6 +1,5 @@
 using Cysharp.Threading.Tasks;
 using GARMERO;
-using GARMERO.Attack;
 using GARMERO.GameProgress;
 using GARMERO.Pool;
 using UnityEngine;

@@ -2,9 +2,6 @@ using System;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using GameKit.Dependencies.Utilities;
-using InventoryEvent;
-using MyTools.AI;
-using MyTools.CameraController;
 using VContainer;
 
 /// <summary>

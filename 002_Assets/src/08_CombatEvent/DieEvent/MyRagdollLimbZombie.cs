@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
-using MyTools.AI;
 using Spine.Unity;
 using UnityEngine;
 using VContainer;

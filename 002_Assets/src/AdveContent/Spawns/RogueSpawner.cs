@@ -1,6 +1,5 @@
 using GARMERO.Frame;
 using Sirenix.Serialization;
-using STOP_MODE.HeroData;
 using UnityEngine;
 
 public class RogueSpawner : CharactorSpawner

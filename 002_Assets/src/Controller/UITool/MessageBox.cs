@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Video;
 using UnityEngine.UI;
 using TMPro;
 using GARMERO.UI;

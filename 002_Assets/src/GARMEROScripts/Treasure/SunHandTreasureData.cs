@@ -1,5 +1,4 @@
 using BelmeLix;
-using BelmeLix.GameProgress;
 using BelmeLix.Sound;
 using UnityEngine;
 using VContainer;

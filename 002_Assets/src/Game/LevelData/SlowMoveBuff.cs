@@ -1,6 +1,5 @@
 using GARMERO.GameProgress;
 using UnityEngine;
-using Controller;
 
 [CreateAssetMenu(
     fileName = "SlowMoveBuff",

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using VContainer;
 using VContainer.Unity;
-using static UnityEngine.Rendering.DebugUI;
 namespace GARMERO.Data
 {
     /// <summary>

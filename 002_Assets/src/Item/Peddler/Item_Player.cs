@@ -1,4 +1,3 @@
-using Controller;
 using GARMERO.GameProgress;
 using GARMERO.Item;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Cysharp.Threading.Tasks;
-using EventMSG;
 using MessagePipe;
 using GARMERO.GameProgress;
 using GARMERO.UI;

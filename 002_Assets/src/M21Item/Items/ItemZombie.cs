@@ -1,4 +1,3 @@
-using GARMERO.Attack;
 using GARMERO.Item;
 using GARMERO.Pool;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using GARMERO.GameProgress;
 using UnityEngine;
-using UnityEngine.Pool;
 
 
     [CreateAssetMenu(fileName = "ScriptableObjectManager", menuName = "GARMEROFrame/Manager/ScriptableObjectManager")]

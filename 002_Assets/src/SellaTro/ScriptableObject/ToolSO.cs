@@ -538,14 +538,6 @@ public static class ItemToolExtension
 
 #endregion
 #region COMBAT
-public struct ToolCombat
-{
-    public GameObject User;
-    public ToolCombat(GameObject user)
-    {
-        User = user;
-    }
-}
 
 #endregion
 

@@ -1,4 +1,3 @@
-using GARMERO.Unit;
 using UnityEngine;
 
 namespace GARMERO.Item.DragSystem

@@ -1,4 +1,3 @@
-using MyTools.SoundSystem;
 using UnityEngine;
 
 [CreateAssetMenu(fileName = "LogicCameraData", menuName = "GARMEROFrame/EntityData/Camera/LogicCameraData", order = 1)]

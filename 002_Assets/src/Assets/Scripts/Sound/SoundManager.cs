@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DarkTonic.MasterAudio;
 using GARMERO;
 using GARMERO.Combat;
-using GARMERO.Core;
 using GARMERO.Pool;
 using MessagePipe;
 using UnityEngine;

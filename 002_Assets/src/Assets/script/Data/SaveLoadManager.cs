@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using Cysharp.Threading.Tasks;
-using BelmeLix.GameProgress;
 using System;
 using VContainer.Unity;
 using VContainer;

@@ -2,7 +2,6 @@ using UnityEngine;
 using BelmeLix.Data;
 using System.Collections.Generic;
 using DarkTonic.MasterAudio;
-using Cysharp.Threading.Tasks.Triggers;
 using MessagePipe;
 using VContainer;
 namespace BelmeLix.Sound

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using GARMERO.Data;
-using GARMERO.Inventory;
 using UnityEngine;
 using VContainer;
 

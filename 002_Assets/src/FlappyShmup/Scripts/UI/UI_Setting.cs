@@ -1,7 +1,6 @@
 using TMPro;
 using BelmeLix;
 using BelmeLix.UI;
-using BelmeLix.GameProgress;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,7 +3,7 @@ using GARMERO.GameProgress;
 using GARMERO.Item;
 using UnityEngine;
 using TMPro;
-using MyTools;
+using static MyTools;
 
 [CreateAssetMenu(
     fileName = "FX_Award_D",

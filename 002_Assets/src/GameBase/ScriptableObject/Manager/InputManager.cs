@@ -1,7 +1,5 @@
 using System;
-using GARMEROFishNet;
 using UnityEngine;
-using BehaviorDesigner.Runtime.Tasks.Unity.UnityPhysics;
 using GARMERO;
 using GARMERO.GameProgress;
 using GARMERO.Utility;
@@ -10,7 +8,6 @@ using UnityEngine.Rendering;
 using VContainer;
 using MessagePipe;
 using UnityEngine.UI;
-using UnityEngine.UIElements;
 using Controller = GARMERO.Utility.Controller<ControllerState>;
 using DeviceType = GARMERO.GameProgress.DeviceType;
 

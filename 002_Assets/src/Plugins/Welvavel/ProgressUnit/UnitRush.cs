@@ -1,8 +1,6 @@
 using System.ComponentModel.Design.Serialization;
 using VContainer;
-using Controller;
 using UnityEngine;
-using MyTools;
 using Welvavel;
 using GameKit.Dependencies.Utilities.Types;
 using GameKit.Dependencies.Utilities;

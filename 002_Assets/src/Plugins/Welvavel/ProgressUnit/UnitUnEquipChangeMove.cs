@@ -1,8 +1,5 @@
-using Controller;
-using SickDev.CommandSystem.Examples;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.PlayerLoop;
 
 namespace Welvavel
 {

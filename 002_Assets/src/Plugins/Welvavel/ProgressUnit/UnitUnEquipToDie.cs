@@ -1,7 +1,5 @@
-using SickDev.CommandSystem.Examples;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.PlayerLoop;
 
 namespace Welvavel
 {

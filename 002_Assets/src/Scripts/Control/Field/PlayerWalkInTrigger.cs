@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BelmeLix.Frame;
 using Unity.Collections;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,8 +1,6 @@
 using System.Threading;
 using Cysharp.Threading.Tasks;
 using BelmeLix;
-using BelmeLix.Combat;
-using BelmeLix.GameProgress;
 using UnityEngine;
 
 [CreateAssetMenu(fileName = "ZombieJumpAttack_Skill",menuName = "Skill/ZombieJumpAttack_Skill",order = 1)]

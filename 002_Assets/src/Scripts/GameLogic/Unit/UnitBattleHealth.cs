@@ -1,7 +1,6 @@
 using GARMERO;
 using GARMERO.Combat;
 using GARMERO.Data;
-using MyTools;
 using System;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using GARMERO.Item;
 using GARMERO;
 using UnityEngine;
 using GARMERO.UI;
-using Controller;
     
 
 [CreateAssetMenu(

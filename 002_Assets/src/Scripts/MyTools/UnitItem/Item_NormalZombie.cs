@@ -1,5 +1,4 @@
 using FishNet.Object;
-using GARMERO.GameDataRelated.Item;
 using UnityEngine;
 
 [CreateAssetMenu(fileName = "Item_NormalZombie", menuName = "GameMain/Zombie/Item_NormalZombie", order = 1)]

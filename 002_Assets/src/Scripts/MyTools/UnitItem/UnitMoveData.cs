@@ -1,4 +1,3 @@
-using GARMERO.Animation;
 using GARMERO.GameProgress;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using GARMERO.Combat;
 using GARMERO.GameProgress;
-using GARMERO.Physics;
 using UnityEngine;
 
 [CreateAssetMenu(fileName = "UnitRushData", menuName = "GameMain/EntityData/UnitRush/UnitRushData", order = 1)]

@@ -1,4 +1,3 @@
-using HighlightPlus;
 using GARMERO.GameProgress;
 using UnityEngine;
  [CreateAssetMenu(fileName = "WordData", menuName = "GARMEROFrame/EntityData/Word/normalWordData", order = 1)]

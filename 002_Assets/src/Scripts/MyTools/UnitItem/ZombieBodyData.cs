@@ -1,9 +1,6 @@
 using System.Collections.Generic;
-using LightShaft.Utils.Extensions;
-using GARMERO.Animation;
 using GARMERO.Combat;
 using GARMERO.GameProgress;
-using GARMERO.Physics;
 using UnityEngine;
 
 [CreateAssetMenu(fileName = "ZombieBodyData", menuName = "GameMain/Zombie/ZombieBodyData", order = 1)]

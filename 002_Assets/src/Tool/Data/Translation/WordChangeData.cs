@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.TextCore;
 using GARMERO.Utility;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;

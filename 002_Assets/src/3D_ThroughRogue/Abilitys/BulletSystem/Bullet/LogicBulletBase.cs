@@ -1,5 +1,4 @@
 using GARMERO;
-using MyTools;
 using UnityEngine;
 using UnityEngine.Serialization;
 using Cysharp.Threading.Tasks;

@@ -1,6 +1,4 @@
 using GARMERO;
-using MyTools;
-using MyTools.SoundSystem;
 using UnityEngine;
 
 public abstract class BulletData : Item.ItemData

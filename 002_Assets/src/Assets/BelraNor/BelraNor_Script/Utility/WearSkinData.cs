@@ -1,4 +1,3 @@
-using GameMain.Logic;
 using GARMERO.GameProgress;
 using Sirenix.OdinInspector;
 using Spine.Unity;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using GARMERO.GameProgress;
-using MyTools;
 using UnityEngine;
 using VContainer;
 [CreateAssetMenu(fileName = "RogueSpawnZombieDataCollect", menuName = "GameMain/RogueSpawnZombieDataCollect", order = 1)]

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using GARMERO.Data;
 using GARMERO.GameProgress;
 using GARMERO.Item;
-using GARMERO.Models;
-using GARMERO.Scene;
 using GARMERO.UI;
 using UnityEngine;
 using VContainer;

@@ -3,7 +3,6 @@ using GARMERO.Pool;
 using Cysharp.Threading.Tasks;
 using System;
 using GARMERO.GameProgress;
-using MyTools;
 
 namespace GARMERO.GameProgress
 {

@@ -1,7 +1,6 @@
 using DarkTonic.MasterAudio;
 using GARMERO.GameProgress;
 using GARMERO.Sound;
-using MyTools;
 using System;
 using UnityEngine;
 using UnityEngine.Serialization;

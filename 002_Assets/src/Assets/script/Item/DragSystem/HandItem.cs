@@ -1,6 +1,5 @@
 using Cysharp.Threading.Tasks;
 using GARMERO;
-using GARMERO.Configuration;
 using GARMERO.Data;
 using GARMERO.Utility;
 using System;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using BelmeLix.GameProgress;
-using BelmeLix.Pool;
 using UnityEngine.EventSystems;
 using TMPro;
 using VContainer;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using GARMERO;
 using GARMERO.GameProgress;
-using MyTools;
 using UnityEngine;
 
 public class ZombieSpawnHuge : MonoBehaviour, GARMERO.IProgress

@@ -5,7 +5,6 @@ using Cysharp.Threading.Tasks;
 using GARMERO;
 using GARMERO.GameProgress;
 using GARMERO.Item;
-using MyTools;
 using UnityEngine;
 using UnityEngine.Serialization;
 using Random = UnityEngine.Random;

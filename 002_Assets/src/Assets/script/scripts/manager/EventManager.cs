@@ -1,10 +1,7 @@
 using System;
 
 using GARMERO;
-using GARMERO.Save;
 using GARMERO.UI;
-using GARMERO.UI.Extend;
-using Observe;
 using UnityEngine;
 using MessagePipe;
 using VContainer;

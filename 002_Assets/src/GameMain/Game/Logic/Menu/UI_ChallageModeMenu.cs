@@ -1,5 +1,4 @@
 using GARMERO.GameProgress;
-using GARMERO.ObjectPool;
 using GARMERO.Pool;
 using System.Collections.Generic;
 using UnityEngine;

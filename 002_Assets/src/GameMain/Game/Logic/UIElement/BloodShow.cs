@@ -1,5 +1,4 @@
 using GARMERO.Data;
-using GARMERO.ObjectPool;
 using GARMERO.Pool;
 using GARMERO.UI;
 using System.Collections.Generic;

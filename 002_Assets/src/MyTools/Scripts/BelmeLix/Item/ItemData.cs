@@ -1,10 +1,7 @@
-using BelmeLix.Utility;
 using System;
 using UnityEngine;
 using VContainer;
 using BelmeLix.Data;
-using BelmeLix.GameProgress;
-using BelmeLix.Pool;
 using Random = UnityEngine.Random;
 
 [CreateAssetMenu(fileName = "ItemData", menuName = "GARMEROFrame/Item/ItemData", order = 1)]

@@ -1,4 +1,3 @@
-using BelmeLix.Event;
 using UnityEngine;
 using VContainer;
 

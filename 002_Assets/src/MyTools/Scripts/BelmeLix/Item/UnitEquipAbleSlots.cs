@@ -1,4 +1,3 @@
-using BelmeLix.DataStore.DataStore_Character;
 using BelmeLix.Item;
 using System;
 using System.Linq;

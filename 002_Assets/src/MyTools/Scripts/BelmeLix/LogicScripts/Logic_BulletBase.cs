@@ -1,11 +1,6 @@
 using BelmeLix;
-using BelmeLix.Combat;
 using BelmeLix.Data;
-using BelmeLix.DataStore.DataStore_Character;
-using BelmeLix.DataStore.DataStore_Logic;
-using BelmeLix.Pool;
 using UnityEngine;
-using BelmeLix.Bullet;
 using Cysharp.Threading.Tasks;
 
 public abstract class Logic_BulletBase : Logic , IBullet, IBulletDefault {

@@ -1,4 +1,3 @@
-using BelmeLix.DataStore.DataStore_Table;
 using BelmeLix.Sound;
 using UnityEngine;
 

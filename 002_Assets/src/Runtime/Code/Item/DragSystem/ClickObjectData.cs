@@ -1,4 +1,3 @@
-using BelmeLix.GameProgress;
 using UnityEngine;
 
 namespace BelmeLix.Item.DragSystem

@@ -1,4 +1,3 @@
-using BelmeLix.AssetManagerment;
 using UnityEngine;
 using VContainer;
 using VContainer.Unity;

@@ -1,4 +1,3 @@
-using BelmeLix.GameProgress;
 using System.Text;
 using UnityEngine;
 

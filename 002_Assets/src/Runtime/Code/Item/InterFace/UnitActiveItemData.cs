@@ -1,5 +1,4 @@
 using BelmeLix.Data;
-using BelmeLix.GameProgress;
 using UnityEngine;
 using VContainer;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using VContainer;
 using System;
-using BelmeLix.Pool;
 
 namespace BelmeLix.Item
 {

@@ -1,9 +1,7 @@
-using System;
 using BehaviorDesigner;
 using BehaviorDesigner.Runtime.Tasks;
 using BehaviorDesigner.Runtime;
 using UnityEngine;
-using DordeLin;
 using GARMERO.Combat;
 
 

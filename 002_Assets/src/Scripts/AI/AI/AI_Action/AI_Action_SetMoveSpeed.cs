@@ -1,4 +1,3 @@
-using System;
 using BehaviorDesigner;
 using BehaviorDesigner.Runtime.Tasks;
 using BehaviorDesigner.Runtime;

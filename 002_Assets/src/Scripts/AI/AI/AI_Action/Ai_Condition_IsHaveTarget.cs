@@ -2,7 +2,6 @@ using BehaviorDesigner;
 using BehaviorDesigner.Runtime.Tasks;
 using BehaviorDesigner.Runtime;
 using UnityEngine;
-using DordeLin;
 
 [TaskCategory("Ai")]
 public class AI_Condition_IsHaveTarget : Conditional

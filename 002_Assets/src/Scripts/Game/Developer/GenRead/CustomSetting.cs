@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using BelmeLix.DataStore.DataStore_Table;
-using MyTools.Data;
 
 [Serializable]
 public class WelvavelGameSetting : GameSetting

@@ -1,5 +1,4 @@
 using GARMERO.GameProgress;
-using GARMERO.Save;
 using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using UnityEngine;

@@ -6,7 +6,29 @@ public enum ControllerState
 {
     Free,
     Open,
-    Close
+    Close = Closed,
+    Enabled = Open,
+    Enable = Open,
+    EnableControllerState = Open,
+    Normal = Open,
+    All = Open,
+    Hurting,
+    JustStick,
+    Default,
+    Playing,
+    JumpFly,
+    Onground,
+    Rushing,
+    Closed,
+    Disable = Closed,
+    DisableControllerState = Closed,
+    Invalid = Closed,
+    Fly,
+    OnlyY,
+    Locked,
+    None,
+    Other,
+    HitStop
 }
 
 namespace GARMERO.Utility

@@ -1,6 +1,4 @@
 using GARMERO;
-using MyTools;
-using MyTools.SoundSystem;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
 using GARMERO;
-using MyTools;
 
 [CreateAssetMenu(fileName = "Attack_ThrowWeaponData", menuName = "GARMEROFrame/UnitData/UnitWeapon/Attack_ThrowWeaponData",
     order = 1)]

@@ -1,15 +1,9 @@
 using System;
-using Controller;
 using Cysharp.Threading.Tasks;
-using MyTools;
 using VContainer;
 using MessagePipe;
-using MyTools.CameraController;
 using UnityEngine;
-using Controller;
 using VContainer;
-using MyTools;
-using InventoryEvent;
 
 public class UnitSwim : UnitBase, ISwim
 {

@@ -1,11 +1,6 @@
-using Controller;
 using Cysharp.Threading.Tasks;
-using MyTools;
 using UnityEngine;
 using VContainer;
-using Controller;
-using MyTools;
-using MyTools.CameraController;
 using VContainer;
 using VContainer.Unity;
 using GameKit.Dependencies.Utilities;

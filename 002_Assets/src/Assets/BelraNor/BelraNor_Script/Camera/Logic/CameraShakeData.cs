@@ -1,5 +1,4 @@
 using GameMain;
-using GameMain.Logic;
 using GARMERO.GameProgress;
 using Sirenix.OdinInspector;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using _root_.Unit;
 using UnityEngine;
 
 namespace GARMERO.Item

@@ -1,8 +1,6 @@
 using GARMERO.Data;
 using GARMERO.UI;
 using UnityEngine;
-using UnityEngine.Animations;
-using UnityEngine.UIElements;
 
 namespace GARMERO.Item
 {

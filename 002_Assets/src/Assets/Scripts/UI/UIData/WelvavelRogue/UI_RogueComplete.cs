@@ -1,7 +1,6 @@
 using MessagePipe;
 using GARMERO.GameProgress;
 using UnityEngine;
-using UnityEngine.InputSystem.UI;
 using UnityEngine.Serialization;
 using VContainer;
 

@@ -5,7 +5,6 @@ using MessagePipe;
 using GARMERO.GameProgress;
 using GARMERO.Sound;
 using UnityEngine;
-using UnityEngine.InputSystem.UI;
 using UnityEngine.UI;
 using VContainer;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using GARMERO.Data;
 using GARMERO.GameProgress;
 using GARMERO.Item;
-using GARMERO.Item.Inventory;
 using GARMERO.UI;
 using GARMERO;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using GARMERO.Item;
-using GARMERO.Item.Drop;
 using UnityEngine;
 
 public class GroundItem_Treasure : Logic

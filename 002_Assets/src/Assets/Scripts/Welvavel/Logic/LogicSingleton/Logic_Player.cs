@@ -1,10 +1,8 @@
 using MessagePipe;
 using GARMERO.Combat;
-using GARMERO.Controller;
 using GARMERO.Data;
 using GARMERO.GameProgress;
 using GARMERO.Item;
-using GARMERO.Item.Inventory;
 using GARMERO.UI;
 using UnityEngine;
 using VContainer;

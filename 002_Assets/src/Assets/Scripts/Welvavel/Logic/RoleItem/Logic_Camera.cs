@@ -1,5 +1,4 @@
 using GARMERO.Combat;
-using GARMERO.Controller;
 using GARMERO.GameProgress;
 using GARMERO.UI;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using GARMERO.GameProgress;
-using GARMERO.MapEditor;
 using UnityEngine;
 
 namespace GARMERO.GameProgress

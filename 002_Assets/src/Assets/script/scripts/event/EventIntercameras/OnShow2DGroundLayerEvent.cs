@@ -1,6 +1,5 @@
 using GARMERO;
 using GARMERO.Item;
-using GARMERO.Save;
 using UnityEngine;
 
 public struct OnShow2DGroundLayerEvent

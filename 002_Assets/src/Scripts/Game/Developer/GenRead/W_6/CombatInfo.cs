@@ -1,11 +1,9 @@
 using BelmeLix;
 using BelmeLix.Item;
-using BelmeLix.Pool;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using BelmeLix.Combat;
 using VContainer;
 using VContainer.Unity;
 

@@ -1,4 +1,3 @@
-using BelmeLix.GameProgress;
 using UnityEngine;
 
 [CreateAssetMenu(fileName = "BattleAttackRule", menuName = "GARMEROFrame/Battle/BattleAttackRule", order = 1)]

@@ -1,5 +1,4 @@
 using GARMERO;
-using MyTools;
 using UnityEngine.Events;
 using UnityEngine;
 using System;

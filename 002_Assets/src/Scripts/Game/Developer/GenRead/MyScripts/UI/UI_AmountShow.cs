@@ -1,20 +1,12 @@
 using VContainer;
 using VContainer.Unity;
 using BelmeLix;
-using BelmeLix.Combat;
-using BelmeLix.DataStore.DataStore_Logic;
-using BelmeLix.Developer;
-using BelmeLix.SaveData;
-using BelmeLix.Utility;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Tilemaps;
 using TMPro;
-using MyTools.Extension;
 using BelmeLix.Item;
 using BelmeLix.UI;
 using Spine.Unity;
-using MyTools;
 
 public class UI_AmountShow : UI_Logic, BelmeLix.UI.IUISprite, IInterface, BelmeLix.UI.IUIText, BelmeLix.UI.IUIBindData<BelmeLix.IntegerVariable> {
 

@@ -1,5 +1,4 @@
 using BelmeLix;
-using BelmeLix.Bullet;
 using BelmeLix.Data;
 using BelmeLix.Item;
 using System;

@@ -1,8 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Controller;
 using GameMain;
-using MyTools;
 using Sirenix.OdinInspector;
 using UnityEngine;
 

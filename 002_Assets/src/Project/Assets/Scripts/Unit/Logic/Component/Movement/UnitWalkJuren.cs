@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Controller;
 using GameMain;
 using Sirenix.OdinInspector;
 using UnityEngine;

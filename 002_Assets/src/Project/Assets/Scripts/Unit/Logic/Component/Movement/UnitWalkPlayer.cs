@@ -1,9 +1,7 @@
 using System;
 using Cinemachine.Utility;
-using Controller;
 using GameMain;
 using GARMERO.Utility;
-using MyTools;
 using Sirenix.Serialization;
 using UnityEngine;
 using VContainer;

@@ -1,0 +1,7 @@
+namespace GARMERO.UI
+{
+    public interface IUIBindData<T> : IInterface
+    {
+        void BindData(T data);
+    }
+}

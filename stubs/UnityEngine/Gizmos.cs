@@ -1,0 +1,15 @@
+// Stand-in for UnityEngine.Gizmos: editor scene-view drawing, which has nowhere to go here; color and matrix keep their state.
+namespace UnityEngine
+{
+    public static class Gizmos
+    {
+        public static Color color = Color.white;
+        public static Matrix4x4 matrix = Matrix4x4.identity;
+
+        public static void DrawLine(Vector3 from, Vector3 to) { }
+        public static void DrawSphere(Vector3 center, float radius) { }
+        public static void DrawWireSphere(Vector3 center, float radius) { }
+        public static void DrawCube(Vector3 center, Vector3 size) { }
+        public static void DrawWireCube(Vector3 center, Vector3 size) { }
+    }
+}
