@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Unity.Collections;
 using UnityEngine;
+using GARMERO.GameProgress;
 
 namespace GARMERO.Combat
 {

@@ -8,7 +8,6 @@ using GARMERO.Item.DragSystem;
 using GARMERO.UI;
 using UnityEngine;
 using UnityEngine.UI;
-using IContainer = GARMERO.Data.IContainer;
 
 public class UI_StorageItem : MonoBehaviour,IContainer<GameObject>
 {

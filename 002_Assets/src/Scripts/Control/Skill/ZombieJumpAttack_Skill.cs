@@ -2,6 +2,7 @@ using System.Threading;
 using Cysharp.Threading.Tasks;
 using BelmeLix;
 using UnityEngine;
+using GARMERO.GameProgress;
 
 [CreateAssetMenu(fileName = "ZombieJumpAttack_Skill",menuName = "Skill/ZombieJumpAttack_Skill",order = 1)]
 public class ZombieJumpAttack_Skill:SkillData

@@ -10,5 +10,7 @@ public enum SoundSourceType
 
     Weapon = 1 << 2,
 
-    Combat = 1 << 3
+    Combat = 1 << 3,
+
+    Notification = 1 << 4
 }

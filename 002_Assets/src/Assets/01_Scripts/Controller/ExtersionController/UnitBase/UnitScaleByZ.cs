@@ -4,7 +4,6 @@ using VContainer;
 using VContainer;
 using VContainer.Unity;
 using GameKit.Dependencies.Utilities;
-using MessageType = MyTools.MessageType;
 
 /// <summary>
 /// z为最近 大小变大

@@ -1,0 +1,6 @@
+/// <summary>
+/// 护甲装备栏位
+/// </summary>
+public interface IArmorSlots : IEquipAbleSlots
+{
+}

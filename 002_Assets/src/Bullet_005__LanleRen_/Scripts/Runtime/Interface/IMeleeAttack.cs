@@ -1,0 +1,6 @@
+/// <summary>
+/// 近战攻击
+/// </summary>
+public interface IMeleeAttack : IAttackAble
+{
+}

@@ -1,0 +1,9 @@
+namespace GARMERO.Factory
+{
+    /// <summary>
+    /// 产品
+    /// </summary>
+    public interface IProduct
+    {
+    }
+}

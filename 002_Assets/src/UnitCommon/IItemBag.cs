@@ -1,0 +1,11 @@
+using GARMERO.Data;
+
+namespace GARMERO.Item
+{
+    /// <summary>
+    /// 物品背包
+    /// </summary>
+    public interface IItemBag : IBag<ActiveItemData, ActiveItemData>, IBindData<Inventory>
+    {
+    }
+}
