@@ -11,6 +11,11 @@ namespace Spine
         public List<Skin> Skins = new List<Skin>();
         public List<Animation> Animations = new List<Animation>();
 
+        public Skin FindSkin(string skinName)
+        {
+            return Skins.Find(s => s.Name == skinName);
+        }
+
         public Animation FindAnimation(string animationName)
         {
             return Animations.Find(a => a.Name == animationName);
@@ -33,10 +38,16 @@ namespace Spine
     public class Skin
     {
         public string Name { get; }
+        public List<Skin> Parts { get; } = new List<Skin>();
 
         public Skin(string name)
         {
             Name = name;
+        }
+
+        public void AddSkin(Skin skin)
+        {
+            if (skin != null) Parts.Add(skin);
         }
     }
 
@@ -91,9 +102,16 @@ namespace Spine
                 Bones.Add(new Bone(boneData, this));
         }
 
+        public Skin Skin { get; private set; }
+
         public Bone FindBone(string boneName)
         {
             return Bones.Find(b => b.Data.Name == boneName);
+        }
+
+        public void SetSkin(Skin newSkin)
+        {
+            Skin = newSkin;
         }
 
         public void SetToSetupPose()

@@ -40,7 +40,7 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage = SystemLanguage.ChineseSimplified;
         public static event Action quitting;
         public static event Action<bool> focusChanged;
-        internal static bool QuitRequested;
+        public static bool QuitRequested { get; private set; }
 
         public static string persistentDataPath
         {
@@ -70,7 +70,7 @@ namespace UnityEngine
             Debug.Log("OpenURL " + url);
         }
 
-        internal static void RaiseQuitting() => quitting?.Invoke();
+        public static void RaiseQuitting() => quitting?.Invoke();
         internal static void RaiseFocus(bool focus) => focusChanged?.Invoke(focus);
     }
 }

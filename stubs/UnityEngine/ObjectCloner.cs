@@ -1,4 +1,5 @@
 // Stand-in for Unity's serializer as Instantiate uses it: copies serialized fields, re-pointing references inside the cloned tree.
+// The game declares many inspector fields "public readonly", so readonly fields count as serialized here.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,7 +19,7 @@ namespace UnityEngine
             for (var t = type; t != null && t != typeof(object) && !EngineBases.Contains(t); t = t.BaseType)
             foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if (f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                if (f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                 bool serialized = f.IsPublic || f.GetCustomAttributes(true).Any(a =>
                     a is SerializeField || a is SerializeReference || a.GetType().Name == "OdinSerializeAttribute");
                 if (serialized) yield return f;

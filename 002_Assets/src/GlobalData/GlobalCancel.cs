@@ -22,7 +22,6 @@ using System.Threading;
         {
             foreach (var cancle in CancelTockens.Values)
             {
-                if (cancle.IsCancellationRequested) continue;
                 cancle.Cancel();
                 cancle.Dispose();
             }
@@ -45,7 +44,6 @@ using System.Threading;
             if (CancelTockens.ContainsKey(tocken))
             {                 
                     CancelTockens[tocken]?.Cancel();
-                    CancelTockens[tocken]?.Dispose();             
             }
 
         }
@@ -99,7 +97,6 @@ using System.Threading;
             {
                 CancellationTokenSource cancle = CancelTockens[tockenType];
                cancle.Cancel();
-               cancle.Dispose();
             }
            
         }

@@ -49,7 +49,7 @@ public class RogueSpawner : CharactorSpawner
         Vector3 offset = new Vector3(Random.Range(Random_X.x, Random_X.y), Random.Range(Random_Y.x, Random_Y.y),
             Random.Range(Random_Z.x, Random_Z.y));
 
-        int index = MyTools.MyMath.GetRandomFromWeights(Random.Range(0, 10000), zombieWeights);
+        int index = MyMath.GetRandomFromWeights(Random.Range(0, 10000), zombieWeights);
         var go = RogueSpawnZombieDataCollect.GetRogueSpawnZombie(Spawns[index].ZombieId, WelvavelRogue.RogueLevel,
             spawnPos + offset);
 

@@ -59,13 +59,13 @@ namespace GARMERO.UI
         public readonly Transform Parent;
         public readonly object Other;
 
-        public UIActiveData(UIData defaultData = null, string text = null, Sprite sprite = null, UIColorData? fontColor = default, UITimeData? timeData = default, List<UIButtonData> buttonDatas = null, object other = null, UIButtonData? uiButtonData = default, Transform parent = null)
+        public UIActiveData(UIData defaultData = null, string text = null, Sprite sprite = null, UIColorData? fontColor = default, UITimeData? uITimeData = default, List<UIButtonData> buttonDatas = null, object other = null, UIButtonData? uiButtonData = default, Transform parent = null)
         {
             this.UIData = defaultData;
             this.Text = text;
             this.Sprite = sprite;
             this.FontColor = fontColor;
-            this.TimeData = timeData;
+            this.TimeData = uITimeData;
             this.ButtonDatas = buttonDatas;
             this.Other = other;
             this.ButtonData = uiButtonData;

@@ -45,7 +45,7 @@ public class Logic_Lajiao_Boom : Logic_BoomBase
 
     void Fly(TimeAction timeAction)
     {
-        var pos = MyTools.MyMath.GetBezierPoint_MidHight(timeAction.Normalized, _beginpos, _midHeight, _endPos);
+        var pos = MyMath.GetBezierPoint_MidHight(timeAction.Normalized, _beginpos, _midHeight, _endPos);
         transform.position = pos;
     }
 

@@ -8,7 +8,6 @@ using GARMERO.NetWork;
 using GARMERO.Utility;
 using VContainer;
 using VContainer.Unity;
-using GameState = global::GameState;
 
 
 namespace GARMERO.GameProgress

@@ -1,3 +1,4 @@
+using GARMERO;
 using System;
 using GARMERO.Combat;
 using GARMERO.Data;

@@ -85,7 +85,7 @@ public abstract class StateMatchineMultiBase : StateMachineBehaviour
         {
             var item = StateEvents[index];
 
-            item.IsInRange = MyTools.MyMath.IsInRange(Normallized, item.CurrentEventRange);
+            item.IsInRange = MyMath.IsInRange(Normallized, item.CurrentEventRange);
             if (IncludeEnterTranslation || !animator.IsInTransition(layerIndex))
             {
                 if (item.IsInRange)
@@ -170,7 +170,7 @@ public abstract class StateMatchineMultiBase : StateMachineBehaviour
         for (int i = 0; i < StateEvents.Length; i++)
         {
             var item = StateEvents[i];
-            item.IsInRange = MyTools.MyMath.IsInRange(Normallized, item.CurrentEventRange);
+            item.IsInRange = MyMath.IsInRange(Normallized, item.CurrentEventRange);
 
             if (!item.IsEnter) //入场触发
             {

@@ -1,4 +1,5 @@
 using DG.Tweening;
+using GARMERO.Item;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

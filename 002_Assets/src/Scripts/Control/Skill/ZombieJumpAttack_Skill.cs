@@ -41,7 +41,7 @@ public class ZombieJumpAttack_Skill:SkillData
         while (Time.time - time < Duration&& !dieAble.IsDie)
         {
             float t=(Time.time - time) / Duration;
-            Self.position = MyTools.MyMath.GetBezierPoint_MidHight(t, start, height, end);
+            Self.position = MyMath.GetBezierPoint_MidHight(t, start, height, end);
 
             if (Setting<Game25DSetting>.Instance.GetDistance_ExludeY(Self.position, Tgt.position)<CatchDistance&&MyTools.IsInLayerMask(aimLayerMask,Tgt.gameObject.layer))
             {

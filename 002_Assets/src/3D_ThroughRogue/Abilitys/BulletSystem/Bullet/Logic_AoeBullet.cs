@@ -1,3 +1,4 @@
+using Bullet = GARMERO.Bullet;
 using GARMERO;
 using UnityEngine;
 using Cysharp.Threading.Tasks;

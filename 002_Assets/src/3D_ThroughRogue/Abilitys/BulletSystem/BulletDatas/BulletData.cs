@@ -1,7 +1,8 @@
+using Bullet = GARMERO.Bullet;
 using GARMERO;
 using UnityEngine;
 
-public abstract class BulletData : Item.ItemData
+public abstract class BulletData : GARMERO.Item.ItemData
 {
     public  BulletImpactRuleData BulletImpactRuleData; //子弹撞击规则
     public SoundDataNormal ShootSound;

@@ -1,3 +1,4 @@
+using Welvavel;
 using System.Collections.Generic;
 using System.Linq;
 using GARMERO.GameProgress;

@@ -15,6 +15,7 @@ public class WelvavelGameData : GameData
   [SerializeReference] public GameLevelData GameLevelData;
   public readonly string PlayerDataName = "Player";
   public readonly string GameLevelDataName = "GameLevelDataName";
+  public readonly string GameSettingName = "GameSetting";
 
   public ItemData DefaultWeapons;
   public LevelData TestLevel;
@@ -23,6 +24,7 @@ public class WelvavelGameData : GameData
   public override void LoadData(IContainerBuilder builder)
   {
     base.LoadData(builder);
+    GameSetting.Instance = SaveLoaderManager.Instance.LoadData<WelvavelGameSetting>(GameSettingName, new WelvavelGameSetting());
     PlayerRoleData = SaveLoaderManager.Instance.LoadData<RoleData>(PlayerDataName);
     if (PlayerRoleData == null)
     {
@@ -80,5 +82,6 @@ public class WelvavelGameData : GameData
     base.SaveData();
     SaveLoaderManager.Instance.SaveData(PlayerDataName, PlayerRoleData);
     SaveLoaderManager.Instance.SaveData(GameLevelDataName, GameLevelData);
+    SaveLoaderManager.Instance.SaveData(GameSettingName, GameSetting.Instance);
   }
 }

@@ -1,4 +1,5 @@
 using System;
+using GARMERO.Data;
 using UnityEngine;
 
 [Serializable]
@@ -15,8 +16,8 @@ public class WelvavelGameSetting : GameSetting
     [SerializeReference]
     public BoolVariable OpenScreenAim;
     public WelvavelGameSetting() {
-        OpenAimAndShoot = BoolVariable.Create(false);
-        OpenScreenAim = BoolVariable.Create(false);
+        OpenAimAndShoot = new BoolVariable(false);
+        OpenScreenAim = new BoolVariable(false);
     }
 
 

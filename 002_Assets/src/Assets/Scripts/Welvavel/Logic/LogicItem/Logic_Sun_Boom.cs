@@ -35,7 +35,7 @@ public class GroundItem_Sun_Boom : Logic_BoomBase
             while (normalize < 1)
             {
                 end = Logic_Player.GO.transform.position + Vector3.up;
-                transform.position = MyTools.MyMath.GetBezierPoint_MidHight(normalize, start, mid, end);
+                transform.position = MyMath.GetBezierPoint_MidHight(normalize, start, mid, end);
                 normalize += Time.deltaTime*end_speed;
                 await UniTask.Yield(PlayerLoopTiming.Update, GlobalCancel.GetTocken());
             }

@@ -1,3 +1,5 @@
+using GARMERO.Item;
+
 namespace BelmeLix.UI
 {
     public interface IUIDefault : IInterface

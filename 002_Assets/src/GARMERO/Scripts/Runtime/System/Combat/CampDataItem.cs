@@ -25,6 +25,8 @@ namespace GARMERO.Combat
         Equipment = 1 << 1, 
         Bullet    = 1 << 2, 
         Trigger   = 1 << 3,
+        Body      = Role,
+        Armor     = Equipment,
     }
 
     public struct CampTageData

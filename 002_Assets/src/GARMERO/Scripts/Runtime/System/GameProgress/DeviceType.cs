@@ -8,7 +8,8 @@ namespace GARMERO.GameProgress
         MacOS,          // 苹果桌面设备
         Linux,          // Linux（通常是台式机或笔记本电脑）
         WebGL,          // WebGL（浏览器中的网页游戏）
-        Unknown         // 无法识别的设备类型
+        Unknown,         // 无法识别的设备类型
+        Mobile = Android
     }
 
 }

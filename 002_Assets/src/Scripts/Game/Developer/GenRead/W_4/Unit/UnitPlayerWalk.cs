@@ -121,7 +121,7 @@ public class UnitPlayerWalk : UnitBase, IMovement, IWalkAble, IJumpAble , IGetFo
         return _currentMoveDirection;
     }
     public bool IsFaceMoveSame() {
-        return MyTools.MyMath.IsSignsEqual(_currentMoveDirection.x, _flipAble.GetFlipValue());
+        return MyMath.IsSignsEqual(_currentMoveDirection.x, _flipAble.GetFlipValue());
     }
 
     public void SetPosition(Vector3 pos) {

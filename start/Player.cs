@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Linq;
+using GARMERO.GameProgress;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.InputSystem;
+using UnityEngine.UI;
+using TMPro;
+
+/// <summary>
+/// Plays the Unity player's part: loads the assets, creates the start object, runs the frame loop, applies the
+/// input lines to the stand-in devices, and quits as Unity does at the end of input.
+/// </summary>
+public static class Player
+{
+    public const int BootFrames = 120;
+
+    public static GameEntryMono Boot(string assetsPath)
+    {
+        AssetLoader.LoadFolder(assetsPath);
+        var go = new GameObject("GameEntryMono");
+        go.SetActive(false);
+        var entry = go.AddComponent<GameEntryMono>();
+        entry.GameEntry = Resources.Load<GameEntryBase>("GameEntry");
+        entry.DebugOpenGOs = new System.Collections.Generic.List<GameObject>();
+        go.SetActive(true);
+        FrameLoop.Run(BootFrames);
+        return entry;
+    }
+
+    public static void Quit()
+    {
+        MonoBehaviour.Broadcast("OnApplicationQuit");
+        Application.RaiseQuitting();
+        foreach (var root in UnityEngine.Object.FindObjectsOfType<Transform>(true).Where(t => t.parent == null).ToArray())
+            UnityEngine.Object.DestroyImmediate(root.gameObject);
+    }
+
+    /// <summary>
+    /// One input line: key down|up NAME, mouse X Y, button down|up left|right|middle, click PATH, run N, look.
+    /// </summary>
+    public static void Apply(string line, TextWriter output)
+    {
+        var words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#")) return;
+        switch (words[0])
+        {
+            case "key":
+                bool down = words[1] == "down";
+                if (Enum.TryParse(words[2], true, out Key key))
+                {
+                    if (down) InputSystem.PressKey(key);
+                    else InputSystem.ReleaseKey(key);
+                }
+                if (Enum.TryParse(words[2], true, out KeyCode code)) Input.SetKey(code, down);
+                break;
+            case "mouse":
+                var position = new Vector2(float.Parse(words[1]), float.Parse(words[2]));
+                InputSystem.MovePointer(position);
+                Input.mousePosition = position;
+                break;
+            case "button":
+                bool press = words[1] == "down";
+                var button = words[2] == "right" ? Mouse.current.rightButton : words[2] == "middle" ? Mouse.current.middleButton : Mouse.current.leftButton;
+                if (press) InputSystem.Press(button);
+                else InputSystem.Release(button);
+                Input.SetMouseButton(words[2] == "right" ? 1 : words[2] == "middle" ? 2 : 0, press);
+                break;
+            case "click":
+                var target = GameObject.Find(string.Join(" ", words.Skip(1)));
+                output.WriteLine(target != null && EventSystem.current.Click(target) ? "clicked " + target.name : "nothing to click at " + string.Join(" ", words.Skip(1)));
+                FrameLoop.Step();
+                break;
+            case "run":
+                FrameLoop.Run(int.Parse(words[1]));
+                break;
+            case "look":
+                Look(output);
+                break;
+            default:
+                output.WriteLine("unknown input: " + line);
+                break;
+        }
+    }
+
+    /// <summary>
+    /// The stand-in for the screen: every active object with its position and what its UI parts show.
+    /// </summary>
+    public static void Look(TextWriter output)
+    {
+        foreach (var t in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).ToArray())
+            Look(t, "", output);
+    }
+
+    private static void Look(Transform t, string parentPath, TextWriter output)
+    {
+        if (!t.gameObject.activeInHierarchy) return;
+        var path = parentPath + "/" + t.name;
+        var shows = new System.Collections.Generic.List<string>();
+        foreach (var c in t.GetComponents<Component>())
+        {
+            if (c is Text text) shows.Add("text \"" + text.text + "\"");
+            else if (c is TMP_Text tmp) shows.Add("text \"" + tmp.text + "\"");
+            else if (c is Slider slider) shows.Add("value " + slider.value);
+            else if (c is Toggle toggle) shows.Add("on " + toggle.isOn);
+            else if (c is Image image && image.sprite != null) shows.Add("sprite " + image.sprite.name);
+            else if (c is SpriteRenderer sr && sr.sprite != null) shows.Add("sprite " + sr.sprite.name);
+        }
+
+        output.WriteLine(path + " " + t.position + (shows.Count > 0 ? " " + string.Join(", ", shows) : ""));
+        foreach (Transform child in t)
+            Look(child, path, output);
+    }
+}
