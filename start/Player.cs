@@ -22,7 +22,7 @@ public static class Player
         var go = new GameObject("GameEntryMono");
         go.SetActive(false);
         var entry = go.AddComponent<GameEntryMono>();
-        entry.GameEntry = Resources.Load<GameEntryBase>("GameEntry");
+        entry.GameEntry = (GameEntryBase)AssetLoader.Get("GameEntry");
         entry.DebugOpenGOs = new System.Collections.Generic.List<GameObject>();
         go.SetActive(true);
         FrameLoop.Run(BootFrames);
@@ -35,6 +35,19 @@ public static class Player
         Application.RaiseQuitting();
         foreach (var root in UnityEngine.Object.FindObjectsOfType<Transform>(true).Where(t => t.parent == null).ToArray())
             UnityEngine.Object.DestroyImmediate(root.gameObject);
+        Console.WriteLine("quit: OnApplicationQuit sent, objects destroyed");
+    }
+
+    /// <summary>
+    /// The assets folder beside Game.sln, found from the working directory or from this program's folder.
+    /// </summary>
+    public static string FindAssets()
+    {
+        foreach (var start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+            for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+                if (Directory.Exists(Path.Combine(dir.FullName, "assets")) && File.Exists(Path.Combine(dir.FullName, "Game.sln")))
+                    return Path.Combine(dir.FullName, "assets");
+        throw new DirectoryNotFoundException("assets/ not found beside Game.sln");
     }
 
     /// <summary>
