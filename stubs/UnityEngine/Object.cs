@@ -163,6 +163,9 @@ namespace UnityEngine
         public static T[] FindObjectsByType<T>(FindObjectsInactive inactive, FindObjectsSortMode sortMode) where T : Object =>
             FindObjectsOfType<T>(inactive == FindObjectsInactive.Include);
 
+        public static Object[] FindObjectsByType(Type type, FindObjectsInactive inactive, FindObjectsSortMode sortMode) =>
+            FindLive(type, inactive == FindObjectsInactive.Include).ToArray();
+
         private static IEnumerable<Object> FindLive(Type type, bool includeInactive)
         {
             foreach (var go in GameObject.Live.ToArray())

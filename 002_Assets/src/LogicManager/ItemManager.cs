@@ -4,7 +4,7 @@ using VContainer;
 namespace GARMERO.Item
 {
     [CreateAssetMenu(fileName = "ItemManager", menuName = "GARMEROFrame/Manager/ItemManager", order = 1)]
-    public class ItemManager : GameEntry.ManagerBase<ItemManager>
+    public class ItemManager : ManagerBase<ItemManager>
     {
         [Inject]
         private LogicManager _logicManager;

@@ -33,7 +33,7 @@ public abstract class Logic : MonoBehaviour, ILogic, IObjectPool
         OnLogicInit?.Invoke();
     }
 
-    public void Show(GARMERO.GameProgress.ScriptDataBase selfItem)
+    public void Show(GARMERO.GameProgress.ScriptDataBase selfItem = null)
     {
         SelfItem = selfItem;
         foreach (IUnit unit in _allUnits)

@@ -17,7 +17,7 @@ public class UnitPlayerReceiveItem : UnitBase,IReceive<ActiveItemData>
     private ItemManager _itemManager;
     
     [Inject]
-    private GARMERO.GameProgress.WelvavelGameData _gameData;
+    private WelvavelGameData _gameData;
 
     [Inject]
     private LogicManager _logicManager;
