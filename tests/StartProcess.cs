@@ -1,0 +1,29 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+// Runs the start program as the player would: typed input lines in, what it prints out. Each run is a fresh
+// process, so a test can restart the game and see what was saved.
+public static class StartProcess
+{
+    public static string Run(string saveFolder, params string[] inputLines)
+    {
+        var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Start.dll") + "\"")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            UseShellExecute = false
+        };
+        info.Environment["GAME_DATA_PATH"] = saveFolder;
+        using var process = Process.Start(info);
+        foreach (var line in inputLines)
+            process.StandardInput.WriteLine(line);
+        process.StandardInput.Close();
+        var output = process.StandardOutput.ReadToEnd();
+        process.WaitForExit();
+        if (process.ExitCode != 0) throw new Exception("start exited with " + process.ExitCode + "\n" + output);
+        return output;
+    }
+
+    public static string NewSaveFolder() => Path.Combine(Path.GetTempPath(), "welvavel-test-" + Guid.NewGuid().ToString("N"));
+}
