@@ -26,6 +26,8 @@ public static class Player
         entry.DebugOpenGOs = new System.Collections.Generic.List<GameObject>();
         go.SetActive(true);
         FrameLoop.Run(BootFrames);
+        var level = LevelManager.Instance != null ? LevelManager.Instance.NowLevel : null;
+        Console.WriteLine("boot: " + GameEntryBase.Instance.GameState + " in " + (level != null ? level.name : "no level"));
         return entry;
     }
 
