@@ -53,7 +53,7 @@ namespace GARMERO.Combat
             var resultToCampType = (campType == null ? defaultCampType : campType.Value);
             var resqMe = campType == null ? defaultCampType : campType.Value;
             SetCampType(resqMe);
-            if(followCampType.HasFlags(resqMe))
+            if(followCampType.HasFlag(resqMe))
             {
                 foreach (var followCampInfo in followCampInfos)
                 {
@@ -74,7 +74,7 @@ namespace GARMERO.Combat
             int layer = campData.CampTagDatas[communicationObj.CampTag].Layer;
             gameObject.layer = layer;
             
-            if (followCampType.HasFlags(campType))
+            if (followCampType.HasFlag(campType))
             {
                 foreach (var followCampInfo in followCampInfos)
                 {

@@ -550,6 +550,10 @@ public struct ToolBlackBoard
     {
         User = user;
     }
+    static readonly IBlackboard Blackboard = new Blackboard();
+    public IVariable<T> GetBbData<T>(string key) => Blackboard.GetBbData<T>(User, key);
+    public void SetBbData<T>(string key, T variable) => Blackboard.SetBbData(User, key, variable);
+    public void RemoveBbData(string key) => Blackboard.RemoveBbData(User, key);
 }
 #endregion
 

@@ -30,7 +30,7 @@ public class UnitPlayerReceiveItem : UnitBase,IReceive<ActiveItemData>
 
     private IItemBag _itemBag;
 
-    public PickEquipmentType Picktype = PickEquipmentType.Change;
+    public PickEquipmentType Picktype = PickEquipmentType.Exchange;
     void Awake()
     {
         _weaponSlots = gameObject.GetInterface<IWeaponSlots>();
@@ -103,7 +103,7 @@ public class UnitPlayerReceiveItem : UnitBase,IReceive<ActiveItemData>
             { 
                 var armorGo = thing.ItemData.CreateLogicGo(transform.position,thing);
                 
-                if (Picktype == PickEquipmentType.Change)
+                if (Picktype == PickEquipmentType.Exchange)
                 {
                     _armorSlots.GetEquipmentByBodyPoint(iAciEquipment.BodyPointPart).ToolEquipment().UnEquip().BackToPool();
                     receiveShortExit = _armorSlots.AppendItem(armorGo);
@@ -120,7 +120,7 @@ public class UnitPlayerReceiveItem : UnitBase,IReceive<ActiveItemData>
                 var weaponGo = thing.ItemData.CreateLogicGo(transform.position,thing);
                
                 Debug_M.Log($"Picktype:{Picktype}");
-                if (Picktype == PickEquipmentType.Change)
+                if (Picktype == PickEquipmentType.Exchange)
                 {
                     _weaponSlots.GetEquipmentByBodyPoint(iAciEquipment.BodyPointPart).ToolEquipment().UnEquip().BackToPool();
                     receiveShortExit = _weaponSlots.AppendItem(weaponGo);
@@ -137,7 +137,7 @@ public class UnitPlayerReceiveItem : UnitBase,IReceive<ActiveItemData>
             {
                 var flowerGo = thing.ItemData.CreateLogicGo(transform.position,thing);
                 Debug_M.Log($"Picktype:{Picktype}");
-                if (Picktype == PickEquipmentType.Change)
+                if (Picktype == PickEquipmentType.Exchange)
                 {
                     _flowerSlot.GetEquipmentByBodyPoint(iAciEquipment.BodyPointPart).ToolEquipment().UnEquip().BackToPool();
                     receiveShortExit = _flowerSlot.AppendItem(flowerGo);

@@ -2,7 +2,6 @@ using GARMERO.GameProgress;
 using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using UnityEngine;
-using static ScriptDatas;
 
 
 [CreateAssetMenu(fileName = "AnimationData", menuName = "GARMEROFrame/EntityData/Animation/AnimationData", order = 1)]

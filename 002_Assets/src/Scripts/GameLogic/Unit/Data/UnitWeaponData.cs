@@ -1,6 +1,5 @@
 using GARMERO.GameProgress;
 using UnityEngine;
-using static ScriptDatas;
 
 [CreateAssetMenu(fileName = "WeaponData_", menuName = "GARMEROFrame/UnitData/Weapon/UnitWeaponData", order = 1)]
 public class UnitWeaponData : ScriptDataBase

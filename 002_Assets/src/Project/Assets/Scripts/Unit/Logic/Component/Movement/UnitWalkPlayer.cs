@@ -54,9 +54,9 @@ public class UnitWalkPlayer : UnitBase, IWalkAble, GameMain.IGetForceAble, IRese
     {
         _characterController = GetComponent<CharacterController>();
 
-        _flipAble = this.GetInterface<IFlipAble>();
-        _itgPlayAnimation = this.GetInterface<IPlayAnimation>();
-        _bodyPoint = this.GetInterface<IBodyPoint>();
+        _flipAble = gameObject.GetInterface<IFlipAble>();
+        _itgPlayAnimation = gameObject.GetInterface<IPlayAnimation>();
+        _bodyPoint = gameObject.GetInterface<IBodyPoint>();
     }
 
 
