@@ -8,7 +8,7 @@ using VContainer;
 using Debug = UnityEngine.Debug;
 
 
-public class UnitWalkPlayer : UnitBase, IWalkAble, GameMain.IGetForceAble, IResetState
+public class UnitWalkPlayer : UnitBase, IWalkAble, IJumpAble, GameMain.IGetForceAble, IResetState
 {
 
 
