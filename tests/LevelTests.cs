@@ -1,0 +1,45 @@
+using Xunit;
+
+// J2, J3, J4: from the menu into a level, through the pass wall to the next one, and the game over with its restart.
+public class LevelTests
+{
+    const string Forms = "ImportantObjects/UI Form Instances/";
+    static readonly string[] EnterLevel1 =
+    {
+        "click " + Forms + "MenuMain/Root_Menu/Button_Challenge", "run 5",
+        "click " + Forms + "MenuMain/Root_ChallageModeMenu/Container/MenuLevelButton", "run 120"
+    };
+    static readonly string[] PassLevel1 = { "key down D", "run 300", "key up D", "run 10", "click " + Forms + "GamePass/NextLevel", "run 200" };
+
+    static string[] Join(params string[][] parts) => System.Linq.Enumerable.ToArray(System.Linq.Enumerable.SelectMany(parts, p => p));
+
+    [Fact]
+    public void PassWallLeadsToTheNextLevelWhichStaysUnlockedAfterARestart()
+    {
+        var saves = StartProcess.NewSaveFolder();
+        var firstMenu = StartProcess.Run(saves, "click " + Forms + "MenuMain/Root_Menu/Button_Challenge", "run 5", "look");
+        Assert.DoesNotContain("第二关 后院", firstMenu);
+
+        var played = StartProcess.Run(saves, Join(EnterLevel1, PassLevel1, new[] { "look" }));
+        Assert.Contains("load scene Level_1", played);
+        Assert.Contains("clicked NextLevel", played);
+        Assert.Contains("load scene Level_2", played);
+        Assert.Contains("text \"第二关 后院\"", played);
+        Assert.DoesNotContain("[exception]", played);
+
+        var nextStart = StartProcess.Run(saves, "click " + Forms + "MenuMain/Root_Menu/Button_Challenge", "run 5", "look");
+        Assert.Contains("text \"第二关 后院\"", nextStart);
+    }
+
+    [Fact]
+    public void DeathShowsTheGameOverBoxWhoseRestartReloadsTheLevel()
+    {
+        var output = StartProcess.Run(StartProcess.NewSaveFolder(), Join(EnterLevel1, PassLevel1,
+            new[] { "key down A", "run 300", "key up A", "run 300", "look", "click " + Forms + "MessageBox/Buttons/UIButton", "run 200", "look" }));
+        var gameOver = output.IndexOf("text \"你的脑子被吃掉了！\"");
+        Assert.True(gameOver > 0, output);
+        Assert.Contains("text \"重新开始\"", output);
+        Assert.True(output.IndexOf("load scene Level_2", gameOver) > gameOver, "restart reloads the level");
+        Assert.DoesNotContain("[exception]", output);
+    }
+}
