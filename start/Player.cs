@@ -83,7 +83,7 @@ public static class Player
                 Input.SetMouseButton(words[2] == "right" ? 1 : words[2] == "middle" ? 2 : 0, press);
                 break;
             case "click":
-                var target = GameObject.Find(string.Join(" ", words.Skip(1)));
+                var target = Find(string.Join(" ", words.Skip(1)));
                 output.WriteLine(target != null && EventSystem.current.Click(target) ? "clicked " + target.name : "nothing to click at " + string.Join(" ", words.Skip(1)));
                 FrameLoop.Step();
                 break;
@@ -100,18 +100,49 @@ public static class Player
     }
 
     /// <summary>
+    /// The object at a path as GameObject.Find takes it, where a segment "Name[N]" is the N-th active sibling of that
+    /// name (as look writes the second and later ones: clones of one prefab under one parent share their name).
+    /// </summary>
+    public static GameObject Find(string path)
+    {
+        if (!path.Contains("[")) return GameObject.Find(path);
+        Transform found = null;
+        foreach (var segment in path.TrimStart('/').Split('/'))
+        {
+            var indexed = System.Text.RegularExpressions.Regex.Match(segment, @"^(.+)\[(\d+)\]$");
+            var name = indexed.Success ? indexed.Groups[1].Value : segment;
+            var n = indexed.Success ? int.Parse(indexed.Groups[2].Value) : 1;
+            var candidates = found == null
+                ? UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)
+                : found.Cast<Transform>();
+            found = candidates.Where(t => t.name == name && t.gameObject.activeInHierarchy).Skip(n - 1).FirstOrDefault();
+            if (found == null) return null;
+        }
+
+        return found.gameObject;
+    }
+
+    /// <summary>
     /// The stand-in for the screen: every active object with its position and what its UI parts show.
     /// </summary>
     public static void Look(TextWriter output)
     {
-        foreach (var t in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).ToArray())
-            Look(t, "", output);
+        Look(UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).ToArray(), "", output);
     }
 
-    private static void Look(Transform t, string parentPath, TextWriter output)
+    private static void Look(System.Collections.Generic.IEnumerable<Transform> siblings, string parentPath, TextWriter output)
     {
-        if (!t.gameObject.activeInHierarchy) return;
-        var path = parentPath + "/" + t.name;
+        var seen = new System.Collections.Generic.Dictionary<string, int>();
+        foreach (var t in siblings)
+        {
+            if (!t.gameObject.activeInHierarchy) continue;
+            seen[t.name] = seen.TryGetValue(t.name, out var count) ? count + 1 : 1;
+            Look(t, parentPath + "/" + t.name + (seen[t.name] > 1 ? "[" + seen[t.name] + "]" : ""), output);
+        }
+    }
+
+    private static void Look(Transform t, string path, TextWriter output)
+    {
         var shows = new System.Collections.Generic.List<string>();
         foreach (var c in t.GetComponents<Component>())
         {
@@ -124,7 +155,6 @@ public static class Player
         }
 
         output.WriteLine(path + " " + t.position + (shows.Count > 0 ? " " + string.Join(", ", shows) : ""));
-        foreach (Transform child in t)
-            Look(child, path, output);
+        Look(t.Cast<Transform>().ToArray(), path, output);
     }
 }

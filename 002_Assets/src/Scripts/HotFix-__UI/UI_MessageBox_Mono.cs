@@ -38,6 +38,7 @@ public class UI_MessageBox_Mono : UI_Logic ,IUIText, IUISprite ,IUIButtons,IUICo
     {
         _buttons = null;
         _uiTimeData = null;
+        _closePanle = false;
         _buttons = new List<GameObject>();
         
         _uiDataMessageBoxUI = defaultData as UIData_MessageBoxUI;
