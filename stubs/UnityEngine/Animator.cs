@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Animator: runs a RuntimeAnimatorController's layers each frame (after Update), with parameters,
-// transitions, Play/CrossFade and the StateMachineBehaviour callbacks. Nothing is posed: only the state machine runs.
+// transitions, Play/CrossFade, the StateMachineBehaviour callbacks and the clips' animation events (sent as messages to
+// the object). Nothing is posed: only the state machine runs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -406,6 +407,14 @@ namespace UnityEngine
             p.Previous = p.Normalized;
             float rate = p.State.speed * Multiplier(p.State);
             p.Normalized += p.State.length > 0f ? dt * rate / p.State.length : (dt != 0f ? 1f : 0f);
+            // The clip's events whose time the state passed in this step (each loop again when the state loops).
+            foreach (var e in p.State.events.ToArray())
+            {
+                float mark = p.State.length > 0f ? e.time / p.State.length : 0f;
+                for (float k = Mathf.Floor(p.Previous); k <= Mathf.Floor(p.Normalized) && (p.State.loop || k < 1f); k++)
+                    if (k + mark > p.Previous && k + mark <= p.Normalized)
+                        gameObject.SendMessage(e.functionName, SendMessageOptions.RequireReceiver);
+            }
         }
 
         private float Multiplier(AnimatorState state)

@@ -1,5 +1,6 @@
 // Stand-in for an animator controller asset (UnityEngine.RuntimeAnimatorController): layers of states (name, length, loop,
-// the StateMachineBehaviours on them), parameters, and transitions on parameters and exit time.
+// the StateMachineBehaviours on them, the animation events of their clip), parameters, and transitions on parameters
+// and exit time.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -74,6 +75,15 @@ namespace UnityEngine
         public string speedParameter; // a float parameter that multiplies speed, when set
         public List<AnimatorStateTransition> transitions = new List<AnimatorStateTransition>();
         public List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
+        public List<AnimationEvent> events = new List<AnimationEvent>(); // the clip's events, sent as messages to the animator's object
+    }
+
+    // An animation event of a state's clip: at time (seconds into the clip) the animator's object gets functionName.
+    [Serializable]
+    public class AnimationEvent
+    {
+        public float time;
+        public string functionName = "";
     }
 
     [Serializable]
