@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.UI selectables (Selectable, Button, Toggle, Slider): interactable state, clicks and value events.
+// Stand-in for UnityEngine.UI selectables (Selectable, Button, Toggle, Slider): interactable state, clicks, value events, and a
+// slider set from where the pointer presses or drags across its rect.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -95,7 +96,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Selectable
+    public class Slider : Selectable, IDragHandler
     {
         [Serializable]
         public class SliderEvent : UnityEvent<float>
@@ -151,6 +152,23 @@ namespace UnityEngine.UI
         {
             get => m_OnValueChanged;
             set => m_OnValueChanged = value;
+        }
+
+        public override void OnPointerDown(PointerEventData eventData)
+        {
+            base.OnPointerDown(eventData);
+            UpdateDrag(eventData);
+        }
+
+        public virtual void OnDrag(PointerEventData eventData) => UpdateDrag(eventData);
+
+        // The pointer's place across the slider's rect sets the value, from min at its left edge to max at its right.
+        private void UpdateDrag(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable()) return;
+            var rect = (RectTransform)transform;
+            RectTransformUtility.ScreenPointToLocalPointInRectangle(rect, eventData.position, null, out var local);
+            Set(Mathf.Lerp(m_MinValue, m_MaxValue, Mathf.Clamp01((local.x - rect.rect.x) / rect.rect.width)));
         }
 
         protected virtual void Set(float input, bool sendCallback = true)

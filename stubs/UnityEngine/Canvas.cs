@@ -20,6 +20,13 @@ namespace UnityEngine
         public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
         public Canvas rootCanvas => isRootCanvas ? this : transform.parent.GetComponentInParent<Canvas>().rootCanvas;
 
+        // An overlay root canvas covers the screen: its centre is the screen's, so UI positions are screen pixels.
+        internal override void OnAwake()
+        {
+            if (isRootCanvas && renderMode == RenderMode.ScreenSpaceOverlay)
+                transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+        }
+
         public static void ForceUpdateCanvases() { }
     }
 }

@@ -230,12 +230,12 @@ namespace UnityEngine
             Vertical
         }
 
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-        public Vector2 offsetMin { get; set; }
-        public Vector2 offsetMax { get; set; }
+        [field: SerializeField] public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
+        [field: SerializeField] public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
+        [field: SerializeField] public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+        [field: SerializeField] public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
+        [field: SerializeField] public Vector2 offsetMin { get; set; }
+        [field: SerializeField] public Vector2 offsetMax { get; set; }
 
         public Vector2 anchoredPosition
         {
