@@ -19,6 +19,10 @@ public static class Player
     public static GameEntryMono Boot(string assetsPath)
     {
         AssetLoader.LoadFolder(assetsPath);
+        foreach (var method in typeof(GameEntryMono).Assembly.GetTypes()
+                     .SelectMany(t => t.GetMethods(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+                     .Where(m => m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute), false)))
+            method.Invoke(null, null);
         var go = new GameObject("GameEntryMono");
         go.SetActive(false);
         var entry = go.AddComponent<GameEntryMono>();

@@ -1,0 +1,15 @@
+using Xunit;
+
+// J32: ConnectManager connects to the address of its setting, asks for the version, and shows the server's answer.
+public class VersionCheckTests
+{
+    [Fact]
+    public void ServerVersionShowsAsAGameMessageAtStart()
+    {
+        var output = StartProcess.Run(StartProcess.NewSaveFolder(), "run 10", "look", "run 400", "look");
+        Assert.Contains("FishNet loopback: client connected (127.0.0.1:7770)", output);
+        var shown = output.IndexOf("/ImportantObjects/UI Form Instances/GameMessage/Title (960.00, 540.00, 0.00) text \"版本 1.3.5\"");
+        Assert.True(shown > 0, output);
+        Assert.DoesNotContain("GameMessage/Title", output.Substring(output.IndexOf("\n", shown))); // closed after its time
+    }
+}
