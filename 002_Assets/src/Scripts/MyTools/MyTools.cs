@@ -50,6 +50,19 @@ public static class MyTools
     }
 
     /// <summary>
+    /// 角度:绕z轴转向方向
+    /// </summary>
+    public static class Angle
+    {
+        public static Quaternion RotateToDirection(Quaternion rotation, Vector3 direction)
+        {
+            var euler = rotation.eulerAngles;
+            euler.z = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
+            return Quaternion.Euler(euler);
+        }
+    }
+
+    /// <summary>
     /// 缓动函数:起点,终点,进度(0~1)
     /// </summary>
     public static class Ease

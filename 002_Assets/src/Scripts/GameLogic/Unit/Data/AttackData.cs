@@ -161,7 +161,7 @@ public abstract class AttackData<T> : AttackData where T : ScriptDataBase
         if (self.SpawnFxPosType == SpawnFxPosType.ShootPoint)
         {
             self.BeginAttackFx.PlayFxes(AttackPointTra.position, dir, AttackPointTra);
-            self.BeginAttackSounds.PlaySounds(AttackPointTra.position, holder : this.holder);
+            self.BeginAttackSounds.PlaySounds(AttackPointTra.position, Speaker : this.holder);
         }
         else
         {
@@ -171,7 +171,7 @@ public abstract class AttackData<T> : AttackData where T : ScriptDataBase
                 // 攻击对象画面特效
                 this.BeginAttackFx.PlayFxes(iHaveTarget.GetTarget().transform.position, dir, AttackPointTra);
             }
-            self.BeginAttackSounds.PlaySounds(AttackPointTra.position, holder: this.holder);
+            self.BeginAttackSounds.PlaySounds(AttackPointTra.position, Speaker: this.holder);
         }
 
     }

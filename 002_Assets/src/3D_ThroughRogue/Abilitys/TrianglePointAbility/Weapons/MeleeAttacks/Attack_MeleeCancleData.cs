@@ -1,3 +1,4 @@
+using Combat = GARMERO.Combat;
 using GARMERO;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
@@ -73,7 +74,7 @@ public class Attack_MeleeCancleData : AttackData<Attack_MeleeCancleData>, IMelee
             towardVec = AttackPointTra.transform.position - HoldPointTra.transform.position;
             attackDiretion = towardVec.normalized;
             meleeitg.GetGameObject().transform.position = HoldPointTra.transform.position;
-            meleeitg.GetGameObject().transform.rotation = meleeitg.GetGameObject().transform.rotation.RotateToDirection(attackDiretion);
+            meleeitg.GetGameObject().transform.rotation = MyTools.Angle.RotateToDirection(meleeitg.GetGameObject().transform.rotation, attackDiretion);
             _beforeMeleePos = AttackPointTra.transform.position;
             var dis = Vector2.Distance(AttackPointTra.position, HoldPointTra.position);
             meleeitg.SetCollderSize(new Vector3(dis,0.2f, 0));

@@ -1,3 +1,4 @@
+using Combat = GARMERO.Combat;
 using System;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
@@ -116,7 +117,7 @@ public class Attack_ThrowWeaponData : AttackData<Attack_ThrowWeaponData>, ICharg
             onhit.transform.position, dir,SelfData.Strenth);
         ManagerBase<Combat.CombatManager>.Instance.DoDirectionAttack(ref damageInfo,
             Weapon().transform.position, SelfData.BulletImpactRuleData, out _);
-        if (SelfData.IsThrough && UnityEngine.Random.Range(0f,1f)>SelfData.ThroughProbilty &&_preAttacker.ToolCombat().GetAttackLayerMask(Combat.CampTag.Enemey).HasLayer(onhit.layer) )
+        if (SelfData.IsThrough && UnityEngine.Random.Range(0f,1f)>SelfData.ThroughProbilty &&_preAttacker.ToolCombat().GetAttackLayerMask(Combat.CampTag.Role).HasLayer(onhit.layer) )
         {
             _verticalSpeed = SelfData.MaxFallSpeed;
         }

@@ -1,4 +1,5 @@
 using Bullet = GARMERO.Bullet;
+using Combat = GARMERO.Combat;
 using GARMERO;
 using UnityEngine.Events;
 using UnityEngine;
