@@ -150,8 +150,8 @@ public abstract class AttackData<T> : AttackData where T : ScriptDataBase
 
     protected virtual void ShakeCamera()
     {
-        if (ShakeCameraData)
-            LogicSingleton<Logic_Camera>.Instance.ShakeCamera(ShakeCameraData);
+        if ((SelfData as AttackData<T>).ShakeCameraData)
+            LogicSingleton<Logic_Camera>.Instance.ShakeCamera((SelfData as AttackData<T>).ShakeCameraData);
     }
 
     protected virtual void SpawnAttackFx_Sounds()
@@ -169,7 +169,7 @@ public abstract class AttackData<T> : AttackData where T : ScriptDataBase
             if (iHaveTarget.GetTarget() != null)
             {
                 // 攻击对象画面特效
-                this.BeginAttackFx.PlayFxes(iHaveTarget.GetTarget().transform.position, dir, AttackPointTra);
+                self.BeginAttackFx.PlayFxes(iHaveTarget.GetTarget().transform.position, dir, AttackPointTra);
             }
             self.BeginAttackSounds.PlaySounds(AttackPointTra.position, Speaker: this.holder);
         }
