@@ -1,0 +1,79 @@
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// J10, J11: the player's weapons from its saved bag (pea shooter, shotgun, sniper, shovel, throwing axe): fire and
+// reload, switch weapon, melee, throw; from typed input in level 1.
+public class WeaponTests
+{
+    const string Forms = "ImportantObjects/UI Form Instances/";
+
+    // A save whose RoleData bag holds the five weapons; Logic_Player equips the first one from the bag.
+    static string SaveWithWeapons()
+    {
+        var folder = StartProcess.NewSaveFolder();
+        Directory.CreateDirectory(Path.Combine(folder, "GameSaveFiles"));
+        var items = string.Join(",", new[] { "PeaShooter", "ShotGun", "Sniper", "Shovel", "ThrowingAxe" }.Select(n =>
+            "{\"$type\":\"GARMERO.Item.ActiveEquipmentItemData, Assembly-CSharp\",\"savedItemData\":{\"guid\":\"Resources/Items/" + n +
+            "\"},\"_bodyPoint\":\"RightWeaponPos\",\"_health\":1}"));
+        File.WriteAllText(Path.Combine(folder, "GameSaveFiles", "SaveFilesPathManifest.json"),
+            "{\"$type\":\"GARMERO.Data.SaveDataContainer, Assembly-CSharp\",\"saveFiles\":[{\"key\":\"Player\",\"data\":{\"$type\":\"RoleData, Assembly-CSharp\"," +
+            "\"_bagitems\":{\"_inventoryCount\":8,\"_inventory\":{\"containerCount\":8,\"container\":[" + items + ",null,null,null]}}}}]}");
+        return folder;
+    }
+
+    static string Play(params string[] lines)
+    {
+        var output = StartProcess.Run(SaveWithWeapons(), new[]
+        {
+            "click " + Forms + "MenuMain/Root_Menu/Button_Challenge", "run 5",
+            "click " + Forms + "MenuMain/Root_ChallageModeMenu/Container/MenuLevelButton", "run 200", "mouse 1500 540"
+        }.Concat(lines).ToArray());
+        Assert.DoesNotContain("[exception]", output);
+        return output;
+    }
+
+    static int Count(string text, string pattern) => Regex.Matches(text, pattern, RegexOptions.Multiline).Count;
+
+    static (float x, float y)[] Positions(string output, string path) =>
+        Regex.Matches(output, "^" + path + @" \((-?[\d.]+), (-?[\d.]+), ", RegexOptions.Multiline)
+            .Select(m => (float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture)))
+            .ToArray();
+
+    [Fact]
+    public void FireEmptiesTheMagazineAndReloadRefillsIt()
+    {
+        var output = Play("button down left", "run 10", "look", "run 10", "look", "run 220", "button up left",
+            "look", "key down R", "run 5", "key up R", "run 60", "button down left", "run 10", "button up left");
+        var beforeReload = Regex.Matches(output, @"^/Player \(", RegexOptions.Multiline)[2].Index; // the third look
+        Assert.Equal(6, Count(output.Substring(0, beforeReload), "^MasterAudio play 'pea_shoot'")); // the magazine holds 6
+        Assert.True(Count(output.Substring(beforeReload), "^MasterAudio play 'pea_shoot'") >= 1, "fires again after R");
+        var bullet = Positions(output, "(?:/LogicRoot)?/PeaBullet");
+        Assert.True(bullet[1].x - bullet[0].x > 2f, "the bullet flies");
+    }
+
+    [Fact]
+    public void ExchangeKeysSwitchTheWeaponAndTheShovelSwings()
+    {
+        var output = Play("look", "key down Digit2", "run 2", "key up Digit2", "run 5", "look",
+            "key down Digit1", "run 2", "key up Digit1", "run 5", "key down Digit1", "run 2", "key up Digit1", "run 5",
+            "key down Digit1", "run 2", "key up Digit1", "run 5", "look", "button down right", "run 40", "button up right", "run 30");
+        var weapons = Regex.Matches(output, @"^/Player/Body/Weapon/(\w+) ", RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
+        Assert.Equal(new[] { "PeaShooterWeapon", "ShotGunWeapon", "ShovelWeapon" }, weapons);
+        Assert.Contains("MasterAudio play 'shovel_swing'", output);
+    }
+
+    [Fact]
+    public void TheChargedThrowFliesAndLands()
+    {
+        var output = Play("key down Digit1", "run 2", "key up Digit1", "run 5", "look",
+            "button down right", "run 40", "button up right", "run 15", "look", "run 60", "look");
+        Assert.Single(Positions(output, "/Player/Body/Weapon/ThrowingAxeWeapon"));
+        var axe = Positions(output, "/ThrowingAxeWeapon");
+        Assert.Equal(2, axe.Length);
+        Assert.True(axe[1].x > axe[0].x + 1f, "flies forward");
+        Assert.InRange(axe[1].y, 0f, 0.3f); // on the ground
+    }
+}
