@@ -5,7 +5,7 @@ public interface IMovement : IInterface
 {
     event Action OnMove;
 
-    void EnableMovement(ControllerState controllerState, int permission = 1);
+    void EnableMovement(ControllerState controllerState = ControllerState.Enabled, int permission = 1);
     
     void SetDirection(Vector3 direction, float speedScale = 1.0f);
 

@@ -25,7 +25,7 @@ public class UnitZombieReceiveItem : UnitBase, IReceive<ActiveItemData>
 
     private IItemBag _itemBag;
 
-    public PickEquipmentType Picktype = PickEquipmentType.Change;
+    public PickEquipmentType Picktype = PickEquipmentType.Exchange;
 
     private void Awake()
     {
@@ -74,7 +74,7 @@ public class UnitZombieReceiveItem : UnitBase, IReceive<ActiveItemData>
             {
                 var armorGo = thing.ItemData.CreateLogicGo(transform.position, thing);
 
-                if (Picktype == PickEquipmentType.Change)
+                if (Picktype == PickEquipmentType.Exchange)
                 {
                     _armorSlots.GetEquipmentByBodyPoint(iAciEquipment.BodyPointPart).ToolEquipment().UnEquip().BackToPool();
                     receiveShortExit = _armorSlots.AppendItem(armorGo);
@@ -91,7 +91,7 @@ public class UnitZombieReceiveItem : UnitBase, IReceive<ActiveItemData>
                 var weaponGo = thing.ItemData.CreateLogicGo(transform.position, thing);
 
                 Debug_M.Log($"Picktype:{Picktype}");
-                if (Picktype == PickEquipmentType.Change)
+                if (Picktype == PickEquipmentType.Exchange)
                 {
                     _weaponSlots.GetEquipmentByBodyPoint(iAciEquipment.BodyPointPart).ToolEquipment().UnEquip().BackToPool();
                     receiveShortExit = _weaponSlots.AppendItem(weaponGo);

@@ -6,7 +6,6 @@ using GARMERO.Pool;
 using UnityEngine;
 using VContainer;
 using Color = UnityEngine.Color;
-using Logger = GARMERO.Logger;
 using Vector3 = UnityEngine.Vector3;
 
 namespace GARMERO.Item
