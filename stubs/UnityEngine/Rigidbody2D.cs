@@ -5,6 +5,7 @@ namespace UnityEngine
     {
         public float mass = 1f;
         public float gravityScale = 1f;
+        public float linearDamping;
         public bool isKinematic;
         public bool simulated = true;
         public bool freezeRotation;
@@ -106,6 +107,7 @@ namespace UnityEngine
             {
                 _velocity += Physics2D.gravity * (gravityScale * dt);
                 _velocity += _force / Mathf.Max(mass, 1e-6f) * dt;
+                _velocity *= 1f / (1f + dt * linearDamping);
             }
 
             _force = Vector2.zero;

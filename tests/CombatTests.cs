@@ -1,0 +1,186 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using GARMERO;
+using GARMERO.Combat;
+using UnityEngine;
+using Xunit;
+
+// J14, J15, J17: damage through CombatManager (the armor ray first), hit effects and sounds, the combo slow motion,
+// and the iron hat zombie's death dropping its intact hat, from the player's camp as a bullet would call it.
+// The stand-in engine boots once per process (Application.Quit stops its frame loop for good, and BootTests boots in
+// the test process), so each case runs in a child process, `dotnet Tests.dll CASE` (Main below): it boots, enters
+// level 1, plays the case and quits. Each case hits the target that level 1 places at x = 6.
+public class CombatTests
+{
+    public static int Main(string[] args)
+    {
+        Player.Boot(Player.FindAssets());
+        try
+        {
+            Play("click ImportantObjects/UI Form Instances/MenuMain/Root_Menu/Button_Challenge", "run 5",
+                "click ImportantObjects/UI Form Instances/MenuMain/Root_ChallageModeMenu/Container/MenuLevelButton", "run 200");
+            typeof(CombatTests).GetMethod(args[0], BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            Console.WriteLine("case passed");
+            return 0;
+        }
+        catch (TargetInvocationException e)
+        {
+            Console.WriteLine("case failed: " + e.InnerException);
+            return 1;
+        }
+        finally
+        {
+            Player.Quit();
+        }
+    }
+
+    static void RunCase(string name)
+    {
+        var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Tests.dll") + "\" " + name)
+        {
+            RedirectStandardOutput = true,
+            UseShellExecute = false
+        };
+        info.Environment["GAME_DATA_PATH"] = StartProcess.NewSaveFolder();
+        using var process = Process.Start(info);
+        var output = process.StandardOutput.ReadToEnd();
+        process.WaitForExit();
+        Assert.True(process.ExitCode == 0 && output.Contains("case passed"), output);
+    }
+
+    [Fact]
+    public void AHitLowersHealthWithItsEffectAndSound() => RunCase(nameof(HitLowersHealth));
+
+    [Fact]
+    public void TheArmorTakesTheHitFirstAndBreaksOff() => RunCase(nameof(ArmorFirstAndBreaks));
+
+    [Fact]
+    public void RepeatedHitsToAKillSlowTheGameDownThenItRecovers() => RunCase(nameof(ComboSlowMotion));
+
+    [Fact]
+    public void DeathFiresOnDieAndDropsTheIntactHat() => RunCase(nameof(DeathDropsTheHat));
+
+    static string Play(params string[] lines)
+    {
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            foreach (var line in lines) Player.Apply(line, output);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.DoesNotContain("[exception]", output.ToString());
+        return output.ToString();
+    }
+
+    // Past the attacker's and the victim's cooldowns (0.5 s of game time), in normal time again after a slow motion.
+    static void Ready()
+    {
+        for (int i = 0; i < 300 && Time.timeScale < 1f; i++) Play("run 1");
+        Play("run 40");
+    }
+
+    static GameObject Target() => UnityEngine.Object.FindObjectsOfType<Logic_NormalZombie>().Select(z => z.gameObject)
+        .Single(z => Mathf.Abs(z.transform.position.x - 6) < 0.5f);
+
+    // A shot from the player's camp, 3 units left of the target at height y, as a bullet calls it; returns what it hit.
+    static GameObject Shoot(GameObject target, float y, StringWriter output)
+    {
+        var console = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            var info = DamageInfo.Create(LogicSingleton<Logic_Player>.GO, target, 1, target.transform.position + Vector3.up * y, Vector3.right, 300f);
+            ManagerBase<CombatManager>.Instance.DoDirectionAttack(ref info, info.hitpoint - Vector3.right * 3, (BulletImpactRuleData)AssetLoader.Get("Resources/Targets/TargetImpactRule"), out var hit);
+            return hit;
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+    }
+
+    static int Health(GameObject go) => go.GetInterface<IHealth>().CurrentHealth.Value;
+
+    static GameObject Hat(GameObject zombie) => zombie.GetInterface<IArmorSlots>().GetAllItem().FirstOrDefault();
+
+    static void HitLowersHealth()
+    {
+        var zombie = Target();
+        Assert.Equal("IronHat", Hat(zombie).name);
+        Ready();
+        var output = new StringWriter();
+        Assert.Same(zombie, Shoot(zombie, 1f, output));
+        Assert.Equal(2, Health(zombie));
+        Assert.Contains("MasterAudio play 'zombie_hit'", output.ToString());
+        Assert.Contains("/Fx_blood_splash", Play("run 1", "look"));
+        Play("run 60");
+        Assert.InRange(zombie.transform.position.x, 6.2f, 7.5f); // knocked back (UnitGetForce), then stops
+    }
+
+    static void ArmorFirstAndBreaks()
+    {
+        var zombie = Target();
+        var hat = Hat(zombie);
+        var output = new StringWriter();
+        Ready();
+        Assert.Same(hat, Shoot(zombie, 1.9f, output));
+        Assert.Equal(1, Health(hat));
+        Assert.Equal(3, Health(zombie));
+        Assert.Contains("MasterAudio play 'iron_hit'", output.ToString());
+        Assert.Contains("/Fx_metal_spark", Play("run 1", "look"));
+
+        Ready();
+        Assert.Same(hat, Shoot(zombie, 1.9f, output));
+        Assert.Contains("MasterAudio play 'iron_break'", output.ToString());
+        Assert.Null(Hat(zombie));
+        Assert.False(hat.transform.IsChildOf(zombie.transform));
+        Play("run 150");
+        Assert.False(hat.activeInHierarchy, "the broken hat goes back to its pool");
+
+        Ready();
+        Assert.Same(zombie, Shoot(zombie, 1.9f, output));
+        Assert.Equal(2, Health(zombie));
+    }
+
+    static void ComboSlowMotion()
+    {
+        var zombie = Target();
+        for (int i = 0; i < 3; i++)
+        {
+            Ready();
+            Shoot(zombie, 1f, new StringWriter());
+        }
+        Play("run 2");
+        Assert.Equal(0.3f, Time.timeScale, 3); // ComboManager's MaxComb lag through GameEntryBase.SetTimeScale
+        Play("run 120");
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    static void DeathDropsTheHat()
+    {
+        var zombie = Target();
+        bool died = false;
+        zombie.GetInterface<IDieAble>().OnDie += _ => died = true;
+        var output = new StringWriter();
+        for (int i = 0; i < 3; i++)
+        {
+            Ready();
+            Shoot(zombie, 1f, output);
+        }
+        Assert.True(died);
+        Assert.Equal(0, Health(zombie));
+        Assert.Contains("MasterAudio play 'zombie_die'", output.ToString());
+        Assert.Null(Hat(zombie));
+        var drop = UnityEngine.Object.FindObjectsOfType<GroundItem_PickAble>().Single(g => g.gameObject.activeInHierarchy && Mathf.Abs(g.transform.position.x - zombie.transform.position.x) < 1f);
+        Assert.Equal("IronHatGround", drop.name);
+        Assert.Equal("铁桶", drop.ActiveData.ItemData.ItemName);
+    }
+}
