@@ -45,13 +45,13 @@ public class WeaponTests
     [Fact]
     public void FireEmptiesTheMagazineAndReloadRefillsIt()
     {
-        var output = Play("button down left", "run 10", "look", "run 10", "look", "run 220", "button up left",
+        var output = Play("mouse 300 540", "run 1", "button down left", "run 10", "look", "run 10", "look", "run 220", "button up left",
             "look", "key down R", "run 5", "key up R", "run 60", "button down left", "run 10", "button up left");
         var beforeReload = Regex.Matches(output, @"^/Player \(", RegexOptions.Multiline)[2].Index; // the third look
         Assert.Equal(6, Count(output.Substring(0, beforeReload), "^MasterAudio play 'pea_shoot'")); // the magazine holds 6
         Assert.True(Count(output.Substring(beforeReload), "^MasterAudio play 'pea_shoot'") >= 1, "fires again after R");
         var bullet = Positions(output, "(?:/LogicRoot)?/PeaBullet");
-        Assert.True(bullet[1].x - bullet[0].x > 2f, "the bullet flies");
+        Assert.True(bullet[0].x - bullet[1].x > 2f, "the bullet flies");
     }
 
     [Fact]
@@ -60,7 +60,7 @@ public class WeaponTests
         var output = Play("look", "key down Digit2", "run 2", "key up Digit2", "run 5", "look",
             "key down Digit1", "run 2", "key up Digit1", "run 5", "key down Digit1", "run 2", "key up Digit1", "run 5",
             "key down Digit1", "run 2", "key up Digit1", "run 5", "look", "button down right", "run 40", "button up right", "run 30");
-        var weapons = Regex.Matches(output, @"^/Player/Body/Weapon/(\w+) ", RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
+        var weapons = Regex.Matches(output, @"^/Player/Spine/Body/Weapon/(\w+) ", RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
         Assert.Equal(new[] { "PeaShooterWeapon", "ShotGunWeapon", "ShovelWeapon" }, weapons);
         Assert.Contains("MasterAudio play 'shovel_swing'", output);
     }
@@ -70,7 +70,7 @@ public class WeaponTests
     {
         var output = Play("key down Digit1", "run 2", "key up Digit1", "run 5", "look",
             "button down right", "run 40", "button up right", "run 15", "look", "run 60", "look");
-        Assert.Single(Positions(output, "/Player/Body/Weapon/ThrowingAxeWeapon"));
+        Assert.Single(Positions(output, "/Player/Spine/Body/Weapon/ThrowingAxeWeapon"));
         var axe = Positions(output, "/ThrowingAxeWeapon");
         Assert.Equal(2, axe.Length);
         Assert.True(axe[1].x > axe[0].x + 1f, "flies forward");

@@ -112,6 +112,14 @@ namespace Spine.Unity
         public SkeletonRenderer skeletonRenderer;
         public bool flipBy180DegreeRotation;
 
+        // The bone hierarchy under this object follows the skeleton's flip: with flipBy180DegreeRotation a flipped
+        // skeleton (ScaleX < 0) turns it half round the y axis, so what hangs on its bones faces the other way.
+        private void LateUpdate()
+        {
+            if (flipBy180DegreeRotation && Skeleton != null)
+                transform.localRotation = Skeleton.ScaleX < 0f ? Quaternion.Euler(0f, 180f, 0f) : Quaternion.identity;
+        }
+
         public Skeleton Skeleton
         {
             get
