@@ -11,7 +11,7 @@ public class WeaponTests
     const string Forms = "ImportantObjects/UI Form Instances/";
 
     // A save whose RoleData bag holds the five weapons; Logic_Player equips the first one from the bag.
-    static string SaveWithWeapons()
+    internal static string SaveWithWeapons()
     {
         var folder = StartProcess.NewSaveFolder();
         Directory.CreateDirectory(Path.Combine(folder, "GameSaveFiles"));
