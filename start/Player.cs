@@ -57,7 +57,7 @@ public static class Player
     }
 
     /// <summary>
-    /// One input line: key down|up NAME, mouse X Y, button down|up left|right|middle, click PATH, run N, look.
+    /// One input line: key down|up NAME, mouse X Y, button down|up left|right|middle, click PATH, press PATH, release, run N, look.
     /// </summary>
     public static void Apply(string line, TextWriter output)
     {
@@ -90,6 +90,13 @@ public static class Player
                 var target = Find(string.Join(" ", words.Skip(1)));
                 output.WriteLine(target != null && EventSystem.current.Click(target) ? "clicked " + target.name : "nothing to click at " + string.Join(" ", words.Skip(1)));
                 FrameLoop.Step();
+                break;
+            case "press":
+                var pressed = Find(string.Join(" ", words.Skip(1)));
+                output.WriteLine(pressed != null && EventSystem.current.PointerDown(pressed) ? "pressed " + pressed.name : "nothing to press at " + string.Join(" ", words.Skip(1)));
+                break;
+            case "release":
+                EventSystem.current.PointerUp();
                 break;
             case "run":
                 FrameLoop.Run(int.Parse(words[1]));

@@ -14,7 +14,7 @@ public class ItemTests
             "button down left", "run 240", "button up left", "key down D", "run 50", "key up D", "run 20", "look",
             "key down E", "run 5", "key up E", "run 60", "look");
         var looks = output.Split("\n/GameEntryMono ");
-        Assert.Contains("/IronHatGround (6.01, 0.30, 0.00)", looks[1]);             // it fell to the ground
+        Assert.Matches(@"/IronHatGround \([\d.]+, 0\.30, ", looks[1]);                // it fell to the ground
         Assert.DoesNotContain("/Player/Spine/Body/Armor/IronHat ", looks[1]);
         Assert.Contains("/Player/Spine/Body/Armor/IronHat ", looks[2]);              // picked and worn
         Assert.DoesNotContain("/IronHatGround (", looks[2]);

@@ -6,9 +6,13 @@ using System.IO;
 // process, so a test can restart the game and see what was saved.
 public static class StartProcess
 {
-    public static string Run(string saveFolder, params string[] inputLines)
+    public static string Run(string saveFolder, params string[] inputLines) => RunWithAssets(null, saveFolder, inputLines);
+
+    // The start program on another assets folder (as a build for another device carries other settings).
+    public static string RunWithAssets(string assetsFolder, string saveFolder, params string[] inputLines)
     {
-        var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Start.dll") + "\"")
+        var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Start.dll") + "\"" +
+                                                  (assetsFolder != null ? " \"" + assetsFolder + "\"" : ""))
         {
             RedirectStandardInput = true,
             RedirectStandardOutput = true,

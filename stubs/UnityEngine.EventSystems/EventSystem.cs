@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.EventSystems.EventSystem: the host names the UI object under the pointer and its handlers get the pointer events.
+// Stand-in for UnityEngine.EventSystems.EventSystem: the host names the UI object under the pointer and its handlers get the pointer events;
+// while a press is held, each frame the pointer has moved drags what was pressed.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.UI;
@@ -50,6 +51,25 @@ namespace UnityEngine.EventSystems
         }
 
         private PointerEventData PointerData => m_Pointer ??= new PointerEventData(this);
+
+        // A held press (PointerDown until PointerUp) follows the pointer: begin drag on its first move, then drag.
+        private void Update()
+        {
+            var data = m_Pointer;
+            if (data == null || data.rawPointerPress == null || data.pointerDrag == null) return;
+            var position = PointerPosition();
+            if (position == data.position) return;
+            data.delta = position - data.position;
+            data.position = position;
+            m_HoverPosition = position;
+            if (!data.dragging)
+            {
+                ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.beginDragHandler);
+                data.dragging = true;
+            }
+
+            ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.dragHandler);
+        }
 
         // The object the pointer is over, while the pointer stays where it was when the host put it there.
         public GameObject hoveredObject => HitAt(PointerPosition());
