@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Unity.Collections;
+using GARMERO.Frame;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -22,11 +22,11 @@ public class ZombieJumpAttack_Skill:SkillData
         var AnimationPlayer = holderData.Holder.GetInterface<IPlayAnimation>();
         var flipAble = holderData.Holder.GetInterface<IFlipAble>();
         var dieAble = holderData.Holder.GetInterface<IDieAble>();
-        walkAble.DisableMovement();
+        walkAble.EnableMovement(ControllerState.Disable);
         AnimationPlayer.PlayAnimation("jumpup");
         var Self = holderData.Holder.transform;
         var Tgt = target.GetTarget().transform;
-        var aimLayerMask = holderData.Holder.GetAttackLayerMask();
+        var aimLayerMask = holderData.Holder.ToolCombat().GetAttackLayerMask();
         JumpSound.PlaySound(Self.position);
         
         float time = Time.time;
