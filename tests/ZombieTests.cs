@@ -1,0 +1,100 @@
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// J18, J20, J21: zombies from typed input. Level 1, left of the start: a ZombieSpawnInRange at x = -8 (wakes when the
+// player is within 3) and a PlayerWalkInTrigger at x = -4 whose CharactorSpawner puts a jumping zombie at x = -14;
+// level 2: an arena at x = 13..39 (CameraLimmitArea, ZombieSpawnHuge with two wave points). Zombies see, hear and
+// chase the player, bite it (its hearts fall) and drop staggered suns on death.
+public class ZombieTests
+{
+    const string Forms = "ImportantObjects/UI Form Instances/";
+    static readonly string[] EnterLevel1 =
+    {
+        "click " + Forms + "MenuMain/Root_Menu/Button_Challenge", "run 5",
+        "click " + Forms + "MenuMain/Root_ChallageModeMenu/Container/MenuLevelButton", "run 200"
+    };
+
+    // A save whose bag holds the pea shooter (and the other weapons), as WeaponTests seeds it.
+    static string SaveWithWeapons()
+    {
+        var folder = StartProcess.NewSaveFolder();
+        Directory.CreateDirectory(Path.Combine(folder, "GameSaveFiles"));
+        var items = string.Join(",", new[] { "PeaShooter", "ShotGun", "Sniper", "Shovel", "ThrowingAxe" }.Select(n =>
+            "{\"$type\":\"GARMERO.Item.ActiveEquipmentItemData, Assembly-CSharp\",\"savedItemData\":{\"guid\":\"Resources/Items/" + n +
+            "\"},\"_bodyPoint\":\"RightWeaponPos\",\"_health\":1}"));
+        File.WriteAllText(Path.Combine(folder, "GameSaveFiles", "SaveFilesPathManifest.json"),
+            "{\"$type\":\"GARMERO.Data.SaveDataContainer, Assembly-CSharp\",\"saveFiles\":[{\"key\":\"Player\",\"data\":{\"$type\":\"RoleData, Assembly-CSharp\"," +
+            "\"_bagitems\":{\"_inventoryCount\":8,\"_inventory\":{\"containerCount\":8,\"container\":[" + items + ",null,null,null]}}}}]}");
+        return folder;
+    }
+
+    static string Play(string saves, params string[] lines)
+    {
+        var output = StartProcess.Run(saves, EnterLevel1.Concat(lines).ToArray());
+        Assert.DoesNotContain("[exception]", output);
+        return output;
+    }
+
+    // The looks of the output, each as its text.
+    static string[] Looks(string output) => Regex.Split(output, @"(?=^/GameEntryMono )", RegexOptions.Multiline).Skip(1).ToArray();
+
+    static (float x, float y)[] Positions(string look, string path) =>
+        Regex.Matches(look, "^" + path + @"(?:\[\d+\])? \((-?[\d.]+), (-?[\d.]+), ", RegexOptions.Multiline)
+            .Select(m => (float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture)))
+            .ToArray();
+
+    static int Hearts(string look) => Regex.Matches(look, @"/BloodShow/Container/BloodIcon(?:\[\d+\])? ").Count;
+
+    [Fact]
+    public void ZombiesSpawnNearThePlayerWalkToItAndBite()
+    {
+        var looks = Looks(Play(StartProcess.NewSaveFolder(), "key down A", "run 120", "key up A", "run 150", "look", "run 420", "look"));
+        var player = Positions(looks[0], "/Player")[0].x;
+        Assert.Contains(Positions(looks[0], "/NormalZombie"), z => player - z.x > 8f); // spawned out of view, left
+        Assert.True(Positions(looks[1], "/NormalZombie").Count(z => System.Math.Abs(z.x - player) < 1.5f) >= 2, looks[1]);
+        Assert.InRange(Hearts(looks[1]), 0, 4);
+    }
+
+    [Fact]
+    public void AJumpingZombieCatchesThePlayerThroughItsSkill()
+    {
+        var lines = new[] { "key down A", "run 90", "key up A" }.Concat(Enumerable.Repeat(new[] { "run 5", "look" }, 60).SelectMany(l => l)).ToArray();
+        var output = Play(StartProcess.NewSaveFolder(), lines);
+        Assert.Contains("MasterAudio play 'zombie_jump'", output);
+        var looks = Looks(output);
+        var player = Positions(looks[0], "/Player")[0].x;
+        var zombie = looks.Select(l => Positions(l, "/NormalZombie").Single()).ToArray();
+        Assert.True(zombie[0].x < player - 8f, "spawned at x = -14");
+        Assert.Contains(zombie, z => z.y > 0.5f); // in the air
+        Assert.InRange(zombie.Last().x, player - 0.8f, player + 0.8f); // caught: on the player
+        Assert.InRange(Hearts(looks.Last()), 0, 4);
+    }
+
+    [Fact]
+    public void KilledZombiesDropSunsOneAfterAnother()
+    {
+        var looks = Looks(Play(SaveWithWeapons(), "mouse 300 500", "key down A", "run 120", "key up A", "run 200",
+            "button down left", "run 400", "button up left", "look"));
+        var suns = Positions(looks[0], "/SunGround");
+        Assert.True(suns.Length >= 3, looks[0]);
+        var drop = suns.GroupBy(s => s.x).First(g => g.Count() >= 2).Select(s => s.y).ToArray();
+        Assert.Equal(drop.Length, drop.Distinct().Count()); // staggered: each rose from a later start
+    }
+
+    [Fact]
+    public void TheArenaWallsHoldThePlayerUntilTheWaveIsCleared()
+    {
+        var output = Play(SaveWithWeapons(), "key down D", "run 300", "key up D", "run 10", "click " + Forms + "GamePass/NextLevel", "run 200",
+            "key down D", "run 330", "key up D", "run 60", "key down A", "run 200", "key up A", "look",
+            "mouse 1500 500", "run 1", "button down left", "run 600", "button up left", "key down A", "run 300", "key up A", "look");
+        var looks = Looks(output);
+        Assert.Contains("/Level_2_Prefab/Arena/LeftWall ", looks[0]);
+        Assert.InRange(Positions(looks[0], "/Player")[0].x, 17f, 33f); // held inside
+        Assert.Equal(2, Regex.Matches(output, "MasterAudio play 'zombie_die'").Count);
+        Assert.DoesNotContain("/Level_2_Prefab/Arena/LeftWall ", looks[1]);
+        Assert.True(Positions(looks[1], "/Player")[0].x < 12f, "released after the wave");
+    }
+}
