@@ -12,7 +12,7 @@ public class TimeActionBuff : BuffData
         holderData.OnPlaying?.Invoke(PlayState.Start);
         try
         {
-            while (stopWatch.ElapsedTime < this.Duration)
+            while (stopWatch.ElapsedTime < this.Duration && holderData.ResumeCommand)
             {
                 holderData.OnPlaying?.Invoke(PlayState.Running);
                 await UniTask.Delay(System.TimeSpan.FromSeconds(Interval), cancellationToken: GlobalCancel.GetTocken(GlobalCancel.TockenType.Buff));
