@@ -12,7 +12,7 @@ using Xunit;
 // and the iron hat zombie's death dropping its intact hat, from the player's camp as a bullet would call it.
 // The stand-in engine boots once per process (Application.Quit stops its frame loop for good, and BootTests boots in
 // the test process), so each case runs in a child process, `dotnet Tests.dll CASE` (Main below): it boots, enters
-// level 1, plays the case and quits. Each case hits the target that level 1 places at x = 6.
+// level 1, plays the case and quits (CLASS.CASE runs a case of another test class, such as ZombieKindTests). Each case hits the target that level 1 places at x = 6.
 public class CombatTests
 {
     public static int Main(string[] args)
@@ -22,7 +22,9 @@ public class CombatTests
         {
             Play("click ImportantObjects/UI Form Instances/MenuMain/Root_Menu/Button_Challenge", "run 5",
                 "click ImportantObjects/UI Form Instances/MenuMain/Root_ChallageModeMenu/Container/MenuLevelButton", "run 200");
-            typeof(CombatTests).GetMethod(args[0], BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            var name = args[0].Split('.'); // CASE, or CLASS.CASE for another test class's case
+            var type = name.Length > 1 ? typeof(CombatTests).Assembly.GetType(name[0]) : typeof(CombatTests);
+            type.GetMethod(name[name.Length - 1], BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
             Console.WriteLine("case passed");
             return 0;
         }
@@ -37,7 +39,7 @@ public class CombatTests
         }
     }
 
-    static void RunCase(string name)
+    internal static void RunCase(string name)
     {
         var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Tests.dll") + "\" " + name)
         {
@@ -63,7 +65,7 @@ public class CombatTests
     [Fact]
     public void DeathFiresOnDieAndDropsTheIntactHat() => RunCase(nameof(DeathDropsTheHat));
 
-    static string Play(params string[] lines)
+    internal static string Play(params string[] lines)
     {
         var output = new StringWriter();
         var console = Console.Out;
@@ -81,7 +83,7 @@ public class CombatTests
     }
 
     // Past the attacker's and the victim's cooldowns (0.5 s of game time), in normal time again after a slow motion.
-    static void Ready()
+    internal static void Ready()
     {
         for (int i = 0; i < 300 && Time.timeScale < 1f; i++) Play("run 1");
         Play("run 40");
@@ -91,7 +93,7 @@ public class CombatTests
         .Single(z => Mathf.Abs(z.transform.position.x - 6) < 0.5f);
 
     // A shot from the player's camp, 3 units left of the target at height y, as a bullet calls it; returns what it hit.
-    static GameObject Shoot(GameObject target, float y, StringWriter output)
+    internal static GameObject Shoot(GameObject target, float y, StringWriter output)
     {
         var console = Console.Out;
         Console.SetOut(output);

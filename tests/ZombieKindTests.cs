@@ -1,0 +1,129 @@
+using System.IO;
+using System.Linq;
+using GARMERO.Entity;
+using GARMERO.GameProgress;
+using UnityEngine;
+using Xunit;
+
+// J16, J19, J20: a slow buff on the player and its refresh, and the special zombie kinds that level 2 places beyond its
+// pass wall (Resources/Zombies/Kinds): the newspaper zombie's anger, the balloon zombie's fall, the giant's leap.
+// Each case runs in its own process through CombatTests' Main (`dotnet Tests.dll ZombieKindTests.CASE`), in level 1.
+public class ZombieKindTests
+{
+    [Fact]
+    public void ASlowBuffSlowsThePlayerUntilItEndsAndARefreshRestartsIt() => CombatTests.RunCase("ZombieKindTests." + nameof(SlowBuff));
+
+    [Fact]
+    public void ThePaperZombieTurnsAngryAndFasterWhenItsPaperIsShotOff() => CombatTests.RunCase("ZombieKindTests." + nameof(PaperAnger));
+
+    [Fact]
+    public void TheBalloonZombieFallsWhenItsBalloonBreaks() => CombatTests.RunCase("ZombieKindTests." + nameof(BalloonFall));
+
+    [Fact]
+    public void TheGiantLeapsUpAndComesDownOnItsTarget() => CombatTests.RunCase("ZombieKindTests." + nameof(GiantLeap));
+
+    static void EnterLevel2() => CombatTests.Play("key down D", "run 300", "key up D", "run 10",
+        "click ImportantObjects/UI Form Instances/GamePass/NextLevel", "run 200");
+
+    static GameObject Kind(string name) => Object.FindObjectsOfType<Logic_Zombie>().Select(z => z.gameObject).Single(z => z.name == name);
+
+    // How far the object goes in n frames.
+    static float Moved(GameObject go, int frames)
+    {
+        var x = go.transform.position.x;
+        CombatTests.Play("run " + frames);
+        return Mathf.Abs(go.transform.position.x - x);
+    }
+
+    // SlowMoveBuff takes 0.2 off the walk's speed scale (0.7 walking), which UnitWalkPlayer applies twice (direction and speed).
+    static void Slowed(float normal, float moved) => Near(normal * 0.5f / 0.7f * 0.5f / 0.7f, moved);
+
+    static void Near(float expected, float actual) => Assert.InRange(actual, expected - 0.02f, expected + 0.02f);
+
+    static void SlowBuff()
+    {
+        var player = LogicSingleton<Logic_Player>.GO;
+        CombatTests.Play("key down A", "run 10");
+        float normal = Moved(player, 20);
+        var slow = (BuffData)AssetLoader.Get("Resources/Buffs/Buff_SlowMove"); // Refresh, 1 s
+        int first = player.AddBuff(slow);
+        CombatTests.Play("run 2");
+        Assert.True(GameEntry.BuffManager.HasBuff(player, "Buff_SlowMove"));
+        Slowed(normal, Moved(player, 20));
+        CombatTests.Play("run 10"); // 0.53 s in: a second hit refreshes it
+        int second = player.AddBuff(slow);
+        Assert.NotEqual(first, second);
+        CombatTests.Play("run 40"); // 1.2 s after the first, 0.67 s after the refresh
+        Assert.False(GameEntry.BuffManager.GetBuffData().ContainsKey(first));
+        Slowed(normal / 2, Moved(player, 10));
+        CombatTests.Play("run 40");
+        Assert.False(GameEntry.BuffManager.HasBuff(player, "Buff_SlowMove"));
+        Near(normal, Moved(player, 20));
+
+        var logic = player.GetComponent<Logic_Player>(); // the water buff: OnlyOne, until out of the water
+        logic.InWaterBuff();
+        CombatTests.Play("run 2");
+        Assert.Equal(1, GameEntry.BuffManager.GetBuffData().Values.Count(b => b.BuffName == "Buff_InWater"));
+        Slowed(normal, Moved(player, 20));
+        logic.OutWaterBuff();
+        CombatTests.Play("run 3");
+        Near(normal, Moved(player, 20));
+        CombatTests.Play("key up A");
+    }
+
+    static void PaperAnger()
+    {
+        EnterLevel2();
+        var zombie = Kind("PaperZombie");
+        var walk = zombie.GetComponent<UnitWalkEnemy>();
+        walk.SetDirection(Vector3.left);
+        float calm = Moved(zombie, 30);
+        walk.SetDirection(Vector3.zero);
+        var paper = zombie.GetInterface<IArmorSlots>().GetAllItem().Single();
+        var output = new StringWriter();
+        for (int i = 0; i < 2; i++)
+        {
+            CombatTests.Ready();
+            Assert.Same(paper, CombatTests.Shoot(zombie, 1.1f, output));
+        }
+
+        Assert.Empty(zombie.GetInterface<IArmorSlots>().GetAllItem().Where(a => a != null));
+        var angry = CombatTests.Play("run 160"); // the anger takes 1.3 s; the torn paper goes back to its pool
+        Assert.True(zombie.HasBuff(BuffType.Buff_Angry));
+        Assert.True(zombie.transform.Find("Body/Head/EyeLine").gameObject.activeSelf);
+        Assert.Contains("MasterAudio play 'paper_angry'", angry);
+        walk.SetDirection(Vector3.left);
+        // 2.5 times the move data's speed, which UnitWalkEnemy applies twice (direction and speed) as UnitWalkPlayer does
+        Assert.InRange(Moved(zombie, 30), calm * 5f, calm * 6.5f);
+    }
+
+    static void BalloonFall()
+    {
+        EnterLevel2();
+        var zombie = Kind("BallonZombie");
+        CombatTests.Play("run 60");
+        Assert.Equal(3f, zombie.transform.position.y, 2); // flies
+        var balloon = zombie.GetInterface<IArmorSlots>().GetAllItem().Single();
+        CombatTests.Ready();
+        Assert.Same(balloon, CombatTests.Shoot(zombie, 2.7f, new StringWriter()));
+        CombatTests.Play("run 90");
+        Assert.InRange(zombie.transform.position.y, -0.05f, 0.3f); // fell to the ground
+    }
+
+    static void GiantLeap()
+    {
+        EnterLevel2();
+        var giant = Kind("JurenZombie");
+        var spot = new GameObject("LeapTarget"); // where an AI tree would aim it (the player, whom it would stand on)
+        spot.transform.position = new Vector3(30, 0, 0);
+        giant.GetInterface<IHaveTarget>().SetTarget(spot);
+        giant.GetInterface<IPlayAnimation>().PlayAnimation("jumpup");
+        CombatTests.Play("run 50");
+        Assert.InRange(giant.transform.position.y, 5f, 9f); // up
+        CombatTests.Play("run 20");
+        Assert.Equal(30f, giant.transform.position.x, 1); // over the target
+        CombatTests.Play("run 80");
+        Assert.InRange(giant.transform.position.y, -0.05f, 0.5f); // down
+        Assert.True(giant.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("stand_move"));
+    }
+}
