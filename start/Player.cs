@@ -57,7 +57,7 @@ public static class Player
     }
 
     /// <summary>
-    /// One input line: key down|up NAME, mouse X Y, button down|up left|right|middle, click PATH, run N, look.
+    /// One input line: key down|up NAME, mouse X Y, button down|up left|right|middle, click PATH, drag PATH PATH, run N, look.
     /// </summary>
     public static void Apply(string line, TextWriter output)
     {
@@ -90,6 +90,24 @@ public static class Player
                 var target = Find(string.Join(" ", words.Skip(1)));
                 output.WriteLine(target != null && EventSystem.current.Click(target) ? "clicked " + target.name : "nothing to click at " + string.Join(" ", words.Skip(1)));
                 FrameLoop.Step();
+                break;
+            case "drag":
+                var (from, onto) = FindPair(words.Skip(1).ToArray());
+                // The left button goes down on the first object, the pointer carries it onto the second and the button
+                // comes up there: the devices see the button held for a frame, then released for a frame.
+                if (from == null || !EventSystem.current.Drag(from, onto))
+                {
+                    output.WriteLine("nothing to drag at " + string.Join(" ", words.Skip(1)));
+                    break;
+                }
+
+                InputSystem.Press(Mouse.current.leftButton);
+                Input.SetMouseButton(0, true);
+                FrameLoop.Step();
+                InputSystem.Release(Mouse.current.leftButton);
+                Input.SetMouseButton(0, false);
+                FrameLoop.Step();
+                output.WriteLine("dragged " + from.name + " onto " + onto.name);
                 break;
             case "run":
                 FrameLoop.Run(int.Parse(words[1]));
@@ -124,6 +142,21 @@ public static class Player
         }
 
         return found.gameObject;
+    }
+
+    /// <summary>
+    /// Two paths written one after the other (paths may hold spaces): the first split where both name an object.
+    /// </summary>
+    private static (GameObject, GameObject) FindPair(string[] words)
+    {
+        for (var i = 1; i < words.Length; i++)
+        {
+            var first = Find(string.Join(" ", words.Take(i)));
+            var second = first != null ? Find(string.Join(" ", words.Skip(i))) : null;
+            if (second != null) return (first, second);
+        }
+
+        return (null, null);
     }
 
     /// <summary>

@@ -78,7 +78,7 @@ public class UI_StorageItem : MonoBehaviour,IContainer<GameObject>
 
         if(RoleData.Player.EquipItems.GetInventory.Contains(item.GetActiveItemData()))
         {
-            ManagerBase<GameMessageManager>.Instance.Show(new NormalTips("此物品正在装备"));
+            ManagerBase<GameMessageManager>.Instance.Show(new NormalTips("此物品正在装备", 1));
             return false;
 
         }

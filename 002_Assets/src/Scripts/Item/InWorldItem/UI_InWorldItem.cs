@@ -44,7 +44,7 @@ public class UI_InWorldItem : ItemData
             temp1.SetText(data.Text);
         }
         if (
-            data.FontColor != default && willspawnLogic.TryGetInterface<IUIColor>(out var temp2)
+            data.FontColor.HasValue && willspawnLogic.TryGetInterface<IUIColor>(out var temp2)
         )
         {
             temp2.SetColor(data.FontColor.Value);

@@ -55,7 +55,7 @@ public class UI_BagItemInGame : MonoBehaviour, IContainer<GameObject>
                 {
                     slot.GetComponent<UI_Welvavel_ItemSlot_InGame>().ShowItem();
                 }
-            });
+            }, ignoreTimeScale: true);
             isfirst = false;
         }
         else

@@ -10,7 +10,7 @@ public class UI_Welvavel_Item : UI_Item
     public override void OnDrag(Vector3 mouseworldpos)
     {
         base.OnDrag(mouseworldpos);
-        if (RoleData.Player.EquipItems.GetInventory.Contains(gameObject.GetActiveItemData())&&HandItem.Current.CurrentContainer !=this.GetInterface<IClickAble>().GetContainer())
+        if (RoleData.Player.EquipItems.GetInventory.Contains(gameObject.GetActiveItemData())&&HandItem.Current.CurrentContainer !=gameObject.GetInterface<IClickAble>().GetContainer())
         {
             LockColorSpriteRenderer.color=Color.black;
 

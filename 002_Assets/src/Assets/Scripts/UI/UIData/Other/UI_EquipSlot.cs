@@ -38,7 +38,7 @@ public class UI_EquipSlot : MonoBehaviour,IContainer<GameObject>,ISceneEnter
 
     public bool Contains(GameObject item)
     {
-        EquipRuleData equipRuleData = (item.GetActiveItemData().ItemData as ItemEquipment).EquipMentData.GetEquipMentRuleData(EquipAim.name,out var ishave,BodyPointType);
+        EquipMentRuleData equipRuleData = (item.GetActiveItemData().ItemData as ItemEquipment).EquipMentData.GetEquipMentRuleData(EquipAim.name,out var ishave,BodyPointType);
         Debug_M.Log("Contains ishave:" + ishave);
         if (TargetInventor.GetInventory.Contains(item.GetActiveItemData())&& !ishave)
         {
@@ -91,7 +91,7 @@ public class UI_EquipSlot : MonoBehaviour,IContainer<GameObject>,ISceneEnter
         Debug_M.Log($"Equipment移除6");
 
         var ui = UIItem.SpawnUI(
-            new GARMERO.UI.UIActiveData(title: itemData.ItemData.ItemName), itemData
+            new GARMERO.UI.UIActiveData(text: itemData.ItemData.ItemName), itemData
             , transform);
         ui.GetComponent<GARMERO.Item.DragSystem.IClickAble>().UpdateContainer(this);
         ui.transform.localScale = Vector3.one;
@@ -162,7 +162,7 @@ public class UI_EquipSlot : MonoBehaviour,IContainer<GameObject>,ISceneEnter
         if (itemData != null)
         {
             var ui = UIItem.SpawnUI(
-                new GARMERO.UI.UIActiveData(title: itemData.ItemData.ItemName), itemData
+                new GARMERO.UI.UIActiveData(text: itemData.ItemData.ItemName), itemData
                 , transform);
             ui.GetComponent<GARMERO.Item.DragSystem.IClickAble>().UpdateContainer(this);
             Equipment = ui;

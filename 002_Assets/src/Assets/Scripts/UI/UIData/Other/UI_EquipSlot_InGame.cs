@@ -108,7 +108,7 @@ public class UI_EquipSlot_InGame : MonoBehaviour, IContainer<GameObject>
 
 
         var ui = UIItem.SpawnUI(
-            new GARMERO.UI.UIActiveData(title: itemData.ItemData.ItemName), itemData
+            new GARMERO.UI.UIActiveData(text: itemData.ItemData.ItemName), itemData
             , transform);
         ui.GetComponent<GARMERO.Item.DragSystem.IClickAble>().UpdateContainer(this);
         ui.transform.localScale = Vector3.one;
@@ -136,7 +136,7 @@ public class UI_EquipSlot_InGame : MonoBehaviour, IContainer<GameObject>
         
         TargetInventor.GetInventory.AddItem(itemData); //物体放到他应在位置
         GARMERO.Item.ActiveEquipmentItemData t = itemData as GARMERO.Item.ActiveEquipmentItemData;
-        var equipment = itemData.ItemData.CreateLogicGo(activeData: t).ToolEquipment();
+        var equipment = itemData.ItemData.CreateLogicGo(activeItemData: t).ToolEquipment();
         if (!LogicSingleton<Logic_Player>.GO.ToolRole().EquipEquipment(equipment))
         {
             equipment.BackToPool();
@@ -194,7 +194,7 @@ public class UI_EquipSlot_InGame : MonoBehaviour, IContainer<GameObject>
         if (itemData != null)
         {
             var ui = UIItem.SpawnUI(
-                new GARMERO.UI.UIActiveData(title: itemData.ItemData.ItemName), itemData
+                new GARMERO.UI.UIActiveData(text: itemData.ItemData.ItemName), itemData
                 , transform);
             ui.GetComponent<GARMERO.Item.DragSystem.IClickAble>().UpdateContainer(this);
             Equipment = ui;
