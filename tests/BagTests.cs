@@ -1,0 +1,75 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+// J25, J26, J5: the storage page moves the new save's pea shooter into the bag, the pause panel's bag and equip slots
+// equip the player, its trash refuses an equipped item, and the peddler sells for coin into storage.
+public class BagTests
+{
+    const string Forms = "ImportantObjects/UI Form Instances/";
+    const string Pause = Forms + "Pause/";
+    static readonly string[] ToLevel1 =
+    {
+        "click " + Forms + "MenuMain/Root_Menu/Button_Challenge", "run 5",
+        "click " + Forms + "MenuMain/Root_ChallageModeMenu/Container/MenuLevelButton", "run 60"
+    };
+
+    static string Play(string save, params string[] lines)
+    {
+        var output = StartProcess.Run(save, lines);
+        Assert.DoesNotContain("[exception]", output);
+        return output;
+    }
+
+    // The pause panel over level 1 (paused before the level's title tip), with the five weapons in the bag.
+    static string Paused(params string[] lines) =>
+        Play(WeaponTests.SaveWithWeapons(), ToLevel1.Concat(new[] { "key down Escape", "run 2", "key up Escape", "run 10" }).Concat(lines).ToArray());
+
+    [Fact]
+    public void StorageToBagStartsLevel1HoldingThePeaShooter()
+    {
+        const string Menu = Forms + "MenuMain/Root_Storage/";
+        var output = Play(StartProcess.NewSaveFolder(), new[]
+        {
+            "click " + Forms + "MenuMain/Root_Menu/Button_Storage", "run 5",
+            "drag " + Menu + "Storage/Container/UIItem " + Menu + "Bag/ItemSlot", "look", "click " + Menu + "Confirm", "run 5"
+        }.Concat(ToLevel1).Concat(new[] { "run 140", "look" }).ToArray());
+        Assert.Contains("/" + Menu + "Bag/ItemSlot/UIItem/Content (960.00, 540.00, 0.00) sprite pea_shooter", output);
+        Assert.Contains("/Player/Spine/Body/Weapon/PeaShooterWeapon ", output);
+    }
+
+    [Fact]
+    public void DragFromTheBagToTheWeaponSlotEquipsIt()
+    {
+        var output = Paused("drag " + Pause + "Bag/ItemSlotInGame[2]/UIItem " + Pause + "Weapon", "look", "click " + Pause + "Confirm", "run 5", "look");
+        Assert.Contains("/" + Pause + "Weapon/UIItem/Content (960.00, 540.00, 0.00) sprite shot_gun", output);
+        Assert.Contains("/Player/Spine/Body/Weapon/ShotGunWeapon ", output);
+        Assert.DoesNotContain("/Player/Spine/Body/Weapon/PeaShooterWeapon ", output);
+    }
+
+    [Fact]
+    public void TrashRefusesTheEquippedWeaponWithATip()
+    {
+        var output = Paused("drag " + Pause + "Weapon/UIItem " + Pause + "Trash", "run 2", "look");
+        Assert.Contains("/" + Forms + "Tips/Content (960.00, 840.00, 0.00) text \"此物品正在装备\"", output);
+        Assert.Contains("/" + Pause + "Weapon/UIItem/Content (960.00, 540.00, 0.00) sprite pea_shooter", output);
+    }
+
+    [Fact]
+    public void PeddlerSellsForCoinIntoStorage()
+    {
+        var save = WeaponTests.SaveWithWeapons();
+        var manifest = Path.Combine(save, "GameSaveFiles", "SaveFilesPathManifest.json");
+        File.WriteAllText(manifest, File.ReadAllText(manifest).Replace("\"RoleData, Assembly-CSharp\",", "\"RoleData, Assembly-CSharp\",\"CoinData\":{\"_value\":100},"));
+        // walk left to the peddler at x = -6 (at the back, z = 2.5) and click him (the camera then shows x = -6, y = 1 at 809, 505)
+        var output = Play(save, ToLevel1.Concat(new[]
+        {
+            "run 140", "key down A", "run 90", "key up A", "run 30", "mouse 809 505", "run 1",
+            "button down left", "run 2", "button up left", "run 5", "look"
+        }).ToArray());
+        Assert.Contains("/Peddler/Dialog (-6.00, 2.40, 2.50) text \"谢谢惠顾\"", output);
+        var saved = File.ReadAllText(manifest);
+        Assert.Matches("\"CoinData\": \\{[^}]*\"_value\": 90", saved);
+        Assert.Matches("\"storages\": \\[[^\\]]*Resources/Items/ShotGun", saved);
+    }
+}
