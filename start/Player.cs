@@ -19,6 +19,10 @@ public static class Player
     public static GameEntryMono Boot(string assetsPath)
     {
         AssetLoader.LoadFolder(assetsPath);
+        // The project's layer collision matrix (its physics settings, not among the sources): ground items (layer 18)
+        // rest on the ground (layer 8) and nothing else bumps into them.
+        for (int layer = 0; layer < 32; layer++)
+            if (layer != 8) Physics.IgnoreLayerCollision(18, layer);
         foreach (var method in typeof(GameEntryMono).Assembly.GetTypes()
                      .SelectMany(t => t.GetMethods(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
                      .Where(m => m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute), false)))

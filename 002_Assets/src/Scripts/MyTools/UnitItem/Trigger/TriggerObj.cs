@@ -4,12 +4,13 @@ using UnityEngine;
 /// <summary>
 /// TriggerData 生成的触发器：身上一个 isTrigger 的碰撞体(2D 或 3D)和一个运动学刚体
 /// (Trigger 消息要求至少一方带刚体)。把物理的进入/离开消息转成回调，只报 AimLayerMask 里的层的物体。
+/// 预制体上自带的(如宝物)在序列化字段里填 TriggerData，Awake 时照它搭好。
 /// 物体的局部 +x 是它的朝向。
 /// </summary>
 [DisallowMultipleComponent]
 public class TriggerObj : MonoBehaviour, ITriggerObj
 {
-    private TriggerData _data;
+    [SerializeField] private TriggerData _data;
     private Collider _collider3D;
     private Collider2D _collider2D;
     private LayerMask _aimLayerMask;
@@ -25,6 +26,11 @@ public class TriggerObj : MonoBehaviour, ITriggerObj
     /// 是否正躺在对象池里
     /// </summary>
     public bool InPool { get; set; }
+
+    private void Awake()
+    {
+        if (_data != null) SetData(_data);
+    }
 
     public void SetData(ScriptableObject data)
     {

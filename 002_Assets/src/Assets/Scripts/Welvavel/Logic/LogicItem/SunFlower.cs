@@ -54,7 +54,7 @@ public class Logic_SunFlower : Logic_Flower
     {
         var go = SpawnedItem.CreateGroundItem(SpawnPos.position);
         go.GetComponent_C<Logic_BoomBase>(null).BeginBoom(gameObject);
-        go.GetInterface<ISortingOrder>().FreshLayer();
+        go.GetInterface<ISortingOrder>()?.FreshLayer();
 
     }
 
