@@ -4,36 +4,39 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// J18, J20, J21: zombies from typed input. Level 1, left of the start: a ZombieSpawnInRange at x = -8 (wakes when the
+// J18, J20, J21: zombies from typed input. Level 3, left of the start: a ZombieSpawnInRange at x = -8 (wakes when the
 // player is within 3) and a PlayerWalkInTrigger at x = -4 whose CharactorSpawner puts a jumping zombie at x = -14;
 // level 2: an arena at x = 13..39 (CameraLimmitArea, ZombieSpawnHuge with two wave points). Zombies see, hear and
 // chase the player, bite it (its hearts fall) and drop staggered suns on death.
 public class ZombieTests
 {
     const string Forms = "ImportantObjects/UI Form Instances/";
-    static readonly string[] EnterLevel1 =
+    static string[] Enter(int level) => new[]
     {
         "click " + Forms + "MenuMain/Root_Menu/Button_Challenge", "run 5",
-        "click " + Forms + "MenuMain/Root_ChallageModeMenu/Container/MenuLevelButton", "run 200"
+        "click " + Forms + "MenuMain/Root_ChallageModeMenu/Container/MenuLevelButton" + (level > 1 ? "[" + level + "]" : ""), "run 200"
     };
 
-    // A save whose bag holds the pea shooter (and the other weapons), as WeaponTests seeds it.
-    static string SaveWithWeapons()
+    // A save where levels 1 to 3 are open and, with weapons, the bag holds the pea shooter and the others (as WeaponTests seeds it).
+    static string Save(bool weapons)
     {
         var folder = StartProcess.NewSaveFolder();
         Directory.CreateDirectory(Path.Combine(folder, "GameSaveFiles"));
         var items = string.Join(",", new[] { "PeaShooter", "ShotGun", "Sniper", "Shovel", "ThrowingAxe" }.Select(n =>
             "{\"$type\":\"GARMERO.Item.ActiveEquipmentItemData, Assembly-CSharp\",\"savedItemData\":{\"guid\":\"Resources/Items/" + n +
             "\"},\"_bodyPoint\":\"RightWeaponPos\",\"_health\":1}"));
+        var player = weapons
+            ? "{\"key\":\"Player\",\"data\":{\"$type\":\"RoleData, Assembly-CSharp\",\"_bagitems\":{\"_inventoryCount\":8,\"_inventory\":{\"containerCount\":8,\"container\":[" + items + ",null,null,null]}}}},"
+            : "";
         File.WriteAllText(Path.Combine(folder, "GameSaveFiles", "SaveFilesPathManifest.json"),
-            "{\"$type\":\"GARMERO.Data.SaveDataContainer, Assembly-CSharp\",\"saveFiles\":[{\"key\":\"Player\",\"data\":{\"$type\":\"RoleData, Assembly-CSharp\"," +
-            "\"_bagitems\":{\"_inventoryCount\":8,\"_inventory\":{\"containerCount\":8,\"container\":[" + items + ",null,null,null]}}}}]}");
+            "{\"$type\":\"GARMERO.Data.SaveDataContainer, Assembly-CSharp\",\"saveFiles\":[" + player +
+            "{\"key\":\"GameLevelDataName\",\"data\":{\"$type\":\"GameLevelData, Assembly-CSharp\",\"_unlockSceneName\":[\"Level_1\",\"Level_2\",\"Level_3\"]}}]}");
         return folder;
     }
 
-    static string Play(string saves, params string[] lines)
+    static string Play(string saves, int level, params string[] lines)
     {
-        var output = StartProcess.Run(saves, EnterLevel1.Concat(lines).ToArray());
+        var output = StartProcess.Run(saves, Enter(level).Concat(lines).ToArray());
         Assert.DoesNotContain("[exception]", output);
         return output;
     }
@@ -51,7 +54,7 @@ public class ZombieTests
     [Fact]
     public void ZombiesSpawnNearThePlayerWalkToItAndBite()
     {
-        var looks = Looks(Play(StartProcess.NewSaveFolder(), "key down A", "run 120", "key up A", "run 150", "look", "run 420", "look"));
+        var looks = Looks(Play(Save(false), 3, "key down A", "run 120", "key up A", "run 150", "look", "run 420", "look"));
         var player = Positions(looks[0], "/Player")[0].x;
         Assert.Contains(Positions(looks[0], "/NormalZombie"), z => player - z.x > 8f); // spawned out of view, left
         Assert.True(Positions(looks[1], "/NormalZombie").Count(z => System.Math.Abs(z.x - player) < 1.5f) >= 2, looks[1]);
@@ -62,7 +65,7 @@ public class ZombieTests
     public void AJumpingZombieCatchesThePlayerThroughItsSkill()
     {
         var lines = new[] { "key down A", "run 90", "key up A" }.Concat(Enumerable.Repeat(new[] { "run 5", "look" }, 60).SelectMany(l => l)).ToArray();
-        var output = Play(StartProcess.NewSaveFolder(), lines);
+        var output = Play(Save(false), 3, lines);
         Assert.Contains("MasterAudio play 'zombie_jump'", output);
         var looks = Looks(output);
         var player = Positions(looks[0], "/Player")[0].x;
@@ -76,7 +79,7 @@ public class ZombieTests
     [Fact]
     public void KilledZombiesDropSunsOneAfterAnother()
     {
-        var looks = Looks(Play(SaveWithWeapons(), "mouse 300 500", "key down A", "run 120", "key up A", "run 200",
+        var looks = Looks(Play(Save(true), 3, "mouse 300 500", "key down A", "run 120", "key up A", "run 200",
             "button down left", "run 400", "button up left", "look"));
         var suns = Positions(looks[0], "/SunGround");
         Assert.True(suns.Length >= 3, looks[0]);
@@ -87,7 +90,7 @@ public class ZombieTests
     [Fact]
     public void TheArenaWallsHoldThePlayerUntilTheWaveIsCleared()
     {
-        var output = Play(SaveWithWeapons(), "key down D", "run 300", "key up D", "run 10", "click " + Forms + "GamePass/NextLevel", "run 200",
+        var output = Play(Save(true), 1, "key down D", "run 300", "key up D", "run 10", "click " + Forms + "GamePass/NextLevel", "run 200",
             "key down D", "run 330", "key up D", "run 60", "key down A", "run 200", "key up A", "look",
             "mouse 1500 500", "run 1", "button down left", "run 600", "button up left", "key down A", "run 300", "key up A", "look");
         var looks = Looks(output);
