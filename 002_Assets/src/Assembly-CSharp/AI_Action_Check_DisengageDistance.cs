@@ -20,7 +20,7 @@ public class AI_Action_Check_DisengageDistance : Action
             if (!gameObject.HasBuff(BuffType.Buff_TargetIsPlayerForever) && !gameObject.HasBuff(BuffType.Buff_TargetIsPlayer))
                 if (Vector3.Distance(transform.position, _iBattleInfo.GetTarget().transform.position) > DisengageDistance)
                 {
-                    _iBattleInfo.SetTarget();
+                    _iBattleInfo.SetTarget(null);
                 }
         return TaskStatus.Running;
     }

@@ -1,4 +1,4 @@
-using BelmeLix.Sound;
+using GARMERO.Sound;
 using UnityEngine;
 
 public static class ISoundManagerExtention {

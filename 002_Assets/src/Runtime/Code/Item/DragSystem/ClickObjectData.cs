@@ -1,3 +1,4 @@
+using GARMERO.GameProgress;
 using UnityEngine;
 
 namespace BelmeLix.Item.DragSystem

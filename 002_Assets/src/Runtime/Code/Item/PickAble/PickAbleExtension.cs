@@ -1,3 +1,4 @@
+using GARMERO;
 using UnityEngine;
 
 namespace BelmeLix.Item

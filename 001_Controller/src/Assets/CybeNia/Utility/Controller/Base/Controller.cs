@@ -28,7 +28,8 @@ public enum ControllerState
     Locked,
     None,
     Other,
-    HitStop
+    HitStop,
+    _3D
 }
 
 namespace GARMERO.Utility

@@ -1,3 +1,4 @@
+using GARMERO.GameProgress;
 using UnityEngine;
 
 [CreateAssetMenu(fileName = "BattleAttackRule", menuName = "GARMEROFrame/Battle/BattleAttackRule", order = 1)]
