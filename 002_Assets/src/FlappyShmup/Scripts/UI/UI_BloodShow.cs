@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using BelmeLix;
-using BelmeLix.UI;
+using GARMERO.Data;
+using GARMERO.UI;
 using UnityEngine;
 
 public class UI_BloodShow : UI_Logic,IUIBindData<IntegerVariable>

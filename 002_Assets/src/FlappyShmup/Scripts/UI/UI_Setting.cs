@@ -1,6 +1,6 @@
 using TMPro;
-using BelmeLix;
-using BelmeLix.UI;
+using GARMERO.Data;
+using GARMERO.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

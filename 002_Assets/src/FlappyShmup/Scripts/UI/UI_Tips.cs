@@ -1,6 +1,6 @@
 using System;
 using Cysharp.Threading.Tasks;
-using BelmeLix.UI;
+using GARMERO.UI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -110,7 +110,7 @@ public class UI_Tips_Mono : UI_Logic, IUIText, IUIColor, IUITime
         }
 
         await UniTask.CompletedTask;
-        UiManager.CloseUI("Tips");
+        UIManager.Instance.CloseUI("Tips");
     }
 
     private void FadeOver()

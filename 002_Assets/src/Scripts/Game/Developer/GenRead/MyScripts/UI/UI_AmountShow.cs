@@ -1,14 +1,14 @@
 using VContainer;
 using VContainer.Unity;
-using BelmeLix;
+using GARMERO.Data;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using BelmeLix.Item;
-using BelmeLix.UI;
+using GARMERO.Item;
+using GARMERO.UI;
 using Spine.Unity;
 
-public class UI_AmountShow : UI_Logic, BelmeLix.UI.IUISprite, IInterface, BelmeLix.UI.IUIText, BelmeLix.UI.IUIBindData<BelmeLix.IntegerVariable> {
+public class UI_AmountShow : UI_Logic, GARMERO.UI.IUISprite, IInterface, GARMERO.UI.IUIText, GARMERO.UI.IUIBindData<GARMERO.Data.IntegerVariable> {
 
     [SerializeField]
     Image image;
@@ -17,7 +17,7 @@ public class UI_AmountShow : UI_Logic, BelmeLix.UI.IUISprite, IInterface, BelmeL
     TMP_Text text;
     [SerializeField]
     Animator animator;
-    public BelmeLix.IntegerVariable IntegerVariable;
+    public GARMERO.Data.IntegerVariable IntegerVariable;
     public bool EnableShow = false;
     private void OnEnable() {
         if (EnableShow) {
@@ -56,7 +56,7 @@ public class UI_AmountShow : UI_Logic, BelmeLix.UI.IUISprite, IInterface, BelmeL
         this.text.text = text;
     }
 
-    public void BindData(BelmeLix.IntegerVariable data) {
+    public void BindData(GARMERO.Data.IntegerVariable data) {
         IntegerVariable = data;
     }
 
