@@ -30,17 +30,19 @@ public class AndroidTests
     };
 
     [Fact]
-    public void JoystickMovesAndTheJumpButtonJumps()
+    public void JoystickMovesAndTheButtonsJumpAndFire()
     {
-        var output = StartProcess.RunWithAssets(Phone.Value, StartProcess.NewSaveFolder(), System.Linq.Enumerable.ToArray(
+        var output = StartProcess.RunWithAssets(Phone.Value, WeaponTests.SaveWithWeapons(), System.Linq.Enumerable.ToArray(
             System.Linq.Enumerable.Concat(EnterLevel1, new[]
             {
                 "mouse 300 260", "run 1", "press " + Forms + "AndroidUI/JoystickLeft/Handle", "mouse 400 260", "run 60", "look",
-                "release", "run 5", "press " + Forms + "AndroidUI/Jump/Icon", "run 10", "look", "release"
+                "release", "run 5", "press " + Forms + "AndroidUI/Jump/Icon", "run 10", "look", "release",
+                "press " + Forms + "AndroidUI/Fire/Icon", "run 30", "release"
             })));
         var x = System.Text.RegularExpressions.Regex.Matches(output, @"^/Player \((-?[\d.]+), (-?[\d.]+),", System.Text.RegularExpressions.RegexOptions.Multiline);
         Assert.True(float.Parse(x[1].Groups[1].Value) > float.Parse(x[0].Groups[1].Value) + 3f, "the joystick walks right");
         Assert.True(float.Parse(x[2].Groups[2].Value) > 0.3f, "the jump button jumps");
+        Assert.Contains("MasterAudio play 'pea_shoot'", output);
     }
 
     [Fact]

@@ -35,10 +35,12 @@ public class LevelTests
     public void DeathShowsTheGameOverBoxWhoseRestartReloadsTheLevel()
     {
         var output = StartProcess.Run(StartProcess.NewSaveFolder(), Join(EnterLevel1, PassLevel1,
-            new[] { "key down A", "run 300", "key up A", "run 300", "look", "click " + Forms + "MessageBox/Buttons/UIButton", "run 200", "look" }));
+            new[] { "key down A", "run 300", "key up A", "run 300", "look", "run 60", "look", "click " + Forms + "MessageBox/Buttons/UIButton", "run 200", "look" }));
         var gameOver = output.IndexOf("text \"你的脑子被吃掉了！\"");
         Assert.True(gameOver > 0, output);
         Assert.Contains("text \"重新开始\"", output);
+        var player = System.Text.RegularExpressions.Regex.Matches(output, @"^/Player \(.*$", System.Text.RegularExpressions.RegexOptions.Multiline);
+        Assert.Equal(player[0].Value, player[1].Value); // the box pauses the game: the fallen player stays put
         Assert.True(output.IndexOf("load scene Level_2", gameOver) > gameOver, "restart reloads the level");
         Assert.DoesNotContain("[exception]", output);
     }
