@@ -5,7 +5,7 @@ using GARMERO.Item;
 using Spine.Unity;
 using UnityEngine;
 
-public class Sunflower:MonoBehaviour,GameProgress.ISceneEnter
+public class Sunflower:MonoBehaviour,GARMERO.GameProgress.ISceneEnter
 {
     public ItemData SpawnedItem;
     public Transform SpawnPos;
