@@ -37,7 +37,7 @@ public class UI_SelectRogueSkill : UI_Logic
             UIManager.Instance.CloseUI("RogueSkill");
         } );
         buttonSkills.Clear();
-        var infos = rogueData.GetRandomRogueDatas(count: 3);
+        var infos = rogueData.GetRandomRogueDatas(baseCardAmount: 3);
         for (int i = 0; i < infos.Count; i++)
         {
             var scalevalue = Mathf.Abs(3 - infos.Count) * 0.1f;
