@@ -57,7 +57,9 @@ public static class MyTools
         public static Quaternion RotateToDirection(Quaternion rotation, Vector3 direction)
         {
             var euler = rotation.eulerAngles;
-            euler.z = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
+            // the angle within the rotation's own x/y turn (a trigger turned round y to face left keeps facing left)
+            var local = Quaternion.Inverse(Quaternion.Euler(euler.x, euler.y, 0f)) * direction;
+            euler.z = Mathf.Atan2(local.y, local.x) * Mathf.Rad2Deg;
             return Quaternion.Euler(euler);
         }
     }
