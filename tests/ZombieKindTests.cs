@@ -5,9 +5,10 @@ using GARMERO.GameProgress;
 using UnityEngine;
 using Xunit;
 
-// J16, J19, J20: a slow buff on the player and its refresh, and the special zombie kinds that level 2 places beyond its
-// pass wall (Resources/Zombies/Kinds): the newspaper zombie's anger, the balloon zombie's fall, the giant's leap.
-// Each case runs in its own process through CombatTests' Main (`dotnet Tests.dll ZombieKindTests.CASE`), in level 1.
+// J16, J19, J20: a slow buff on the player and its refresh, and the special zombie kinds that level 3 places right of the
+// start (Resources/Zombies/Kinds): the newspaper zombie's anger, the balloon zombie's fall, the giant's leap.
+// Each case runs in its own process through CombatTests' Main (`dotnet Tests.dll ZombieKindTests.CASE`), in level 1
+// (the kinds' cases change to level 3).
 public class ZombieKindTests
 {
     [Fact]
@@ -22,8 +23,17 @@ public class ZombieKindTests
     [Fact]
     public void TheGiantLeapsUpAndComesDownOnItsTarget() => CombatTests.RunCase("ZombieKindTests." + nameof(GiantLeap));
 
-    static void EnterLevel2() => CombatTests.Play("key down D", "run 300", "key up D", "run 10",
-        "click ImportantObjects/UI Form Instances/GamePass/NextLevel", "run 200");
+    // Level 3, as the level menu would change to it (the case's process starts in level 1).
+    static void EnterLevel3()
+    {
+        GameEntry.LevelManager.ChangeScene((LevelData)AssetLoader.Get("Resources/Levels/Level_3"));
+        CombatTests.Play("run 200");
+        foreach (var zombie in Object.FindObjectsOfType<Logic_Zombie>().Select(z => z.gameObject)) // the cases alone move the kinds
+        {
+            zombie.GetComponent<UnitAiStateMachine>().Pause();
+            foreach (var movement in zombie.GetInterfaces<IMovement>()) movement.SetDirection(Vector3.zero);
+        }
+    }
 
     static GameObject Kind(string name) => Object.FindObjectsOfType<Logic_Zombie>().Select(z => z.gameObject).Single(z => z.name == name);
 
@@ -74,7 +84,7 @@ public class ZombieKindTests
 
     static void PaperAnger()
     {
-        EnterLevel2();
+        EnterLevel3();
         var zombie = Kind("PaperZombie");
         var walk = zombie.GetComponent<UnitWalkEnemy>();
         walk.SetDirection(Vector3.left);
@@ -100,10 +110,10 @@ public class ZombieKindTests
 
     static void BalloonFall()
     {
-        EnterLevel2();
+        EnterLevel3();
         var zombie = Kind("BallonZombie");
         CombatTests.Play("run 60");
-        Assert.Equal(3f, zombie.transform.position.y, 2); // flies
+        Assert.InRange(zombie.transform.position.y, 1f, 3.01f); // flies (from y = 3, toward the player it saw)
         var balloon = zombie.GetInterface<IArmorSlots>().GetAllItem().Single();
         CombatTests.Ready();
         Assert.Same(balloon, CombatTests.Shoot(zombie, 2.7f, new StringWriter()));
@@ -113,10 +123,11 @@ public class ZombieKindTests
 
     static void GiantLeap()
     {
-        EnterLevel2();
+        EnterLevel3();
         var giant = Kind("JurenZombie");
         var spot = new GameObject("LeapTarget"); // where an AI tree would aim it (the player, whom it would stand on)
         spot.transform.position = giant.transform.position + new Vector3(-6, 0, 0);
+        foreach (var other in Object.FindObjectsOfType<Logic_Zombie>().Where(z => z.gameObject != giant)) other.gameObject.SetActive(false); // it would land on their heads
         giant.GetInterface<IHaveTarget>().SetTarget(spot);
         giant.GetInterface<IPlayAnimation>().PlayAnimation("jumpup");
         CombatTests.Play("run 50");

@@ -18,7 +18,7 @@ public class ZombieTests
     };
 
     // A save where levels 1 to 3 are open and, with weapons, the bag holds the pea shooter and the others (as WeaponTests seeds it).
-    static string Save(bool weapons)
+    internal static string Save(bool weapons)
     {
         var folder = StartProcess.NewSaveFolder();
         Directory.CreateDirectory(Path.Combine(folder, "GameSaveFiles"));
@@ -34,7 +34,7 @@ public class ZombieTests
         return folder;
     }
 
-    static string Play(string saves, int level, params string[] lines)
+    internal static string Play(string saves, int level, params string[] lines)
     {
         var output = StartProcess.Run(saves, Enter(level).Concat(lines).ToArray());
         Assert.DoesNotContain("[exception]", output);
@@ -42,9 +42,9 @@ public class ZombieTests
     }
 
     // The looks of the output, each as its text.
-    static string[] Looks(string output) => Regex.Split(output, @"(?=^/GameEntryMono )", RegexOptions.Multiline).Skip(1).ToArray();
+    internal static string[] Looks(string output) => Regex.Split(output, @"(?=^/GameEntryMono )", RegexOptions.Multiline).Skip(1).ToArray();
 
-    static (float x, float y)[] Positions(string look, string path) =>
+    internal static (float x, float y)[] Positions(string look, string path) =>
         Regex.Matches(look, "^" + path + @"(?:\[\d+\])? \((-?[\d.]+), (-?[\d.]+), ", RegexOptions.Multiline)
             .Select(m => (float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture)))
             .ToArray();
