@@ -23,6 +23,18 @@ public static class Player
         // rest on the ground (layer 8) and nothing else bumps into them.
         for (int layer = 0; layer < 32; layer++)
             if (layer != 8) Physics.IgnoreLayerCollision(18, layer);
+        // In 2D, the ground pieces that GroundLayer25DManager lays per z band (layer 8) hold up what falls: equipment (10, 14)
+        // and dead things (19). Units (roles 9, 13, 17, 20) neither stand on them nor bump into what falls, nor do falling things
+        // bump into each other.
+        int[] roles = { 9, 13, 17, 20 }, pieces = { 10, 14, 19 };
+        foreach (int role in roles)
+        {
+            Physics2D.IgnoreLayerCollision(8, role);
+            foreach (int piece in pieces) Physics2D.IgnoreLayerCollision(piece, role);
+        }
+        foreach (int piece in pieces)
+        foreach (int other in pieces)
+            Physics2D.IgnoreLayerCollision(piece, other);
         foreach (var method in typeof(GameEntryMono).Assembly.GetTypes()
                      .SelectMany(t => t.GetMethods(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
                      .Where(m => m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute), false)))
