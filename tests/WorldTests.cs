@@ -1,0 +1,107 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// J30, J31: the 2.5D world and sound from typed input. Falling armor rests on the 2D ground that GroundLayer25DManager
+// lays for its z band; the shadow stays on the ground under a jump; a shot's sound, played at the settings' effect
+// volume, draws a zombie that never saw the player (level 3's walk-in trigger at x = 4 puts it 15 further right);
+// footsteps play while walking.
+public class WorldTests
+{
+    const string Forms = "ImportantObjects/UI Form Instances/";
+
+    static string[] Enter(int level) => new[]
+    {
+        "click " + Forms + "MenuMain/Root_Menu/Button_Challenge", "run 5",
+        "click " + Forms + "MenuMain/Root_ChallageModeMenu/Container/MenuLevelButton" + (level > 1 ? "[" + level + "]" : ""), "run 200"
+    };
+
+    // Levels 1 to 3 open, the bag holding the pea shooter and the other weapons (as ZombieTests seeds it).
+    static string Save()
+    {
+        var folder = StartProcess.NewSaveFolder();
+        Directory.CreateDirectory(Path.Combine(folder, "GameSaveFiles"));
+        var items = string.Join(",", new[] { "PeaShooter", "ShotGun", "Sniper", "Shovel", "ThrowingAxe" }.Select(n =>
+            "{\"$type\":\"GARMERO.Item.ActiveEquipmentItemData, Assembly-CSharp\",\"savedItemData\":{\"guid\":\"Resources/Items/" + n +
+            "\"},\"_bodyPoint\":\"RightWeaponPos\",\"_health\":1}"));
+        File.WriteAllText(Path.Combine(folder, "GameSaveFiles", "SaveFilesPathManifest.json"),
+            "{\"$type\":\"GARMERO.Data.SaveDataContainer, Assembly-CSharp\",\"saveFiles\":[" +
+            "{\"key\":\"Player\",\"data\":{\"$type\":\"RoleData, Assembly-CSharp\",\"_bagitems\":{\"_inventoryCount\":8,\"_inventory\":{\"containerCount\":8,\"container\":[" + items + ",null,null,null]}}}}," +
+            "{\"key\":\"GameLevelDataName\",\"data\":{\"$type\":\"GameLevelData, Assembly-CSharp\",\"_unlockSceneName\":[\"Level_1\",\"Level_2\",\"Level_3\"]}}]}");
+        return folder;
+    }
+
+    static string Play(string saves, int level, params string[] lines)
+    {
+        var output = StartProcess.Run(saves, Enter(level).Concat(lines).ToArray());
+        Assert.DoesNotContain("[exception]", output);
+        return output;
+    }
+
+    static string[] Looks(string output) => Regex.Split(output, @"(?=^/GameEntryMono )", RegexOptions.Multiline).Skip(1).ToArray();
+
+    static float[] At(string look, string path) =>
+        Regex.Matches(look, "^" + Regex.Escape(path) + @" \((-?[\d.]+), (-?[\d.]+), (-?[\d.]+)\)", RegexOptions.Multiline)
+            .Cast<Match>().Select(m => new[] { 1, 2, 3 }.Select(g => float.Parse(m.Groups[g].Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray())
+            .FirstOrDefault();
+
+    [Fact]
+    public void FallingArmorRestsOnTheGroundOfItsZBand()
+    {
+        // Jumping shots dent the target's iron hat, body shots kill it: the dented hat falls as a 2D body.
+        var lines = new[] { "mouse 1500 480", "button down left" }
+            .Concat(Enumerable.Repeat(new[] { "key down Space", "run 10", "key up Space" }.Concat(Enumerable.Repeat(new[] { "run 10", "look" }, 5).SelectMany(l => l)), 6)
+                .SelectMany(l => l)).ToArray();
+        var looks = Looks(Play(Save(), 1, lines));
+        var resting = looks.Select(l => (look: l, hat: At(l, "/LogicRoot/IronHat"))).FirstOrDefault(h => h.hat != null && h.hat[1] < 0.3f);
+        Assert.True(resting.hat != null, "the hat came down");
+        Assert.InRange(resting.hat[1], 0.24f, 0.26f);              // half its height above the ground's top (y = 0): it landed
+        var ground = Regex.Matches(resting.look, @"^/Ground:\d+ \((-?[\d.]+), (-?[\d.]+), (-?[\d.]+)\)", RegexOptions.Multiline).Cast<Match>().ToArray();
+        Assert.Single(ground);                                      // one 2D ground piece, laid for the hat's band
+        Assert.Equal(resting.hat[2].ToString("0.00"), ground[0].Groups[3].Value);
+    }
+
+    [Fact]
+    public void TheShadowStaysOnTheGroundUnderAJump()
+    {
+        var looks = Looks(Play(Save(), 1, "look", "key down Space", "run 12", "key up Space", "look"));
+        var player = At(looks[1], "/Player");
+        var shadow = At(looks[1], "/Player/Shadow");
+        Assert.True(player[1] > 0.5f, "in the air");
+        Assert.Equal(0f, shadow[1]);
+        Assert.Equal(player[0], shadow[0]);
+        Assert.Equal(At(looks[0], "/Player/Shadow")[1], shadow[1]);
+    }
+
+    [Fact]
+    public void AShotAtHalfEffectVolumeDrawsAZombieThatNeverSawThePlayer()
+    {
+        var saves = Save();
+        StartProcess.Run(saves, "click " + Forms + "MenuMain/Root_Menu/Button_Setting", "run 30",
+            "mouse 960 660", "run 1", "click " + Forms + "SettingMenu/Fx/Slider", "click " + Forms + "SettingMenu/Confirm", "run 30");
+        // A jump carries the player over the trigger at x = 4 without a footstep after the zombie appears at x = 19.
+        var across = new[] { "mouse 300 500", "key down D", "key down Space", "run 16", "key up D", "key up Space", "run 80", "look" };
+        var quiet = Looks(Play(saves, 3, across.Concat(new[] { "run 300", "look" }).ToArray()));
+        var shot = Play(saves, 3, across.Concat(new[] { "button down left", "run 10", "button up left", "run 300", "look" }).ToArray());
+        Assert.Matches(@"MasterAudio play 'pea_shoot' volume 0\.46\d", shot); // 0.935 at full effect volume
+        var looks = Looks(shot);
+        Assert.True(At(looks[0], "/NormalZombie")[0] > 18f, "spawned out of sight");
+        Assert.True(At(quiet[1], "/NormalZombie")[0] > 18f, "no sound, no chase");
+        Assert.InRange(At(looks[1], "/NormalZombie")[0] - At(looks[1], "/Player")[0], -1.5f, 1.5f); // heard the shot: at the player
+    }
+
+    [Fact]
+    public void FootstepsPlayWhileWalking()
+    {
+        // Each part of the output runs from one look to the next: standing, walking 1.5 s, slowing down, standing again.
+        var parts = Regex.Split(Play(Save(), 1, "run 60", "look", "key down A", "run 90", "key up A", "look", "run 60", "look", "run 60", "look"),
+            @"(?=^/GameEntryMono )", RegexOptions.Multiline);
+        Assert.DoesNotMatch("MasterAudio play 'foot_grass_", parts[0]);
+        var steps = Regex.Matches(parts[1], @"MasterAudio play 'foot_grass_[12]' volume ([\d.]+)");
+        Assert.InRange(steps.Count, 3, 8);
+        Assert.All(steps.Cast<Match>(), m => Assert.InRange(float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), 0.1f, 1f));
+        Assert.Contains("/Fx_foot_dust", parts[2]);
+        Assert.DoesNotMatch("MasterAudio play 'foot_grass_", parts[3]);
+    }
+}
