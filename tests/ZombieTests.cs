@@ -17,7 +17,7 @@ public class ZombieTests
         "click " + Forms + "MenuMain/Root_ChallageModeMenu/Container/MenuLevelButton" + (level > 1 ? "[" + level + "]" : ""), "run 200"
     };
 
-    // A save where levels 1 to 3 are open and, with weapons, the bag holds the pea shooter and the others (as WeaponTests seeds it).
+    // A save where levels 1 to 4 are open and, with weapons, the bag holds the pea shooter and the others (as WeaponTests seeds it).
     internal static string Save(bool weapons)
     {
         var folder = StartProcess.NewSaveFolder();
@@ -30,7 +30,7 @@ public class ZombieTests
             : "";
         File.WriteAllText(Path.Combine(folder, "GameSaveFiles", "SaveFilesPathManifest.json"),
             "{\"$type\":\"GARMERO.Data.SaveDataContainer, Assembly-CSharp\",\"saveFiles\":[" + player +
-            "{\"key\":\"GameLevelDataName\",\"data\":{\"$type\":\"GameLevelData, Assembly-CSharp\",\"_unlockSceneName\":[\"Level_1\",\"Level_2\",\"Level_3\"]}}]}");
+            "{\"key\":\"GameLevelDataName\",\"data\":{\"$type\":\"GameLevelData, Assembly-CSharp\",\"_unlockSceneName\":[\"Level_1\",\"Level_2\",\"Level_3\",\"Level_4\"]}}]}");
         return folder;
     }
 
