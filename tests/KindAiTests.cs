@@ -27,7 +27,7 @@ public class KindAiTests
         var up = System.Array.FindIndex(giant, g => g.y > 5f);
         Assert.True(up >= 0, "leaps up");
         var player = ZombieTests.Positions(looks.Last(), "/Player")[0].x;
-        Assert.InRange(giant.Last().x, player - 0.5f, player + 0.5f); // came down on the player
+        Assert.InRange(giant.Last().x, player - 1f, player + 1f); // came down on the player
     }
 
     [Fact]

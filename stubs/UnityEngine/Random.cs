@@ -1,9 +1,10 @@
-// Stand-in for UnityEngine.Random: one seedable generator for the game (InitState makes runs repeatable).
+// Stand-in for UnityEngine.Random: one seedable generator for the game, seeded the same at every start so that a run
+// on the same input repeats (InitState reseeds it).
 namespace UnityEngine
 {
     public static class Random
     {
-        private static System.Random _rng = new System.Random();
+        private static System.Random _rng = new System.Random(0);
 
         public static void InitState(int seed) => _rng = new System.Random(seed);
 

@@ -1,6 +1,7 @@
 using System;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
+using Welvavel;
 using GameKit.Dependencies.Utilities;
 using VContainer;
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using GARMERO.Combat;
 using GARMERO.GameProgress;
 using UnityEngine;
+using Welvavel;
 
 [CreateAssetMenu(fileName = "ZombieBodyData", menuName = "GameMain/Zombie/ZombieBodyData", order = 1)]
 public class ZombieBodyData : ScriptDataBase
