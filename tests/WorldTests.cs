@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 // J30, J31: the 2.5D world and sound from typed input. Falling armor rests on the 2D ground that GroundLayer25DManager
-// lays for its z band; the shadow stays on the ground under a jump; a shot's sound, played at the settings' effect
+// lays for its z band, and a body ignores the pieces of other bands (level 4's step); the shadow stays on the ground under a jump; a shot's sound, played at the settings' effect
 // volume, draws a zombie that never saw the player (level 4's walk-in trigger at x = 4 puts it 15 further right);
 // footsteps play while walking.
 public class WorldTests
@@ -79,5 +79,33 @@ public class WorldTests
         Assert.All(steps.Cast<Match>(), m => Assert.InRange(float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), 0.1f, 1f));
         Assert.Contains("/Fx_foot_dust", parts[2]);
         Assert.DoesNotMatch("MasterAudio play 'foot_grass_", parts[3]);
+    }
+
+    [Fact]
+    public void ZBandsKeepTheirOwnGround()
+    {
+        // Level 4, x = -7: an iron-hat zombie on a raised step (top y = 1, z = 2..3.5) and one on the floor at z = 0.
+        // A jump shot dents the front hat; on the step at z = 3, two jump shots bring the back hat down onto the step's piece;
+        // then down to z = 0, where a jump shot brings the front hat down within the 2 s the back hat and its piece stay.
+        string[] JumpShot(int frames) => new[] { "key down Space", "run " + frames, "button down left", "run 2", "button up left", "key up Space" };
+        var lines = new[] { "mouse 300 480" }.Concat(JumpShot(8)).Concat(new[] { "run 40", "key down W", "run 60", "key up W",
+                "key down A", "run 45", "key down Space", "run 30", "key up Space", "key up A", "run 30" })
+            .Concat(JumpShot(9)).Concat(new[] { "run 40" }).Concat(JumpShot(9)).Concat(new[] { "key down S", "run 50", "key up S" })
+            .Concat(JumpShot(8)).Concat(new[] { "run 60", "look" }).ToArray();
+        var look = Looks(Play(Save(), 4, lines)).Last();
+        float[][] All(string path) => Regex.Matches(look, "^" + Regex.Escape(path) + @"(?::\d+|\[\d+\])? \((-?[\d.]+), (-?[\d.]+), (-?[\d.]+)\)", RegexOptions.Multiline)
+            .Cast<Match>().Select(m => new[] { 1, 2, 3 }.Select(g => float.Parse(m.Groups[g].Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray())
+            .OrderBy(p => p[2]).ToArray();
+        var hats = All("/LogicRoot/IronHat");
+        var grounds = All("/Ground");
+        Assert.Equal(2, hats.Length);
+        Assert.Equal(2, grounds.Length);                             // one piece per band, both there at once
+        Assert.Equal(new[] { 0f, 2.75f }, hats.Select(h => h[2]));
+        Assert.Equal(hats.Select(h => h[2]), grounds.Select(g => g[2]));
+        Assert.InRange(hats[0][1], 0.24f, 0.26f);                    // the front hat on the floor's piece (top y = 0)
+        Assert.InRange(hats[1][1], 1.24f, 1.26f);                    // the back hat on the step's piece (top y = 1)
+        Assert.Equal(-0.1f, grounds[0][1], 2);
+        Assert.Equal(0.9f, grounds[1][1], 2);
+        Assert.InRange(hats[0][0] - grounds[1][0], -0.9f, 0.9f);    // the front hat lies under the step's piece (half widths 0.4 + 0.5)
     }
 }
