@@ -39,14 +39,14 @@ public class CombatTests
         }
     }
 
-    internal static void RunCase(string name)
+    internal static void RunCase(string name, string saveFolder = null)
     {
         var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Tests.dll") + "\" " + name)
         {
             RedirectStandardOutput = true,
             UseShellExecute = false
         };
-        info.Environment["GAME_DATA_PATH"] = StartProcess.NewSaveFolder();
+        info.Environment["GAME_DATA_PATH"] = saveFolder ?? StartProcess.NewSaveFolder();
         using var process = Process.Start(info);
         var output = process.StandardOutput.ReadToEnd();
         process.WaitForExit();

@@ -1,6 +1,3 @@
-using System;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using GARMERO.GameProgress;
@@ -75,19 +72,8 @@ public class RogueTests
     // The shot-damage card (opened as the debug key K opens it, until it is offered) raises the sniper's 5 to 6; the stage's
     // JianguoQiang wall-nut has its health raised by half for the stage level.
     [Fact]
-    public void TheShotDamageCardRaisesTheDamageDealt()
-    {
-        var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Tests.dll") + "\" RogueTests." + nameof(ShotDamageCard))
-        {
-            RedirectStandardOutput = true,
-            UseShellExecute = false
-        };
-        info.Environment["GAME_DATA_PATH"] = WeaponTests.SaveWithWeapons();
-        using var process = Process.Start(info);
-        var output = process.StandardOutput.ReadToEnd();
-        process.WaitForExit();
-        Assert.True(process.ExitCode == 0 && output.Contains("case passed"), output);
-    }
+    public void TheShotDamageCardRaisesTheDamageDealt() =>
+        CombatTests.RunCase("RogueTests." + nameof(ShotDamageCard), WeaponTests.SaveWithWeapons());
 
     static int ShotDrop(IHealth health)
     {

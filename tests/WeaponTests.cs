@@ -1,5 +1,4 @@
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -11,18 +10,7 @@ public class WeaponTests
     const string Forms = "ImportantObjects/UI Form Instances/";
 
     // A save whose RoleData bag holds the five weapons; Logic_Player equips the first one from the bag.
-    internal static string SaveWithWeapons()
-    {
-        var folder = StartProcess.NewSaveFolder();
-        Directory.CreateDirectory(Path.Combine(folder, "GameSaveFiles"));
-        var items = string.Join(",", new[] { "PeaShooter", "ShotGun", "Sniper", "Shovel", "ThrowingAxe" }.Select(n =>
-            "{\"$type\":\"GARMERO.Item.ActiveEquipmentItemData, Assembly-CSharp\",\"savedItemData\":{\"guid\":\"Resources/Items/" + n +
-            "\"},\"_bodyPoint\":\"RightWeaponPos\",\"_health\":1}"));
-        File.WriteAllText(Path.Combine(folder, "GameSaveFiles", "SaveFilesPathManifest.json"),
-            "{\"$type\":\"GARMERO.Data.SaveDataContainer, Assembly-CSharp\",\"saveFiles\":[{\"key\":\"Player\",\"data\":{\"$type\":\"RoleData, Assembly-CSharp\"," +
-            "\"_bagitems\":{\"_inventoryCount\":8,\"_inventory\":{\"containerCount\":8,\"container\":[" + items + ",null,null,null]}}}}]}");
-        return folder;
-    }
+    internal static string SaveWithWeapons() => ZombieTests.Save(true);
 
     static string Play(params string[] lines)
     {
