@@ -12,12 +12,12 @@
 //   Reload          R
 //   Bag             Tab
 //   Pick            E                     pick up what is nearby
-//   ItemClick       left mouse button (touch press)  click / drag items in the world
 //   ScreenPress     touch press
 //   ExChangeWeapon  1 / 2 previous / next weapon, 3 / 4 previous / next armor, Q next weapon
 //   UseFlower       F
 // UI: Navigate WASD / arrows, Submit Enter, Cancel Escape (pause), Point mouse position (aim), Click left button,
-//   ScrollWheel mouse wheel, MiddleClick / RightClick mouse buttons, TrackedDevice* XR controllers.
+//   ScrollWheel mouse wheel, MiddleClick / RightClick mouse buttons, TrackedDevice* XR controllers, ItemClick left
+//   button (touch press): click / drag items in the world and in the bag, so it stays on while the pause turns Daifu off.
 
 using System;
 using System.Collections;
@@ -47,7 +47,6 @@ public partial class @PlayerInputActions : IInputActionCollection2, IDisposable
                 {""name"": ""Reload"", ""type"": ""Button"", ""id"": ""61f05725-e829-507e-88c0-90b3883511a3"", ""expectedControlType"": ""Button""},
                 {""name"": ""Bag"", ""type"": ""Button"", ""id"": ""e2cad8d0-ba8a-510f-ad60-f0b528dab06e"", ""expectedControlType"": ""Button""},
                 {""name"": ""Pick"", ""type"": ""Button"", ""id"": ""e15b116d-9147-5b0e-82cd-de179da615cf"", ""expectedControlType"": ""Button""},
-                {""name"": ""ItemClick"", ""type"": ""Button"", ""id"": ""25bd660b-3258-5523-80e7-866a4d1e3a6f"", ""expectedControlType"": ""Button""},
                 {""name"": ""ScreenPress"", ""type"": ""Button"", ""id"": ""dca4d31b-c9ea-5627-abe4-5d8f5970e29d"", ""expectedControlType"": ""Button""},
                 {""name"": ""ExChangeWeapon"", ""type"": ""Value"", ""id"": ""10e9b40c-d598-58a4-9a35-f5d83c3fe234"", ""expectedControlType"": ""Vector2""},
                 {""name"": ""UseFlower"", ""type"": ""Button"", ""id"": ""db198f78-1690-573c-9789-57e173394943"", ""expectedControlType"": ""Button""}
@@ -71,8 +70,6 @@ public partial class @PlayerInputActions : IInputActionCollection2, IDisposable
                 {""id"": ""cc7006b1-65ff-59e8-b6fa-79ee2bd088d6"", ""path"": ""<Keyboard>/r"", ""groups"": ""Keyboard&Mouse"", ""action"": ""Reload""},
                 {""id"": ""f28781b0-426d-54ef-af74-053c255f79cc"", ""path"": ""<Keyboard>/tab"", ""groups"": ""Keyboard&Mouse"", ""action"": ""Bag""},
                 {""id"": ""f20a2624-a244-5ee6-a87f-09ee8f628f74"", ""path"": ""<Keyboard>/e"", ""groups"": ""Keyboard&Mouse"", ""action"": ""Pick""},
-                {""id"": ""2e8367e7-0422-54f0-8d5d-7ad2f2dbe79e"", ""path"": ""<Mouse>/leftButton"", ""groups"": ""Keyboard&Mouse"", ""action"": ""ItemClick""},
-                {""id"": ""4f6aad8f-5177-5357-a68f-a3dadb7c48d7"", ""path"": ""<Touchscreen>/press"", ""groups"": ""Touch"", ""action"": ""ItemClick""},
                 {""id"": ""e01f7f87-035e-51d6-89d4-fa5f77796392"", ""path"": ""<Touchscreen>/press"", ""groups"": ""Touch"", ""action"": ""ScreenPress""},
                 {""name"": ""NumberKeys"", ""id"": ""95da6a70-0955-57de-8d54-5de1c87c4304"", ""path"": ""2DVector(mode=1)"", ""action"": ""ExChangeWeapon"", ""isComposite"": true},
                 {""name"": ""left"", ""id"": ""c208d754-bbdf-51e3-bb8a-8012945fb05c"", ""path"": ""<Keyboard>/1"", ""groups"": ""Keyboard&Mouse"", ""action"": ""ExChangeWeapon"", ""isPartOfComposite"": true},
@@ -97,7 +94,8 @@ public partial class @PlayerInputActions : IInputActionCollection2, IDisposable
                 {""name"": ""MiddleClick"", ""type"": ""PassThrough"", ""id"": ""19f456e3-cde6-5bf4-babb-ecb527519436"", ""expectedControlType"": ""Button""},
                 {""name"": ""RightClick"", ""type"": ""PassThrough"", ""id"": ""d85af412-ff80-5b9e-9168-1a571ef3ab65"", ""expectedControlType"": ""Button""},
                 {""name"": ""TrackedDevicePosition"", ""type"": ""PassThrough"", ""id"": ""d93f3d0c-bb7f-5fe3-b815-60eb1ac4404c"", ""expectedControlType"": ""Vector3""},
-                {""name"": ""TrackedDeviceOrientation"", ""type"": ""PassThrough"", ""id"": ""a9b5d8f4-f86b-53cc-af03-8260c9d32304"", ""expectedControlType"": ""Quaternion""}
+                {""name"": ""TrackedDeviceOrientation"", ""type"": ""PassThrough"", ""id"": ""a9b5d8f4-f86b-53cc-af03-8260c9d32304"", ""expectedControlType"": ""Quaternion""},
+                {""name"": ""ItemClick"", ""type"": ""Button"", ""id"": ""25bd660b-3258-5523-80e7-866a4d1e3a6f"", ""expectedControlType"": ""Button""}
             ],
             ""bindings"": [
                 {""name"": ""WASD"", ""id"": ""30d76ff0-624c-50ea-a47b-33d9ff99c7a4"", ""path"": ""2DVector"", ""action"": ""Navigate"", ""isComposite"": true},
@@ -121,7 +119,9 @@ public partial class @PlayerInputActions : IInputActionCollection2, IDisposable
                 {""id"": ""c9c51c04-182d-5e73-bc0f-665a8e409e88"", ""path"": ""<Mouse>/middleButton"", ""groups"": ""Keyboard&Mouse"", ""action"": ""MiddleClick""},
                 {""id"": ""b65aa3de-6705-5795-b13e-6c9cc1d764de"", ""path"": ""<Mouse>/rightButton"", ""groups"": ""Keyboard&Mouse"", ""action"": ""RightClick""},
                 {""id"": ""b6557529-0aaf-5723-8541-341f623a67af"", ""path"": ""<XRController>/devicePosition"", ""groups"": ""XR"", ""action"": ""TrackedDevicePosition""},
-                {""id"": ""dad88af2-f2a3-5a92-b76b-d7802634f15e"", ""path"": ""<XRController>/deviceRotation"", ""groups"": ""XR"", ""action"": ""TrackedDeviceOrientation""}
+                {""id"": ""dad88af2-f2a3-5a92-b76b-d7802634f15e"", ""path"": ""<XRController>/deviceRotation"", ""groups"": ""XR"", ""action"": ""TrackedDeviceOrientation""},
+                {""id"": ""2e8367e7-0422-54f0-8d5d-7ad2f2dbe79e"", ""path"": ""<Mouse>/leftButton"", ""groups"": ""Keyboard&Mouse"", ""action"": ""ItemClick""},
+                {""id"": ""4f6aad8f-5177-5357-a68f-a3dadb7c48d7"", ""path"": ""<Touchscreen>/press"", ""groups"": ""Touch"", ""action"": ""ItemClick""}
             ]
         }
     ],
@@ -142,7 +142,6 @@ public partial class @PlayerInputActions : IInputActionCollection2, IDisposable
         m_Daifu_Reload = m_Daifu.FindAction("Reload", throwIfNotFound: true);
         m_Daifu_Bag = m_Daifu.FindAction("Bag", throwIfNotFound: true);
         m_Daifu_Pick = m_Daifu.FindAction("Pick", throwIfNotFound: true);
-        m_Daifu_ItemClick = m_Daifu.FindAction("ItemClick", throwIfNotFound: true);
         m_Daifu_ScreenPress = m_Daifu.FindAction("ScreenPress", throwIfNotFound: true);
         m_Daifu_ExChangeWeapon = m_Daifu.FindAction("ExChangeWeapon", throwIfNotFound: true);
         m_Daifu_UseFlower = m_Daifu.FindAction("UseFlower", throwIfNotFound: true);
@@ -158,6 +157,7 @@ public partial class @PlayerInputActions : IInputActionCollection2, IDisposable
         m_UI_RightClick = m_UI.FindAction("RightClick", throwIfNotFound: true);
         m_UI_TrackedDevicePosition = m_UI.FindAction("TrackedDevicePosition", throwIfNotFound: true);
         m_UI_TrackedDeviceOrientation = m_UI.FindAction("TrackedDeviceOrientation", throwIfNotFound: true);
+        m_UI_ItemClick = m_UI.FindAction("ItemClick", throwIfNotFound: true);
     }
 
     public void Dispose()
@@ -228,7 +228,6 @@ public partial class @PlayerInputActions : IInputActionCollection2, IDisposable
     private readonly InputAction m_Daifu_Reload;
     private readonly InputAction m_Daifu_Bag;
     private readonly InputAction m_Daifu_Pick;
-    private readonly InputAction m_Daifu_ItemClick;
     private readonly InputAction m_Daifu_ScreenPress;
     private readonly InputAction m_Daifu_ExChangeWeapon;
     private readonly InputAction m_Daifu_UseFlower;
@@ -251,7 +250,6 @@ public partial class @PlayerInputActions : IInputActionCollection2, IDisposable
         public InputAction @Reload => m_Wrapper.m_Daifu_Reload;
         public InputAction @Bag => m_Wrapper.m_Daifu_Bag;
         public InputAction @Pick => m_Wrapper.m_Daifu_Pick;
-        public InputAction @ItemClick => m_Wrapper.m_Daifu_ItemClick;
         public InputAction @ScreenPress => m_Wrapper.m_Daifu_ScreenPress;
         public InputAction @ExChangeWeapon => m_Wrapper.m_Daifu_ExChangeWeapon;
         public InputAction @UseFlower => m_Wrapper.m_Daifu_UseFlower;
@@ -310,9 +308,6 @@ public partial class @PlayerInputActions : IInputActionCollection2, IDisposable
             @Pick.started += instance.OnPick;
             @Pick.performed += instance.OnPick;
             @Pick.canceled += instance.OnPick;
-            @ItemClick.started += instance.OnItemClick;
-            @ItemClick.performed += instance.OnItemClick;
-            @ItemClick.canceled += instance.OnItemClick;
             @ScreenPress.started += instance.OnScreenPress;
             @ScreenPress.performed += instance.OnScreenPress;
             @ScreenPress.canceled += instance.OnScreenPress;
@@ -353,9 +348,6 @@ public partial class @PlayerInputActions : IInputActionCollection2, IDisposable
             @Pick.started -= instance.OnPick;
             @Pick.performed -= instance.OnPick;
             @Pick.canceled -= instance.OnPick;
-            @ItemClick.started -= instance.OnItemClick;
-            @ItemClick.performed -= instance.OnItemClick;
-            @ItemClick.canceled -= instance.OnItemClick;
             @ScreenPress.started -= instance.OnScreenPress;
             @ScreenPress.performed -= instance.OnScreenPress;
             @ScreenPress.canceled -= instance.OnScreenPress;
@@ -397,6 +389,7 @@ public partial class @PlayerInputActions : IInputActionCollection2, IDisposable
     private readonly InputAction m_UI_RightClick;
     private readonly InputAction m_UI_TrackedDevicePosition;
     private readonly InputAction m_UI_TrackedDeviceOrientation;
+    private readonly InputAction m_UI_ItemClick;
 
     public struct UIActions
     {
@@ -417,6 +410,7 @@ public partial class @PlayerInputActions : IInputActionCollection2, IDisposable
         public InputAction @RightClick => m_Wrapper.m_UI_RightClick;
         public InputAction @TrackedDevicePosition => m_Wrapper.m_UI_TrackedDevicePosition;
         public InputAction @TrackedDeviceOrientation => m_Wrapper.m_UI_TrackedDeviceOrientation;
+        public InputAction @ItemClick => m_Wrapper.m_UI_ItemClick;
 
         public InputActionMap Get()
         {
@@ -475,6 +469,9 @@ public partial class @PlayerInputActions : IInputActionCollection2, IDisposable
             @TrackedDeviceOrientation.started += instance.OnTrackedDeviceOrientation;
             @TrackedDeviceOrientation.performed += instance.OnTrackedDeviceOrientation;
             @TrackedDeviceOrientation.canceled += instance.OnTrackedDeviceOrientation;
+            @ItemClick.started += instance.OnItemClick;
+            @ItemClick.performed += instance.OnItemClick;
+            @ItemClick.canceled += instance.OnItemClick;
         }
 
         private void UnregisterCallbacks(IUIActions instance)
@@ -509,6 +506,9 @@ public partial class @PlayerInputActions : IInputActionCollection2, IDisposable
             @TrackedDeviceOrientation.started -= instance.OnTrackedDeviceOrientation;
             @TrackedDeviceOrientation.performed -= instance.OnTrackedDeviceOrientation;
             @TrackedDeviceOrientation.canceled -= instance.OnTrackedDeviceOrientation;
+            @ItemClick.started -= instance.OnItemClick;
+            @ItemClick.performed -= instance.OnItemClick;
+            @ItemClick.canceled -= instance.OnItemClick;
         }
 
         public void RemoveCallbacks(IUIActions instance)
@@ -539,7 +539,6 @@ public partial class @PlayerInputActions : IInputActionCollection2, IDisposable
         void OnReload(InputAction.CallbackContext context);
         void OnBag(InputAction.CallbackContext context);
         void OnPick(InputAction.CallbackContext context);
-        void OnItemClick(InputAction.CallbackContext context);
         void OnScreenPress(InputAction.CallbackContext context);
         void OnExChangeWeapon(InputAction.CallbackContext context);
         void OnUseFlower(InputAction.CallbackContext context);
@@ -557,5 +556,6 @@ public partial class @PlayerInputActions : IInputActionCollection2, IDisposable
         void OnRightClick(InputAction.CallbackContext context);
         void OnTrackedDevicePosition(InputAction.CallbackContext context);
         void OnTrackedDeviceOrientation(InputAction.CallbackContext context);
+        void OnItemClick(InputAction.CallbackContext context);
     }
 }

@@ -15,7 +15,7 @@ public enum ControllerState
     Hurting,
     Rushing = Hurting,
     JustStick,
-    Default,
+    Default = Open,
     Playing,
     JumpFly,
     Onground,
@@ -26,7 +26,7 @@ public enum ControllerState
     Fly,
     OnlyY,
     Locked,
-    None,
+    None = Open,
     Other,
     HitStop,
     _3D
