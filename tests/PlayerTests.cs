@@ -8,10 +8,13 @@ public class PlayerTests
 {
     const string Forms = "ImportantObjects/UI Form Instances/";
 
-    // Plays level 1 with these input lines; each `look` gives one (x, y) of the object at that path.
-    static (float x, float y)[] Positions(string path, params string[] lines)
+    // Plays level 1 (on a new save, or on the one given) with these input lines; each `look` gives one (x, y) of the
+    // object at that path.
+    static (float x, float y)[] Positions(string path, params string[] lines) => PositionsOn(StartProcess.NewSaveFolder(), path, lines);
+
+    static (float x, float y)[] PositionsOn(string save, string path, params string[] lines)
     {
-        var output = StartProcess.Run(StartProcess.NewSaveFolder(), new[]
+        var output = StartProcess.Run(save, new[]
         {
             "click " + Forms + "MenuMain/Root_Menu/Button_Challenge", "run 5",
             "click " + Forms + "MenuMain/Root_ChallageModeMenu/Container/MenuLevelButton", "run 200", "look"
@@ -39,7 +42,8 @@ public class PlayerTests
     [Fact]
     public void RushMovesOnItsArcAndWaitsForItsCooldown()
     {
-        var p = Positions("/Player",
+        // with a weapon in hand, which changes camp with the player
+        var p = PositionsOn(WeaponTests.SaveWithWeapons(), "/Player",
             "key down LeftShift", "run 10", "look", "key up LeftShift", "run 30", "look",
             "key down LeftShift", "run 10", "look", "key up LeftShift", "run 60",
             "key down LeftShift", "run 10", "look");
