@@ -2,8 +2,9 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// J25, J26, J5: the storage page moves the new save's pea shooter into the bag, the pause panel's bag and equip slots
-// equip the player, its trash refuses an equipped item, and the peddler sells for coin into storage.
+// J25, J26, J5, J27: the storage page moves the new save's pea shooter into the bag, the pause panel's bag and equip slots
+// equip the player, its trash refuses an equipped item with a tip (queued tips close in turn), and the peddler sells for
+// coin into storage.
 public class BagTests
 {
     const string Forms = "ImportantObjects/UI Form Instances/";
@@ -50,9 +51,12 @@ public class BagTests
     [Fact]
     public void TrashRefusesTheEquippedWeaponWithATip()
     {
-        var output = Paused("drag " + Pause + "Weapon/UIItem " + Pause + "Trash", "run 2", "look");
-        Assert.Contains("/" + Forms + "Tips/Content (960.00, 840.00, 0.00) text \"此物品正在装备\"", output);
-        Assert.Contains("/" + Pause + "Weapon/UIItem/Content (960.00, 540.00, 0.00) sprite pea_shooter", output);
+        var output = Paused("drag " + Pause + "Weapon/UIItem " + Pause + "Trash", "run 2", "look", "click " + Pause + "Confirm", "run 100", "look");
+        var looks = ZombieTests.Looks(output);
+        Assert.Contains("/" + Forms + "Tips/Content (960.00, 840.00, 0.00) text \"此物品正在装备\"", looks[0]);
+        Assert.Contains("/" + Pause + "Weapon/UIItem/Content (960.00, 540.00, 0.00) sprite pea_shooter", looks[0]);
+        // the tip closes after its time, and the level's title tip, queued behind it, shows
+        Assert.Contains("/" + Forms + "Tips/Content (960.00, 840.00, 0.00) text \"第一关 前院\"", looks[1]);
     }
 
     [Fact]

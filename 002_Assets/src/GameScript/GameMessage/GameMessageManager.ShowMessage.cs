@@ -13,7 +13,7 @@ namespace GARMERO.Frame
             switch (data)
             {
                 case NormalTips tips:
-                    MessageBox.ShowTips(new UIActiveData(null, tips.Message, uITimeData: new UITimeData(tips.Surtime, 0, 0)));
+                    MessageBox.ShowTips(new UIActiveData(null, tips.Message, uITimeData: new UITimeData(tips.Surtime, tips.Surtime, 0)));
                     break;
                 case VersionData version:
                     uiManager.OpenUI(UIType.GameMessage, new UIActiveData(other: new UIGameMessageData
