@@ -213,6 +213,8 @@ public static class Player
             else if (c is Toggle toggle) shows.Add("on " + toggle.isOn);
             else if (c is Image image && image.sprite != null) shows.Add("sprite " + image.sprite.name);
             else if (c is SpriteRenderer sr && sr.sprite != null) shows.Add("sprite " + sr.sprite.name);
+            else if (c is UnityEngine.Rendering.Volume volume && volume.profile.TryGet(out UnityEngine.Rendering.Universal.ColorAdjustments adjust))
+                shows.Add("saturation " + adjust.saturation.value);
         }
 
         output.WriteLine(path + " " + t.position + (shows.Count > 0 ? " " + string.Join(", ", shows) : ""));

@@ -42,6 +42,9 @@ public class LevelTests
         var player = System.Text.RegularExpressions.Regex.Matches(output, @"^/Player \(.*$", System.Text.RegularExpressions.RegexOptions.Multiline);
         Assert.Equal(player[0].Value, player[1].Value); // the box pauses the game: the fallen player stays put
         Assert.True(output.IndexOf("load scene Level_2", gameOver) > gameOver, "restart reloads the level");
+        var looks = ZombieTests.Looks(output); // the level's volume turns grey on death; the restarted level has its own
+        Assert.Contains("/Global Volume (0.00, 0.00, 0.00) saturation -100", looks[1]);
+        Assert.Contains("/Global Volume (0.00, 0.00, 0.00) saturation 0", looks[2]);
         Assert.DoesNotContain("[exception]", output);
     }
 }
