@@ -17,8 +17,12 @@ public class LevelTests
     public void PassWallLeadsToTheNextLevelWhichStaysUnlockedAfterARestart()
     {
         var saves = StartProcess.NewSaveFolder();
-        var firstMenu = StartProcess.Run(saves, "click " + Forms + "MenuMain/Root_Menu/Button_Challenge", "run 5", "look");
+        var firstMenu = StartProcess.Run(saves, "look", "click " + Forms + "MenuMain/Root_Menu/Button_Challenge", "run 5", "look");
         Assert.DoesNotContain("第二关 后院", firstMenu);
+        var menus = ZombieTests.Looks(firstMenu); // the challenge and storage pages show only when asked for
+        Assert.DoesNotContain("Root_ChallageModeMenu/Button_Back", menus[0]);
+        Assert.DoesNotContain("Root_Storage/Confirm", menus[0]);
+        Assert.Contains("Root_ChallageModeMenu/Button_Back", menus[1]);
 
         var played = StartProcess.Run(saves, Join(EnterLevel1, PassLevel1, new[] { "look" }));
         Assert.Contains("load scene Level_1", played);

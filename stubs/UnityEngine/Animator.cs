@@ -431,7 +431,11 @@ namespace UnityEngine
 
         private AnimatorStateInfo Info(Layer l, Playing p) => new AnimatorStateInfo(l.Data.name, p.State, p.Normalized, Multiplier(p.State));
 
-        private void Enter(Layer l, Playing p) => Call(l, p, (b, info) => b.OnStateEnter(this, info, l.Index));
+        private void Enter(Layer l, Playing p)
+        {
+            foreach (var pose in p.State.active) transform.Find(pose.Key)?.gameObject.SetActive(pose.Value);
+            Call(l, p, (b, info) => b.OnStateEnter(this, info, l.Index));
+        }
 
         private void Tick(Layer l, Playing p) => Call(l, p, (b, info) => b.OnStateUpdate(this, info, l.Index));
 

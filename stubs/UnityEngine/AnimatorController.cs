@@ -75,6 +75,8 @@ namespace UnityEngine
         public string speedParameter; // a float parameter that multiplies speed, when set
         public List<AnimatorStateTransition> transitions = new List<AnimatorStateTransition>();
         public List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
+        // The clip's constant m_IsActive curves: child path (under the animator's object) → active, set as the state is entered.
+        public Dictionary<string, bool> active = new Dictionary<string, bool>();
         public List<AnimationEvent> events = new List<AnimationEvent>(); // the clip's events, sent as messages to the animator's object
     }
 
