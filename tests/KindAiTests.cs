@@ -33,7 +33,8 @@ public class KindAiTests
     [Fact]
     public void AShovelSwingOnThePaperIsCancelledByTheArmor()
     {
-        var output = ZombieTests.Play(ZombieTests.Save(true), 3, Shovel.Concat(new[] { "key down D", "run 90", "key up D", "run 40", "look",
+        // the first swing comes while the paper zombie stands at the player and the pole zombie is still out of reach
+        var output = ZombieTests.Play(ZombieTests.Save(true), 3, Shovel.Concat(new[] { "key down D", "run 90", "key up D", "run 20", "look",
             "button down right", "run 20", "button up right", "run 30", "look", "button down right", "run 20", "button up right", "run 30" }).ToArray());
         var looks = ZombieTests.Looks(output);
         Assert.Contains("/PaperZombie/Body/Paper/Newspaper ", looks[0]);
