@@ -215,6 +215,7 @@ public static class Player
             else if (c is SpriteRenderer sr && sr.sprite != null) shows.Add("sprite " + sr.sprite.name);
             else if (c is UnityEngine.Rendering.Volume volume && volume.profile.TryGet(out UnityEngine.Rendering.Universal.ColorAdjustments adjust))
                 shows.Add("saturation " + adjust.saturation.value);
+            else if (c is Camera camera && camera.orthographic) shows.Add("size " + camera.orthographicSize.ToString("F2"));
         }
 
         output.WriteLine(path + " " + t.position + (shows.Count > 0 ? " " + string.Join(", ", shows) : ""));

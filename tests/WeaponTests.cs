@@ -12,9 +12,11 @@ public class WeaponTests
     // A save whose RoleData bag holds the five weapons; Logic_Player equips the first one from the bag.
     internal static string SaveWithWeapons() => ZombieTests.Save(true);
 
-    static string Play(params string[] lines)
+    static string Play(params string[] lines) => PlayOn(SaveWithWeapons(), lines);
+
+    static string PlayOn(string save, params string[] lines)
     {
-        var output = StartProcess.Run(SaveWithWeapons(), new[]
+        var output = StartProcess.Run(save, new[]
         {
             "click " + Forms + "MenuMain/Root_Menu/Button_Challenge", "run 5",
             "click " + Forms + "MenuMain/Root_ChallageModeMenu/Container/MenuLevelButton", "run 200", "mouse 1500 540"
@@ -51,6 +53,21 @@ public class WeaponTests
         var weapons = Regex.Matches(output, @"^/Player/Spine/Body/Weapon/(\w+) ", RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
         Assert.Equal(new[] { "PeaShooterWeapon", "ShotGunWeapon", "ShovelWeapon" }, weapons);
         Assert.Contains("MasterAudio play 'shovel_swing'", output);
+    }
+
+    // J29: with the sniper first in the bag, the player takes it as the level starts (the camera is there before it), and
+    // the view opens at the base size 4 and widens toward 4 + 3.
+    [Fact]
+    public void TheSniperFirstInTheBagWidensTheViewFromItsBase()
+    {
+        var save = SaveWithWeapons();
+        var manifest = System.IO.Path.Combine(save, "GameSaveFiles", "SaveFilesPathManifest.json");
+        System.IO.File.WriteAllText(manifest, System.IO.File.ReadAllText(manifest).Replace("Items/PeaShooter", "Items/First")
+            .Replace("Items/Sniper", "Items/PeaShooter").Replace("Items/First", "Items/Sniper"));
+        var size = Regex.Matches(PlayOn(save, "look", "run 600", "look"), @"^/Camera \(.*\) size ([\d.]+)$", RegexOptions.Multiline)
+            .Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToArray();
+        Assert.InRange(size[0], 4f, 5f);
+        Assert.InRange(size[1], size[0] + 1f, 7f);
     }
 
     [Fact]
