@@ -5,7 +5,7 @@ using UnityEngine;
 public class Debug_M : ScriptDataBase
 {
     private static Debug_M _instance;
-    public readonly bool isOpenDebug;
+    public bool isOpenDebug;
 
     public static Debug_M Instance
     {

@@ -8,7 +8,7 @@ using UnityEngine;
 )]
 public class SlowMoveBuff : BuffData
 {
-    public readonly float SlowSpeed = 0.2f;
+    public float SlowSpeed = 0.2f;
 
     protected override void OnBuffBegin(HolderData holderData)
     {

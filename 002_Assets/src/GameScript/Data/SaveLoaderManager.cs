@@ -17,9 +17,9 @@ namespace GARMERO.Data
         public static SaveLoaderManager Instance;
         [Inject] private LifetimeScope _lifetimeScope;
         Dictionary<string, ScriptDataBase> _soDataTables;
-        public readonly GameData GameData;
+        public GameData GameData;
         SaveDataContainer _saveDataContainer;
-        public readonly SavePathData SavePathData;
+        public SavePathData SavePathData;
         public LoadMode LoadMode;
         
         private ScriptDataBase[] allSo;

@@ -8,13 +8,13 @@ using UnityEngine;
 )]
 public class ItemPeddler : ItemData
 {
-    public readonly ItemData[] SellThings;
+    public ItemData[] SellThings;
 
-    public readonly Sprite[] ManShows;
+    public Sprite[] ManShows;
 
-    public readonly float Premium; //物品降价
+    public float Premium; //物品降价
 
-    public readonly string[] ShopSuccussDialog;
+    public string[] ShopSuccussDialog;
 
-    public readonly string[] NotEnoughMoneyDialog;
+    public string[] NotEnoughMoneyDialog;
 }

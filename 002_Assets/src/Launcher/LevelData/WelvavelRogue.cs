@@ -25,7 +25,7 @@ public class WelvavelRogue : WelvavelLevel
         }
     }
     int aliveEnemy = 0;
-    public readonly string[] SceneNames;
+    public string[] SceneNames;
 
     public bool IsBegin;
 

@@ -4,7 +4,7 @@ using UnityEngine;
 [CreateAssetMenu(fileName = "ItemWeapon", menuName = "GARMEROFrame/Item/ItemWeapon", order = 1)]
 public class ItemWeapon:ItemEquipment
 {
-    public readonly UnitWeaponData WeaponData;
+    public UnitWeaponData WeaponData;
     public override void OnLogicInit(GameObject willspawnLogic)
     {
         base.OnLogicInit(willspawnLogic);

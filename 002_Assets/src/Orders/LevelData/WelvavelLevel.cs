@@ -15,9 +15,9 @@ public class WelvavelLevel : Level
 {
     public readonly string Target = "到达终点";
     public GroundLayerData GroundLayerData; //地面层数据
-    public readonly Vector2 WalkZRange;
+    public Vector2 WalkZRange;
 
-    public readonly Vector3 PlayerSpawnPos;
+    public Vector3 PlayerSpawnPos;
 
     UIData_MessageBoxUI _messageBoxShowData;
 

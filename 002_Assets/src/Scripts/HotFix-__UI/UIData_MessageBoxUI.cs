@@ -11,7 +11,7 @@ public class UIData_MessageBoxUI:UIData
     /// </summary>
     public readonly bool AutoClose;
 
-    public readonly float ShowTime = 0.1f;
+    public float ShowTime = 0.1f;
 
     public readonly Color FontColor= Color.white;
 }

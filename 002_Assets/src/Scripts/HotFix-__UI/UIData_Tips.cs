@@ -8,9 +8,9 @@ public class UIData_Tips : UIData
     /// <summary>
     /// 相对中心的偏移
     /// </summary>
-    public readonly     Vector2 AnchorPos  =Vector2.zero;
+    public Vector2 AnchorPos  =Vector2.zero;
 
-    public readonly float ShowTime = 1;
+    public float ShowTime = 1;
 
     public readonly Color FontColor= Color.white;
 
@@ -21,5 +21,5 @@ public class UIData_Tips : UIData
     /// <summary>
     /// 关闭过度时间
     /// </summary>
-    public readonly float CloseFadeTime = 0.3f;
+    public float CloseFadeTime = 0.3f;
 }

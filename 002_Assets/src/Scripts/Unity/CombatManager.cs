@@ -31,7 +31,7 @@ namespace GARMERO.Combat
         public readonly float StrenthScale = 100;
 
         [SerializeField]
-        private readonly CampData[] gameCampDatas;
+        private CampData[] gameCampDatas;
 
         private Dictionary<CampType, CampData> _gameCampDatasDic;
 
@@ -40,7 +40,7 @@ namespace GARMERO.Combat
         private Dictionary<GameObject, AttackedData> _attackerCdDic;
 
         public readonly float DefaultWoundCD = 0.5f;
-        public readonly RayData JudgeArmorRay;
+        public RayData JudgeArmorRay;
         private NativeArray<CampType> _campTypes;
 
         public static LayerMask GetGroundLayerMask()

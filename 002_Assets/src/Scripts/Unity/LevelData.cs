@@ -7,7 +7,7 @@ namespace GARMERO.GameProgress
     public abstract class LevelData : ScriptDataBase , ILoadSceneProgress, ILoadScene
     {
         public SceneType sceneType;
-        public readonly string levelName;
+        public string levelName;
 
         public LevelData nextLevel;
 

@@ -9,8 +9,8 @@ public class LogicCameraData : GARMERO.GameProgress.ScriptDataBase
     public Vector3  CameraSpawnEuler; //相机生成点的欧拉角
     public Vector3  RangeCenter; //相机判断范围中心的偏移
     public Vector3  RangeSize;  //相机判断范围的大小
-    public readonly float  OrthoSize = 4; //相机基础值
-    public readonly float  MaxAppendOrthoSize = 3; //相机最大值
+    public float  OrthoSize = 4; //相机基础值
+    public float  MaxAppendOrthoSize = 3; //相机最大值
     public readonly float  FocosSpeed = 0.1f; //相机聚焦速度
     public readonly float  MaxShakeDistance = 20f; //相机抖动
 }

@@ -31,21 +31,21 @@ public class UIManager : ManagerBase<UIManager>, IUIManager, IUIManager<UIActive
 {
     [Inject] LevelManager _levelManager;
     [Inject] private InputManager _inputManager;
-    public readonly UIData_MessageBoxUI DefaultMessageBox;
-    public readonly UIData_Tips DefaultTips;
-    public readonly UIData_PauseUI DefaultPause;
-    public readonly UIData_AndroidUI AndroidUI;
-    public readonly UIData SunData;
-    public readonly UIData CoinData;
-    public readonly UIData_BloodShow BloodShow;
-    public readonly UIData ControllInfo;
-    public readonly UIData GameMessage;
-    public readonly UIData AnimButton;
-    public readonly UIData UIData_SelectRogue;
-    public readonly UIData GamePass;
-    public readonly UIData ExpBar;
-    public readonly UIData RoguePause;
-    public readonly UIData RogueComplete;
+    public UIData_MessageBoxUI DefaultMessageBox;
+    public UIData_Tips DefaultTips;
+    public UIData_PauseUI DefaultPause;
+    public UIData_AndroidUI AndroidUI;
+    public UIData SunData;
+    public UIData CoinData;
+    public UIData_BloodShow BloodShow;
+    public UIData ControllInfo;
+    public UIData GameMessage;
+    public UIData AnimButton;
+    public UIData UIData_SelectRogue;
+    public UIData GamePass;
+    public UIData ExpBar;
+    public UIData RoguePause;
+    public UIData RogueComplete;
     [Inject] private GameEntry _gameEntry;
     [Inject] private LogicManager _logicManager; 
 

@@ -21,5 +21,5 @@ public class GroundLayerData : ScriptDataBase
     public string RightWall; //右
     public string Ground;
 
-    public readonly Vector2 WalkZRange;
+    public Vector2 WalkZRange;
 }

@@ -6,10 +6,10 @@ using UnityEngine;
 [CreateAssetMenu(fileName = "LayoutData", menuName = "GARMEROFrame/UI/LayoutData", order = 1)]
 public class LayoutData : ScriptDataBase
 {
-    public readonly LayoutType LayoutType;
+    public LayoutType LayoutType;
     
-    public readonly ControlDataContainer _defaultLayout;
-    public readonly ControlDataContainer _centerLayer;
+    public ControlDataContainer _defaultLayout;
+    public ControlDataContainer _centerLayer;
 
 
     /// <summary>

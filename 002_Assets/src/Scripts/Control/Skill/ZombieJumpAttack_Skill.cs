@@ -11,9 +11,9 @@ public class ZombieJumpAttack_Skill:SkillData
     public BuffData BuffData;
     public float CatchDistance=0.8f;
 
-    public readonly float JumpHeight = 2f;
+    public float JumpHeight = 2f;
     
-    public readonly string CatchAnimation;
+    public string CatchAnimation;
 
     public override async UniTask UseSkill(CancellationToken cancellationToken,HolderData holderData)
     {

@@ -6,7 +6,7 @@ public class Item_NormalZombie : ItemZombie
 {
     public UnitMoveData[] MoveDatas;
     public UnitAiStateMachineData[] AiStateMachine;
-    public readonly GARMERO.Item.ItemData[] DropItem;
+    public GARMERO.Item.ItemData[] DropItem;
     public override void OnLogicShow(GameObject willspawnLogic)
     {
         base.OnLogicShow(willspawnLogic);

@@ -4,13 +4,13 @@ using UnityEngine;
 [CreateAssetMenu(fileName = "UnitMoveData", menuName = "GameMain/EntityData/UnitPlayerWalk/UnitMoveData", order = 1)]
 public class UnitMoveData : ScriptDataBase
 {
-    public readonly string Name;
+    public string Name;
 
 
     /// <summary>
     /// 重力加速度，控制角色下落的速度
     /// </summary>
-    public readonly float Gravity = 20f;
+    public float Gravity = 20f;
 
     /// <summary>
     /// 地面检测半径，用于检测角色是否在地面上
@@ -20,22 +20,22 @@ public class UnitMoveData : ScriptDataBase
     /// <summary>
     /// 角色最大移动速度，控制角色的移动极限
     /// </summary>
-    public readonly float MaxMoveSpeed = 3;
+    public float MaxMoveSpeed = 3;
 
     /// <summary>
     /// 角色身体半径，用于碰撞检测
     /// </summary>
-    public readonly float BodyRadius = 0.3f;
+    public float BodyRadius = 0.3f;
 
     /// <summary>
     /// 角色身体高度，用于碰撞检测和站立高度
     /// </summary>
-    public readonly float BodyHeight = 2.46f;
+    public float BodyHeight = 2.46f;
 
-    public readonly Vector3 Offset = Vector3.zero;
+    public Vector3 Offset = Vector3.zero;
     
-    public readonly float JumpSpeed = 7f;
+    public float JumpSpeed = 7f;
 
-    public readonly RayData JugdeGround;
-    public readonly RayData FindGroundRay;
+    public RayData JugdeGround;
+    public RayData FindGroundRay;
 }

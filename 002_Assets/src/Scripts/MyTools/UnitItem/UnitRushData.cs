@@ -10,12 +10,12 @@ public class UnitRushData : ScriptDataBase
     /// 例如设置为0.4表示冲刺时地形高度变化不能超过胶囊体高度的40%
     /// </summary>
     [Range(0f, 1f)]
-    public readonly float RushMaxHeightNormalized = 0.4f;
+    public float RushMaxHeightNormalized = 0.4f;
 
     /// <summary>
     /// 冲刺持续时间（秒），控制冲刺的持续时间
     /// </summary>
-    public readonly float RushTime ;
+    public float RushTime ;
     /// <summary>
     /// 冲刺动画名称，用于播放冲刺时的动画效果
     /// </summary>
@@ -34,10 +34,10 @@ public class UnitRushData : ScriptDataBase
     /// <summary>
     /// 冲刺阵营类型，控制冲刺可以影响的阵营目标（如只影响敌方、友方或全部）
     /// </summary>
-    public readonly CampType RushCampType;
+    public CampType RushCampType;
     
     /// <summary>
     /// 冲刺高度（单位），控制冲刺时的垂直移动高度
     /// </summary>
-    public readonly float RushHight ;
+    public float RushHight ;
 }

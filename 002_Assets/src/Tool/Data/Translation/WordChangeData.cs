@@ -9,7 +9,7 @@ public class WordChangeData : ToolBase
 {
     private static WordChangeData instance;
 
-    [SerializeField] private readonly Dictionary<string, string> WordChange;
+    [SerializeField] private Dictionary<string, string> WordChange;
 
     static public string GetString(string key)
     {

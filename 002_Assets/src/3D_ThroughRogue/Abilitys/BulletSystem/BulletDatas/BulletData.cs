@@ -6,7 +6,7 @@ public abstract class BulletData : GARMERO.Item.ItemData
 {
     public  BulletImpactRuleData BulletImpactRuleData; //子弹撞击规则
     public SoundDataNormal ShootSound;
-    public readonly float WoundCd;
+    public float WoundCd;
     public virtual GameObject CreateBullet(Vector3 postion)
     {
         var bullet = ManagerBase<BulletManager>.Instance.CreateBullet(this, postion);

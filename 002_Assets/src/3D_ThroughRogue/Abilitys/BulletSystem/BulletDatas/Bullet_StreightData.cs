@@ -9,7 +9,7 @@ public class Bullet_StreightData : BulletData
     public float Speed;
     public float Duration;
     //射线模拟射击
-    public readonly RayData ShootAim;
+    public RayData ShootAim;
     public readonly bool IsPenetrate; //是否受到表皮穿透的影响
     public float RandomDisapper = 0.6f; //随机消失概率
     public readonly float ShooterForce = 3f; //射击者受到的力量

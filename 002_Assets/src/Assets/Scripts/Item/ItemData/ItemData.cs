@@ -10,18 +10,18 @@ namespace GARMERO.Item
     [CreateAssetMenu(fileName = "ItemData", menuName = "GARMEROFrame/Item/ItemData", order = 1)]
     public class ItemData : ScriptDataBase
     {
-        public readonly string ItemName = "阳光手套";
-        public readonly ItemType ItemType;
-        public readonly Sprite ItemSprite;
-        public readonly GameObject GroundItemPrefab;
-        public readonly GameObject LogicPrefab;
-        public readonly GameObject UIPrefab;
-        public readonly string Information = "可以收集阳光";
-        public readonly int SunAmount =1;
-        public readonly int CoinAmount =1;
-        public readonly int AddSlotAmount =1;
+        public string ItemName = "阳光手套";
+        public ItemType ItemType;
+        public Sprite ItemSprite;
+        public GameObject GroundItemPrefab;
+        public GameObject LogicPrefab;
+        public GameObject UIPrefab;
+        public string Information = "可以收集阳光";
+        public int SunAmount =1;
+        public int CoinAmount =1;
+        public int AddSlotAmount =1;
         [SerializeField]  private readonly Vector2Int SellPrice;
-        [Range(0,1f)] public readonly float DropProbility=1;
+        [Range(0,1f)] public float DropProbility=1;
         private bool IsDroped()
         {
             return ItemType.HasFlag(ItemType.Droped);

@@ -6,17 +6,17 @@ using UnityEngine;
     order = 0)]
 public class ZombieSpawnWaveData : ScriptDataBase
 {
-    public readonly bool IsRogue;
+    public bool IsRogue;
 
     public SpawnZombieData[] WillSpawnZombieDatas;
-    public readonly SpawnRogueZombieData[] WillSpawnRogueZombieDatas;
+    public SpawnRogueZombieData[] WillSpawnRogueZombieDatas;
     
     public float SpawnDuration;
     public float Interval;
 
     public int MaxAliveAmount;
 
-    public readonly int MaxSpawnCount = 10;
+    public int MaxSpawnCount = 10;
 
     public ItemEquipment[] ItemEquipments;
 

@@ -7,7 +7,7 @@ using VContainer;
 public class FactoryManager : ManagerBase<FactoryManager>,IFactory
 {
     //产品配置列表
-    [SerializeField] private readonly ScriptDataBase[] Products;
+    [SerializeField] private ScriptDataBase[] Products;
 
     public T Create<T>() where T : class, IProduct
     {

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public abstract class ProductSo<T>:ScriptDataBase where T:ScriptDataBase
 {
-    [SerializeField] private readonly ScriptDataBase[] ItemDatas;
+    [SerializeField] private ScriptDataBase[] ItemDatas;
     private Dictionary<int, ScriptDataBase> alldatas;
     public T Create(int id)
     {

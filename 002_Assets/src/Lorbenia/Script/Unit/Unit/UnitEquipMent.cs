@@ -10,18 +10,18 @@ using VContainer;
 public struct EquipMentRuleData
 
 {
-    public readonly GameObject PrefabName;
-    public readonly bool IsUseDefault;
-    public readonly Vector3 OffsetPos;
+    public GameObject PrefabName;
+    public bool IsUseDefault;
+    public Vector3 OffsetPos;
     public readonly Vector3 OffsetElur;
-    public readonly Vector3 OffsetScale;
-    public readonly BodyPointType EquipPoint;
+    public Vector3 OffsetScale;
+    public BodyPointType EquipPoint;
     public readonly Utility.WearSkinData EquiperSkin;
-    public readonly bool IsShow;
+    public bool IsShow;
     public readonly int EquipLayer;
-    public readonly ColliderType ColliderType;
-    public readonly Vector3 Offset;
-    public readonly Vector3 BoxColliderSize;
+    public ColliderType ColliderType;
+    public Vector3 Offset;
+    public Vector3 BoxColliderSize;
     public readonly float Radius;
     public RuntimeAnimatorController RuntimeAnimatorController;
 
@@ -54,15 +54,15 @@ public class UnitEquipMent_D : ScriptDataBase
 
     public readonly SoundData EquipSound;
 
-    public readonly int MaxHealth;
+    public int MaxHealth;
 
     public readonly float Surtime = 2;
 
-    public readonly Vector3 UnEquipScale;
+    public Vector3 UnEquipScale;
 
-    public readonly EquipMentRuleData DefaultRuleData;
+    public EquipMentRuleData DefaultRuleData;
 
-    public readonly EquipMentRuleData[] EquipMentRuleData;
+    public EquipMentRuleData[] EquipMentRuleData;
 
 
     public BodyPointType GetDefaultBodyPoint()

@@ -7,7 +7,7 @@ using UnityEngine;
 [CreateAssetMenu(fileName = "AnimationData", menuName = "GARMEROFrame/EntityData/Animation/AnimationData", order = 1)]
 public class AnimationData : ScriptDataBase
 {
-    [SerializeField] private readonly Dictionary<string, SavedAnimation> animationData = new Dictionary<string, SavedAnimation>();
+    [SerializeField] private Dictionary<string, SavedAnimation> animationData = new Dictionary<string, SavedAnimation>();
 
     public SavedAnimation GetAnimation(string commondName)
     {
@@ -23,8 +23,8 @@ public class AnimationData : ScriptDataBase
         return SavedAnimation.Empty();
     }
 
-    public readonly RuntimeAnimatorController DefaultRuntimeAnimatorController;
-    public readonly string IdleAnimiation = "idle";
+    public RuntimeAnimatorController DefaultRuntimeAnimatorController;
+    public string IdleAnimiation = "idle";
 
     public SavedAnimation NeedAdd;
 

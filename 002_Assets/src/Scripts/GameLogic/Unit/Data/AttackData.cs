@@ -40,18 +40,18 @@ public abstract class AttackData : ScriptDataBase, IAttackAble
 
 public abstract class AttackData<T> : AttackData where T : ScriptDataBase
 {
-    public readonly string AttackAnimation = "toattack";
-    public readonly string CancleAttackAnimation = "noattack";
+    public string AttackAnimation = "toattack";
+    public string CancleAttackAnimation = "noattack";
     public readonly CameraShakeData ShakeCameraData;
     public readonly FxData[] BeginAttackFx;
-    public readonly SoundData[] BeginAttackSounds;
-    public readonly SpawnFxPosType SpawnFxPosType;
-    public readonly BodyPointType AimPoint;
-    public readonly BodyPointType AttackPoint;
-    public readonly BodyPointType HoldPoint;
-    public readonly float AttackDistance;
-    public readonly float AttackBeginDistance;
-    public readonly float AttackCD;
+    public SoundData[] BeginAttackSounds;
+    public SpawnFxPosType SpawnFxPosType;
+    public BodyPointType AimPoint;
+    public BodyPointType AttackPoint;
+    public BodyPointType HoldPoint;
+    public float AttackDistance;
+    public float AttackBeginDistance;
+    public float AttackCD;
     public T SelfData;
     protected GameObject holder;
     protected GameObject weapon;

@@ -3,8 +3,8 @@ using UnityEngine;
 
 public struct SavedAnimation
 {
-    public readonly string AnimationName;
-    public readonly int Layer;
+    public string AnimationName;
+    public int Layer;
     public float? normalized;
     public readonly BoolAnimation[] Bools;
     public readonly string[] OtherAnimation;

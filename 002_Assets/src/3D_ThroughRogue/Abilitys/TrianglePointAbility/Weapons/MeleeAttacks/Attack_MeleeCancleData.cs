@@ -7,12 +7,12 @@ using UnityEngine;
 public class Attack_MeleeCancleData : AttackData<Attack_MeleeCancleData>, IMeleeAttack
 {
     #region 需要序列化的数据
-    public readonly TriggerData MeleeTriggerData; //近战攻击 2DTrigger数据
-    public readonly float Force; //击退的力量
-    public readonly BulletImpactRuleData BulletImpactRuleData; //子弹撞击规则数据
-    public readonly bool HitArmorBack; //是否碰到铠甲反弹攻击
-    public readonly string CancleAnimation; //碰到铠甲后播放的取消攻击动画
-    public readonly int Damage; //伤害
+    public TriggerData MeleeTriggerData; //近战攻击 2DTrigger数据
+    public float Force; //击退的力量
+    public BulletImpactRuleData BulletImpactRuleData; //子弹撞击规则数据
+    public bool HitArmorBack; //是否碰到铠甲反弹攻击
+    public string CancleAnimation; //碰到铠甲后播放的取消攻击动画
+    public int Damage; //伤害
     public readonly float WoundCD = 0.5f;
     #endregion
 

@@ -8,23 +8,23 @@ using GARMERO;
     order = 1)]
 public class Attack_ThrowWeaponData : AttackData<Attack_ThrowWeaponData>, IChargeShootAble
 {
-    public readonly float FlyTime = 4; //飞行时间
-    public readonly float FlySpeed = 20; //速度
-    public readonly float Gravity = 9; //重力
-    public readonly float MaxFallSpeed = 300; //重力最大下落速度
-    public readonly TriggerData AttackTrigger; //攻击Trigger
-    public readonly TriggerData AttackTriggerFindGround3D;
+    public float FlyTime = 4; //飞行时间
+    public float FlySpeed = 20; //速度
+    public float Gravity = 9; //重力
+    public float MaxFallSpeed = 300; //重力最大下落速度
+    public TriggerData AttackTrigger; //攻击Trigger
+    public TriggerData AttackTriggerFindGround3D;
     public readonly string GroundTriggerPointName = "GroundTriggerPoint";
     public readonly string AttackTriggerPointName = "AttackTriggerPoint";
 
-    public readonly float Strenth; //每一击的伤害
-    public readonly float MaxChargeSpeed = 2f; //最大放大倍数
-    public readonly bool IsThrough = true;
+    public float Strenth; //每一击的伤害
+    public float MaxChargeSpeed = 2f; //最大放大倍数
+    public bool IsThrough = true;
     [Range(0,1)]
-    public readonly float ThroughProbilty = 1;
-    public readonly float HitReduceSpeed = 0.1f; //击中物体后增加下落速度
-    public readonly BulletImpactRuleData BulletImpactRuleData; //子弹撞击规则数据
-    public readonly int Damage; //伤害
+    public float ThroughProbilty = 1;
+    public float HitReduceSpeed = 0.1f; //击中物体后增加下落速度
+    public BulletImpactRuleData BulletImpactRuleData; //子弹撞击规则数据
+    public int Damage; //伤害
     private bool _isCancle; //是不是方向攻击触底了
     private GameObject _preAttacker;
     private float _verticalSpeed;

@@ -17,12 +17,12 @@ public class WelvavelRogueData : ScriptDataBase
   private int _levelUpNeedExp;
   private float _beginPlayTime;
 
-  public readonly int LevelUpMaxNeedExp;
-  public readonly AnimationCurve LevelUpNeedExperienceCurve;
-  public readonly int MaxPlayerLevel;
-  public readonly int MaxStageLevel;
-  public readonly int MaxStageCompleteLevel;
-  public readonly int BeginStageLevel;
+  public int LevelUpMaxNeedExp;
+  public AnimationCurve LevelUpNeedExperienceCurve;
+  public int MaxPlayerLevel;
+  public int MaxStageLevel;
+  public int MaxStageCompleteLevel;
+  public int BeginStageLevel;
   public static int CurrentPlayerLevel;
   public static float CurrentPlayerLevelNormalized => CurrentPlayerLevel <= 0
     ? 0

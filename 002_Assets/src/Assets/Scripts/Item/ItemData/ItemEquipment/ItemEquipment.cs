@@ -7,7 +7,7 @@ namespace GARMERO.Item
     /// </summary>
     public abstract class ItemEquipment: ItemData
     {
-        public readonly UnitEquipMent_D EquipMentData;
+        public UnitEquipMent_D EquipMentData;
         public override void OnLogicInit(GameObject willspawnLogic)
         {
             base.OnLogicInit(willspawnLogic);

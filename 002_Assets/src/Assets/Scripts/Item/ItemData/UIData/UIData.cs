@@ -6,11 +6,11 @@ namespace GARMERO.Item
 {
     public abstract class UIData:ItemData
     { 
-        public readonly bool PauseGame;
-        public readonly Vector2 AnchorPos;
+        public bool PauseGame;
+        public Vector2 AnchorPos;
         public readonly Vector2 Size;
         private UIActiveData? _uiActiveDataStaging;
-        public readonly SceneType Canshow;
+        public SceneType Canshow;
         /// <summary>
         /// 直接生成UI
         /// </summary>

@@ -5,10 +5,10 @@ using UnityEngine;
 [CreateAssetMenu(fileName = "Attack_ShotGunShootData", menuName = "GameMain/Weapon/Attack/Attack_ShotGunShootData", order = 1)]
 public class Attack_ShotGunShootData : AttackData<Attack_ShotGunShootData>, IShootAble
 {
-    public readonly BulletData BulletData; //子弹数据
-    public readonly int BulletCount = 1; //每次射击的子弹数
-    public readonly float SpreadAngle; //散射角度
-    public readonly int MagazineSize = 6; //弹夹容量
+    public BulletData BulletData; //子弹数据
+    public int BulletCount = 1; //每次射击的子弹数
+    public float SpreadAngle; //散射角度
+    public int MagazineSize = 6; //弹夹容量
     public readonly float AddSpeed; //子弹附加速度
 
     public override AttackData InitAttack(GameObject weapon, GameObject holder)

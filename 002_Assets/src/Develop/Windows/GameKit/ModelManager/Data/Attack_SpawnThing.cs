@@ -7,10 +7,10 @@ using VContainer;
 [CreateAssetMenu(fileName = "Attack_SpawnThing", menuName = "GameMain/Weapon/Attack/Attack_SpawnThing", order = 1)]
 public class Attack_SpawnThing : AttackData<Attack_SpawnThing>, IFlowerSkill
 {
-    public readonly LogicSpawner.SpawnType SpawnType;
-    public readonly ItemData SpawnThing;
-    public readonly ItemData CostSun;
-    public readonly int CostAmount = 1;
+    public LogicSpawner.SpawnType SpawnType;
+    public ItemData SpawnThing;
+    public ItemData CostSun;
+    public int CostAmount = 1;
 
     [Inject]
     WelvavelRogueData _welvavelRogueData;

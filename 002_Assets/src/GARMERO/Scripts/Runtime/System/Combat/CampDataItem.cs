@@ -31,13 +31,13 @@ namespace GARMERO.Combat
 
     public struct CampTageData
     {
-        public readonly int Layer;
+        public int Layer;
     }
 
     public struct CampData
     {
-        public readonly CampType AimCampType;
-        public readonly CampType CanAttackCampType;
+        public CampType AimCampType;
+        public CampType CanAttackCampType;
         public Dictionary<CampTag, CampTageData> CampTagDatas;
     }
 }

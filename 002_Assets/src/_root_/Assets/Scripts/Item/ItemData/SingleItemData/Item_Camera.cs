@@ -5,8 +5,8 @@ namespace GARMERO.Item
     [CreateAssetMenu(fileName = "Item_Camera", menuName = "GARMEROFrame/Entity/Item_Camera", order = 1)]
     public class Item_Camera :  SingleItemData
     {
-        public readonly LogicCameraData CameraData;
-        public readonly UnitCameraFollow_D UnitCameraFollow_D;
+        public LogicCameraData CameraData;
+        public UnitCameraFollow_D UnitCameraFollow_D;
         public override void OnLogicShow(GameObject willspawnLogic)
         {
             base.OnLogicShow(willspawnLogic);
