@@ -65,10 +65,10 @@ public class BagTests
         var save = WeaponTests.SaveWithWeapons();
         var manifest = Path.Combine(save, "GameSaveFiles", "SaveFilesPathManifest.json");
         File.WriteAllText(manifest, File.ReadAllText(manifest).Replace("\"RoleData, Assembly-CSharp\",", "\"RoleData, Assembly-CSharp\",\"CoinData\":{\"_value\":100},"));
-        // walk left to the peddler at x = -6 (at the back, z = 2.5) and click him (the camera then shows x = -6, y = 1 at 809, 505)
+        // walk left to the peddler at x = -6 (at the back, z = 2.5) and click him (the camera then shows x = -6, y = 1 at 671, 472)
         var output = Play(save, ToLevel1.Concat(new[]
         {
-            "run 140", "key down A", "run 90", "key up A", "run 30", "mouse 809 505", "run 1",
+            "run 140", "key down A", "run 90", "key up A", "run 30", "mouse 671 472", "run 1",
             "button down left", "run 2", "button up left", "run 5", "look"
         }).ToArray());
         Assert.Contains("/Peddler/Dialog (-6.00, 2.40, 2.50) text \"谢谢惠顾\"", output);
