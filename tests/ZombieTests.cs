@@ -96,6 +96,7 @@ public class ZombieTests
         var looks = Looks(output);
         Assert.Contains("/Level_2_Prefab/Arena/LeftWall ", looks[0]);
         Assert.InRange(Positions(looks[0], "/Player")[0].x, 17f, 33f); // held inside
+        Assert.All(Positions(looks[0], "/NormalZombie"), z => Assert.InRange(z.x, 17f, 33f)); // with the wave, both points inside
         Assert.Equal(2, Regex.Matches(output, "MasterAudio play 'zombie_die'").Count);
         Assert.DoesNotContain("/Level_2_Prefab/Arena/LeftWall ", looks[1]);
         Assert.True(Positions(looks[1], "/Player")[0].x < 12f, "released after the wave");
