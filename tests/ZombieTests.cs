@@ -4,10 +4,10 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// J18, J20, J21: zombies from typed input. Level 3, left of the start: a ZombieSpawnInRange at x = -8 (wakes when the
+// J18, J20, J21, J24: zombies from typed input. Level 3, left of the start: a ZombieSpawnInRange at x = -8 (wakes when the
 // player is within 3) and a PlayerWalkInTrigger at x = -4 whose CharactorSpawner puts a jumping zombie at x = -14;
 // level 2: an arena at x = 13..39 (CameraLimmitArea, ZombieSpawnHuge with two wave points). Zombies see, hear and
-// chase the player, bite it (its hearts fall) and drop staggered suns on death.
+// chase the player, bite it (its hearts fall) and drop staggered suns on death, which fly to a player with SunHand.
 public class ZombieTests
 {
     const string Forms = "ImportantObjects/UI Form Instances/";
@@ -17,8 +17,9 @@ public class ZombieTests
         "click " + Forms + "MenuMain/Root_ChallageModeMenu/Container/MenuLevelButton" + (level > 1 ? "[" + level + "]" : ""), "run 200"
     };
 
-    // A save where levels 1 to 4 are open and, with weapons, the bag holds the pea shooter and the others (as WeaponTests seeds it).
-    internal static string Save(bool weapons)
+    // A save where levels 1 to 4 are open and, with weapons, the bag holds the pea shooter and the others (as WeaponTests seeds it)
+    // and the player has these skills (SunHand 2).
+    internal static string Save(bool weapons, int skill = 0)
     {
         var folder = StartProcess.NewSaveFolder();
         Directory.CreateDirectory(Path.Combine(folder, "GameSaveFiles"));
@@ -26,7 +27,7 @@ public class ZombieTests
             "{\"$type\":\"GARMERO.Item.ActiveEquipmentItemData, Assembly-CSharp\",\"savedItemData\":{\"guid\":\"Resources/Items/" + n +
             "\"},\"_bodyPoint\":\"RightWeaponPos\",\"_health\":1}"));
         var player = weapons
-            ? "{\"key\":\"Player\",\"data\":{\"$type\":\"RoleData, Assembly-CSharp\",\"_bagitems\":{\"_inventoryCount\":8,\"_inventory\":{\"containerCount\":8,\"container\":[" + items + ",null,null,null]}}}},"
+            ? "{\"key\":\"Player\",\"data\":{\"$type\":\"RoleData, Assembly-CSharp\",\"skill\":" + skill + ",\"_bagitems\":{\"_inventoryCount\":8,\"_inventory\":{\"containerCount\":8,\"container\":[" + items + ",null,null,null]}}}},"
             : "";
         File.WriteAllText(Path.Combine(folder, "GameSaveFiles", "SaveFilesPathManifest.json"),
             "{\"$type\":\"GARMERO.Data.SaveDataContainer, Assembly-CSharp\",\"saveFiles\":[" + player +
@@ -90,7 +91,7 @@ public class ZombieTests
     [Fact]
     public void TheArenaWallsHoldThePlayerUntilTheWaveIsCleared()
     {
-        var output = Play(Save(true), 1, "key down D", "run 300", "key up D", "run 10", "click " + Forms + "GamePass/NextLevel", "run 200",
+        var output = Play(Save(true, 2), 1, "key down D", "run 300", "key up D", "run 10", "click " + Forms + "GamePass/NextLevel", "run 200",
             "key down D", "run 330", "key up D", "run 60", "key down A", "run 200", "key up A", "look",
             "mouse 1500 500", "run 1", "button down left", "run 600", "button up left", "key down A", "run 300", "key up A", "look");
         var looks = Looks(output);
@@ -100,5 +101,7 @@ public class ZombieTests
         Assert.Equal(2, Regex.Matches(output, "MasterAudio play 'zombie_die'").Count);
         Assert.DoesNotContain("/Level_2_Prefab/Arena/LeftWall ", looks[1]);
         Assert.True(Positions(looks[1], "/Player")[0].x < 12f, "released after the wave");
+        int Sun(string look) => int.Parse(Regex.Match(look, @"/SunShow/Amount \(.*\) text ""(\d+)""").Groups[1].Value);
+        Assert.Equal(150, Sun(looks[1]) - Sun(looks[0])); // the two zombies' six suns flew to the SunHand, 25 each
     }
 }
