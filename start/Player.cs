@@ -207,6 +207,7 @@ public static class Player
         var shows = new System.Collections.Generic.List<string>();
         foreach (var c in t.GetComponents<Component>())
         {
+            if (c is Behaviour { enabled: false } || c is Renderer { enabled: false }) continue; // switched off: not shown
             if (c is Text text) shows.Add("text \"" + text.text + "\"");
             else if (c is TMP_Text tmp) shows.Add("text \"" + tmp.text + "\"");
             else if (c is Slider slider) shows.Add("value " + slider.value);

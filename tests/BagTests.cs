@@ -72,6 +72,7 @@ public class BagTests
             "button down left", "run 2", "button up left", "run 5", "look"
         }).ToArray());
         Assert.Contains("/Peddler/Dialog (-6.00, 2.40, 2.50) text \"谢谢惠顾\"", output);
+        Assert.DoesNotContain("text \"$10\"", output); // the sold goods' price is off the stall
         var saved = File.ReadAllText(manifest);
         Assert.Matches("\"CoinData\": \\{[^}]*\"_value\": 90", saved);
         Assert.Matches("\"storages\": \\[[^\\]]*Resources/Items/ShotGun", saved);
