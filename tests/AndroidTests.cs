@@ -9,19 +9,7 @@ public class AndroidTests
 
     static readonly System.Lazy<string> Phone = new System.Lazy<string>(PhoneAssets);
 
-    static string PhoneAssets()
-    {
-        var folder = Path.Combine(Path.GetTempPath(), "welvavel-phone-" + System.Guid.NewGuid().ToString("N"));
-        foreach (var file in Directory.GetFiles(Player.FindAssets(), "*", SearchOption.AllDirectories))
-        {
-            var target = Path.Combine(folder, Path.GetRelativePath(Player.FindAssets(), file));
-            Directory.CreateDirectory(Path.GetDirectoryName(target));
-            File.Copy(file, target);
-        }
-        var entry = Path.Combine(folder, "GameEntry.json");
-        File.WriteAllText(entry, File.ReadAllText(entry).Replace("\"EditorMode\": true", "\"EditorMode\": false"));
-        return folder;
-    }
+    static string PhoneAssets() => StartProcess.AssetsWith("GameEntry.json", "\"EditorMode\": true", "\"EditorMode\": false");
 
     static readonly string[] EnterLevel1 =
     {

@@ -29,5 +29,20 @@ public static class StartProcess
         return output;
     }
 
+    // A copy of the assets folder with one file's text changed, as another build carries other settings.
+    public static string AssetsWith(string file, string from, string to)
+    {
+        var folder = Path.Combine(Path.GetTempPath(), "welvavel-assets-" + Guid.NewGuid().ToString("N"));
+        foreach (var asset in Directory.GetFiles(Player.FindAssets(), "*", SearchOption.AllDirectories))
+        {
+            var target = Path.Combine(folder, Path.GetRelativePath(Player.FindAssets(), asset));
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(asset, target);
+        }
+        var changed = Path.Combine(folder, file);
+        File.WriteAllText(changed, File.ReadAllText(changed).Replace(from, to));
+        return folder;
+    }
+
     public static string NewSaveFolder() => Path.Combine(Path.GetTempPath(), "welvavel-test-" + Guid.NewGuid().ToString("N"));
 }

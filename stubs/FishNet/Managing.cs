@@ -124,6 +124,13 @@ namespace FishNet.Managing.Client
             LoopbackTransport.Enqueue(() =>
             {
                 if (_state != LocalConnectionState.Starting || _networkManager == null) return;
+                if (!(address == "localhost" || System.Net.IPAddress.TryParse(address, out var ip) && System.Net.IPAddress.IsLoopback(ip)))
+                {
+                    // Only this machine's loopback server answers: elsewhere the connection fails, as to an unreachable server.
+                    Debug.Log("FishNet loopback: no server at " + address + ":" + port);
+                    SetState(LocalConnectionState.Stopped);
+                    return;
+                }
                 Debug.Log("FishNet loopback: client connected (" + address + ":" + port + ")");
                 _networkManager.ServerManager.ClientConnected();
                 SetState(LocalConnectionState.Started);
