@@ -1,5 +1,9 @@
+// Stand-in for the asset-store camera-shake package the game shakes its camera with (its CameraShake component, not the
+// game's own code): only CameraShake.ShakeAll, which Logic_Camera calls with a CameraShakeData's values. The package's
+// shake type is the game's GARMERO.ShakeType (CameraMatrix: along the camera's own axes; LocalPosition: in its parent's
+// space), which this assembly cannot name, so ShakeAll takes it as an enum and reads it by name.
+using System;
 using System.Collections.Generic;
-using GARMERO;
 using UnityEngine;
 
 /// <summary>
@@ -22,7 +26,7 @@ public class CameraShake : MonoBehaviour
     /// <summary>
     /// 震动所有启用的相机（以及屏幕空间的 UI）。
     /// </summary>
-    public static void ShakeAll(GARMERO.ShakeType shakeType, int numberOfShakes, Vector3 shakeAmount, Vector3 rotationAmount,
+    public static void ShakeAll(Enum shakeType, int numberOfShakes, Vector3 shakeAmount, Vector3 rotationAmount,
         float distance, float speed, float decay, float uiShakeModifier, bool multiplyByTimeScale)
     {
         if (numberOfShakes <= 0 || distance <= 0f || speed <= 0f)
@@ -46,7 +50,7 @@ public class CameraShake : MonoBehaviour
                 reference = camera;
             }
 
-            shake.Targets.Add(new Target(camera.transform, shakeType == GARMERO.ShakeType.CameraMatrix, false, 1f, 1f));
+            shake.Targets.Add(new Target(camera.transform, shakeType.ToString() == "CameraMatrix", false, 1f, 1f));
         }
 
         if (reference != null && uiShakeModifier != 0f)
