@@ -23,6 +23,14 @@ public static class Player
         // rest on the ground (layer 8) and nothing else bumps into them.
         for (int layer = 0; layer < 32; layer++)
             if (layer != 8) Physics.IgnoreLayerCollision(18, layer);
+        // Shelters (22) meet only the camera's shelter trigger, which lies on their layer; the show-and-hide host's view
+        // (21) meets only the units' show-and-hide triggers (23), which meet nothing else.
+        for (int layer = 0; layer < 32; layer++)
+        {
+            if (layer != 22) Physics.IgnoreLayerCollision(22, layer);
+            if (layer != 23) Physics.IgnoreLayerCollision(21, layer);
+            if (layer != 21) Physics.IgnoreLayerCollision(23, layer);
+        }
         // In 2D, the ground pieces that GroundLayer25DManager lays per z band (layer 8) hold up what falls: equipment (10, 14)
         // and dead things (19). Units (roles 9, 13, 17, 20) neither stand on them nor bump into what falls, nor do falling things
         // bump into each other.
@@ -184,7 +192,8 @@ public static class Player
     }
 
     /// <summary>
-    /// The stand-in for the screen: every active object with its position and what its UI parts show.
+    /// The stand-in for the screen: every active object with its position and what its UI parts show, and the sorting
+    /// order of each renderer that draws (a hidden renderer shows nothing).
     /// </summary>
     public static void Look(TextWriter output)
     {
@@ -212,7 +221,8 @@ public static class Player
             else if (c is Slider slider) shows.Add("value " + slider.value);
             else if (c is Toggle toggle) shows.Add("on " + toggle.isOn);
             else if (c is Image image && image.sprite != null) shows.Add("sprite " + image.sprite.name);
-            else if (c is SpriteRenderer sr && sr.sprite != null) shows.Add("sprite " + sr.sprite.name);
+            else if (c is SpriteRenderer sr && sr.sprite != null && sr.enabled) shows.Add("sprite " + sr.sprite.name);
+            if (c is Renderer renderer && renderer.enabled) shows.Add("order " + renderer.sortingOrder);
         }
 
         output.WriteLine(path + " " + t.position + (shows.Count > 0 ? " " + string.Join(", ", shows) : ""));
