@@ -2,10 +2,11 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// J30, J31: the 2.5D world and sound from typed input. Falling armor rests on the 2D ground that GroundLayer25DManager
-// lays for its z band, and a body ignores the pieces of other bands (level 4's step); the shadow stays on the ground under a jump; a shot's sound, played at the settings' effect
+// J29, J30, J31: the 2.5D world, the camera's world parts and sound from typed input. Falling armor rests on the 2D ground that GroundLayer25DManager
+// lays for its z band, and a body ignores the pieces of other bands (level 4's step), each sorted by its z; the shadow stays on the ground under a jump; a shot's sound, played at the settings' effect
 // volume, draws a zombie that never saw the player (level 4's walk-in trigger at x = 4 puts it 15 further right);
-// footsteps play while walking.
+// footsteps play while walking; the background, shelters and units go with the camera; water slows the player and
+// carries the dolphin zombie.
 public class WorldTests
 {
     const string Forms = "ImportantObjects/UI Form Instances/";
@@ -107,5 +108,53 @@ public class WorldTests
         Assert.Equal(-0.1f, grounds[0][1], 2);
         Assert.Equal(0.9f, grounds[1][1], 2);
         Assert.InRange(hats[0][0] - grounds[1][0], -0.9f, 0.9f);    // the front hat lies under the step's piece (half widths 0.4 + 0.5)
+        // each fallen hat is sorted by its z (UnitSortingOrder.FreshLayer on unequip): the nearer one draws over the farther
+        Assert.Equal(new[] { "0.00 0", "2.75 -275" }, Regex.Matches(look, @"^/LogicRoot/IronHat(?:\[\d+\])? \(.*, (-?[\d.]+)\) sprite \w+, order (-?\d+)$",
+            RegexOptions.Multiline).Select(m => m.Groups[1].Value + " " + m.Groups[2].Value).OrderBy(o => o));
+    }
+
+    [Fact]
+    public void TheBackgroundTheShelterAndTheTargetGoWithTheCamera()
+    {
+        // Level 1: walking left, the background at z = 10 follows at half the camera's x; the shelter at x = -16 (in front,
+        // z = -4) hides while it stands between camera and player and shows again behind; the iron-hat target at x = 6 is
+        // paused and hidden once the player is farther than the camera's view (+ 2) and shows again on the way back.
+        var looks = Looks(Play(Save(), 1, "look", "key down A", "run 240", "key up A", "run 30", "look", "key down A", "run 120", "key up A", "run 30", "look",
+            "key down D", "run 400", "key up D", "run 30", "look"));
+        foreach (var look in looks)
+            Assert.Equal(At(look, "/Camera")[0] / 2, At(look, "/Level_1_Prefab/BackGround")[0], 1);
+        Assert.InRange(At(looks[1], "/Camera")[0], -17.5f, -14.5f); // over the shelter
+        string Tree(string look) => Regex.Match(look, "^/Level_1_Prefab/Shelter/Tree .*$", RegexOptions.Multiline).Value;
+        Assert.EndsWith("sprite tree_front, order 0", Tree(looks[0]));
+        Assert.EndsWith(")", Tree(looks[1]));                      // in the way: its renderer hidden
+        Assert.EndsWith("sprite tree_front, order 0", Tree(looks[2]));
+        Assert.Contains("/IronHatZombie/Body/Head/Armor/IronHat (6.00, 1.90, 0.00) sprite iron_hat, order 1", looks[0]); // worn: the rule's layer
+        Assert.Null(At(looks[1], "/IronHatZombie"));
+        Assert.Null(At(looks[2], "/IronHatZombie"));
+        Assert.Equal(new[] { 6f, 0f, 0f }, At(looks[3], "/IronHatZombie"));
+    }
+
+    [Fact]
+    public void WaterSlowsThePlayerAndTheDolphinSwimsThroughIt()
+    {
+        // Level 3: water at x = 8..11. The player walks in (a splash, the in-water buff slows it, ripples while in) and out
+        // again; the dolphin zombie (x = 17) coming after it swims on the water (its UnitSwim keeps it 0.1 above the ground)
+        // and walks again once out.
+        var lines = new[] { "key down D", "run 30", "look", "run 10", "look", "run 70", "look", "run 10", "look", "key up D", "run 230", "key down A" }
+            .Concat(Enumerable.Repeat(new[] { "run 20", "look" }, 12).SelectMany(l => l)).Concat(new[] { "key up A" }).ToArray();
+        var output = Play(Save(), 3, lines);
+        var looks = Looks(output);
+        float Step(int from) => At(looks[from + 1], "/Player")[0] - At(looks[from], "/Player")[0];
+        Assert.Null(At(looks[1], "/Player/InWater"));
+        Assert.NotNull(At(looks[3], "/Player/InWater"));
+        Assert.InRange(Step(2) / Step(0), 0.4f, 0.8f);               // slower in the water
+        Assert.Contains("MasterAudio play 'water_splash'", output);
+        Assert.Contains("/Fx_water_ripple", output);
+        Assert.Null(At(looks.Last(), "/Player/InWater"));
+        var dolphin = looks.Select(l => At(l, "/HaiTunZombie")).Where(d => d != null).ToArray();
+        Assert.All(dolphin.Where(d => d[0] > 11.3f), d => Assert.Equal(0f, d[1]));
+        Assert.Contains(dolphin, d => d[0] > 8.3f && d[0] < 10.7f && d[1] == 0.1f);
+        Assert.Equal(0f, dolphin.Last()[1]);
+        Assert.True(dolphin.Last()[0] < 7.5f, "out of the water");
     }
 }
