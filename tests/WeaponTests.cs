@@ -3,8 +3,8 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// J10, J11: the player's weapons from its saved bag (pea shooter, shotgun, sniper, shovel, throwing axe): fire and
-// reload, switch weapon, melee, throw; from typed input in level 1.
+// J8, J10, J11: the player's weapons from its saved bag (pea shooter, shotgun, sniper, shovel, throwing axe): fire and
+// reload, aim, switch weapon, melee, throw; from typed input in level 1.
 public class WeaponTests
 {
     const string Forms = "ImportantObjects/UI Form Instances/";
@@ -42,6 +42,17 @@ public class WeaponTests
         Assert.True(bullet[0].x - bullet[1].x > 2f, "the bullet flies");
     }
 
+    // The arm turns toward the pointer (the skeleton's IK on the aim bone): level 1's iron-hat zombie at x = 6 takes a
+    // shot aimed level on its body and one aimed a little up on its hat.
+    [Fact]
+    public void AShotAimedUpHitsHigherThanALevelOne()
+    {
+        var output = Play("run 2", "button down left", "run 1", "button up left", "run 30",
+            "mouse 1500 650", "run 60", "button down left", "run 1", "button up left", "run 30");
+        var shots = output.Split("play 'pea_shoot'").Skip(1).ToArray(); // a pea may fly on through what it hit
+        Assert.Equal(new[] { "zombie", "iron" }, shots.Select(s => Regex.Match(s, "play '(zombie|iron)_hit'").Groups[1].Value));
+    }
+
     [Fact]
     public void ExchangeKeysSwitchTheWeaponAndTheShovelSwings()
     {
@@ -53,15 +64,22 @@ public class WeaponTests
         Assert.Contains("MasterAudio play 'shovel_swing'", output);
     }
 
+    // The throw-charge state's "charge" curve rises while the right button is held; the throw flies as far as it was charged.
     [Fact]
-    public void TheChargedThrowFliesAndLands()
+    public void AShortAndALongChargeThrowTheAxeToDifferentDistances()
     {
-        var output = Play("key down Digit1", "run 2", "key up Digit1", "run 5", "look",
-            "button down right", "run 40", "button up right", "run 15", "look", "run 60", "look");
-        Assert.Single(Positions(output, "/Player/Spine/Body/Weapon/ThrowingAxeWeapon"));
-        var axe = Positions(output, "/ThrowingAxeWeapon");
-        Assert.Equal(2, axe.Length);
-        Assert.True(axe[1].x > axe[0].x + 1f, "flies forward");
-        Assert.InRange(axe[1].y, 0f, 0.3f); // on the ground
+        float Landed(int frames)
+        {
+            var output = Play("key down Digit1", "run 2", "key up Digit1", "run 5", "look",
+                "button down right", "run " + frames, "button up right", "run 15", "look", "run 90", "look");
+            Assert.Single(Positions(output, "/Player/Spine/Body/Weapon/ThrowingAxeWeapon"));
+            var axe = Positions(output, "/ThrowingAxeWeapon");
+            Assert.Equal(2, axe.Length);
+            Assert.True(axe[1].x > axe[0].x + 1f, "flies forward");
+            Assert.InRange(axe[1].y, 0f, 0.3f); // on the ground
+            return axe[1].x;
+        }
+
+        Assert.True(Landed(100) > Landed(10) + 3f, "the long charge throws farther");
     }
 }

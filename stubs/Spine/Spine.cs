@@ -1,4 +1,5 @@
-// Stand-in for the Spine runtime (namespace Spine): skeleton data, skeletons with bones and skins, and an animation state per track.
+// Stand-in for the Spine runtime (namespace Spine): skeleton data, skeletons with bones (a hierarchy posed in skeleton space),
+// one-bone IK constraints and skins, and an animation state per track.
 using System;
 using System.Collections.Generic;
 
@@ -10,6 +11,7 @@ namespace Spine
         public List<BoneData> Bones = new List<BoneData>();
         public List<Skin> Skins = new List<Skin>();
         public List<Animation> Animations = new List<Animation>();
+        public List<IkConstraintData> IkConstraints = new List<IkConstraintData>();
 
         public Skin FindSkin(string skinName)
         {
@@ -25,7 +27,8 @@ namespace Spine
     public class BoneData
     {
         public string Name;
-        public float X, Y;
+        public string Parent; // the parent bone's name (listed before it), none for the root
+        public float X, Y, Rotation;
 
         public BoneData(string name, float x = 0f, float y = 0f)
         {
@@ -33,6 +36,12 @@ namespace Spine
             X = x;
             Y = y;
         }
+    }
+
+    // A one-bone IK constraint: each world update turns the bone so that its x axis points at the target bone.
+    public class IkConstraintData
+    {
+        public string Name, Bone, Target;
     }
 
     public class Skin
@@ -67,13 +76,20 @@ namespace Spine
     {
         public BoneData Data { get; }
         public Skeleton Skeleton { get; }
+        public Bone Parent { get; }
         public float X { get; set; }
         public float Y { get; set; }
+        public float Rotation { get; set; }
+        public float AppliedRotation { get; set; } // the rotation after the constraints, in degrees from the parent's x axis
+        public float WorldX { get; private set; }
+        public float WorldY { get; private set; }
+        public float WorldRotation { get; private set; }
 
-        public Bone(BoneData data, Skeleton skeleton)
+        public Bone(BoneData data, Skeleton skeleton, Bone parent)
         {
             Data = data;
             Skeleton = skeleton;
+            Parent = parent;
             SetToSetupPose();
         }
 
@@ -81,6 +97,20 @@ namespace Spine
         {
             X = Data.X;
             Y = Data.Y;
+            Rotation = AppliedRotation = Data.Rotation;
+        }
+
+        // Skeleton space from the parent's world pose, the local position and the applied rotation.
+        internal void UpdateWorldTransform()
+        {
+            WorldX = X;
+            WorldY = Y;
+            WorldRotation = AppliedRotation;
+            if (Parent == null) return;
+            double r = Parent.WorldRotation * Math.PI / 180.0;
+            WorldX = Parent.WorldX + (float)(X * Math.Cos(r) - Y * Math.Sin(r));
+            WorldY = Parent.WorldY + (float)(X * Math.Sin(r) + Y * Math.Cos(r));
+            WorldRotation += Parent.WorldRotation;
         }
     }
 
@@ -99,7 +129,27 @@ namespace Spine
         {
             Data = data ?? throw new ArgumentNullException(nameof(data));
             foreach (var boneData in data.Bones)
-                Bones.Add(new Bone(boneData, this));
+                Bones.Add(new Bone(boneData, this, FindBone(boneData.Parent)));
+        }
+
+        // Poses every bone in skeleton space, then applies the IK constraints and poses again with their rotations.
+        public void UpdateWorldTransform()
+        {
+            foreach (var bone in Bones)
+            {
+                bone.AppliedRotation = bone.Rotation;
+                bone.UpdateWorldTransform();
+            }
+
+            foreach (var ik in Data.IkConstraints)
+            {
+                Bone bone = FindBone(ik.Bone), target = FindBone(ik.Target);
+                double angle = Math.Atan2(target.WorldY - bone.WorldY, target.WorldX - bone.WorldX) * 180.0 / Math.PI;
+                bone.AppliedRotation = (float)angle - (bone.Parent?.WorldRotation ?? 0f);
+            }
+
+            foreach (var bone in Bones)
+                bone.UpdateWorldTransform();
         }
 
         public Skin Skin { get; private set; }

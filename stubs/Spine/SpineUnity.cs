@@ -1,4 +1,5 @@
-// Stand-in for spine-unity (Spine.Unity): skeleton components holding a Spine skeleton, animation by name, and bones mirrored on transforms.
+// Stand-in for spine-unity (Spine.Unity): skeleton components holding a Spine skeleton, animation by name, and bones mirrored
+// on transforms (Override bones pose the skeleton, which applies its constraints; Follow bones take the result).
 using System;
 using Spine;
 using UnityEngine;
@@ -114,10 +115,20 @@ namespace Spine.Unity
 
         // The bone hierarchy under this object follows the skeleton's flip: with flipBy180DegreeRotation a flipped
         // skeleton (ScaleX < 0) turns it half round the y axis, so what hangs on its bones faces the other way.
+        // Then the Override bones pose their bones, the skeleton updates (its IK constraints turn their bones) and the
+        // Follow bones take their bones' pose.
         private void LateUpdate()
         {
-            if (flipBy180DegreeRotation && Skeleton != null)
-                transform.localRotation = Skeleton.ScaleX < 0f ? Quaternion.Euler(0f, 180f, 0f) : Quaternion.identity;
+            var skeleton = Skeleton;
+            if (skeleton == null) return;
+            if (flipBy180DegreeRotation)
+                transform.localRotation = skeleton.ScaleX < 0f ? Quaternion.Euler(0f, 180f, 0f) : Quaternion.identity;
+            var bones = GetComponentsInChildren<SkeletonUtilityBone>();
+            foreach (var b in bones)
+                if (b.mode == SkeletonUtilityBone.Mode.Override) b.Sync();
+            skeleton.UpdateWorldTransform();
+            foreach (var b in bones)
+                if (b.mode == SkeletonUtilityBone.Mode.Follow) b.Sync();
         }
 
         public Skeleton Skeleton
@@ -163,19 +174,17 @@ namespace Spine.Unity
             return bone != null;
         }
 
-        private void LateUpdate()
+        // Follow: the transform takes the bone's local position and applied rotation (mirrored as the skeleton's scale
+        // mirrors it); Override: the bone takes the transform's local position.
+        internal void Sync()
         {
-            if (Resolve()) Sync();
-        }
-
-        // Follow: the transform takes the bone's local position; Override: the bone takes the transform's.
-        private void Sync()
-        {
+            if (!Resolve()) return;
             var skeleton = bone.Skeleton;
             var local = transform.localPosition;
             if (mode == Mode.Follow)
             {
                 transform.localPosition = new Vector3(bone.X * skeleton.ScaleX, bone.Y * skeleton.ScaleY, local.z);
+                transform.localRotation = Quaternion.Euler(0f, 0f, bone.AppliedRotation * Math.Sign(skeleton.ScaleX * skeleton.ScaleY));
             }
             else
             {

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Animator: runs a RuntimeAnimatorController's layers each frame (after Update), with parameters,
-// transitions, Play/CrossFade, the StateMachineBehaviour callbacks and the clips' animation events (sent as messages to
-// the object). Nothing is posed: only the state machine runs.
+// transitions, Play/CrossFade, the StateMachineBehaviour callbacks, the clips' animation events (sent as messages to
+// the object) and their float curves (driving the parameters of the same name). Nothing is posed: only the state machine runs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -246,7 +246,16 @@ namespace UnityEngine
             {
                 if (generation != _generation) return;
                 UpdateLayer(layer, dt, generation);
+                if (generation == _generation && layer.Current != null) Drive(layer.Current);
             }
+        }
+
+        // The current state's clip curves, at its clip time, into the float parameters of their names.
+        private void Drive(Playing p)
+        {
+            float clip = p.State.loop ? p.Normalized - Mathf.Floor(p.Normalized) : Mathf.Min(p.Normalized, 1f);
+            foreach (var curve in p.State.curves)
+                SetFloat(curve.Key, curve.Value.Evaluate(clip * p.State.length));
         }
 
         private void UpdateLayer(Layer l, float dt, int generation)

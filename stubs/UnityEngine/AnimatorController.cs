@@ -1,6 +1,6 @@
 // Stand-in for an animator controller asset (UnityEngine.RuntimeAnimatorController): layers of states (name, length, loop,
-// the StateMachineBehaviours on them, the animation events of their clip), parameters, and transitions on parameters
-// and exit time.
+// the StateMachineBehaviours on them, the animation events and float curves of their clip), parameters, and transitions
+// on parameters and exit time.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -76,6 +76,10 @@ namespace UnityEngine
         public List<AnimatorStateTransition> transitions = new List<AnimatorStateTransition>();
         public List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
         public List<AnimationEvent> events = new List<AnimationEvent>(); // the clip's events, sent as messages to the animator's object
+
+        // The clip's float curves on the animator, by name (keys in seconds of the clip): while the state plays, each update
+        // writes the curve's value into the float parameter of the same name.
+        public Dictionary<string, AnimationCurve> curves = new Dictionary<string, AnimationCurve>();
     }
 
     // An animation event of a state's clip: at time (seconds into the clip) the animator's object gets functionName.
