@@ -88,7 +88,7 @@ public class WorldTests
         // A jump shot dents the front hat; on the step at z = 3, two jump shots bring the back hat down onto the step's piece;
         // then down to z = 0, where a jump shot brings the front hat down within the 2 s the back hat and its piece stay.
         string[] JumpShot(int frames) => new[] { "key down Space", "run " + frames, "button down left", "run 2", "button up left", "key up Space" };
-        var lines = new[] { "mouse 300 480" }.Concat(JumpShot(8)).Concat(new[] { "run 40", "key down W", "run 60", "key up W",
+        var lines = new[] { "mouse 300 550" }.Concat(JumpShot(8)).Concat(new[] { "run 40", "key down W", "run 60", "key up W",
                 "key down A", "run 45", "key down Space", "run 30", "key up Space", "key up A", "run 30" })
             .Concat(JumpShot(9)).Concat(new[] { "run 40" }).Concat(JumpShot(9)).Concat(new[] { "key down S", "run 50", "key up S" })
             .Concat(JumpShot(8)).Concat(new[] { "run 60", "look" }).ToArray();
