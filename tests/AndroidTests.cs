@@ -69,7 +69,7 @@ public class AndroidTests
         Assert.Contains("/" + Forms + "AndroidUI/AimFire (1200.00, 600.00, 0.00)", level);
         Assert.DoesNotContain("/" + Forms + "AndroidUI/Fire ", level);
         Assert.DoesNotContain("/" + Forms + "AndroidUI/JoystickRight ", level);
-        var facing = System.Text.RegularExpressions.Regex.Matches(level, @"^/Player/Spine/Body/ShootPoint \((-?[\d.]+),", System.Text.RegularExpressions.RegexOptions.Multiline);
+        var facing = System.Text.RegularExpressions.Regex.Matches(level, @"^/Player/Spine/Body/Arm/ShootPoint \((-?[\d.]+),", System.Text.RegularExpressions.RegexOptions.Multiline);
         var player = System.Text.RegularExpressions.Regex.Matches(level, @"^/Player \((-?[\d.]+),", System.Text.RegularExpressions.RegexOptions.Multiline);
         Assert.True(float.Parse(facing[0].Groups[1].Value) > float.Parse(player[0].Groups[1].Value), "aims right before");
         Assert.True(float.Parse(facing[1].Groups[1].Value) < float.Parse(player[1].Groups[1].Value), "the touch turns the aim left");
