@@ -4,14 +4,16 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 // J12, J13, J23, J24: level 1 left of the start holds ground sun (x = -2), coin (-4), bag slot (-6), shotgun (-8), iron hat (-10),
-// the chili and potato-mine flowers (-12, -14), a sunflower (-20) and the sun-hand treasure (-26); a sky sun rises at the start.
+// the chili and potato-mine flowers (-12, -14), the flower-pot treasure at the back (-16, z = 2.5), a sunflower (-20) and the
+// sun-hand treasure (-26); a sky sun rises at the start.
 public class PlantTests
 {
     const string Forms = "ImportantObjects/UI Form Instances/";
     static readonly string[] Pick = { "key down E", "run 2", "key up E", "run 35" };
 
-    // A save whose RoleData has these skills (SunHand 2, Flower 4), this much sun and, when given, a bag or an equipped flower.
-    static string Save(int skill, int sun, string bag = null, string flower = null)
+    // A save whose RoleData has these skills (SunHand 2, Flower 4), this much sun and, when given, a bag, an equipped flower
+    // or an equipped armor (each at health 1: a dented iron hat).
+    internal static string Save(int skill, int sun, string bag = null, string flower = null, string armor = null)
     {
         var folder = StartProcess.NewSaveFolder();
         Directory.CreateDirectory(Path.Combine(folder, "GameSaveFiles"));
@@ -21,9 +23,11 @@ public class PlantTests
         if (bag != null)
             data += ",\"_bagitems\":{\"_inventoryCount\":8,\"_inventory\":{\"containerCount\":8,\"container\":[" +
                     string.Join(",", Enumerable.Repeat(Item("Resources/Items/" + bag, "RightWeaponPos", false), 8)) + "]}}";
-        if (flower != null)
+        var equips = new[] { flower != null ? Item("Resources/Plants/" + flower, "FlowerPoint", true) : null,
+            armor != null ? Item("Resources/Plants/" + armor, "ArmorPoint", true) : null }.Where(e => e != null).ToArray();
+        if (equips.Length > 0)
             data += ",\"_equipItems\":{\"_inventoryCount\":10,\"_inventory\":{\"containerCount\":10,\"container\":[" +
-                    Item("Resources/Plants/" + flower, "FlowerPoint", true) + string.Concat(Enumerable.Repeat(",null", 9)) + "]}}";
+                    string.Join(",", equips) + string.Concat(Enumerable.Repeat(",null", 10 - equips.Length)) + "]}}";
         File.WriteAllText(Path.Combine(folder, "GameSaveFiles", "SaveFilesPathManifest.json"),
             "{\"$type\":\"GARMERO.Data.SaveDataContainer, Assembly-CSharp\",\"saveFiles\":[{\"key\":\"Player\",\"data\":{\"$type\":\"RoleData, Assembly-CSharp\"," + data + "}}]}");
         return folder;
@@ -110,5 +114,22 @@ public class PlantTests
         Assert.Contains("MasterAudio play 'treasure_get'", output);
         Assert.Contains("load scene Level_2", output);
         Assert.Matches(@"""skill"": 2\b", File.ReadAllText(Path.Combine(save, "GameSaveFiles", "SaveFilesPathManifest.json")));
+    }
+
+    [Fact]
+    public void AfterTheFlowerTreasureAPickedFlowerIsThrown()
+    {
+        var save = StartProcess.NewSaveFolder();
+        var output = Play(save, Walk(90).Concat(Pick).Concat(new[] { "look", "key down A", "run 275", "key up A", "key down W", "run 60", "key up W", "run 120",
+            "key down Escape", "run 2", "key up Escape", "run 10", "click " + Forms + "Pause/ToMainMenu", "run 200",
+            "click " + Forms + "MenuMain/Root_Menu/Button_Challenge", "run 5", "click " + Forms + "MenuMain/Root_ChallageModeMenu/Container/MenuLevelButton", "run 200",
+            "key down A", "run 220", "key up A", "run 20" }).Concat(Pick).Concat(new[] { "run 100", "key down F", "run 2", "key up F", "run 120", "look" }).ToArray());
+        var looks = Looks(output);
+        Assert.DoesNotContain("/Player/Spine/Body/FlowerPot ", looks[0]);                   // no flower skill yet: the pot is hidden
+        Assert.Contains("MasterAudio play 'treasure_get'", output);
+        Assert.Contains("load scene Level_2", output);
+        Assert.Matches(@"""skill"": 4\b", File.ReadAllText(Path.Combine(save, "GameSaveFiles", "SaveFilesPathManifest.json")));
+        Assert.Contains("/Player/Spine/Body/FlowerPot/TuDouFlower ", looks[1]);          // the potato mine at x = -14, picked
+        Assert.Contains("/TuDou (", looks[1]);                                                // and thrown
     }
 }
