@@ -1,6 +1,6 @@
 using Xunit;
 
-// J2, J3, J4: from the menu into a level, through the pass wall to the next one, and the game over with its restart.
+// J2, J3, J4, J17: from the menu into a level, through the pass wall to the next one, and the game over with its restart.
 public class LevelTests
 {
     const string Forms = "ImportantObjects/UI Form Instances/";
@@ -31,16 +31,21 @@ public class LevelTests
         Assert.Contains("text \"第二关 后院\"", nextStart);
     }
 
+    // The player wears a dented iron hat (PlayerUnEquipRule drops damaged gear on death).
     [Fact]
     public void DeathShowsTheGameOverBoxWhoseRestartReloadsTheLevel()
     {
-        var output = StartProcess.Run(StartProcess.NewSaveFolder(), Join(EnterLevel1, PassLevel1,
-            new[] { "key down A", "run 300", "key up A", "run 300", "look", "run 60", "look", "click " + Forms + "MessageBox/Buttons/UIButton", "run 200", "look" }));
+        var output = StartProcess.Run(PlantTests.Save(0, 0, armor: "IronHatArmorItem"), Join(EnterLevel1, PassLevel1,
+            new[] { "look", "key down A", "run 300", "key up A", "run 300", "look", "run 60", "look", "click " + Forms + "MessageBox/Buttons/UIButton", "run 200", "look" }));
         var gameOver = output.IndexOf("text \"你的脑子被吃掉了！\"");
         Assert.True(gameOver > 0, output);
         Assert.Contains("text \"重新开始\"", output);
+        Assert.Contains("/" + Forms + "MessageBox/ImageContainer/Image (960.00, 540.00, 0.00) sprite brain", output);
+        var looks = ZombieTests.Looks(output);
+        Assert.Matches(@"/Player/Spine/Body/Armor/IronHat \(.*\) sprite iron_hat_dented", looks[0]);
+        Assert.DoesNotContain("/Player/Spine/Body/Armor/IronHat ", looks[3]);                        // lost on death, gone after the restart
         var player = System.Text.RegularExpressions.Regex.Matches(output, @"^/Player \(.*$", System.Text.RegularExpressions.RegexOptions.Multiline);
-        Assert.Equal(player[0].Value, player[1].Value); // the box pauses the game: the fallen player stays put
+        Assert.Equal(player[1].Value, player[2].Value); // the box pauses the game: the fallen player stays put
         Assert.True(output.IndexOf("load scene Level_2", gameOver) > gameOver, "restart reloads the level");
         Assert.DoesNotContain("[exception]", output);
     }
