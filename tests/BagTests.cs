@@ -2,8 +2,9 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// J25, J26, J5: the storage page moves the new save's pea shooter into the bag, the pause panel's bag and equip slots
-// equip the player, its trash refuses an equipped item, and the peddler sells for coin into storage.
+// J25, J26, J5: the storage page shows an item's tooltip while it is held and moves the new save's pea shooter into the
+// bag, the pause panel's bag and equip slots equip the player, its trash refuses an equipped or an important item, and the
+// peddler sells for coin into storage.
 public class BagTests
 {
     const string Forms = "ImportantObjects/UI Form Instances/";
@@ -31,18 +32,24 @@ public class BagTests
         const string Menu = Forms + "MenuMain/Root_Storage/";
         var output = Play(StartProcess.NewSaveFolder(), new[]
         {
-            "click " + Forms + "MenuMain/Root_Menu/Button_Storage", "run 5",
+            "click " + Forms + "MenuMain/Root_Menu/Button_Storage", "run 5", "mouse 960 540", "run 1", "button down left", "press " + Menu + "Storage/Container/UIItem", "run 2",
+            "look", "button up left", "release", "run 2",
             "drag " + Menu + "Storage/Container/UIItem " + Menu + "Bag/ItemSlot", "look", "click " + Menu + "Confirm", "run 5"
         }.Concat(ToLevel1).Concat(new[] { "run 140", "look" }).ToArray());
+        Assert.Contains("/" + Forms + "DescribeShow/Title (1260.00, 640.00, 0.00) text \"豌豆枪\"", output);
+        Assert.Contains("/" + Forms + "DescribeShow/Describe (1260.00, 640.00, 0.00) text \"戴夫的第一把枪，一次射出一颗豌豆\"", output);
         Assert.Contains("/" + Menu + "Bag/ItemSlot/UIItem/Content (960.00, 540.00, 0.00) sprite pea_shooter", output);
         Assert.Contains("/Player/Spine/Body/Weapon/PeaShooterWeapon ", output);
     }
 
     [Fact]
-    public void DragFromTheBagToTheWeaponSlotEquipsIt()
+    public void DragFromTheBagToTheWeaponSlotEquipsItAndTheTrashRefusesTheStarterGun()
     {
-        var output = Paused("drag " + Pause + "Bag/ItemSlotInGame[2]/UIItem " + Pause + "Weapon", "look", "click " + Pause + "Confirm", "run 5", "look");
+        var output = Paused("drag " + Pause + "Bag/ItemSlotInGame[2]/UIItem " + Pause + "Weapon", "drag " + Pause + "Bag/ItemSlotInGame/UIItem " + Pause + "Trash",
+            "run 2", "look", "click " + Pause + "Confirm", "run 5", "look");
         Assert.Contains("/" + Pause + "Weapon/UIItem/Content (960.00, 540.00, 0.00) sprite shot_gun", output);
+        Assert.Contains("/" + Forms + "Tips/Content (960.00, 840.00, 0.00) text \"这把枪太重要了\"", output); // the starter gun, though not held
+        Assert.Contains("/" + Pause + "Bag/ItemSlotInGame/UIItem/Content (960.00, 540.00, 0.00) sprite pea_shooter", output);
         Assert.Contains("/Player/Spine/Body/Weapon/ShotGunWeapon ", output);
         Assert.DoesNotContain("/Player/Spine/Body/Weapon/PeaShooterWeapon ", output);
     }
