@@ -2,9 +2,9 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// J25, J26, J5: the storage page shows an item's tooltip while it is held and moves the new save's pea shooter into the
-// bag, the pause panel's bag and equip slots equip the player, its trash refuses an equipped or an important item, and the
-// peddler sells for coin into storage.
+// J25, J26, J29, J5: the storage page shows an item's tooltip while it is held and moves the new save's pea shooter into
+// the bag, the pause panel's bag and equip slots equip the player, its trash refuses an equipped or an important item, the
+// peddler sells for coin into storage, and in the menu hub the car buys a sellable stored item back while a drag pans the camera.
 public class BagTests
 {
     const string Forms = "ImportantObjects/UI Form Instances/";
@@ -63,20 +63,30 @@ public class BagTests
     }
 
     [Fact]
-    public void PeddlerSellsForCoinIntoStorage()
+    public void PeddlerSellsIntoStorageAndTheHubCarBuysItBack()
     {
         var save = WeaponTests.SaveWithWeapons();
         var manifest = Path.Combine(save, "GameSaveFiles", "SaveFilesPathManifest.json");
         File.WriteAllText(manifest, File.ReadAllText(manifest).Replace("\"RoleData, Assembly-CSharp\",", "\"RoleData, Assembly-CSharp\",\"CoinData\":{\"_value\":100},"));
-        // walk left to the peddler at x = -6 (at the back, z = 2.5) and click him (the camera then shows x = -6, y = 1 at 809, 505)
+        // walk left to the peddler at x = -6 (at the back, z = 2.5) and click him (the camera then shows x = -6, y = 1 at 809, 505);
+        // then in the menu click the car's card at x = 2.5, y = 1.5 (1297, 540), and drag the empty ground 200 pixels left
         var output = Play(save, ToLevel1.Concat(new[]
         {
             "run 140", "key down A", "run 90", "key up A", "run 30", "mouse 809 505", "run 1",
-            "button down left", "run 2", "button up left", "run 5", "look"
+            "button down left", "run 2", "button up left", "run 5", "look",
+            "key down Escape", "run 2", "key up Escape", "run 10", "click " + Pause + "ToMainMenu", "run 200", "look",
+            "mouse 1297 540", "run 1", "button down left", "run 2", "button up left", "run 5",
+            "mouse 960 540", "run 1", "button down left", "run 2", "mouse 760 540", "run 2", "button up left", "run 1", "look"
         }).ToArray());
-        Assert.Contains("/Peddler/Dialog (-6.00, 2.40, 2.50) text \"谢谢惠顾\"", output);
+        var looks = ZombieTests.Looks(output);
+        Assert.Contains("/Peddler/Dialog (-6.00, 2.40, 2.50) text \"谢谢惠顾\"", looks[0]);
+        Assert.Contains("/CarCard/Text (2.50, 2.30, 0.00) text \"ShotGun\"", looks[1]);              // the bought shotgun, from storage
+        Assert.Contains("/CarCard/Price (2.50, 0.70, 0.00) text \"$:1\"", looks[1]);
+        Assert.Contains("/Menu_Prefab/Main Camera (0.00, 1.50, -10.00)", looks[1]);
+        Assert.DoesNotContain("/CarCard (", looks[2]);                                                   // sold
+        Assert.Contains("/Menu_Prefab/Main Camera (1.67, 1.50, -10.00)", looks[2]);                    // the drag panned the hub
         var saved = File.ReadAllText(manifest);
-        Assert.Matches("\"CoinData\": \\{[^}]*\"_value\": 90", saved);
-        Assert.Matches("\"storages\": \\[[^\\]]*Resources/Items/ShotGun", saved);
+        Assert.Matches("\"CoinData\": \\{[^}]*\"_value\": 91", saved);                                // 100 - 10 at the peddler + 1 at the car
+        Assert.DoesNotMatch("\"storages\": \\[[^\\]]*Resources/Items/ShotGun", saved);
     }
 }

@@ -48,6 +48,7 @@ public class RogueTests
         Assert.Contains("关卡:1       等级:1", looks[1]);
         Assert.Contains("/" + Forms + "RogueComplete ", looks[2]);
         Assert.Contains("/" + Forms + "MenuMain/Root_Menu/Button_Rogue ", looks[3]);
+        Assert.Contains("/Menu_Prefab/Car/RoguePass (4.00, 3.00, 0.00) sprite rogue_pass", looks[3]); // the hub's car shows the won run
     }
 
     [Fact]
