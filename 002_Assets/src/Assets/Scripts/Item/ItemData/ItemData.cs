@@ -20,7 +20,7 @@ namespace GARMERO.Item
         public int SunAmount =1;
         public int CoinAmount =1;
         public int AddSlotAmount =1;
-        [SerializeField]  private readonly Vector2Int SellPrice;
+        [SerializeField]  private Vector2Int SellPrice;
         [Range(0,1f)] public float DropProbility=1;
         private bool IsDroped()
         {

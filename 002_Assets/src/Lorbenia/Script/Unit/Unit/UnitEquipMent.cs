@@ -18,7 +18,7 @@ public struct EquipMentRuleData
     public BodyPointType EquipPoint;
     public readonly Utility.WearSkinData EquiperSkin;
     public bool IsShow;
-    public readonly int EquipLayer;
+    public int EquipLayer;
     public ColliderType ColliderType;
     public Vector3 Offset;
     public Vector3 BoxColliderSize;
