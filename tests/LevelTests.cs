@@ -19,10 +19,10 @@ public class LevelTests
         var saves = StartProcess.NewSaveFolder();
         var firstMenu = StartProcess.Run(saves, "look", "click " + Forms + "MenuMain/Root_Menu/Button_Challenge", "run 5", "look");
         Assert.DoesNotContain("第二关 后院", firstMenu);
-        var menus = ZombieTests.Looks(firstMenu); // the challenge and storage pages show only when asked for
-        Assert.DoesNotContain("Root_ChallageModeMenu/Button_Back", menus[0]);
-        Assert.DoesNotContain("Root_Storage/Confirm", menus[0]);
-        Assert.Contains("Root_ChallageModeMenu/Button_Back", menus[1]);
+        var menus = ZombieTests.Looks(firstMenu); // the challenge and storage pages wait below the screen until asked for
+        Assert.Contains("Root_ChallageModeMenu/Button_Back (960.00, -540.00, 0.00)", menus[0]);
+        Assert.Contains("Root_Storage/Confirm (960.00, -540.00, 0.00)", menus[0]);
+        Assert.Contains("Root_ChallageModeMenu/Button_Back (960.00, 540.00, 0.00)", menus[1]);
 
         var played = StartProcess.Run(saves, Join(EnterLevel1, PassLevel1, new[] { "look" }));
         Assert.Contains("load scene Level_1", played);

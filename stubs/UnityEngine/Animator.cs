@@ -442,7 +442,8 @@ namespace UnityEngine
 
         private void Enter(Layer l, Playing p)
         {
-            foreach (var pose in p.State.active) transform.Find(pose.Key)?.gameObject.SetActive(pose.Value);
+            foreach (var pose in p.State.localPosition)
+                if ((pose.Key.Length == 0 ? transform : transform.Find(pose.Key)) is Transform posed) posed.localPosition = pose.Value;
             Call(l, p, (b, info) => b.OnStateEnter(this, info, l.Index));
         }
 

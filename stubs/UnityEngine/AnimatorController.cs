@@ -75,8 +75,9 @@ namespace UnityEngine
         public string speedParameter; // a float parameter that multiplies speed, when set
         public List<AnimatorStateTransition> transitions = new List<AnimatorStateTransition>();
         public List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
-        // The clip's constant m_IsActive curves: child path (under the animator's object) → active, set as the state is entered.
-        public Dictionary<string, bool> active = new Dictionary<string, bool>();
+        // The clip's constant m_LocalPosition curves: child path ("" for the animator's own object) → local position, set as
+        // the state is entered.
+        public Dictionary<string, Vector3> localPosition = new Dictionary<string, Vector3>();
         public List<AnimationEvent> events = new List<AnimationEvent>(); // the clip's events, sent as messages to the animator's object
 
         // The clip's float curves on the animator, by name (keys in seconds of the clip): while the state plays, each update
