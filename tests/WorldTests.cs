@@ -121,8 +121,8 @@ public class WorldTests
         // paused and hidden once the player is farther than the camera's view (+ 2) and shows again on the way back.
         var looks = Looks(Play(Save(), 1, "look", "key down A", "run 240", "key up A", "run 30", "look", "key down A", "run 120", "key up A", "run 30", "look",
             "key down D", "run 400", "key up D", "run 30", "look"));
-        foreach (var look in looks)
-            Assert.Equal(At(look, "/Camera")[0] / 2, At(look, "/Level_1_Prefab/BackGround")[0], 1);
+        foreach (var look in looks) // (within the look's rounding: half of the camera's printed x can fall across a tenth)
+            Assert.InRange(At(look, "/Level_1_Prefab/BackGround")[0], At(look, "/Camera")[0] / 2 - 0.05f, At(look, "/Camera")[0] / 2 + 0.05f);
         Assert.InRange(At(looks[1], "/Camera")[0], -17.5f, -14.5f); // over the shelter
         string Tree(string look) => Regex.Match(look, "^/Level_1_Prefab/Shelter/Tree .*$", RegexOptions.Multiline).Value;
         Assert.EndsWith("sprite tree_front, order 0", Tree(looks[0]));
