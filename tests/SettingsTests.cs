@@ -18,6 +18,7 @@ public class SettingsTests
         var settings = StartProcess.Run(saves, "click ImportantObjects/UI Form Instances/MenuMain/Root_Menu/Button_Setting", "run 30", "look");
         Assert.Contains(Menu + "Bgm/Slider (960.00, 740.00, 0.00) value 0.75", settings);
         Assert.Contains(Menu + "GameFrame/Slider (960.00, 580.00, 0.00) value 30", settings);
+        Assert.Contains("Application.targetFrameRate = 30", settings); // the saved rate, applied as the game starts
         Assert.Contains(Menu + "ShowControlInfo (960.00, 500.00, 0.00) on False", settings);
 
         var level = StartProcess.Run(saves,

@@ -32,7 +32,13 @@ namespace UnityEngine
         public static bool isMobilePlatform = false;
         public static bool isFocused = true;
         public static bool runInBackground = true;
-        public static int targetFrameRate = -1;
+        private static int _targetFrameRate = -1;
+        // The frame loop keeps its fixed step, so the stand-in reports the rate the game asks for.
+        public static int targetFrameRate
+        {
+            get => _targetFrameRate;
+            set => Debug.Log("Application.targetFrameRate = " + (_targetFrameRate = value));
+        }
         public static string version = "1.0";
         public static string productName = "Welvavel";
         public static string companyName = "GARMERO";

@@ -300,7 +300,7 @@ namespace GARMERO.GameProgress
                 (mono as IManager)?.OnEnterScene();
             }
             SetGameSate(GameState.Running);
-            GameSetting.SubSettingChange<int>("GameFrame",OnGameFrameChange);
+            OnGameFrameChange(GameSetting.SubSettingChange<int>("GameFrame",OnGameFrameChange));
             SaveLoaderEntry.InJectSoData(_sceneLifeTimeScope.Container);
         }
 
