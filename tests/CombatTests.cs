@@ -100,7 +100,7 @@ public class CombatTests
         try
         {
             var info = DamageInfo.Create(LogicSingleton<Logic_Player>.GO, target, 1, target.transform.position + Vector3.up * y, Vector3.right, 300f);
-            ManagerBase<CombatManager>.Instance.DoDirectionAttack(ref info, info.hitpoint - Vector3.right * 3, (BulletImpactRuleData)AssetLoader.Get("Resources/Targets/TargetImpactRule"), out var hit);
+            ManagerBase<CombatManager>.Instance.DoDirectionAttack(ref info, info.hitpoint - Vector3.right * 3, (BulletImpactRuleData)AssetLoader.Get("Resources/Weapons/ImpactRule"), out var hit);
             return hit;
         }
         finally
