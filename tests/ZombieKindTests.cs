@@ -15,6 +15,9 @@ public class ZombieKindTests
     public void ASlowBuffSlowsThePlayerUntilItEndsAndARefreshRestartsIt() => CombatTests.RunCase("ZombieKindTests." + nameof(SlowBuff));
 
     [Fact]
+    public void AJumpingZombiesSecondCatchRefreshesItsSlow() => CombatTests.RunCase("ZombieKindTests." + nameof(CatchRefresh));
+
+    [Fact]
     public void ThePaperZombieTurnsAngryAndFasterWhenItsPaperIsShotOff() => CombatTests.RunCase("ZombieKindTests." + nameof(PaperAnger));
 
     [Fact]
@@ -56,7 +59,7 @@ public class ZombieKindTests
         player.GetComponent<UnitWalkPlayer>().SetPosition(new Vector3(34, 0, 0)); // past the pass wall, clear of level 1's zombies
         CombatTests.Play("key down A", "run 10");
         float normal = Moved(player, 20);
-        var slow = (BuffData)AssetLoader.Get("Resources/Buffs/Buff_SlowMove"); // Refresh, 1 s
+        var slow = (BuffData)AssetLoader.Get("Resources/Buffs/Buff_SlowMove"); // Refresh, 2 s
         int first = player.AddBuff(slow);
         CombatTests.Play("run 2");
         Assert.True(GameEntry.BuffManager.HasBuff(player, "Buff_SlowMove"));
@@ -64,7 +67,7 @@ public class ZombieKindTests
         CombatTests.Play("run 10"); // 0.53 s in: a second hit refreshes it
         int second = player.AddBuff(slow);
         Assert.NotEqual(first, second);
-        CombatTests.Play("run 40"); // 1.2 s after the first, 0.67 s after the refresh
+        CombatTests.Play("run 100"); // 2.2 s after the first, 1.67 s after the refresh
         Assert.False(GameEntry.BuffManager.GetBuffData().ContainsKey(first));
         Slowed(normal / 2, Moved(player, 10));
         CombatTests.Play("run 40");
@@ -82,14 +85,49 @@ public class ZombieKindTests
         CombatTests.Play("key up A");
     }
 
+    // Level 3's walk-in trigger sends the jumping zombie; it catches the player (Buff_SlowMove through its skill), the player
+    // rushes off and walks back, and its second catch replaces the running slow: never two at once, never a gap but the
+    // frame a new buff takes to register.
+    static void CatchRefresh()
+    {
+        GameEntry.LevelManager.ChangeScene((LevelData)AssetLoader.Get("Resources/Levels/Level_3"));
+        CombatTests.Play("run 200", "key down A", "run 90", "key up A");
+        var player = LogicSingleton<Logic_Player>.GO;
+        var seen = new System.Collections.Generic.List<int>();
+        int gap = 0, catches = 0;
+        for (int f = 0; f < 400 && catches < 2; f++)
+        {
+            CombatTests.Play("run 1");
+            var slows = GameEntry.BuffManager.GetBuffData().Values.Where(b => b.BuffName == "Buff_SlowMove").Select(b => b.Id).ToArray();
+            Assert.True(slows.Length <= 1);
+            if (slows.Length == 0 && seen.Count > 0) Assert.True(++gap <= 1, "the first slow ran out");
+            if (slows.Length == 1 && !seen.Contains(slows[0]))
+            {
+                seen.Add(slows[0]);
+                gap = 0;
+                if (++catches == 1) CombatTests.Play("mouse 1700 540", "run 3", "key down LeftShift", "run 2", "key up LeftShift", "run 8", "key down A");
+            }
+
+            var zombie = Object.FindObjectsOfType<Logic_NormalZombie>().Select(z => z.transform).OrderBy(z => Mathf.Abs(z.position.x - player.transform.position.x)).First();
+            if (catches == 1 && player.transform.position.x - zombie.position.x < 4.5f) CombatTests.Play("key up A");
+        }
+
+        Assert.Equal(2, catches);
+    }
+
+    // Calm, the paper zombie reels when its paper is shot off (the Hit layer's State_Entity_PauseBehaviour holds its tree);
+    // angry (Buff_Angry), a body hit no longer holds it, and it walks 2.5 times as fast.
     static void PaperAnger()
     {
         EnterLevel3();
         var zombie = Kind("PaperZombie");
         var walk = zombie.GetComponent<UnitWalkEnemy>();
-        walk.SetDirection(Vector3.left);
+        walk.SetDirection(Vector3.right);
         float calm = Moved(zombie, 30);
         walk.SetDirection(Vector3.zero);
+        var ai = zombie.GetComponent<UnitAiStateMachine>();
+        var tree = ai.GetBehaviorTree();
+        ai.Resume();
         var paper = zombie.GetInterface<IArmorSlots>().GetAllItem().Single();
         var output = new StringWriter();
         for (int i = 0; i < 2; i++)
@@ -99,11 +137,20 @@ public class ZombieKindTests
         }
 
         Assert.Empty(zombie.GetInterface<IArmorSlots>().GetAllItem().Where(a => a != null));
+        CombatTests.Play("run 2");
+        Assert.False(tree.enabled, "reels");
         var angry = CombatTests.Play("run 160"); // the anger takes 1.3 s; the torn paper goes back to its pool
+        Assert.True(tree.enabled);
         Assert.True(zombie.HasBuff(BuffType.Buff_Angry));
         Assert.True(zombie.transform.Find("Body/Head/EyeLine").gameObject.activeSelf);
         Assert.Contains("MasterAudio play 'paper_angry'", angry);
-        walk.SetDirection(Vector3.left);
+        CombatTests.Ready();
+        Assert.Same(zombie, CombatTests.Shoot(zombie, 1.8f, output));
+        CombatTests.Play("run 2");
+        Assert.True(tree.enabled, "angry, a hit does not hold it");
+        ai.Pause();
+        CombatTests.Ready();
+        walk.SetDirection(Vector3.right);
         // 2.5 times the move data's speed, which UnitWalkEnemy applies twice (direction and speed) as UnitWalkPlayer does
         Assert.InRange(Moved(zombie, 30), calm * 5f, calm * 6.5f);
     }
