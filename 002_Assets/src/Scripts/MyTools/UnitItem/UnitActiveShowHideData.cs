@@ -11,5 +11,5 @@ public class UnitActiveShowHideData : ScriptDataBase
     /// <summary>
     /// 隐藏显示
     /// </summary>
-    public readonly TriggerData HideShowTrigger ;
+    public TriggerData HideShowTrigger ;
 }

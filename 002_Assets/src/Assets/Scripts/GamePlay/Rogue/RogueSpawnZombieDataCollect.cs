@@ -7,13 +7,13 @@ using VContainer;
 [CreateAssetMenu(fileName = "RogueSpawnZombieDataCollect", menuName = "GameMain/RogueSpawnZombieDataCollect", order = 1)]
 public class RogueSpawnZombieDataCollect : ScriptDataBase
 {
-  public readonly List<RogueSpawnZombieData> RogueSpawnZombieDatas;
-  public readonly List<RogueEquipmentsCombine> EquipmentsCombines_;
+  public List<RogueSpawnZombieData> RogueSpawnZombieDatas;
+  public List<RogueEquipmentsCombine> EquipmentsCombines_;
 
   private Dictionary<int, RogueSpawnZombieData> RogueSpawnZombieDatasDic;
   private Dictionary<int, RogueEquipmentsCombine> EquipmentsCombinesDic;
-  public readonly Dictionary<GARMERO.Item.ItemEquipment, RogueSpawnEquipMent> RogueSpawnEquipMents_;
-  public readonly Dictionary<GARMERO.Item.ItemData, RogueDropData> RogueDropDatas;
+  public Dictionary<GARMERO.Item.ItemEquipment, RogueSpawnEquipMent> RogueSpawnEquipMents_;
+  public Dictionary<GARMERO.Item.ItemData, RogueDropData> RogueDropDatas;
 
   [Inject] private WelvavelRogueData _welvavelRogueData;
   [Inject] private MessagePipe.IPublisher<OnBeginSelectRogueSkill> _selectSkill;

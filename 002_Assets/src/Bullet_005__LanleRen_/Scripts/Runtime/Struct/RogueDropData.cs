@@ -5,7 +5,7 @@ using UnityEngine;
 [Serializable]
 public struct RogueDropData
 {
-    public readonly AnimationCurve DropProbility;
-    public readonly AnimationCurve DropAmount;
-    public readonly int MaxSpawnAmount;
+    public AnimationCurve DropProbility;
+    public AnimationCurve DropAmount;
+    public int MaxSpawnAmount;
 }

@@ -3,28 +3,28 @@ using UnityEngine;
 
 public struct RogueEquipCombineWeight
 {
-    public readonly int Id;
-    public readonly float Weight;
+    public int Id;
+    public float Weight;
 }
 
 public struct RogueEquipmentsCombine
 {
-    public readonly int ID;
-    public readonly string Info;
+    public int ID;
+    public string Info;
     public bool IsHide;
     
-    public readonly RogueEquipmentSpawnProbilty[] Spawns;
+    public RogueEquipmentSpawnProbilty[] Spawns;
 
-    public readonly AnimationCurve CombinProbility;
+    public AnimationCurve CombinProbility;
 
-    public readonly int MaxAddExp;
+    public int MaxAddExp;
 
-    public readonly AnimationCurve AddExpCurve;
+    public AnimationCurve AddExpCurve;
 }
 
 public struct RogueEquipmentSpawnProbilty
 {
-    public readonly ItemEquipment Equipment;
-    public readonly AnimationCurve EquipmentProbility;
+    public ItemEquipment Equipment;
+    public AnimationCurve EquipmentProbility;
 
 }

@@ -4,6 +4,6 @@ using UnityEngine;
 [Serializable]
 public struct RogueSpawnEquipMent
 {
-    public readonly float HealthAddMax;
-    public readonly AnimationCurve HealthAddCurve;
+    public float HealthAddMax;
+    public AnimationCurve HealthAddCurve;
 }

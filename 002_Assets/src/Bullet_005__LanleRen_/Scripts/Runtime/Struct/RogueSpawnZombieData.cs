@@ -6,30 +6,30 @@ using UnityEngine;
 [Serializable]
 public struct RogueSpawnZombieData
 {
-    public readonly int ID;
-    public readonly ItemZombie WillSpawnZombie;
+    public int ID;
+    public ItemZombie WillSpawnZombie;
 
-    public readonly string Info;
+    public string Info;
 
-    public readonly bool Hide;
+    public bool Hide;
 
-    public readonly float SpeedScaleAddMax;
+    public float SpeedScaleAddMax;
 
-    public readonly AnimationCurve SpeedScaleAddCurve;
+    public AnimationCurve SpeedScaleAddCurve;
 
-    public readonly float HealthAddMax;
+    public float HealthAddMax;
 
-    public readonly AnimationCurve HealthAddCurve;
+    public AnimationCurve HealthAddCurve;
 
-    public readonly RogueEquipCombineWeight[] EquipmentCombineIDs;
+    public RogueEquipCombineWeight[] EquipmentCombineIDs;
 
     [HideInInspector] public float[] EquipmentCombineWeights;
 
-    public readonly ItemData[] DropDatas;
+    public ItemData[] DropDatas;
 
-    public readonly BuffData[] AddBuffs;
+    public BuffData[] AddBuffs;
 
-    public readonly int MaxAddExp;
+    public int MaxAddExp;
 
-    public readonly AnimationCurve ExpCur;
+    public AnimationCurve ExpCur;
 }
