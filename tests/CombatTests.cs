@@ -8,8 +8,9 @@ using GARMERO.Combat;
 using UnityEngine;
 using Xunit;
 
-// J14, J15, J17: damage through CombatManager (the armor ray first), hit effects and sounds, the combo slow motion,
-// and the iron hat zombie's death dropping its intact hat, from the player's camp as a bullet would call it.
+// J14, J15, J17: damage through CombatManager (the armor ray first), hit effects and sounds (the unit's own and the
+// impact rule's by tag), the combo slow motion and shake, the player's wound, and the iron hat zombie's death dropping its
+// intact hat, from the player's camp as a bullet would call it.
 // The stand-in engine boots once per process (Application.Quit stops its frame loop for good, and BootTests boots in
 // the test process), so each case runs in a child process, `dotnet Tests.dll CASE` (Main below): it boots, enters
 // level 1, plays the case and quits (CLASS.CASE runs a case of another test class, such as ZombieKindTests). Each case hits the target that level 1 places at x = 6.
@@ -64,6 +65,9 @@ public class CombatTests
 
     [Fact]
     public void DeathFiresOnDieAndDropsTheIntactHat() => RunCase(nameof(DeathDropsTheHat));
+
+    [Fact]
+    public void ABiteWoundsThePlayer() => RunCase(nameof(PlayerWound));
 
     internal static string Play(params string[] lines)
     {
@@ -122,6 +126,7 @@ public class CombatTests
         Assert.Same(zombie, Shoot(zombie, 1f, output));
         Assert.Equal(2, Health(zombie));
         Assert.Contains("MasterAudio play 'zombie_hit'", output.ToString());
+        Assert.Contains("MasterAudio play 'hit_flesh'", output.ToString()); // the impact rule for the Zombie tag
         Assert.Contains("/Fx_blood_splash", Play("run 1", "look"));
         Play("run 60");
         Assert.InRange(zombie.transform.position.x, 6.2f, 7.5f); // knocked back (UnitGetForce), then stops
@@ -137,6 +142,7 @@ public class CombatTests
         Assert.Equal(1, Health(hat));
         Assert.Equal(3, Health(zombie));
         Assert.Contains("MasterAudio play 'iron_hit'", output.ToString());
+        Assert.Contains("MasterAudio play 'hit_metal'", output.ToString()); // and for the Armor tag
         Assert.Contains("/Fx_metal_spark", Play("run 1", "look"));
 
         Ready();
@@ -162,8 +168,23 @@ public class CombatTests
         }
         Play("run 2");
         Assert.Equal(0.3f, Time.timeScale, 3); // ComboManager's MaxComb lag through GameEntryBase.SetTimeScale
+        Assert.True(Shake(60) > 0.5f, "the max combo shakes the camera"); // the hits' own shakes alone reach 0.22, with the combo's 0.66
         Play("run 120");
         Assert.Equal(1f, Time.timeScale);
+    }
+
+    // The camera's farthest step off its place over n frames.
+    static float Shake(int frames)
+    {
+        var camera = Camera.main.transform;
+        var rest = LogicSingleton<Logic_Player>.GO.transform.position.x;
+        float most = 0;
+        for (int i = 0; i < frames; i++)
+        {
+            Play("run 1");
+            most = Mathf.Max(most, Mathf.Abs(camera.position.x - rest), Mathf.Abs(camera.position.y - 1.5f));
+        }
+        return most;
     }
 
     static void DeathDropsTheHat()
@@ -184,5 +205,27 @@ public class CombatTests
         var drop = UnityEngine.Object.FindObjectsOfType<GroundItem_PickAble>().Single(g => g.gameObject.activeInHierarchy && Mathf.Abs(g.transform.position.x - zombie.transform.position.x) < 1f);
         Assert.Equal("IronHatGround", drop.name);
         Assert.Equal("铁桶", drop.ActiveData.ItemData.ItemName);
+    }
+
+    // The target bites the player as its zombie hand would: the player's UnitCombatFxSound shows the wound over the screen,
+    // plays its sound, shakes the camera and slows the game (PlayerGetAttack) for a second; the Player tag's impact rule bleeds.
+    static void PlayerWound()
+    {
+        var player = LogicSingleton<Logic_Player>.GO;
+        var info = DamageInfo.Create(Target(), player, 1, player.transform.position + Vector3.up, Vector3.left);
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        ManagerBase<CombatManager>.Instance.DoAttack(info, (BulletImpactRuleData)AssetLoader.Get("Resources/Weapons/ImpactRule"));
+        Console.SetOut(console);
+        Assert.Equal(4, Health(player));
+        Assert.Contains("MasterAudio play 'player_hurt'", output.ToString());
+        Assert.Contains("MasterAudio play 'hit_flesh'", output.ToString());
+        Assert.Equal(0.4f, Time.timeScale, 3);
+        Assert.Contains("/ImportantObjects/UI Form Instances/Fx_wound/Blood ", Play("run 1", "look"));
+        Assert.True(Shake(20) > 0.1f, "the wound shakes the camera");
+        Play("run 120");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.DoesNotContain("/Fx_wound/Blood ", Play("look"));
     }
 }
