@@ -5,8 +5,9 @@ using GARMERO.GameProgress;
 using UnityEngine;
 using Xunit;
 
-// J16, J19, J20: a slow buff on the player and its refresh, and the special zombie kinds that level 3 places right of the
-// start (Resources/Zombies/Kinds): the newspaper zombie's anger, the balloon zombie's fall, the giant's leap.
+// J16, J17, J19, J20: a slow buff on the player and its refresh (also by the jumping zombie's second catch), and the special
+// zombie kinds that level 3 places right of the start (Resources/Zombies/Kinds): the newspaper zombie's reel and anger, the
+// balloon zombie's fall, landing and burst balloon, the giant's leap.
 // Each case runs in its own process through CombatTests' Main (`dotnet Tests.dll ZombieKindTests.CASE`), in level 1
 // (the kinds' cases change to level 3).
 public class ZombieKindTests
@@ -21,7 +22,7 @@ public class ZombieKindTests
     public void ThePaperZombieTurnsAngryAndFasterWhenItsPaperIsShotOff() => CombatTests.RunCase("ZombieKindTests." + nameof(PaperAnger));
 
     [Fact]
-    public void TheBalloonZombieFallsWhenItsBalloonBreaks() => CombatTests.RunCase("ZombieKindTests." + nameof(BalloonFall));
+    public void TheBalloonZombieFallsWhenItsBalloonBreaksAndLandsBesideItsTarget() => CombatTests.RunCase("ZombieKindTests." + nameof(BalloonFall));
 
     [Fact]
     public void TheGiantLeapsUpAndComesDownOnItsTarget() => CombatTests.RunCase("ZombieKindTests." + nameof(GiantLeap));
@@ -166,6 +167,26 @@ public class ZombieKindTests
         Assert.Same(balloon, CombatTests.Shoot(zombie, 2.7f, new StringWriter()));
         CombatTests.Play("run 90");
         Assert.InRange(zombie.transform.position.y, -0.05f, 0.3f); // fell to the ground
+        Assert.False(balloon.activeSelf); // hidden at once (UnitUnEquipChangAction)
+
+        // A second balloon zombie with its tree running flies at the player and lands beside it (flight off, walking on),
+        // then the normal tree runs it; killed with its balloon on, the balloon bursts with it (UnitUnEquipToDie).
+        var player = LogicSingleton<Logic_Player>.GO.transform;
+        var second = ((GARMERO.Item.ItemData)AssetLoader.Get("Resources/Zombies/Kinds/BallonZombieItem")).CreateLogicGo(player.position + new Vector3(6, 3, 0));
+        for (int i = 0; i < 600 && second.transform.position.y > 0.05f; i++) CombatTests.Play("run 1");
+        CombatTests.Play("run 2");
+        Assert.InRange(second.transform.position.x - player.position.x, -1.5f, 1.5f);
+        Assert.Equal("NormalZombieTree", second.GetComponent<UnitAiStateMachine>().GetBehaviorTree().ExternalBehavior.name);
+        var secondBalloon = second.GetInterface<IArmorSlots>().GetAllItem().Single();
+        for (int i = 0; i < 6 && !second.GetInterface<IDieAble>().IsDie; i++) // its bites slow the game down, so a shot may still find it in its wound cooldown
+        {
+            CombatTests.Ready();
+            CombatTests.Shoot(second, 1f, new StringWriter());
+        }
+
+        Assert.True(second.GetInterface<IDieAble>().IsDie);
+        Assert.Equal(0, secondBalloon.GetInterface<IHealth>().CurrentHealth.Value);
+        Assert.False(secondBalloon.activeSelf);
     }
 
     static void GiantLeap()
