@@ -9,7 +9,8 @@ using Xunit;
 // J22: the rogue run from the main menu's rogue button (Rogue_1, then Rogue_2 from its list; WelvavelRogueData ends the
 // run after two stages). Each stage's RogueSpawner puts one weak zombie at x = -7; when it dies (AliveEnemy 0) the
 // RogueSpawnWave sends one more, picked by the wave's weight curves; kills give exp (30 a kill, 50 to the first level),
-// a level-up pauses with three skill cards, Escape opens the rogue pause with its info page, the wall at x = 12 passes.
+// a level-up pauses with three skill cards, Escape opens the rogue pause with its info page, the wall at x = 12 passes;
+// zombie id 1 drops a sun burst and from the second stage on wears the iron hat (RogueSpawnZombieDataCollect).
 public class RogueTests
 {
     const string Forms = "ImportantObjects/UI Form Instances/";
@@ -40,14 +41,16 @@ public class RogueTests
     {
         var output = Play(Fire, Fire, Fire, Lines("look", "click " + Forms + "SelectRogueSkill/Container/SelectSkillButton(Clone)", "run 90",
             "key down Escape", "run 2", "key up Escape", "run 5", "click " + Forms + "RoguePause/Restart", "run 5", "look",
-            "click " + Forms + "RoguePause/Confirm", "run 5"), PassWall, PassWall, Lines("look", "click " + Forms + "RogueComplete/Main", "run 100", "look"));
+            "click " + Forms + "RoguePause/Confirm", "run 5"), PassWall, Lines("look"), PassWall, Lines("look", "click " + Forms + "RogueComplete/Main", "run 100", "look"));
         var looks = Looks(output);
         Assert.Equal(2, Regex.Matches(output, @"^\[SceneManager\] load scene Rogue_(FrontYard|Street|Roof|Backyard) ", RegexOptions.Multiline).Count);
         Assert.Equal(3, Cards(looks[0]).Length);
         Assert.Contains("/RoguePause/Info/OtherInfo ", looks[1]);
         Assert.Contains("关卡:1       等级:1", looks[1]);
-        Assert.Contains("/" + Forms + "RogueComplete ", looks[2]);
-        Assert.Contains("/" + Forms + "MenuMain/Root_Menu/Button_Rogue ", looks[3]);
+        Assert.DoesNotContain("/IronHat ", looks[0]);
+        Assert.Contains("/NormalZombie/Spine/Body/Head/Armor/IronHat ", looks[2]); // id 1's iron hat combine, from the second stage on
+        Assert.Contains("/" + Forms + "RogueComplete ", looks[3]);
+        Assert.Contains("/" + Forms + "MenuMain/Root_Menu/Button_Rogue ", looks[4]);
     }
 
     [Fact]
@@ -55,6 +58,7 @@ public class RogueTests
     {
         var looks = Looks(Play(Fire, Lines("look"), Fire, Fire, Lines("look", "run 60", "look")));
         Assert.Equal("0.6", Bar(looks[0])); // 30 of the 50 exp of the first level
+        Assert.Contains("/SunBoom ", looks[0]); // id 1's rogue drop
         Assert.Equal("1", Bar(looks[1]));
         Assert.Equal(3, Cards(looks[1]).Length);
         Assert.Equal(looks[1].Split('\n').Where(l => l.StartsWith("/NormalZombie")), looks[2].Split('\n').Where(l => l.StartsWith("/NormalZombie"))); // paused

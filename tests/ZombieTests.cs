@@ -6,7 +6,8 @@ using Xunit;
 
 // J18, J20, J21: zombies from typed input. Level 3, left of the start: a ZombieSpawnInRange at x = -8 (wakes when the
 // player is within 3) and a PlayerWalkInTrigger at x = -4 whose CharactorSpawner puts a jumping zombie at x = -14;
-// level 2: an arena at x = 13..39 (CameraLimmitArea, ZombieSpawnHuge with two wave points). Zombies see, hear and
+// level 2: an arena at x = 13..39 (CameraLimmitArea, ZombieSpawnHuge with two wave points). Level 3 also drops a coin
+// (GroundItemSpawner, x = 3) and a random sun or coin (LogicSpawnRandom, x = 5) on entering. Zombies see, hear and
 // chase the player, bite it (its hearts fall) and drop staggered suns on death.
 public class ZombieTests
 {
@@ -57,6 +58,8 @@ public class ZombieTests
         var looks = Looks(Play(Save(false), 3, "key down A", "run 120", "key up A", "run 150", "look", "run 420", "look"));
         var player = Positions(looks[0], "/Player")[0].x;
         Assert.Contains(Positions(looks[0], "/NormalZombie"), z => player - z.x > 8f); // spawned out of view, left
+        Assert.Contains("/ItemGround (3.00, 0.30, ", looks[0]); // the GroundItemSpawner's coin, on the ground
+        Assert.Contains("/ItemGround[2] (5.00, 0.30, ", looks[0]); // the LogicSpawnRandom's pick
         Assert.True(Positions(looks[1], "/NormalZombie").Count(z => System.Math.Abs(z.x - player) < 1.5f) >= 2, looks[1]);
         Assert.InRange(Hearts(looks[1]), 0, 4);
     }
