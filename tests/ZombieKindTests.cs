@@ -117,7 +117,7 @@ public class ZombieKindTests
     }
 
     // Calm, the paper zombie reels when its paper is shot off (the Hit layer's State_Entity_PauseBehaviour holds its tree);
-    // angry (Buff_Angry), a body hit no longer holds it, and it walks 2.5 times as fast.
+    // angry (Buff_Angry), a body hit no longer holds it, it walks 2.5 times as fast and its tree bites without reading between.
     static void PaperAnger()
     {
         EnterLevel3();
@@ -154,6 +154,14 @@ public class ZombieKindTests
         walk.SetDirection(Vector3.right);
         // 2.5 times the move data's speed, which UnitWalkEnemy applies twice (direction and speed) as UnitWalkPlayer does
         Assert.InRange(Moved(zombie, 30), calm * 5f, calm * 6.5f);
+
+        // Its tree's angry branch goes from bite to bite (calm, it reads 1.5-2 s after each): back at the player, 5 in 8 s.
+        walk.SetDirection(Vector3.zero);
+        ai.Resume();
+        LogicSingleton<Logic_Player>.GO.GetInterface<IHealth>().CurrentHealth.Value = 100;
+        var bites = new StringWriter();
+        for (float start = Time.time; Time.time - start < 8f;) bites.Write(CombatTests.Play("run 1"));
+        Assert.InRange(System.Text.RegularExpressions.Regex.Matches(bites.ToString(), "'zombie_bite'").Count, 4, 9); // calm: 3
     }
 
     static void BalloonFall()
