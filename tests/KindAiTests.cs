@@ -2,7 +2,7 @@ using System.Linq;
 using Xunit;
 
 // J20 kinds with their AI: level 3 places the newspaper, balloon, pole, dolphin and giant zombies right of the start
-// (x = 14 to 18); they see or hear the player and come at it. From typed input, with the seeded save's weapons.
+// (x = 14 to 18); they see or hear the player and come at it, each by its own tree. From typed input, with the seeded save's weapons.
 public class KindAiTests
 {
     static readonly string[] Shovel = { "mouse 1500 540", "key down Digit1", "run 2", "key up Digit1", "run 5", "key down Digit1", "run 2", "key up Digit1", "run 5" };
@@ -14,6 +14,7 @@ public class KindAiTests
         var looks = ZombieTests.Looks(output);
         Assert.True(ZombieTests.Positions(looks[0], "/PaperZombie")[0].x < 14f, "walks at the player");
         Assert.Contains("MasterAudio play 'paper_angry'", output);
+        Assert.Contains("MasterAudio play 'chengan_charge'", output); // meanwhile the pole zombie kept its distance a while, then charged
         Assert.DoesNotContain("/PaperZombie/Body/Paper/Newspaper ", looks[1]);
         Assert.Contains("/PaperZombie/Body/Head/EyeLine ", looks[1]);
     }
