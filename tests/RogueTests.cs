@@ -51,6 +51,7 @@ public class RogueTests
         Assert.Contains("/NormalZombie/Spine/Body/Head/Armor/IronHat ", looks[2]); // id 1's iron hat combine, from the second stage on
         Assert.Contains("/" + Forms + "RogueComplete ", looks[3]);
         Assert.Contains("/" + Forms + "MenuMain/Root_Menu/Button_Rogue ", looks[4]);
+        Assert.Contains("/Menu_Prefab/Car/RoguePass (4.00, 3.00, 0.00) sprite rogue_pass", looks[4]); // the hub's car shows the won run
     }
 
     [Fact]
