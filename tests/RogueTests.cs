@@ -21,7 +21,7 @@ public class RogueTests
         "drag " + Storage + "Storage/Container/UIItem " + Storage + "Bag/ItemSlot", "click " + Storage + "Confirm", "run 5",
         "click " + Forms + "MenuMain/Root_Menu/Button_Rogue", "run 100", "mouse 300 500"
     };
-    static readonly string[] Fire = { "button down left", "run 60", "button up left", "key down R", "run 2", "key up R", "run 70" };
+    static readonly string[] Fire = { "button down left", "run 90", "button up left", "key down R", "run 2", "key up R", "run 70" };
     static readonly string[] PassWall = { "key down D", "run 300", "key up D", "run 5", "click " + Forms + "GamePass/NextLevel", "run 200" };
 
     static string Play(params string[][] parts)

@@ -128,6 +128,7 @@ public class ZombieKindTests
         walk.SetDirection(Vector3.zero);
         var ai = zombie.GetComponent<UnitAiStateMachine>();
         var tree = ai.GetBehaviorTree();
+        LogicSingleton<Logic_Player>.GO.GetInterface<IHealth>().CurrentHealth.Value = 100; // it bites the player all along
         ai.Resume();
         var paper = zombie.GetInterface<IArmorSlots>().GetAllItem().Single();
         var output = new StringWriter();
@@ -145,20 +146,19 @@ public class ZombieKindTests
         Assert.True(zombie.HasBuff(BuffType.Buff_Angry));
         Assert.True(zombie.transform.Find("Body/Head/EyeLine").gameObject.activeSelf);
         Assert.Contains("MasterAudio play 'paper_angry'", angry);
+        ai.Pause();
+        for (int i = 0; i < 2; i++) CombatTests.Ready(); // past a bite it had begun, which still lands and slows the game
+        walk.SetDirection(Vector3.right);
+        // 2.5 times the move data's speed, which UnitWalkEnemy applies twice (direction and speed) as UnitWalkPlayer does
+        Assert.InRange(Moved(zombie, 30), calm * 5f, calm * 6.5f);
+        walk.SetDirection(Vector3.zero);
+        ai.Resume();
         CombatTests.Ready();
         Assert.Same(zombie, CombatTests.Shoot(zombie, 1.8f, output));
         CombatTests.Play("run 2");
         Assert.True(tree.enabled, "angry, a hit does not hold it");
-        ai.Pause();
-        CombatTests.Ready();
-        walk.SetDirection(Vector3.right);
-        // 2.5 times the move data's speed, which UnitWalkEnemy applies twice (direction and speed) as UnitWalkPlayer does
-        Assert.InRange(Moved(zombie, 30), calm * 5f, calm * 6.5f);
 
         // Its tree's angry branch goes from bite to bite (calm, it reads 1.5-2 s after each): back at the player, 5 in 8 s.
-        walk.SetDirection(Vector3.zero);
-        ai.Resume();
-        LogicSingleton<Logic_Player>.GO.GetInterface<IHealth>().CurrentHealth.Value = 100;
         var bites = new StringWriter();
         for (float start = Time.time; Time.time - start < 8f;) bites.Write(CombatTests.Play("run 1"));
         Assert.InRange(System.Text.RegularExpressions.Regex.Matches(bites.ToString(), "'zombie_bite'").Count, 4, 9); // calm: 3
