@@ -5,8 +5,9 @@ using GARMERO.GameProgress;
 using UnityEngine;
 using Xunit;
 
-// J16, J19, J20: a slow buff on the player and its refresh, and the special zombie kinds that level 3 places right of the
-// start (Resources/Zombies/Kinds): the newspaper zombie's anger, the balloon zombie's fall, the giant's leap.
+// J16, J17, J19, J20: a slow buff on the player and its refresh (also by the jumping zombie's second catch), and the special
+// zombie kinds that level 3 places right of the start (Resources/Zombies/Kinds): the newspaper zombie's reel and anger, the
+// balloon zombie's fall, landing and burst balloon, the giant's leap.
 // Each case runs in its own process through CombatTests' Main (`dotnet Tests.dll ZombieKindTests.CASE`), in level 1
 // (the kinds' cases change to level 3).
 public class ZombieKindTests
@@ -15,10 +16,13 @@ public class ZombieKindTests
     public void ASlowBuffSlowsThePlayerUntilItEndsAndARefreshRestartsIt() => CombatTests.RunCase("ZombieKindTests." + nameof(SlowBuff));
 
     [Fact]
+    public void AJumpingZombiesSecondCatchRefreshesItsSlow() => CombatTests.RunCase("ZombieKindTests." + nameof(CatchRefresh));
+
+    [Fact]
     public void ThePaperZombieTurnsAngryAndFasterWhenItsPaperIsShotOff() => CombatTests.RunCase("ZombieKindTests." + nameof(PaperAnger));
 
     [Fact]
-    public void TheBalloonZombieFallsWhenItsBalloonBreaks() => CombatTests.RunCase("ZombieKindTests." + nameof(BalloonFall));
+    public void TheBalloonZombieFallsWhenItsBalloonBreaksAndLandsBesideItsTarget() => CombatTests.RunCase("ZombieKindTests." + nameof(BalloonFall));
 
     [Fact]
     public void TheGiantLeapsUpAndComesDownOnItsTarget() => CombatTests.RunCase("ZombieKindTests." + nameof(GiantLeap));
@@ -56,7 +60,7 @@ public class ZombieKindTests
         player.GetComponent<UnitWalkPlayer>().SetPosition(new Vector3(34, 0, 0)); // past the pass wall, clear of level 1's zombies
         CombatTests.Play("key down A", "run 10");
         float normal = Moved(player, 20);
-        var slow = (BuffData)AssetLoader.Get("Resources/Buffs/Buff_SlowMove"); // Refresh, 1 s
+        var slow = (BuffData)AssetLoader.Get("Resources/Buffs/Buff_SlowMove"); // Refresh, 2 s
         int first = player.AddBuff(slow);
         CombatTests.Play("run 2");
         Assert.True(GameEntry.BuffManager.HasBuff(player, "Buff_SlowMove"));
@@ -64,7 +68,7 @@ public class ZombieKindTests
         CombatTests.Play("run 10"); // 0.53 s in: a second hit refreshes it
         int second = player.AddBuff(slow);
         Assert.NotEqual(first, second);
-        CombatTests.Play("run 40"); // 1.2 s after the first, 0.67 s after the refresh
+        CombatTests.Play("run 100"); // 2.2 s after the first, 1.67 s after the refresh
         Assert.False(GameEntry.BuffManager.GetBuffData().ContainsKey(first));
         Slowed(normal / 2, Moved(player, 10));
         CombatTests.Play("run 40");
@@ -82,14 +86,50 @@ public class ZombieKindTests
         CombatTests.Play("key up A");
     }
 
+    // Level 3's walk-in trigger sends the jumping zombie; it catches the player (Buff_SlowMove through its skill), the player
+    // rushes off and walks back, and its second catch replaces the running slow: never two at once, never a gap but the
+    // frame a new buff takes to register.
+    static void CatchRefresh()
+    {
+        GameEntry.LevelManager.ChangeScene((LevelData)AssetLoader.Get("Resources/Levels/Level_3"));
+        CombatTests.Play("run 200", "key down A", "run 90", "key up A");
+        var player = LogicSingleton<Logic_Player>.GO;
+        var seen = new System.Collections.Generic.List<int>();
+        int gap = 0, catches = 0;
+        for (int f = 0; f < 400 && catches < 2; f++)
+        {
+            CombatTests.Play("run 1");
+            var slows = GameEntry.BuffManager.GetBuffData().Values.Where(b => b.BuffName == "Buff_SlowMove").Select(b => b.Id).ToArray();
+            Assert.True(slows.Length <= 1);
+            if (slows.Length == 0 && seen.Count > 0) Assert.True(++gap <= 1, "the first slow ran out");
+            if (slows.Length == 1 && !seen.Contains(slows[0]))
+            {
+                seen.Add(slows[0]);
+                gap = 0;
+                if (++catches == 1) CombatTests.Play("mouse 1700 540", "run 3", "key down LeftShift", "run 2", "key up LeftShift", "run 8", "key down A");
+            }
+
+            var zombie = Object.FindObjectsOfType<Logic_NormalZombie>().Select(z => z.transform).OrderBy(z => Mathf.Abs(z.position.x - player.transform.position.x)).First();
+            if (catches == 1 && player.transform.position.x - zombie.position.x < 4.5f) CombatTests.Play("key up A");
+        }
+
+        Assert.Equal(2, catches);
+    }
+
+    // Calm, the paper zombie reels when its paper is shot off (the Hit layer's State_Entity_PauseBehaviour holds its tree);
+    // angry (Buff_Angry), a body hit no longer holds it, it walks 2.5 times as fast and its tree bites without reading between.
     static void PaperAnger()
     {
         EnterLevel3();
         var zombie = Kind("PaperZombie");
         var walk = zombie.GetComponent<UnitWalkEnemy>();
-        walk.SetDirection(Vector3.left);
+        walk.SetDirection(Vector3.right);
         float calm = Moved(zombie, 30);
         walk.SetDirection(Vector3.zero);
+        var ai = zombie.GetComponent<UnitAiStateMachine>();
+        var tree = ai.GetBehaviorTree();
+        LogicSingleton<Logic_Player>.GO.GetInterface<IHealth>().CurrentHealth.Value = 100; // it bites the player all along
+        ai.Resume();
         var paper = zombie.GetInterface<IArmorSlots>().GetAllItem().Single();
         var output = new StringWriter();
         for (int i = 0; i < 2; i++)
@@ -99,13 +139,29 @@ public class ZombieKindTests
         }
 
         Assert.Empty(zombie.GetInterface<IArmorSlots>().GetAllItem().Where(a => a != null));
+        CombatTests.Play("run 2");
+        Assert.False(tree.enabled, "reels");
         var angry = CombatTests.Play("run 160"); // the anger takes 1.3 s; the torn paper goes back to its pool
+        Assert.True(tree.enabled);
         Assert.True(zombie.HasBuff(BuffType.Buff_Angry));
         Assert.True(zombie.transform.Find("Body/Head/EyeLine").gameObject.activeSelf);
         Assert.Contains("MasterAudio play 'paper_angry'", angry);
-        walk.SetDirection(Vector3.left);
+        ai.Pause();
+        for (int i = 0; i < 2; i++) CombatTests.Ready(); // past a bite it had begun, which still lands and slows the game
+        walk.SetDirection(Vector3.right);
         // 2.5 times the move data's speed, which UnitWalkEnemy applies twice (direction and speed) as UnitWalkPlayer does
         Assert.InRange(Moved(zombie, 30), calm * 5f, calm * 6.5f);
+        walk.SetDirection(Vector3.zero);
+        ai.Resume();
+        CombatTests.Ready();
+        Assert.Same(zombie, CombatTests.Shoot(zombie, 1.8f, output));
+        CombatTests.Play("run 2");
+        Assert.True(tree.enabled, "angry, a hit does not hold it");
+
+        // Its tree's angry branch goes from bite to bite (calm, it reads 1.5-2 s after each): back at the player, 5 in 8 s.
+        var bites = new StringWriter();
+        for (float start = Time.time; Time.time - start < 8f;) bites.Write(CombatTests.Play("run 1"));
+        Assert.InRange(System.Text.RegularExpressions.Regex.Matches(bites.ToString(), "'zombie_bite'").Count, 4, 9); // calm: 3
     }
 
     static void BalloonFall()
@@ -119,6 +175,26 @@ public class ZombieKindTests
         Assert.Same(balloon, CombatTests.Shoot(zombie, 2.7f, new StringWriter()));
         CombatTests.Play("run 90");
         Assert.InRange(zombie.transform.position.y, -0.05f, 0.3f); // fell to the ground
+        Assert.False(balloon.activeSelf); // hidden at once (UnitUnEquipChangAction)
+
+        // A second balloon zombie with its tree running flies at the player and lands beside it (flight off, walking on),
+        // then the normal tree runs it; killed with its balloon on, the balloon bursts with it (UnitUnEquipToDie).
+        var player = LogicSingleton<Logic_Player>.GO.transform;
+        var second = ((GARMERO.Item.ItemData)AssetLoader.Get("Resources/Zombies/Kinds/BallonZombieItem")).CreateLogicGo(player.position + new Vector3(6, 3, 0));
+        for (int i = 0; i < 600 && second.transform.position.y > 0.05f; i++) CombatTests.Play("run 1");
+        CombatTests.Play("run 2");
+        Assert.InRange(second.transform.position.x - player.position.x, -1.5f, 1.5f);
+        Assert.Equal("NormalZombieTree", second.GetComponent<UnitAiStateMachine>().GetBehaviorTree().ExternalBehavior.name);
+        var secondBalloon = second.GetInterface<IArmorSlots>().GetAllItem().Single();
+        for (int i = 0; i < 6 && !second.GetInterface<IDieAble>().IsDie; i++) // its bites slow the game down, so a shot may still find it in its wound cooldown
+        {
+            CombatTests.Ready();
+            CombatTests.Shoot(second, 1f, new StringWriter());
+        }
+
+        Assert.True(second.GetInterface<IDieAble>().IsDie);
+        Assert.Equal(0, secondBalloon.GetInterface<IHealth>().CurrentHealth.Value);
+        Assert.False(secondBalloon.activeSelf);
     }
 
     static void GiantLeap()
