@@ -11,7 +11,7 @@ public struct RogueSpawnZombieData
 
     public string Info;
 
-    public readonly bool Hide;
+    public bool Hide;
 
     public float SpeedScaleAddMax;
 
