@@ -216,12 +216,16 @@ public static class Player
         var shows = new System.Collections.Generic.List<string>();
         foreach (var c in t.GetComponents<Component>())
         {
+            if (c is Behaviour { enabled: false } || c is Renderer { enabled: false }) continue; // switched off: not shown
             if (c is Text text) shows.Add("text \"" + text.text + "\"");
             else if (c is TMP_Text tmp) shows.Add("text \"" + tmp.text + "\"");
             else if (c is Slider slider) shows.Add("value " + slider.value);
             else if (c is Toggle toggle) shows.Add("on " + toggle.isOn);
             else if (c is Image image && image.sprite != null) shows.Add("sprite " + image.sprite.name);
             else if (c is SpriteRenderer sr && sr.sprite != null && sr.enabled) shows.Add("sprite " + sr.sprite.name);
+            else if (c is UnityEngine.Rendering.Volume volume && volume.profile.TryGet(out UnityEngine.Rendering.Universal.ColorAdjustments adjust))
+                shows.Add("saturation " + adjust.saturation.value);
+            else if (c is Camera camera && camera.orthographic) shows.Add("size " + camera.orthographicSize.ToString("F2"));
             if (c is Renderer renderer && renderer.enabled) shows.Add("order " + renderer.sortingOrder);
         }
 

@@ -2,9 +2,10 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// J25, J26, J29, J5: the storage page shows an item's tooltip while it is held and moves the new save's pea shooter into
-// the bag, the pause panel's bag and equip slots equip the player, its trash refuses an equipped or an important item, the
-// peddler sells for coin into storage, and in the menu hub the car buys a sellable stored item back while a drag pans the camera.
+// J25, J26, J29, J5, J27: the storage page shows an item's tooltip while it is held and moves the new save's pea shooter
+// into the bag, the pause panel's bag and equip slots equip the player, its trash refuses an equipped or an important item
+// with a tip (queued tips close in turn), the peddler sells for coin into storage, and in the menu hub the car buys a
+// sellable stored item back while a drag pans the camera.
 public class BagTests
 {
     const string Forms = "ImportantObjects/UI Form Instances/";
@@ -57,9 +58,12 @@ public class BagTests
     [Fact]
     public void TrashRefusesTheEquippedWeaponWithATip()
     {
-        var output = Paused("drag " + Pause + "Weapon/UIItem " + Pause + "Trash", "run 2", "look");
-        Assert.Contains("/" + Forms + "Tips/Content (960.00, 840.00, 0.00) text \"此物品正在装备\"", output);
-        Assert.Contains("/" + Pause + "Weapon/UIItem/Content (960.00, 540.00, 0.00) sprite pea_shooter", output);
+        var output = Paused("drag " + Pause + "Weapon/UIItem " + Pause + "Trash", "run 2", "look", "click " + Pause + "Confirm", "run 100", "look");
+        var looks = ZombieTests.Looks(output);
+        Assert.Contains("/" + Forms + "Tips/Content (960.00, 840.00, 0.00) text \"此物品正在装备\"", looks[0]);
+        Assert.Contains("/" + Pause + "Weapon/UIItem/Content (960.00, 540.00, 0.00) sprite pea_shooter", looks[0]);
+        // the tip closes after its time, and the level's title tip, queued behind it, shows
+        Assert.Contains("/" + Forms + "Tips/Content (960.00, 840.00, 0.00) text \"第一关 前院\"", looks[1]);
     }
 
     [Fact]
@@ -68,11 +72,11 @@ public class BagTests
         var save = WeaponTests.SaveWithWeapons();
         var manifest = Path.Combine(save, "GameSaveFiles", "SaveFilesPathManifest.json");
         File.WriteAllText(manifest, File.ReadAllText(manifest).Replace("\"RoleData, Assembly-CSharp\",", "\"RoleData, Assembly-CSharp\",\"CoinData\":{\"_value\":100},"));
-        // walk left to the peddler at x = -6 (at the back, z = 2.5) and click him (the camera then shows x = -6, y = 1 at 809, 505);
+        // walk left to the peddler at x = -6 (at the back, z = 2.5) and click him (the camera then shows x = -6, y = 1 at 671, 472);
         // then in the menu click the car's card at x = 2.5, y = 1.5 (1297, 540), and drag the empty ground 200 pixels left
         var output = Play(save, ToLevel1.Concat(new[]
         {
-            "run 140", "key down A", "run 90", "key up A", "run 30", "mouse 809 505", "run 1",
+            "run 140", "key down A", "run 90", "key up A", "run 30", "mouse 671 472", "run 1",
             "button down left", "run 2", "button up left", "run 5", "look",
             "key down Escape", "run 2", "key up Escape", "run 10", "click " + Pause + "ToMainMenu", "run 200", "look",
             "mouse 1297 540", "run 1", "button down left", "run 2", "button up left", "run 5",
@@ -80,6 +84,7 @@ public class BagTests
         }).ToArray());
         var looks = ZombieTests.Looks(output);
         Assert.Contains("/Peddler/Dialog (-6.00, 2.40, 2.50) text \"谢谢惠顾\"", looks[0]);
+        Assert.DoesNotContain("text \"$10\"", looks[0]); // the sold goods' price is off the stall
         Assert.Contains("/CarCard/Text (2.50, 2.30, 0.00) text \"ShotGun\"", looks[1]);              // the bought shotgun, from storage
         Assert.Contains("/CarCard/Price (2.50, 0.70, 0.00) text \"$:1\"", looks[1]);
         Assert.Contains("/Menu_Prefab/Main Camera (0.00, 1.50, -10.00)", looks[1]);

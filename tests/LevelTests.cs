@@ -17,8 +17,12 @@ public class LevelTests
     public void PassWallLeadsToTheNextLevelWhichStaysUnlockedAfterARestart()
     {
         var saves = StartProcess.NewSaveFolder();
-        var firstMenu = StartProcess.Run(saves, "click " + Forms + "MenuMain/Root_Menu/Button_Challenge", "run 5", "look");
+        var firstMenu = StartProcess.Run(saves, "look", "click " + Forms + "MenuMain/Root_Menu/Button_Challenge", "run 5", "look");
         Assert.DoesNotContain("第二关 后院", firstMenu);
+        var menus = ZombieTests.Looks(firstMenu); // the challenge and storage pages wait below the screen until asked for
+        Assert.Contains("Root_ChallageModeMenu/Button_Back (960.00, -540.00, 0.00)", menus[0]);
+        Assert.Contains("Root_Storage/Confirm (960.00, -540.00, 0.00)", menus[0]);
+        Assert.Contains("Root_ChallageModeMenu/Button_Back (960.00, 540.00, 0.00)", menus[1]);
 
         var played = StartProcess.Run(saves, Join(EnterLevel1, PassLevel1, new[] { "look" }));
         Assert.Contains("load scene Level_1", played);
@@ -47,6 +51,8 @@ public class LevelTests
         var player = System.Text.RegularExpressions.Regex.Matches(output, @"^/Player \(.*$", System.Text.RegularExpressions.RegexOptions.Multiline);
         Assert.Equal(player[1].Value, player[2].Value); // the box pauses the game: the fallen player stays put
         Assert.True(output.IndexOf("load scene Level_2", gameOver) > gameOver, "restart reloads the level");
+        Assert.Contains("/Global Volume (0.00, 0.00, 0.00) saturation -100", looks[1]); // the level's volume greys on death;
+        Assert.Contains("/Global Volume (0.00, 0.00, 0.00) saturation 0", looks[3]);    // the restarted level has its own
         Assert.DoesNotContain("[exception]", output);
     }
 }

@@ -440,7 +440,12 @@ namespace UnityEngine
 
         private AnimatorStateInfo Info(Layer l, Playing p) => new AnimatorStateInfo(l.Data.name, p.State, p.Normalized, Multiplier(p.State));
 
-        private void Enter(Layer l, Playing p) => Call(l, p, (b, info) => b.OnStateEnter(this, info, l.Index));
+        private void Enter(Layer l, Playing p)
+        {
+            foreach (var pose in p.State.localPosition)
+                if ((pose.Key.Length == 0 ? transform : transform.Find(pose.Key)) is Transform posed) posed.localPosition = pose.Value;
+            Call(l, p, (b, info) => b.OnStateEnter(this, info, l.Index));
+        }
 
         private void Tick(Layer l, Playing p) => Call(l, p, (b, info) => b.OnStateUpdate(this, info, l.Index));
 
