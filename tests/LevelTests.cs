@@ -1,3 +1,4 @@
+using System.IO;
 using Xunit;
 
 // J2, J3, J4, J17: from the menu into a level, through the pass wall to the next one, and the game over with its restart.
@@ -33,6 +34,24 @@ public class LevelTests
 
         var nextStart = StartProcess.Run(saves, "click " + Forms + "MenuMain/Root_Menu/Button_Challenge", "run 5", "look");
         Assert.Contains("text \"第二关 后院\"", nextStart);
+    }
+
+    // From a new save the iron hat picked in level 1 (x = -10) is worn into level 2's arena, where the normal zombie bites at
+    // head height: the first bite dents the hat, the second breaks it and PlayerUnEquipRule.EquipDie takes it out of the bag.
+    [Fact]
+    public void ZombieBitesDentTheWornHatAndBreakIt()
+    {
+        var save = StartProcess.NewSaveFolder();
+        var output = StartProcess.Run(save, Join(EnterLevel1,
+            new[] { "key down A", "run 170", "key up A", "run 20", "key down E", "run 2", "key up E", "run 35", "key down D", "run 150", "key up D" }, PassLevel1,
+            new[] { "key down D", "run 330", "key up D", "run 240", "look", "run 300", "look" }));
+        var looks = ZombieTests.Looks(output);
+        Assert.Matches(@"/Player/Spine/Body/Armor/IronHat \(.*\) sprite iron_hat_dented", looks[0]);
+        Assert.DoesNotContain("/Player/Spine/Body/Armor/IronHat ", looks[1]);
+        Assert.Contains("MasterAudio play 'iron_break'", output);
+        Assert.DoesNotContain("你的脑子被吃掉了", output); // while the player lives
+        Assert.DoesNotContain("IronHat", File.ReadAllText(Path.Combine(save, "GameSaveFiles", "SaveFilesPathManifest.json")));
+        Assert.DoesNotContain("[exception]", output);
     }
 
     // The player wears a dented iron hat (PlayerUnEquipRule drops damaged gear on death).
