@@ -222,11 +222,11 @@ public static class Player
             else if (c is Slider slider) shows.Add("value " + slider.value);
             else if (c is Toggle toggle) shows.Add("on " + toggle.isOn);
             else if (c is Image image && image.sprite != null) shows.Add("sprite " + image.sprite.name);
-            else if (c is SpriteRenderer sr && sr.sprite != null && sr.enabled) shows.Add("sprite " + sr.sprite.name);
+            else if (c is SpriteRenderer sr && sr.sprite != null) shows.Add("sprite " + sr.sprite.name);
             else if (c is UnityEngine.Rendering.Volume volume && volume.profile.TryGet(out UnityEngine.Rendering.Universal.ColorAdjustments adjust))
                 shows.Add("saturation " + adjust.saturation.value);
             else if (c is Camera camera && camera.orthographic) shows.Add("size " + camera.orthographicSize.ToString("F2"));
-            if (c is Renderer renderer && renderer.enabled) shows.Add("order " + renderer.sortingOrder);
+            if (c is Renderer renderer) shows.Add("order " + renderer.sortingOrder);
         }
 
         output.WriteLine(path + " " + t.position + (shows.Count > 0 ? " " + string.Join(", ", shows) : ""));
