@@ -20,9 +20,13 @@ public static class Player
     {
         AssetLoader.LoadFolder(assetsPath);
         // The project's layer collision matrix (its physics settings, not among the sources): ground items (layer 18)
-        // rest on the ground (layer 8) and nothing else bumps into them.
+        // rest on the ground (layer 3, which Logic_StreightBullet's ground ray names) and nothing else bumps into them; the
+        // pass walls (24) meet only the player (9).
         for (int layer = 0; layer < 32; layer++)
-            if (layer != 8) Physics.IgnoreLayerCollision(18, layer);
+        {
+            if (layer != 3) Physics.IgnoreLayerCollision(18, layer);
+            if (layer != 9) Physics.IgnoreLayerCollision(24, layer);
+        }
         // Shelters (22) meet only the camera's shelter trigger, which lies on their layer; the show-and-hide host's view
         // (21) meets only the units' show-and-hide triggers (23), which meet nothing else.
         for (int layer = 0; layer < 32; layer++)
@@ -31,13 +35,13 @@ public static class Player
             if (layer != 23) Physics.IgnoreLayerCollision(21, layer);
             if (layer != 21) Physics.IgnoreLayerCollision(23, layer);
         }
-        // In 2D, the ground pieces that GroundLayer25DManager lays per z band (layer 8) hold up what falls: equipment (10, 14)
+        // In 2D, the ground pieces that GroundLayer25DManager lays per z band (layer 3) hold up what falls: equipment (10, 14)
         // and dead things (19). Units (roles 9, 13, 17, 20) neither stand on them nor bump into what falls, nor do falling things
         // bump into each other.
         int[] roles = { 9, 13, 17, 20 }, pieces = { 10, 14, 19 };
         foreach (int role in roles)
         {
-            Physics2D.IgnoreLayerCollision(8, role);
+            Physics2D.IgnoreLayerCollision(3, role);
             foreach (int piece in pieces) Physics2D.IgnoreLayerCollision(piece, role);
         }
         foreach (int piece in pieces)

@@ -32,4 +32,12 @@ public class BootTests
         Player.Quit();
         Assert.True(File.Exists(Path.Combine(saveFolder, "GameSaveFiles", "SaveFilesPathManifest.json")));
     }
+
+    [Fact]
+    public void TheQuitButtonQuitsWithNoFrameAfter()
+    {
+        var output = StartProcess.Run(StartProcess.NewSaveFolder(), "click ImportantObjects/UI Form Instances/MenuMain/Root_Menu/Button_Quit", "run 5");
+        Assert.Contains("clicked Button_Quit", output);
+        Assert.DoesNotContain("[exception]", output); // no frame runs after the quit, with the managers let go
+    }
 }

@@ -54,4 +54,13 @@ public class KindAiTests
         Assert.DoesNotContain("'zombie_hit'", firstSwing); // and the swing stopped there, short of the body
         Assert.Contains("'zombie_hit'", output.Substring(output.LastIndexOf("MasterAudio play 'shovel_swing'"))); // the next one reaches it
     }
+
+    // Shot dead while its angry branch bites: the branch's IsNotDie aborts the bite, which would ask its emptied hand.
+    [Fact]
+    public void ThePaperZombieShotDeadMidBiteStopsBiting()
+    {
+        var bursts = Enumerable.Repeat(new[] { "button down left", "run 40", "button up left", "key down R", "run 2", "key up R", "run 60" }, 4);
+        var output = ZombieTests.Play(ZombieTests.Save(true), 3, new[] { "run 200", "mouse 1500 490", "run 1" }.Concat(bursts.SelectMany(b => b)).ToArray());
+        Assert.Contains("MasterAudio play 'zombie_die'", output.Substring(output.IndexOf("MasterAudio play 'paper_angry'")));
+    }
 }

@@ -74,4 +74,14 @@ public class LevelTests
         Assert.Contains("/Global Volume (0.00, 0.00, 0.00) saturation 0", looks[3]);    // the restarted level has its own
         Assert.DoesNotContain("[exception]", output);
     }
+
+    // The pass walls lie on a layer that meets only the player's: level 3's giant, shoved by the pole and dolphin zombies
+    // into the wall's reach (x 19.5), passes nothing.
+    [Fact]
+    public void AZombieInThePassWallDoesNotPassTheLevel()
+    {
+        var output = ZombieTests.Play(ZombieTests.Save(false), 3, "run 1100", "look");
+        Assert.True(ZombieTests.Positions(output, "/JurenZombie")[0].x > 19f, "the giant stands at the wall");
+        Assert.DoesNotContain("GamePass/NextLevel", output);
+    }
 }

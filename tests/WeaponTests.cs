@@ -99,4 +99,13 @@ public class WeaponTests
 
         Assert.True(Landed(100) > Landed(10) + 3f, "the long charge throws farther");
     }
+
+    // Logic_StreightBullet's ground ray looks on layer 3, where the grounds lie: a pea shot down stops there.
+    [Fact]
+    public void APeaShotIntoTheGroundStopsThereWithTheGroundImpact()
+    {
+        var output = Play("mouse 1200 150", "run 1", "button down left", "run 1", "button up left", "run 40", "look");
+        Assert.Contains("MasterAudio play 'hit_ground'", output);
+        Assert.All(Positions(output, "(?:/LogicRoot)?/PeaBullet"), p => Assert.True(p.y > -1f, "the pea went into the ground"));
+    }
 }

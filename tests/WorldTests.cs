@@ -31,7 +31,7 @@ public class WorldTests
             .Concat(Enumerable.Repeat(new[] { "key down Space", "run 10", "key up Space" }.Concat(Enumerable.Repeat(new[] { "run 10", "look" }, 5).SelectMany(l => l)), 6)
                 .SelectMany(l => l)).ToArray();
         var looks = Looks(Play(Save(), 1, lines));
-        var resting = looks.Select(l => (look: l, hat: At(l, "/LogicRoot/IronHat"))).FirstOrDefault(h => h.hat != null && h.hat[1] < 0.3f);
+        var resting = looks.Select(l => (look: l, hat: At(l, "/LogicRoot/IronHat"))).LastOrDefault(h => h.hat != null && h.hat[1] < 0.3f); // at rest
         Assert.True(resting.hat != null, "the hat came down");
         Assert.InRange(resting.hat[1], 0.24f, 0.26f);              // half its height above the ground's top (y = 0): it landed
         var ground = Regex.Matches(resting.look, @"^/Ground:\d+ \((-?[\d.]+), (-?[\d.]+), (-?[\d.]+)\)", RegexOptions.Multiline).Cast<Match>().ToArray();

@@ -15,6 +15,7 @@ namespace UnityEngine
 
         public static void Step()
         {
+            if (Application.QuitRequested) return; // the player runs no frame after Application.Quit
             Time.BeginFrame(FrameTime);
             Input?.Invoke();
             MonoBehaviour.RunStarts();
