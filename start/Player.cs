@@ -21,16 +21,12 @@ public static class Player
         AssetLoader.LoadFolder(assetsPath);
         // The project's layer collision matrix (its physics settings, not among the sources): ground items (layer 18)
         // rest on the ground (layer 3, which Logic_StreightBullet's ground ray names) and nothing else bumps into them; the
-        // pass walls (24) meet only the player (9).
+        // pass walls (24) meet only the player (9). Shelters (22) meet only the camera's shelter trigger, which lies on their
+        // layer; the show-and-hide host's view (21) meets only the units' show-and-hide triggers (23), which meet nothing else.
         for (int layer = 0; layer < 32; layer++)
         {
             if (layer != 3) Physics.IgnoreLayerCollision(18, layer);
             if (layer != 9) Physics.IgnoreLayerCollision(24, layer);
-        }
-        // Shelters (22) meet only the camera's shelter trigger, which lies on their layer; the show-and-hide host's view
-        // (21) meets only the units' show-and-hide triggers (23), which meet nothing else.
-        for (int layer = 0; layer < 32; layer++)
-        {
             if (layer != 22) Physics.IgnoreLayerCollision(22, layer);
             if (layer != 23) Physics.IgnoreLayerCollision(21, layer);
             if (layer != 21) Physics.IgnoreLayerCollision(23, layer);

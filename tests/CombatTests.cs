@@ -71,18 +71,28 @@ public class CombatTests
 
     internal static string Play(params string[] lines)
     {
+        var output = Captured(() =>
+        {
+            foreach (var line in lines) Player.Apply(line, Console.Out);
+        });
+        Assert.DoesNotContain("[exception]", output);
+        return output;
+    }
+
+    // What the game prints while act runs.
+    static string Captured(Action act)
+    {
         var output = new StringWriter();
         var console = Console.Out;
         Console.SetOut(output);
         try
         {
-            foreach (var line in lines) Player.Apply(line, output);
+            act();
         }
         finally
         {
             Console.SetOut(console);
         }
-        Assert.DoesNotContain("[exception]", output.ToString());
         return output.ToString();
     }
 
@@ -99,18 +109,13 @@ public class CombatTests
     // A shot from the player's camp, 3 units left of the target at height y, as a bullet calls it; returns what it hit.
     internal static GameObject Shoot(GameObject target, float y, StringWriter output)
     {
-        var console = Console.Out;
-        Console.SetOut(output);
-        try
+        GameObject hit = null;
+        output.Write(Captured(() =>
         {
             var info = DamageInfo.Create(LogicSingleton<Logic_Player>.GO, target, 1, target.transform.position + Vector3.up * y, Vector3.right, 300f);
-            ManagerBase<CombatManager>.Instance.DoDirectionAttack(ref info, info.hitpoint - Vector3.right * 3, (BulletImpactRuleData)AssetLoader.Get("Resources/Weapons/ImpactRule"), out var hit);
-            return hit;
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+            ManagerBase<CombatManager>.Instance.DoDirectionAttack(ref info, info.hitpoint - Vector3.right * 3, (BulletImpactRuleData)AssetLoader.Get("Resources/Weapons/ImpactRule"), out hit);
+        }));
+        return hit;
     }
 
     static int Health(GameObject go) => go.GetInterface<IHealth>().CurrentHealth.Value;
@@ -213,14 +218,10 @@ public class CombatTests
     {
         var player = LogicSingleton<Logic_Player>.GO;
         var info = DamageInfo.Create(Target(), player, 1, player.transform.position + Vector3.up, Vector3.left);
-        var output = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(output);
-        ManagerBase<CombatManager>.Instance.DoAttack(info, (BulletImpactRuleData)AssetLoader.Get("Resources/Weapons/ImpactRule"));
-        Console.SetOut(console);
+        var output = Captured(() => ManagerBase<CombatManager>.Instance.DoAttack(info, (BulletImpactRuleData)AssetLoader.Get("Resources/Weapons/ImpactRule")));
         Assert.Equal(4, Health(player));
-        Assert.Contains("MasterAudio play 'player_hurt'", output.ToString());
-        Assert.Contains("MasterAudio play 'hit_flesh'", output.ToString());
+        Assert.Contains("MasterAudio play 'player_hurt'", output);
+        Assert.Contains("MasterAudio play 'hit_flesh'", output);
         Assert.Equal(0.4f, Time.timeScale, 3);
         Assert.Contains("/ImportantObjects/UI Form Instances/Fx_wound/Blood ", Play("run 1", "look"));
         Assert.True(Shake(20) > 0.1f, "the wound shakes the camera");
