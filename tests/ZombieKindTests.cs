@@ -27,6 +27,9 @@ public class ZombieKindTests
     [Fact]
     public void TheGiantLeapsUpAndComesDownOnItsTarget() => CombatTests.RunCase("ZombieKindTests." + nameof(GiantLeap));
 
+    [Fact]
+    public void AJumpSkillEndsOnItsOwnAndWhenRemoved() => CombatTests.RunCase("ZombieKindTests." + nameof(JumpSkillEnds));
+
     // Level 3, as the level menu would change to it (the case's process starts in level 1).
     static void EnterLevel3()
     {
@@ -195,6 +198,32 @@ public class ZombieKindTests
         Assert.True(second.GetInterface<IDieAble>().IsDie);
         Assert.Equal(0, secondBalloon.GetInterface<IHealth>().CurrentHealth.Value);
         Assert.False(secondBalloon.activeSelf);
+    }
+
+    // The jumping zombie's skill (0.8 s) through SkillManager, on a kind aimed out of its reach: a jump removed early does not
+    // end the next one, which takes its pooled entry; a jump of no length is over at once; a running jump is removed by its type.
+    static void JumpSkillEnds()
+    {
+        EnterLevel3();
+        var zombie = Kind("PaperZombie");
+        var spot = new GameObject("JumpTarget");
+        spot.transform.position = zombie.transform.position + new Vector3(30, 0, 0);
+        zombie.GetInterface<IHaveTarget>().SetTarget(spot);
+        var jump = (SkillData)AssetLoader.Get("Resources/Zombies/Ai/ZombieJumpAttack");
+        zombie.RemoveSkillById(zombie.UseSkill(jump));
+        CombatTests.Play("run 30");
+        int next = zombie.UseSkill(jump);
+        CombatTests.Play("run 30"); // the removed jump would have run out by now
+        Assert.False(GameEntry.SkillManager.JudgeSkillIsOver(next));
+        CombatTests.Play("run 30");
+        Assert.True(GameEntry.SkillManager.JudgeSkillIsOver(next));
+
+        jump.Duration = 0;
+        Assert.True(GameEntry.SkillManager.JudgeSkillIsOver(zombie.UseSkill(jump)));
+        jump.Duration = 0.8f;
+        int running = zombie.UseSkill(jump);
+        GameEntry.SkillManager.RemoveSkill(zombie, jump.SkillType);
+        Assert.True(GameEntry.SkillManager.JudgeSkillIsOver(running));
     }
 
     static void GiantLeap()

@@ -66,7 +66,7 @@ public class SkillManager : ManagerBase<SkillManager>,ISkillManager
 
     public int UseSkill(SkillData skillData, HolderData skillHolderData)
     {
-        var buffData = OnRunningSKillData.CreateSKill(cancellationTokenSource.Token, skillHolderData,skillData);
+        var buffData = OnRunningSKillData.CreateSKill(skillData);
         skillsById[buffData.Id] = buffData;
 
         
@@ -76,7 +76,7 @@ public class SkillManager : ManagerBase<SkillManager>,ISkillManager
         }
         
         skillsByInstanceId[skillHolderData.Holder].Add(buffData);
-
+        buffData.BeginSkill(cancellationTokenSource.Token, skillHolderData, skillData).Forget();
         
         return buffData.Id;
     }
@@ -200,38 +200,40 @@ public class OnRunningSKillData : IReference
         return SkillID++;
     }
     CancellationTokenSource cancellationTokenSource;
-    async UniTask BeginSkill(CancellationToken cancellationToken, HolderData skillHolderHolderData,SkillData skillData)
+    public async UniTask BeginSkill(CancellationToken cancellationToken, HolderData skillHolderHolderData,SkillData skillData)
     {
         if (skillData == null)
         {
             return ;
         }
         _SkillHolderData = skillHolderHolderData;
+        int id = Id;
+        cancellationTokenSource = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
         try
         {
-            await skillData.UseSkill(cancellationToken,skillHolderHolderData);
+            await skillData.UseSkill(cancellationTokenSource.Token,skillHolderHolderData);
         }
         catch (OperationCanceledException)
         {
             Debug.Log("Task was canceled.");
         }
 
-        GameEntry.SkillManager.RemoveSkillById(this.Id);
+        GameEntry.SkillManager.RemoveSkillById(id);
         await UniTask.CompletedTask;
     }
-    public static OnRunningSKillData CreateSKill(
-        CancellationToken cancellationToken,
-        HolderData skillHolderData,
-        SkillData skillData)
+    public static OnRunningSKillData CreateSKill(SkillData skillData)
     {
         var data = ReferencePool.Acquire<OnRunningSKillData>();
         data.Id = GetID();
-        data.BeginSkill(cancellationToken,skillHolderData,skillData).Forget();
+        data.SkillName = skillData?.SkillType;
         return data;
     }
 
     public void Clear()
     {
+        cancellationTokenSource?.Cancel();
+        cancellationTokenSource?.Dispose();
+        cancellationTokenSource = null;
         _SkillHolderData.Release();
         _SkillHolderData = null;
     }
