@@ -491,7 +491,7 @@ public static class ToolEquipmentSlotExtension
             slot.RemoveByItem(be);
         }
         slot.AppendItem(equipment);
-        beforetool = equipment.ToolEquipment();
+        beforetool = be.ToolEquipment();
         return true;
     }
 }

@@ -98,7 +98,7 @@ public class Attack_ThrowWeaponData : AttackData<Attack_ThrowWeaponData>, ICharg
         groundTrigger.UnSubTriggerCallBack(OnFindGround);
         trigger.UnSubTriggerCallBack(OnAttack);
         SelfData.AttackTriggerFindGround3D.BackToPool( groundTrigger);
-        SelfData.AttackTriggerFindGround3D.BackToPool( trigger);
+        SelfData.AttackTrigger.BackToPool( trigger);
     }
 
     private void OnFindGround(GameObject ground)
