@@ -63,7 +63,14 @@ public static class FileHelper
         Directory.CreateDirectory(Path.GetDirectoryName(path));
         var tempPath = path + ".tmp";
         File.WriteAllText(tempPath, JsonConvert.SerializeObject(data, typeof(object), Settings));
-        File.Move(tempPath, path, true);
+        if (File.Exists(path))
+        {
+            File.Replace(tempPath, path, null);
+        }
+        else
+        {
+            File.Move(tempPath, path);
+        }
     }
 
     private static string GetFullPath(PathType pathType, string fileName)
