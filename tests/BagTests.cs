@@ -1,11 +1,14 @@
 using System.IO;
 using System.Linq;
+using GARMERO.Item.DragSystem;
+using UnityEngine;
 using Xunit;
 
 // J25, J26, J29, J5, J27: the storage page shows an item's tooltip while it is held and moves the new save's pea shooter
 // into the bag, the pause panel's bag and equip slots equip the player, its trash refuses an equipped or an important item
 // with a tip (queued tips close in turn), the peddler sells for coin into storage, and in the menu hub the car buys a
-// sellable stored item back while a drag pans the camera.
+// sellable stored item back while a drag pans the camera. The cases without typed input run in their own process through
+// CombatTests' Main (`dotnet Tests.dll BagTests.CASE`), in level 1.
 public class BagTests
 {
     const string Forms = "ImportantObjects/UI Form Instances/";
@@ -93,5 +96,30 @@ public class BagTests
         var saved = File.ReadAllText(manifest);
         Assert.Matches("\"CoinData\": \\{[^}]*\"_value\": 91", saved);                                // 100 - 10 at the peddler + 1 at the car
         Assert.DoesNotMatch("\"storages\": \\[[^\\]]*Resources/Items/ShotGun", saved);
+    }
+
+    [Fact]
+    public void AnEmptyEquipSlotGivesNothingBackAndFiresNoUnequip() => CombatTests.RunCase("BagTests." + nameof(EmptySlotRemoved));
+
+    [Fact]
+    public void TheHandItemHiddenWhileTheLevelStaysStopsAndWorksWhenShownAgain() => CombatTests.RunCase("BagTests." + nameof(HandItemHiddenAndShown));
+
+    static void EmptySlotRemoved()
+    {
+        var slots = LogicSingleton<Logic_Player>.GO.GetComponent<UnitArmorSlots>(); // a new save wears no armor
+        var unequipped = 0;
+        slots.OnOrderUnEquip += _ => unequipped++;
+        Assert.Null(slots.RemoveByIndex(0));
+        Assert.Equal(0, unequipped);
+    }
+
+    static void HandItemHiddenAndShown()
+    {
+        var hand = Object.FindObjectsOfType<HandItem>().Single();
+        hand.Hide();
+        CombatTests.Play("run 5"); // its frame work stops with it
+        hand.Show();
+        CombatTests.Play("run 5");
+        Assert.Same(hand, HandItem.Current);
     }
 }

@@ -1,7 +1,9 @@
 using GARMERO.Utility;
+using UnityEngine;
 using Xunit;
 
-// The state stack that pause (time scale by permission level), input and walking rest on.
+// The state stack that pause (time scale by permission level), input and walking rest on, and the component cache
+// (ComponentCacheTool) that units find each other's parts through.
 public class ControllerTests
 {
     private static Controller<ControllerState> NewInputController() =>
@@ -43,5 +45,47 @@ public class ControllerTests
         controller.Reset();
         Assert.Equal(ControllerState.Normal, controller.GetState());
         Assert.Null(controller.Find((level, state) => state != ControllerState.Normal));
+    }
+
+    // Outside a booted game the cache's dictionaries are made as the entry's tools make them.
+    private static GameObject NewCachedObject()
+    {
+        if (ComponentCacheTool.ComponentCache == null) ScriptableObject.CreateInstance<ComponentCacheTool>().InitTool();
+        return new GameObject("Cached");
+    }
+
+    [Fact]
+    public void TheComponentCacheFindsAComponentAgainAndAddsOneItFoundMissing()
+    {
+        var go = NewCachedObject();
+        var collider = go.AddComponent<BoxCollider2D>();
+        Assert.Same(collider, go.GetComponent_C(typeof(BoxCollider2D)));
+        Assert.Same(collider, go.GetComponent_C(typeof(BoxCollider2D))); // the second time from the cache
+
+        Assert.Null(go.GetComponent_C<Rigidbody2D>());
+        var body = go.AddOrGetComponent_C<Rigidbody2D>(); // missing before, so added now
+        Assert.NotNull(body);
+        Assert.Same(body, go.GetComponent<Rigidbody2D>());
+        Object.DestroyImmediate(go);
+    }
+
+    [Fact]
+    public void TheComponentCacheGivesAnObjectsInterfacesAfterCachingThemAll()
+    {
+        var go = NewCachedObject();
+        var first = go.AddComponent<Walk>();
+        var second = go.AddComponent<Walk>();
+        go.CacheAllComponentAndInterfaces();
+        Assert.Equal(new IWalk[] { first, second }, go.GetInterfaces<IWalk>());
+        Assert.True(go.TryGetInterfaces(out IWalk[] walks) && walks.Length == 2);
+        Object.DestroyImmediate(go);
+    }
+
+    private interface IWalk
+    {
+    }
+
+    private class Walk : MonoBehaviour, IWalk
+    {
     }
 }

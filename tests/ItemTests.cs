@@ -2,6 +2,7 @@ using System.Linq;
 using Xunit;
 
 // J13: the pick key takes the nearest ground item: the dead zombie's dropped iron hat goes onto the player's armor point.
+// The body point case runs in its own process through CombatTests' Main (`dotnet Tests.dll ItemTests.CASE`), in level 1.
 public class ItemTests
 {
     [Fact]
@@ -18,5 +19,15 @@ public class ItemTests
         Assert.DoesNotContain("/Player/Spine/Body/Armor/IronHat ", looks[1]);
         Assert.Contains("/Player/Spine/Body/Armor/IronHat ", looks[2]);              // picked and worn
         Assert.DoesNotContain("/IronHatGround (", looks[2]);
+    }
+
+    [Fact]
+    public void AnEmptyBodyPointGivesNoChildBack() => CombatTests.RunCase("ItemTests." + nameof(EmptyBodyPoint));
+
+    static void EmptyBodyPoint()
+    {
+        var bodyPoint = LogicSingleton<Logic_Player>.GO.GetComponent<UnitBodyPoint>(); // a new save wears no armor
+        Assert.Equal(0, bodyPoint.GetChildCount(BodyPointType.ArmorPoint));
+        Assert.Null(bodyPoint.RemoveChild(BodyPointType.ArmorPoint));
     }
 }

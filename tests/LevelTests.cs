@@ -84,4 +84,14 @@ public class LevelTests
         Assert.True(ZombieTests.Positions(output, "/JurenZombie")[0].x > 19f, "the giant stands at the wall");
         Assert.DoesNotContain("GamePass/NextLevel", output);
     }
+
+    // A level given a loading level passes through that level's scene on its way out.
+    [Fact]
+    public void LeavingALevelWithALoadingLevelLoadsItsScene()
+    {
+        var assets = StartProcess.AssetsWith("Resources/Levels/Level_1.json", "\"_brain\"", "\"LoadingLevel\": \"@Resources/Levels/Launcher\", \"_brain\"");
+        var played = StartProcess.RunWithAssets(assets, StartProcess.NewSaveFolder(), Join(EnterLevel1, PassLevel1));
+        Assert.InRange(played.IndexOf("load scene Launcher"), played.IndexOf("load scene Level_1"), played.IndexOf("load scene Level_2"));
+        Assert.DoesNotContain("[exception]", played);
+    }
 }

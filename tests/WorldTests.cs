@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 // J29, J30, J31: the 2.5D world, the camera's world parts and sound from typed input. Falling armor rests on the 2D ground that GroundLayer25DManager
@@ -156,5 +157,20 @@ public class WorldTests
         Assert.Contains(dolphin, d => d[0] > 8.3f && d[0] < 10.7f && d[1] == 0.1f);
         Assert.Equal(0f, dolphin.Last()[1]);
         Assert.True(dolphin.Last()[0] < 7.5f, "out of the water");
+    }
+
+    // SetNatureLayer sorts each child's sprite by its z, past a child that draws nothing.
+    [Fact]
+    public void NatureLayerSortsTheSpritesPastAChildWithoutOne()
+    {
+        var nature = new GameObject("Nature");
+        new GameObject("Empty").transform.SetParent(nature.transform);
+        var bush = new GameObject("Bush");
+        bush.transform.SetParent(nature.transform);
+        bush.transform.position = new Vector3(0, 0, 1.5f);
+        var sprite = bush.AddComponent<SpriteRenderer>();
+        nature.AddComponent<SetNatureLayer>().AutoSetLayer();
+        Assert.Equal(1500, sprite.sortingOrder);
+        Object.DestroyImmediate(nature);
     }
 }

@@ -31,7 +31,8 @@ public static class ComponentToolExtension
                 firstGetAction((T)returnValue);
             }
 
-            componentCache[type] = returnValue;
+            if (returnValue != null)
+                componentCache[type] = returnValue;
         }
         else
         {
@@ -63,7 +64,12 @@ public static class ComponentToolExtension
                 firstGetAction(returnValue);
             }
 
-            componentCache[type] = returnValue;
+            if (returnValue != null)
+                componentCache[type] = returnValue;
+        }
+        else
+        {
+            returnValue = componentCache[type];
         }
 
         return returnValue;
@@ -421,7 +427,7 @@ public static class ComponentToolExtension
             ComponentCacheTool.InterfaceCaches[gameObject] = cache;
         }
 
-        if (!cache.TryGetValue(typeof(T), out var get))
+        if (!cache.TryGetValue(typeof(T), out var get) || !(get is T[]))
         {
             var componentsArray = gameObject.GetComponents<T>();
 

@@ -7,7 +7,9 @@ public class SetNatureLayer : MonoBehaviour
         var allChild = MyTools.GetAllChild(transform);
         foreach (var child in allChild)
         {
-            child.GetComponent<SpriteRenderer>().sortingOrder = (int)(child.transform.position.z*1000);
+            var spriteRenderer = child.GetComponent<SpriteRenderer>();
+            if (spriteRenderer != null)
+                spriteRenderer.sortingOrder = (int)(child.transform.position.z*1000);
         }
     }
 }

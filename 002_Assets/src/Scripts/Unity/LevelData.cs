@@ -24,7 +24,7 @@ namespace GARMERO.GameProgress
         public Sprite SceneSprite;
         public Sprite SceneBackGround;
 
-        public readonly LevelData LoadingLevel;
+        public LevelData LoadingLevel;
 
         public SoundData GameOverSound;
    

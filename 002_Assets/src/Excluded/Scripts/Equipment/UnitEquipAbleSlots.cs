@@ -131,7 +131,7 @@ namespace GARMERO.Equipment
 
         public GameObject RemoveByIndex(int index)
         {
-            if (index < 0 || index >= Equipments.Length)
+            if (index < 0 || index >= Equipments.Length || Equipments[index] == null)
                 return null;
 
             var equipment = Equipments[index];

@@ -8,7 +8,7 @@ using Welvavel;
 public class ZombieBodyData : ScriptDataBase
 { 
     public List<LimbData> LimbDatas;
-    public readonly GameObject ZombiePrefab;
+    public GameObject ZombiePrefab;
 
     public void Confirm()
     {

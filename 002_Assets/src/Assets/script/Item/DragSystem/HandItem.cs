@@ -3,6 +3,7 @@ using GARMERO;
 using GARMERO.Data;
 using GARMERO.Utility;
 using System;
+using System.Threading;
 using UnityEngine;
 using VContainer;
 
@@ -46,6 +47,7 @@ namespace GARMERO.Item.DragSystem
             }
         }
         UtilityPoint _utilityPoint;
+        CancellationTokenSource _tickCancel;
         #region 获取xx相关
 
         protected override void OnShow()
@@ -62,7 +64,8 @@ namespace GARMERO.Item.DragSystem
                 _uiDescribeShow = _logicManager.ShowUILogic(null, DescribShowPrefab).GetComponent<UI_DescribeShow>();
             }
             JudgeCancle = false;
-            Tick().Forget();
+            _tickCancel = new CancellationTokenSource();
+            Tick(_tickCancel.Token).Forget();
             _isPress = false;
         }
         protected override void OnHide()
@@ -75,10 +78,11 @@ namespace GARMERO.Item.DragSystem
             Current = null;
             JudgeCancle = true;
             _isPress = true;
+            _tickCancel.Cancel();
         }
-        private async UniTask Tick()
+        private async UniTask Tick(CancellationToken hideToken)
         {
-            while (true)
+            while (!hideToken.IsCancellationRequested)
             {
                 OnDrag();
                 OnMouseFocus();

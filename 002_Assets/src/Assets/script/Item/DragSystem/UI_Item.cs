@@ -117,6 +117,7 @@ namespace BelmeLix.Item.DragSystem
             HandItem.RemoveHandItemFromUIContainer(gameObject);
             OnExchanged();
             clickImage.raycastTarget=true;
+            ispress=false;
             return ActiveData.ItemData.CreateGroundItem(null,ActiveData).GetComponent<IClickAble>();
         }
 

@@ -8,13 +8,13 @@ using Random = UnityEngine.Random;
 public class ItemData : ScriptDataBase {
 
 
-    public readonly string ItemName = "阳光手套";
-    public readonly string Information = "可以收集阳光";
-    public readonly ItemType ItemType;
-    public readonly Sprite ItemSprite;
-    public readonly GameObject GroundItemPrefab;
-    public readonly GameObject LogicPrefab;
-    public readonly GameObject UIPrefab;
+    public string ItemName = "阳光手套";
+    public string Information = "可以收集阳光";
+    public ItemType ItemType;
+    public Sprite ItemSprite;
+    public GameObject GroundItemPrefab;
+    public GameObject LogicPrefab;
+    public GameObject UIPrefab;
     [Inject]
     protected LogicManager _logicManager;
     [Inject]

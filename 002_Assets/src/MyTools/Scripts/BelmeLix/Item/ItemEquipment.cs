@@ -6,7 +6,7 @@ public static class ActiveItemDataExtension {
 
 }
 public abstract class ItemEquipment : ItemData {
-    public readonly UnitEquipMent_D EquipMentData;
+    public UnitEquipMent_D EquipMentData;
     protected override void OnInit(GameObject willspawnLogic) {
         base.OnInit(willspawnLogic);
         var unit = willspawnLogic.GetComponent_C<UnitEquipMent>();

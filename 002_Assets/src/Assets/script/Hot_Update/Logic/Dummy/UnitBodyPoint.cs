@@ -42,6 +42,8 @@ public class UnitBodyPoint : UnitBase, IBodyPoint
             return obj;
         }
 
+        if (child==null)
+            return null;
         bodyPoints[bodyPointType].chils.Remove(child);
         child.parent = null;
         return child;
