@@ -130,6 +130,7 @@ namespace GARMERO.Item.DragSystem
             HandItem.RemoveHandItemFromUIContainer(gameObject);
             OnExchanged();
             clickImage.raycastTarget = true;
+            ispress = false;
             var clone = ActiveData.ItemData.CreateGroundItem(null, ActiveData);
             return clone.GetComponent<IClickAble>();
         }
