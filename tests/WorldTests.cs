@@ -1,12 +1,13 @@
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 // J29, J30, J31: the 2.5D world, the camera's world parts and sound from typed input. Falling armor rests on the 2D ground that GroundLayer25DManager
 // lays for its z band, and a body ignores the pieces of other bands (level 4's step), each sorted by its z; the shadow stays on the ground under a jump; a shot's sound, played at the settings' effect
 // volume, draws a zombie that never saw the player (level 4's walk-in trigger at x = 4 puts it 15 further right);
-// footsteps play while walking; the background, shelters and units go with the camera; water slows the player and
-// carries the dolphin zombie.
+// footsteps play while walking; the background, shelters and units go with the camera; water slows the player (its in-water
+// effect back after a pause) and carries the dolphin zombie.
 public class WorldTests
 {
     const string Forms = "ImportantObjects/UI Form Instances/";
@@ -132,6 +133,26 @@ public class WorldTests
         Assert.Null(At(looks[1], "/IronHatZombie"));
         Assert.Null(At(looks[2], "/IronHatZombie"));
         Assert.Equal(new[] { 6f, 0f, 0f }, At(looks[3], "/IronHatZombie"));
+    }
+
+    [Fact]
+    public void TheInWaterEffectComesBackWhenThePlayerResumes() => CombatTests.RunCase("WorldTests." + nameof(InWaterAfterPause));
+
+    // Run in level 1 by CombatTests.Main: water (a layer 4 trigger, as level 3's) under the player, then the player paused
+    // and resumed as UnitActiveShowHide pauses and resumes a unit.
+    static void InWaterAfterPause()
+    {
+        var player = LogicSingleton<Logic_Player>.GO;
+        var water = new GameObject("Water") { layer = 4 };
+        water.transform.position = player.transform.position;
+        var box = water.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(3, 0.5f, 10);
+        Assert.Contains("/Player/InWater ", CombatTests.Play("run 30", "look"));
+        player.GetInterface<ILogic>().Pause();
+        CombatTests.Play("run 5");
+        player.GetInterface<ILogic>().Resume();
+        Assert.Contains("/Player/InWater ", CombatTests.Play("run 30", "look"));
     }
 
     [Fact]

@@ -254,6 +254,10 @@ public class UnitShadow : UnitBase, IShadow, IUnitMini, IInterface
                 if (isInWater)
                 {
                     shadowObj.SetActive(false);
+                    if (inwaterFx != null)
+                    {
+                        inwaterFx.SetActive(true);
+                    }
                 }
                 else
                 {

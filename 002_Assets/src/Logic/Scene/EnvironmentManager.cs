@@ -64,7 +64,7 @@ public class EvironmentManager : MonoBehaviour
             return;
         }
 
-        if (alllayerName == null) return;
+        if (GetStringList == null) return;
 
         foreach (Transform child in allChildren)
         {

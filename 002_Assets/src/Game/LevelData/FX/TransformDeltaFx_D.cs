@@ -54,7 +54,7 @@ public class TransformDeltaFx_D : FxData
                 startRotation + EndEuler,
                 ease
             );
-            alhpa.color.SetAlpha(Mathf.Lerp(alhpa.color.a, EndAlpha, ease));
+            alhpa.color = alhpa.color.SetAlpha(Mathf.Lerp(alhpa.color.a, EndAlpha, ease));
             await UniTask.Yield(
                 PlayerLoopTiming.Update,
                 GlobalCancel.GetTocken(GlobalCancel.TockenType.Fx)

@@ -35,11 +35,11 @@ namespace Welvavel
             {
                 currentShadow.transform.position = hitData.HitPoint;
                 currentShadow.transform.rotation = Quaternion.identity;
-                
+                currentShadow.SetActive(true);
             }
             else
             {
-                ShowShadow(false);
+                currentShadow.SetActive(false);
             }
         }
 

@@ -22,7 +22,7 @@ public class UnitEntityFlip : UnitBase, IFlipAble, IFaceAble
 
     public override void Hide()
     {
-        beforeFace = -99;
+        beforeFace = 1;
         face = -99;
     }
 

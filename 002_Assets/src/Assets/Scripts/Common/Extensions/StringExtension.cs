@@ -117,9 +117,9 @@ public static class StringExtension
         string[] components = str.Split(',');
 
         return new Vector3(
-            float.Parse(components[0]),
-            float.Parse(components[1]),
-            float.Parse(components[2])
+            float.Parse(components[0], CultureInfo.InvariantCulture),
+            float.Parse(components[1], CultureInfo.InvariantCulture),
+            float.Parse(components[2], CultureInfo.InvariantCulture)
         );
     }
 

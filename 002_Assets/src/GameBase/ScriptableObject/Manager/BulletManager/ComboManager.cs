@@ -44,6 +44,7 @@ public class ComboManager : ManagerBase<ComboManager>
             GetStateStrategy<ControllerState>.HighestGetState<ControllerState>,
             GetLevelStrategy<ControllerState>.HighestGetLevel);
         nowTokenSource = new CancellationTokenSource();
+        currentMaxCombcount = MaxComboCount;
     }
 
     public async UniTask LagGame(LagType lagType, int permission=1)

@@ -30,7 +30,8 @@ namespace BelmeLix.Item
             if(_ficon != null)
             {
                 _onPickedEvent.Publish(new OnAddItemToEvent(gameObject.GetInterface<IActiveItemData>().ActiveData, picker));
-                _ficon = null;
+                OnPickedUp?.Invoke(picker);
+                ClosePick();
                 _logicManager.LogicToPool(gameObject);
             }
         }

@@ -55,6 +55,7 @@ public class UnitScaleByZ : UnitBase
     private void FindUpWall()
     {
         near_Z = _groundLayer25DManager.UpWall.transform.position.z;
+        far_Z = _groundLayer25DManager.DownWall.transform.position.z;
         isshow = true;
 
     }
