@@ -14,6 +14,8 @@ namespace GARMERO
             StringBuilder sb = new StringBuilder();
 
             sb.AppendLine("// This file is auto-generated. Do not modify manually.");
+            sb.AppendLine($"namespace {nameSpace}");
+            sb.AppendLine("{");
             sb.AppendLine($"\tpublic enum {enumTypeName}");
             sb.AppendLine("\t{");
 
@@ -31,6 +33,7 @@ namespace GARMERO
             }
 
             sb.AppendLine("\t}");
+            sb.AppendLine("}");
 
             Directory.CreateDirectory(Path.GetDirectoryName(filePath));
             File.WriteAllText(filePath, sb.ToString());

@@ -78,6 +78,7 @@ namespace Utility
                 if (skin == null)
                 {
                     Debug_M.LogWorning("找不到皮肤:" + name);
+                    data.nowSkin.Remove(name);
                     return false;
                 }
                 combined.AddSkin(skin);

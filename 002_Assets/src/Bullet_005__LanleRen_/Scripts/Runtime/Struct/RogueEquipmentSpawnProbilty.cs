@@ -1,12 +1,15 @@
+using System;
 using GARMERO.Item;
 using UnityEngine;
 
+[Serializable]
 public struct RogueEquipCombineWeight
 {
     public int Id;
     public float Weight;
 }
 
+[Serializable]
 public struct RogueEquipmentsCombine
 {
     public int ID;
@@ -22,6 +25,7 @@ public struct RogueEquipmentsCombine
     public AnimationCurve AddExpCurve;
 }
 
+[Serializable]
 public struct RogueEquipmentSpawnProbilty
 {
     public ItemEquipment Equipment;
