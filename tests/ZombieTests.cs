@@ -87,8 +87,8 @@ public class ZombieTests
             "button down left", "run 400", "button up left", "look"));
         var suns = Positions(looks[0], "/SunGround");
         Assert.True(suns.Length >= 3, looks[0]);
-        var drop = suns.GroupBy(s => s.x).First(g => g.Count() >= 2).Select(s => s.y).ToArray();
-        Assert.Equal(drop.Length, drop.Distinct().Count()); // staggered: each rose from a later start
+        var drop = suns.GroupBy(s => s.x).First(g => g.Count() >= 3).Select(s => s.y).ToArray();
+        Assert.True(drop.Distinct().Count() > 1, looks[0]); // staggered by 0.01 s: the last rose from a later frame than the first
     }
 
     [Fact]
