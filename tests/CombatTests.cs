@@ -9,7 +9,7 @@ using UnityEngine;
 using Xunit;
 
 // J14, J15, J17: damage through CombatManager (the armor ray first), hit effects and sounds (the unit's own and the
-// impact rule's by tag), a kill's hit stop (one kill is no max combo), the player's wound, and the iron hat zombie's death dropping its
+// impact rule's by tag), a kill's hit stop and the max combo's slow motion and shake, the player's wound, and the iron hat zombie's death dropping its
 // intact hat, from the player's camp as a bullet would call it.
 // The stand-in engine boots once per process (Application.Quit stops its frame loop for good, and BootTests boots in
 // the test process), so each case runs in a child process, `dotnet Tests.dll CASE` (Main below): it boots, enters
@@ -174,6 +174,12 @@ public class CombatTests
         Play("run 2");
         Assert.Equal(0f, Time.timeScale); // the kill's hit stop (ComboManager's ZombieDie lag); one kill is no max combo (MaxComboCount 5)
         Assert.True(Shake(60) < 0.5f, "no max-combo shake"); // the hits' own shakes alone reach 0.22, with the combo's 0.66
+        Play("run 120");
+        Assert.Equal(1f, Time.timeScale);
+        for (int i = 0; i < 5; i++) GameEntry.ComboManager.AddCombo(); // five kills within resetComboTime, as each kill adds one
+        Play("run 2");
+        Assert.Equal(0.3f, Time.timeScale, 3); // ComboManager's MaxComb lag through GameEntryBase.SetTimeScale
+        Assert.True(Shake(60) > 0.5f, "the max combo shakes the camera");
         Play("run 120");
         Assert.Equal(1f, Time.timeScale);
     }
