@@ -12,8 +12,8 @@ namespace Utility
     {
         public SkeletonDataAsset SkeletonDataAsset;
        
-        public readonly string[] NeedSkins;
-        public readonly bool ReplaceSkin;
+        public string[] NeedSkins;
+        public bool ReplaceSkin;
      
         private string[] GetSkins()
         {

@@ -13,16 +13,16 @@ public struct EquipMentRuleData
     public GameObject PrefabName;
     public bool IsUseDefault;
     public Vector3 OffsetPos;
-    public readonly Vector3 OffsetElur;
+    public Vector3 OffsetElur;
     public Vector3 OffsetScale;
     public BodyPointType EquipPoint;
-    public readonly Utility.WearSkinData EquiperSkin;
+    public Utility.WearSkinData EquiperSkin;
     public bool IsShow;
     public int EquipLayer;
     public ColliderType ColliderType;
     public Vector3 Offset;
     public Vector3 BoxColliderSize;
-    public readonly float Radius;
+    public float Radius;
     public RuntimeAnimatorController RuntimeAnimatorController;
 
     private bool IsBoxCollider()

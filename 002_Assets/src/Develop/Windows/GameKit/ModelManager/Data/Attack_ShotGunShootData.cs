@@ -9,7 +9,7 @@ public class Attack_ShotGunShootData : AttackData<Attack_ShotGunShootData>, ISho
     public int BulletCount = 1; //每次射击的子弹数
     public float SpreadAngle; //散射角度
     public int MagazineSize = 6; //弹夹容量
-    public readonly float AddSpeed; //子弹附加速度
+    public float AddSpeed; //子弹附加速度
 
     public override AttackData InitAttack(GameObject weapon, GameObject holder)
     {

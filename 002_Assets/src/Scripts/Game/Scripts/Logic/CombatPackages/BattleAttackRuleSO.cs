@@ -5,7 +5,7 @@ using UnityEngine;
 public class BattleAttackRule : ScriptDataBase
 {
     [SerializeField]
-    private readonly LayerMask targetLayerMasks;
+    private LayerMask targetLayerMasks;
 
     public LayerMask GetTargetLayerMask()
     {
