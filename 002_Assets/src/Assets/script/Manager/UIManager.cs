@@ -148,7 +148,7 @@ public class UIManager : ManagerBase<UIManager>, IUIManager, IUIManager<UIActive
                 go = SunData.SpawnUI(uiActiveData);
                 break;
             case UIType.PlayerBloodShow:
-                if (!ControllInfo.Canshow.HasFlag(_levelManager.NowLevel.sceneType))
+                if (!BloodShow.Canshow.HasFlag(_levelManager.NowLevel.sceneType))
                 {
                     return null;
                 }
@@ -162,7 +162,7 @@ public class UIManager : ManagerBase<UIManager>, IUIManager, IUIManager<UIActive
                 go = ControllInfo.SpawnUI(uiActiveData);
                 break;
             case UIType.CoinData:
-                if (!ControllInfo.Canshow.HasFlag(_levelManager.NowLevel.sceneType))
+                if (!CoinData.Canshow.HasFlag(_levelManager.NowLevel.sceneType))
                 {
                     return null;
                 }

@@ -30,7 +30,7 @@ namespace GARMERO.Item
 
         public override void OnLogicInit(GameObject spawedUI)
         {
-            base.OnLogicShow(spawedUI);
+            base.OnLogicInit(spawedUI);
             if (spawedUI.TryGetComponent(out IUIDefault uIDefault))
             {
                 if (_uiActiveDataStaging ==null)

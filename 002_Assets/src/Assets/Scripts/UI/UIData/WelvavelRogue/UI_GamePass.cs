@@ -41,6 +41,8 @@ public class UI_GamePass : UI_Logic
     protected override void OnHide()
     {
         base.OnHide();
+        nextLevel.onClick.RemoveListener(NextLevel);
+        main.onClick.RemoveListener(Main);
         GameEntryBase.PauseGame(false,4);
     }
 }

@@ -30,6 +30,7 @@ public class UI_RogueComplete : UI_Logic
     protected override void OnHide()
     {
         base.OnHide();
+        main.onClick.RemoveListener(Main);
         GameEntryBase.PauseGame(false,4);
     }
 }
