@@ -1,5 +1,8 @@
 using System.IO;
 using System.Linq;
+using GARMERO.GameProgress;
+using GARMERO.Item;
+using UnityEngine;
 using Xunit;
 
 // J25, J26, J29, J5, J27: the storage page shows an item's tooltip while it is held and moves the new save's pea shooter
@@ -93,5 +96,22 @@ public class BagTests
         var saved = File.ReadAllText(manifest);
         Assert.Matches("\"CoinData\": \\{[^}]*\"_value\": 91", saved);                                // 100 - 10 at the peddler + 1 at the car
         Assert.DoesNotMatch("\"storages\": \\[[^\\]]*Resources/Items/ShotGun", saved);
+    }
+
+    // The car shows three sellable stored items a page; its next page goes on after the pea shooter it passed over (not sold),
+    // so the fourth shotgun shows alone.
+    [Fact]
+    public void TheCarsNextPageShowsWhatTheFirstDidNot() => CombatTests.RunCase("BagTests." + nameof(CarNextPage));
+
+    static void CarNextPage()
+    {
+        var shotGun = (ItemData)AssetLoader.Get("Resources/Items/ShotGun");
+        for (int i = 0; i < 4; i++) RoleData.Player.AddStoragesItem(shotGun.CreateActiveItemData()); // after the new save's pea shooter
+        ManagerBase<LevelManager>.Instance.GoToMenu();
+        CombatTests.Play("run 200");
+        var car = Object.FindObjectOfType<Car>();
+        Assert.Equal(3, car.WillSells.Count);
+        car.NextPage();
+        Assert.Single(car.WillSells);
     }
 }

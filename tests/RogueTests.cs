@@ -47,6 +47,7 @@ public class RogueTests
         Assert.Equal(3, Cards(looks[0]).Length);
         Assert.Contains("/RoguePause/Info/OtherInfo ", looks[1]);
         Assert.Contains("关卡:1       等级:1", looks[1]);
+        Assert.Matches(@"/RoguePause/Info/Container/RogueInfo\(Clone\)/Text .* text "".*:level:1——Add:", looks[1]); // the card picked once
         Assert.DoesNotContain("/IronHat ", looks[0]);
         Assert.Contains("/NormalZombie/Spine/Body/Head/Armor/IronHat ", looks[2]); // id 1's iron hat combine, from the second stage on
         Assert.Contains("/" + Forms + "RogueComplete ", looks[3]);

@@ -76,7 +76,7 @@ public class WelvavelRogueData : ScriptDataBase
       {
         RogueType.经验增加,
         new RogueSkillData("经验叠加", "获得的经验+30%", new MultiFormula(10), new MultiFormula(0.3f),
-          new StreightOutFormula(1), 满级删除, 100)
+          new StreightOutFormula(0), 满级删除, 100)
       },
     };
     _randomRogueDatas = _rogueDatas.Values.ToList();
@@ -140,7 +140,7 @@ public class WelvavelRogueData : ScriptDataBase
 
   public List<RogueSkillData> GetAllSkillDatas()
   {
-    return _rogueDatas.Values.Where(p => p.NowLevel > 1).ToList();
+    return _rogueDatas.Values.Where(p => p.NowLevel > 0).ToList();
   }
 
   public void AddExperience(int amount)

@@ -53,7 +53,8 @@ public class Car : MonoBehaviour, ISceneEnter, ISceneExit
     {
         var fullCount = Point.Count;
         var showCount = 0;
-        for (int i = beginIndex; i < Storages.Count; i++)
+        var i = beginIndex;
+        for (; i < Storages.Count; i++)
         {
             if (showCount >= fullCount)
             {
@@ -80,7 +81,7 @@ public class Car : MonoBehaviour, ISceneEnter, ISceneExit
             showCount++;
         }
 
-        return beginIndex + showCount;
+        return i;
     }
 
     public void NextPage()
