@@ -84,6 +84,7 @@ public class WelvavelRogueData : ScriptDataBase
     _levelUpNeedExp = 0;
     _fullExp = 0;
     currentPlayerLevel = 0;
+    CurrentPlayerLevel = 0;
     currentStageLevel = BeginStageLevel;
     SetLevelUpNeedExp(0);
     _beginPlayTime = Time.unscaledTime;
@@ -154,6 +155,7 @@ public class WelvavelRogueData : ScriptDataBase
     {
       _currentExp = 0;
       currentPlayerLevel += 1;
+      CurrentPlayerLevel = currentPlayerLevel;
       _onLevelUpAction?.Invoke(currentPlayerLevel);
       SetLevelUpNeedExp(currentPlayerLevel);
     }
