@@ -1,5 +1,7 @@
 using System.IO;
 using System.Linq;
+using GARMERO.GameProgress;
+using GARMERO.Item;
 using GARMERO.Item.DragSystem;
 using UnityEngine;
 using Xunit;
@@ -121,5 +123,22 @@ public class BagTests
         hand.Show();
         CombatTests.Play("run 5");
         Assert.Same(hand, HandItem.Current);
+    }
+
+    // The car shows three sellable stored items a page; its next page goes on after the pea shooter it passed over (not sold),
+    // so the fourth shotgun shows alone.
+    [Fact]
+    public void TheCarsNextPageShowsWhatTheFirstDidNot() => CombatTests.RunCase("BagTests." + nameof(CarNextPage));
+
+    static void CarNextPage()
+    {
+        var shotGun = (ItemData)AssetLoader.Get("Resources/Items/ShotGun");
+        for (int i = 0; i < 4; i++) RoleData.Player.AddStoragesItem(shotGun.CreateActiveItemData()); // after the new save's pea shooter
+        ManagerBase<LevelManager>.Instance.GoToMenu();
+        CombatTests.Play("run 200");
+        var car = Object.FindObjectOfType<Car>();
+        Assert.Equal(3, car.WillSells.Count);
+        car.NextPage();
+        Assert.Single(car.WillSells);
     }
 }

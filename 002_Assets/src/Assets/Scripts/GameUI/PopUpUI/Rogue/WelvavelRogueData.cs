@@ -76,7 +76,7 @@ public class WelvavelRogueData : ScriptDataBase
       {
         RogueType.经验增加,
         new RogueSkillData("经验叠加", "获得的经验+30%", new MultiFormula(10), new MultiFormula(0.3f),
-          new StreightOutFormula(1), 满级删除, 100)
+          new StreightOutFormula(0), 满级删除, 100)
       },
     };
     _randomRogueDatas = _rogueDatas.Values.ToList();
@@ -84,6 +84,7 @@ public class WelvavelRogueData : ScriptDataBase
     _levelUpNeedExp = 0;
     _fullExp = 0;
     currentPlayerLevel = 0;
+    CurrentPlayerLevel = 0;
     currentStageLevel = BeginStageLevel;
     SetLevelUpNeedExp(0);
     _beginPlayTime = Time.unscaledTime;
@@ -140,7 +141,7 @@ public class WelvavelRogueData : ScriptDataBase
 
   public List<RogueSkillData> GetAllSkillDatas()
   {
-    return _rogueDatas.Values.Where(p => p.NowLevel > 1).ToList();
+    return _rogueDatas.Values.Where(p => p.NowLevel > 0).ToList();
   }
 
   public void AddExperience(int amount)
@@ -154,6 +155,7 @@ public class WelvavelRogueData : ScriptDataBase
     {
       _currentExp = 0;
       currentPlayerLevel += 1;
+      CurrentPlayerLevel = currentPlayerLevel;
       _onLevelUpAction?.Invoke(currentPlayerLevel);
       SetLevelUpNeedExp(currentPlayerLevel);
     }
