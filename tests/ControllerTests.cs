@@ -26,6 +26,17 @@ public class ControllerTests
     }
 
     [Fact]
+    public void TheHighestLevelWinsWhateverOrderTheLevelsWereSetIn()
+    {
+        var controller = NewInputController();
+        controller.SetStateUseStrategy(ControllerState.Disable, 1);
+        controller.SetStateUseStrategy(ControllerState.JustStick, 3);
+        controller.SetStateUseStrategy(ControllerState.Other, 2);
+        Assert.Equal(ControllerState.JustStick, controller.GetState());
+        Assert.Equal(3, controller.GetLevel());
+    }
+
+    [Fact]
     public void SettingALevelBackToTheDefaultReleasesIt()
     {
         var controller = NewInputController();

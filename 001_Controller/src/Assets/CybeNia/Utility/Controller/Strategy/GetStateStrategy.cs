@@ -9,11 +9,13 @@ namespace GARMERO.Utility
 			var maxLevel = int.MinValue;
 			var highestState = stateLevels.GetDefaultState;
 			EqualityComparer<T> comparer = EqualityComparer<T>.Default;
-			var maxLevelFind = stateLevels.Find((level, state) =>
+			(int level, T state)? maxLevelFind = null;
+			stateLevels.Find((level, state) =>
 			{
 				if (level >= maxLevel && !comparer.Equals(highestState, state))
 				{
-					return true;
+					maxLevel = level;
+					maxLevelFind = (level, state);
 				}
 
 				return false;
