@@ -69,6 +69,9 @@ public class CombatTests
     [Fact]
     public void ABiteWoundsThePlayer() => RunCase(nameof(PlayerWound));
 
+    [Fact]
+    public void StateEventsEnterUpdateAndEndOncePerVisitOrCycle() => RunCase(nameof(StateEvents));
+
     internal static string Play(params string[] lines)
     {
         var output = Captured(() =>
@@ -228,5 +231,72 @@ public class CombatTests
         Play("run 120");
         Assert.Equal(1f, Time.timeScale);
         Assert.DoesNotContain("/Fx_wound/Blood ", Play("look"));
+    }
+
+    // The animator state events that the attack and hit states rest on (StateMatchineBase, StateMatchineMultiBase), on a
+    // one-second state "a": what each event reports, with its normalized time (a run of updates written once).
+    class StateLogic : Logic { }
+
+    static readonly System.Collections.Generic.List<string> Seen = new System.Collections.Generic.List<string>();
+
+    static void Event(string name, AnimatorStateInfo info)
+    {
+        if (name == "update" && (Seen.LastOrDefault()?.StartsWith("update") ?? false)) return;
+        Seen.Add(name + " " + info.normalizedTime.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture));
+    }
+
+    class Single : StateMatchineBase
+    {
+        public Vector2 Range;
+        protected override void OnEnterInit() => updateRange = Range;
+        public override void OnEnter(Animator a, AnimatorStateInfo info, int l) => Event("enter", info);
+        public override void OnUpdate(Animator a, AnimatorStateInfo info, int l) => Event("update", info);
+        public override void OnEnd(Animator a, AnimatorStateInfo info, int l) => Event("end", info);
+    }
+
+    class Multi : StateMatchineMultiBase
+    {
+        protected override void OnEnter(Animator a, AnimatorStateInfo info, int l) => Event("enter", info);
+        protected override void OnUpdate(Animator a, AnimatorStateInfo info, int l) => Event("update", info);
+        protected override void OnEnd(Animator a, AnimatorStateInfo info, int l) => Event("end", info);
+        protected override void OnInterrupt(Animator a, AnimatorStateInfo info, int l) => Event("interrupt", info);
+    }
+
+    // Plays state "a" (looping, or leaving for "b" at exitTime) for the frames given.
+    static string Events(StateMachineBehaviour behaviour, bool loop, float exitTime, int frames)
+    {
+        Seen.Clear();
+        var go = new GameObject("States");
+        go.AddComponent<StateLogic>();
+        var a = new AnimatorState { name = "a", loop = loop, behaviours = { behaviour } };
+        if (exitTime > 0) a.transitions.Add(new AnimatorStateTransition { destination = "b", hasExitTime = true, exitTime = exitTime });
+        var controller = new RuntimeAnimatorController();
+        controller.layers.Add(new AnimatorControllerLayer { states = { a, new AnimatorState { name = "b", loop = true } } });
+        go.AddComponent<Animator>().runtimeAnimatorController = controller;
+        Play("run " + frames);
+        UnityEngine.Object.Destroy(go);
+        return string.Join(", ", Seen);
+    }
+
+    static void StateEvents()
+    {
+        var once = ScriptableObject.CreateInstance<Single>(); // a range within a frame runs its update once
+        once.Range = new Vector2(0.5f, 0.5f);
+        Assert.Equal("enter 0.5, update 0.5, end 0.5", Events(once, false, 0, 90));
+        var repeat = ScriptableObject.CreateInstance<Single>();
+        repeat.Range = new Vector2(0.2f, 0.6f);
+        repeat.isRepeat = true;
+        Assert.Equal("enter 0.2, update 0.2, end 0.6, enter 1.2, update 1.2, end 1.6", Events(repeat, true, 0, 110));
+        var exitEnd = ScriptableObject.CreateInstance<Single>(); // ended before it leaves at 1
+        exitEnd.Range = new Vector2(0f, 0.5f);
+        exitEnd.isExitInvokeEnd = true;
+        Assert.Equal("enter 0.0, update 0.0, end 0.5", Events(exitEnd, false, 1, 90));
+        var multi = ScriptableObject.CreateInstance<Multi>(); // leaves at 0.5 within its event: the exit ends it
+        multi.IsExitInvokeEnd = true;
+        multi.StateEvents = new[] { new StateEvents { EventRange = new Vector2(0f, 0.9f) } };
+        Assert.Equal("enter 0.0, update 0.0, end 0.5", Events(multi, false, 0.5f, 60));
+        var multiOnce = ScriptableObject.CreateInstance<Multi>();
+        multiOnce.StateEvents = new[] { new StateEvents { EventRange = new Vector2(0.5f, 0.5f) } };
+        Assert.Equal("enter 0.5, update 0.5, end 0.5", Events(multiOnce, false, 0, 90));
     }
 }

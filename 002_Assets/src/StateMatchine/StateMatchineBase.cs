@@ -62,6 +62,7 @@ public abstract class StateMatchineBase : StateMachineBehaviour
                 OnEnter(animator, stateInfo, layerIndex);
                 if (isRunOnce && !RunOnce_isRun)
                 {
+                    OnUpdate(animator, stateInfo, layerIndex);
                     RunOnce_isRun = true;
                 }
             }
@@ -116,7 +117,6 @@ public abstract class StateMatchineBase : StateMachineBehaviour
             {
                 if (isRunOnce && !RunOnce_isRun && normallized >= currentUpdateRange.x) //在此帧开始运行且当前帧大于开始时间（低速状态）
                 {
-                    RunOnce_isRun = true;
                     isEnter = true;
                     OnEnter(animator, stateInfo, layerIndex);
                 }
@@ -161,7 +161,7 @@ public abstract class StateMatchineBase : StateMachineBehaviour
 
             //结束事件
             if ((!isInRange && !isEnd)
-                || (!isEnd && stateInfo.normalizedTime / stateInfo.speed > currentUpdateRange.y))
+                || (!isEnd && !isRepeat && stateInfo.normalizedTime / stateInfo.speed > currentUpdateRange.y))
             {
                
                     OnEnd(animator, stateInfo, layerIndex);
@@ -186,7 +186,10 @@ public abstract class StateMatchineBase : StateMachineBehaviour
             }
 
 
-            OnEnd(animator, stateInfo, layerIndex);
+            if (!isEnd)
+            {
+                OnEnd(animator, stateInfo, layerIndex);
+            }
 
 
 

@@ -96,6 +96,7 @@ public abstract class StateMatchineMultiBase : StateMachineBehaviour
 
                     if (item.IsRunOnce && !item.RunOnce_isRun)
                     {
+                        OnUpdate(animator, stateInfo, layerIndex);
                         item.RunOnce_isRun = true;
                     }
                 }
@@ -126,7 +127,7 @@ public abstract class StateMatchineMultiBase : StateMachineBehaviour
             if (IsExitInvokeEnd)
             {
                 if (!item.IsEnter) { OnEnter(animator, stateInfo, layerIndex); }
-                if (!item.IsEnd) { OnEnd(animator, stateInfo, layerIndex); }
+                if (!item.IsEnd) { OnEnd(animator, stateInfo, layerIndex); item.IsEnd = true; }
             }
 
             //如果离开就会认为结束触发
@@ -178,7 +179,6 @@ public abstract class StateMatchineMultiBase : StateMachineBehaviour
                 {
                     if (item.IsRunOnce && !item.RunOnce_isRun && Normallized >= item.CurrentEventRange.x)
                     {
-                        item.RunOnce_isRun = true;
                         item.IsEnter = true;
                         OnEnter(animator, stateInfo, layerIndex);
                     }
