@@ -17,6 +17,11 @@ public abstract class Logic_Zombie : Logic
 
     protected override void OnShow()
     {
+        if (gameObject.TryGetInterface<IDieAble>(out IDieAble die))
+        {
+            die.OnDie += OnDie;
+        }
+
         if (ZombieData.DefaultEquipMent == null || ZombieData.DefaultEquipMent.Length == 0)
         {
             return;
@@ -25,11 +30,6 @@ public abstract class Logic_Zombie : Logic
         foreach (var item in ZombieData.DefaultEquipMent )
         {
             gameObject.GetInterface<IReceive<ActiveItemData>>().Receive(item.CreateActiveItemData(transform.position));
-        }
-
-        if (gameObject.TryGetInterface<IDieAble>(out IDieAble die))
-        {
-            die.OnDie += OnDie;
         }
     }
 

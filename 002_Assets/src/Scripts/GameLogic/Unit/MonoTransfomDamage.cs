@@ -42,7 +42,7 @@ public class MonoTransfomDamage : MonoBehaviour, IHealth, IDieAble, IGetAttackAb
 
     #region  IDieAble Interface
     public bool IsDie { get { return _dieAble.IsDie; } set { _dieAble.IsDie = value; } }
-    public event Action<DamageInfo> OnDie;
+    public event Action<DamageInfo> OnDie { add { _dieAble.OnDie += value; } remove { _dieAble.OnDie -= value; } }
     public void Die(DamageInfo damageInfo)
     {
         _dieAble.Die(damageInfo);
@@ -51,7 +51,7 @@ public class MonoTransfomDamage : MonoBehaviour, IHealth, IDieAble, IGetAttackAb
 
     #region IGetAttackAble Interface
     public DamageInfo DamageInfo { get { return _getAttackAble.DamageInfo; } set { _getAttackAble.DamageInfo = value; } }
-    public event Action<DamageInfo> OnGetAttack;
+    public event Action<DamageInfo> OnGetAttack { add { _getAttackAble.OnGetAttack += value; } remove { _getAttackAble.OnGetAttack -= value; } }
     public void GetAttack(DamageInfo damageInfo)
     {
         _getAttackAble.GetAttack(damageInfo);

@@ -19,6 +19,7 @@ public class AI_Action_IsGetAttack : Action
     public override void OnStart()
     {
         base.OnStart();
+        isGetAttack = false;
         igeGetAttackAble = gameObject.GetInterface<IGetAttackAble>();
         _health = gameObject.GetInterface<IHealth>();
         _iHaveTarget = gameObject.GetInterface<IHaveTarget>();
@@ -45,6 +46,8 @@ public class AI_Action_IsGetAttack : Action
         {
             AngryValue.Value += _beforeHealth - count;
         }
+
+        _beforeHealth = count;
     }
     private void GetAttack(DamageInfo damageInfo)
     {
@@ -59,6 +62,7 @@ public class AI_Action_IsGetAttack : Action
     {
         base.OnEnd();
         igeGetAttackAble.OnGetAttack -= GetAttack;
+        _health.CurrentHealth.OnValueChanged -= DoHealthDelta;
 
     }
 

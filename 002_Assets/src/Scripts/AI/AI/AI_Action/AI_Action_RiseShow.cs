@@ -13,6 +13,7 @@ public class AI_Action_RiseShow : Action
     public override void OnStart()
     {
         base.OnStart();
+        isArrive = false;
         _walkAble = gameObject.GetInterface<IWalkAble>();
         _walkAble.EnableMovement(ControllerState.OnlyY);
         var target = transform.position;
