@@ -69,6 +69,9 @@ public class CombatTests
     [Fact]
     public void ABiteWoundsThePlayer() => RunCase(nameof(PlayerWound));
 
+    [Fact]
+    public void AHitInTheAttackersCooldownLeavesTheVictimOpenToOthers() => RunCase(nameof(AttackerCooldown));
+
     internal static string Play(params string[] lines)
     {
         var output = Captured(() =>
@@ -228,5 +231,22 @@ public class CombatTests
         Play("run 120");
         Assert.Equal(1f, Time.timeScale);
         Assert.DoesNotContain("/Fx_wound/Blood ", Play("look"));
+    }
+
+    // The target bites the player and, within its attacker cooldown, a second zombie beside the player: no harm to the
+    // second, and no wound cooldown either, so the player's shot at it in the same moment wounds it.
+    static void AttackerCooldown()
+    {
+        var player = LogicSingleton<Logic_Player>.GO;
+        var target = Target();
+        Ready();
+        var second = ((GARMERO.Item.ItemData)AssetLoader.Get("Resources/Zombies/NormalZombieItem")).CreateLogicGo(player.transform.position + Vector3.left * 3);
+        int health = Health(second);
+        foreach (var victim in new[] { player, second })
+            ManagerBase<CombatManager>.Instance.DoAttack(DamageInfo.Create(target, victim, 1, victim.transform.position + Vector3.up, Vector3.left));
+        Assert.Equal(4, Health(player));
+        Assert.Equal(health, Health(second));
+        Assert.Same(second, Shoot(second, 1f, new StringWriter()));
+        Assert.Equal(health - 1, Health(second));
     }
 }

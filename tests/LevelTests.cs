@@ -44,7 +44,7 @@ public class LevelTests
         var save = StartProcess.NewSaveFolder();
         var output = StartProcess.Run(save, Join(EnterLevel1,
             new[] { "key down A", "run 170", "key up A", "run 20", "key down E", "run 2", "key up E", "run 35", "key down D", "run 150", "key up D" }, PassLevel1,
-            new[] { "key down D", "run 330", "key up D", "run 240", "look", "run 300", "look" }));
+            new[] { "key down D", "run 330", "key up D", "run 420", "look", "run 180", "look" }));
         var looks = ZombieTests.Looks(output);
         Assert.Matches(@"/Player/Spine/Body/Armor/IronHat \(.*\) sprite iron_hat_dented", looks[0]);
         Assert.DoesNotContain("/Player/Spine/Body/Armor/IronHat ", looks[1]);

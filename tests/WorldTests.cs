@@ -40,6 +40,24 @@ public class WorldTests
     }
 
     [Fact]
+    public void AGroundPieceStoppedAtTheFloorsEndHoldsAllItsArmor() => CombatTests.RunCase("WorldTests." + nameof(HatsAtTheEnd));
+
+    // In level 1, two hats dropped on one band, the second near the floor's left end (x = -40), left of the first: the piece
+    // stops at the end and both rest on it.
+    static void HatsAtTheEnd()
+    {
+        var item = (GARMERO.Item.ItemData)UnityEngine.AssetLoader.Get("Resources/Targets/IronHatItem");
+        var hats = new[] { -30f, -39.7f }.Select(x => item.CreateLogicGo(new UnityEngine.Vector3(x, 1, 0))).ToArray();
+        foreach (var hat in hats)
+        {
+            hat.GetComponent<UnityEngine.Rigidbody2D>().isKinematic = false; // as UnitEquipMent.UnEquip drops it
+            hat.GetInterface<I2DColliderIn3DSpace>().Show2DGround();
+        }
+        CombatTests.Play("run 120");
+        Assert.All(hats, h => Assert.InRange(h.transform.position.y, 0.24f, 0.26f));
+    }
+
+    [Fact]
     public void TheShadowStaysOnTheGroundUnderAJump()
     {
         var looks = Looks(Play(Save(), 1, "look", "key down Space", "run 12", "key up Space", "look"));
@@ -60,7 +78,7 @@ public class WorldTests
         // A jump carries the player over the trigger at x = 4 without a footstep after the zombie appears at x = 19.
         var across = new[] { "mouse 300 500", "key down D", "key down Space", "run 16", "key up D", "key up Space", "run 80", "look" };
         var quiet = Looks(Play(saves, 4, across.Concat(new[] { "run 300", "look" }).ToArray()));
-        var shot = Play(saves, 4, across.Concat(new[] { "button down left", "run 10", "button up left", "run 300", "look" }).ToArray());
+        var shot = Play(saves, 4, across.Concat(new[] { "button down left", "run 10", "button up left", "run 660", "look" }).ToArray());
         Assert.Matches(@"MasterAudio play 'pea_shoot' volume 0\.46\d", shot); // 0.935 at full effect volume
         var looks = Looks(shot);
         Assert.True(At(looks[0], "/NormalZombie")[0] > 18f, "spawned out of sight");
@@ -141,7 +159,7 @@ public class WorldTests
         // again; the dolphin zombie (x = 17) coming after it swims on the water (its UnitSwim keeps it 0.1 above the ground)
         // and walks again once out.
         var lines = new[] { "key down D", "run 30", "look", "run 10", "look", "run 70", "look", "run 10", "look", "key up D", "run 230", "key down A" }
-            .Concat(Enumerable.Repeat(new[] { "run 20", "look" }, 12).SelectMany(l => l)).Concat(new[] { "key up A" }).ToArray();
+            .Concat(Enumerable.Repeat(new[] { "run 20", "look" }, 12).SelectMany(l => l)).Concat(new[] { "key up A", "run 80", "look" }).ToArray();
         var output = Play(Save(), 3, lines);
         var looks = Looks(output);
         float Step(int from) => At(looks[from + 1], "/Player")[0] - At(looks[from], "/Player")[0];

@@ -27,6 +27,9 @@ public class ZombieKindTests
     [Fact]
     public void TheGiantLeapsUpAndComesDownOnItsTarget() => CombatTests.RunCase("ZombieKindTests." + nameof(GiantLeap));
 
+    [Fact]
+    public void TheKindsWalkSwimAndMoveOnOrderAtTheirMoveDataSpeed() => CombatTests.RunCase("ZombieKindTests." + nameof(KindSpeeds));
+
     // Level 3, as the level menu would change to it (the case's process starts in level 1).
     static void EnterLevel3()
     {
@@ -106,7 +109,7 @@ public class ZombieKindTests
             {
                 seen.Add(slows[0]);
                 gap = 0;
-                if (++catches == 1) CombatTests.Play("mouse 1700 540", "run 3", "key down LeftShift", "run 2", "key up LeftShift", "run 8", "key down A");
+                if (++catches == 1) CombatTests.Play("mouse 1700 540", "run 3", "key down LeftShift", "run 2", "key up LeftShift", "run 20", "key down A");
             }
 
             var zombie = Object.FindObjectsOfType<Logic_NormalZombie>().Select(z => z.transform).OrderBy(z => Mathf.Abs(z.position.x - player.transform.position.x)).First();
@@ -149,8 +152,8 @@ public class ZombieKindTests
         ai.Pause();
         for (int i = 0; i < 2; i++) CombatTests.Ready(); // past a bite it had begun, which still lands and slows the game
         walk.SetDirection(Vector3.right);
-        // 2.5 times the move data's speed, which UnitWalkEnemy applies twice (direction and speed) as UnitWalkPlayer does
-        Assert.InRange(Moved(zombie, 30), calm * 5f, calm * 6.5f);
+        // the angry move data's speed, 2.5 times the calm one
+        Assert.InRange(Moved(zombie, 30), calm * 2f, calm * 2.6f);
         walk.SetDirection(Vector3.zero);
         ai.Resume();
         CombatTests.Ready();
@@ -195,6 +198,53 @@ public class ZombieKindTests
         Assert.True(second.GetInterface<IDieAble>().IsDie);
         Assert.Equal(0, secondBalloon.GetInterface<IHealth>().CurrentHealth.Value);
         Assert.False(secondBalloon.activeSelf);
+    }
+
+    // Half a second each, at the move data's speed times the scale: the paper zombie at half its 1, the giant at its 0.6, walking
+    // and on order (OrderMove, as a rush moves its unit); the dolphin swims at its 2 in the water, and stops short of the
+    // ground's end (x = 40) where its ground ray finds nothing ahead.
+    static void KindSpeeds()
+    {
+        EnterLevel3();
+        var paper = Kind("PaperZombie").GetComponent<UnitWalkEnemy>();
+        var giant = Kind("JurenZombie").GetComponent<UnitWalkJuren>();
+        paper.SetDirection(Vector3.right, 0.5f);
+        giant.SetDirection(Vector3.left);
+        float paperX = paper.transform.position.x, giantX = giant.transform.position.x;
+        CombatTests.Play("run 30");
+        Near(0.25f, paper.transform.position.x - paperX);
+        Near(0.3f, giantX - giant.transform.position.x);
+        paper.EnableMovement(ControllerState.Disable);
+        giant.EnableMovement(ControllerState.Disable);
+        paper.SetDirection(Vector3.left, 0.5f);
+        giant.SetDirection(Vector3.right);
+        paperX = paper.transform.position.x;
+        giantX = giant.transform.position.x;
+        for (int i = 0; i < 30; i++)
+        {
+            paper.OrderMove();
+            giant.OrderMove();
+            CombatTests.Play("run 1");
+        }
+        Near(0.25f, paperX - paper.transform.position.x);
+        Near(0.3f, giant.transform.position.x - giantX);
+
+        var dolphin = Kind("HaiTunZombie");
+        var swim = dolphin.GetComponent<UnitSwim>();
+        var walk = dolphin.GetComponent<UnitWalkEnemy>();
+        walk.SetPosition(new Vector3(10.8f, 0, -1)); // in the water
+        CombatTests.Play("run 5");
+        dolphin.GetComponent<Logic_HaiTunZombie>().OpenSwim();
+        swim.SetDirection(Vector3.left);
+        CombatTests.Play("run 1");
+        Near(1f, Moved(dolphin, 30));
+        swim.SetDirection(Vector3.zero);
+        walk.SetPosition(new Vector3(38, 0, -1)); // 2 short of the end
+        CombatTests.Play("run 5");
+        dolphin.GetComponent<Logic_HaiTunZombie>().OpenSwim();
+        swim.SetDirection(Vector3.right);
+        CombatTests.Play("run 60");
+        Assert.InRange(dolphin.transform.position.x, 37.9f, 38.1f);
     }
 
     static void GiantLeap()

@@ -56,7 +56,7 @@ public class ZombieTests
     [Fact]
     public void ZombiesSpawnNearThePlayerWalkToItAndBite()
     {
-        var looks = Looks(Play(Save(false), 3, "key down A", "run 120", "key up A", "run 150", "look", "run 420", "look"));
+        var looks = Looks(Play(Save(false), 3, "key down A", "run 120", "key up A", "run 150", "look", "run 720", "look"));
         var player = Positions(looks[0], "/Player")[0].x;
         Assert.Contains(Positions(looks[0], "/NormalZombie"), z => player - z.x > 8f); // spawned out of view, left
         Assert.Contains("/ItemGround (3.00, 0.30, ", looks[0]); // the GroundItemSpawner's coin, on the ground

@@ -209,8 +209,8 @@ public class GroundLayer25DManager : ManagerBase<GroundLayer25DManager>, System.
             return groundData;
         }
         // 1. 计算所有需求者的边界
-        float minX = groundData.allNeeder[0].transform.position.x;
-        float maxX = minX;
+        float minX = groundData.minStop ? groundData.min.x : groundData.allNeeder[0].transform.position.x;
+        float maxX = groundData.maxStop ? groundData.max.x : groundData.allNeeder[0].transform.position.x;
 
         foreach (var needer in groundData.allNeeder)
         {

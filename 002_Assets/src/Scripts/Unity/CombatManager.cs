@@ -285,13 +285,20 @@ namespace GARMERO.Combat
                 {
                     getAttackAble.GetAttack(damageInfo);
                 }
-                if (!JudgeVictimIsCd(damageInfo.vicitim,damageInfo.woundCd)&&!JudgeAttackerIsCd(damageInfo.attacker))
+                if (!JudgeAttackerIsCd(damageInfo.attacker))
                 {
-                    foreach (var health in healths)
+                    if (JudgeVictimIsCd(damageInfo.vicitim,damageInfo.woundCd))
                     {
-                        
-                        health.DoDelta(damageInfo);
-                        
+                        ResetAttackerCd(damageInfo.attacker);
+                    }
+                    else
+                    {
+                        foreach (var health in healths)
+                        {
+                            
+                            health.DoDelta(damageInfo);
+                            
+                        }
                     }
                 }
                 bulletImpactRuleData?.PlayFx_Sound(damageInfo.hitpoint,damageInfo.direction,damageInfo.vicitim.tag);

@@ -92,7 +92,7 @@ public class UnitSwim : UnitBase, ISwim
         unitMoveData.FindGroundRay.Shoot3DGetNear(transform.position, out RayHitData rayHitData);
         if (rayHitData.IsHit)
         {
-            transform.position = rayHitData.HitPoint + _currrentMoveSpeed * Time.deltaTime * _currentSpeed + _jumpDirection * Time.deltaTime + Vector3.up * WaterHeight;
+            transform.position = rayHitData.HitPoint + moveSpeed * Time.deltaTime + Vector3.up * WaterHeight;
         }
 
         GetActiveMoveSpeed();
@@ -119,7 +119,7 @@ public class UnitSwim : UnitBase, ISwim
         unitMoveData.FindGroundRay.Shoot3DGetNear(transform.position, out RayHitData rayHitData);
         if (rayHitData.IsHit)
         {
-            transform.position = rayHitData.HitPoint + _currrentMoveSpeed * Time.deltaTime * _currentSpeed + _jumpDirection * Time.deltaTime + Vector3.up * WaterHeight;
+            transform.position = rayHitData.HitPoint + moveSpeed * Time.deltaTime + Vector3.up * WaterHeight;
         }
 
         GetActiveMoveSpeed();

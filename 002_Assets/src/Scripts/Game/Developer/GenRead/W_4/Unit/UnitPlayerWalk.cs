@@ -115,7 +115,7 @@ public class UnitPlayerWalk : UnitBase, IMovement, IWalkAble, IJumpAble , IGetFo
     }
     private Vector3 GetFinalDirection() {
         if (!_canMove) { return _currentMoveDirection; }
-        return _currentMoveDirection * (IsFaceMoveSame() ? _currentSpeed : _currentSpeed * 0.7f);
+        return _currentMoveDirection * (IsFaceMoveSame() ? 1 : 0.7f);
     }
     public Vector3 GetDirection() {
         return _currentMoveDirection;

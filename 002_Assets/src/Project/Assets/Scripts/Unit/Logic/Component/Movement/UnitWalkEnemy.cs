@@ -95,7 +95,7 @@ public class UnitWalkEnemy : UnitBase, IWalkAble
         }
         
         //应用移动,以及重力产生的y轴移动
-        _characterController.Move(finalmove * Time.deltaTime * _currentSpeed + _jumpDirection * Time.deltaTime);
+        _characterController.Move(finalmove * Time.deltaTime + _jumpDirection * Time.deltaTime);
 
         GetAnimatorValue();
 
@@ -113,12 +113,12 @@ public class UnitWalkEnemy : UnitBase, IWalkAble
         
         var finalmove = speed + _jumpDirection;
         
-        if (!unitMoveData.JugdeGround.Shoot3DGetNear(transform.position + new Vector3(speed.x, transform.position.y, speed.z), out var hit))
+        if (!unitMoveData.JugdeGround.Shoot3DGetNear(transform.position + new Vector3(speed.x, 0, speed.z), out var hit))
         {
             finalmove.x = 0;
         }
 
-        SetMove(finalmove * Time.deltaTime * _currentSpeed);
+        SetMove(finalmove * Time.deltaTime);
 
         GetAnimatorValue();
     }
