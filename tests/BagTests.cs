@@ -81,7 +81,7 @@ public class BagTests
         // then in the menu click the car's card at x = 2.5, y = 1.5 (1297, 540), and drag the empty ground 200 pixels left
         var output = Play(save, ToLevel1.Concat(new[]
         {
-            "run 140", "key down A", "run 90", "key up A", "run 30", "mouse 671 472", "run 1",
+            "run 140", "key down A", "run 79", "key up A", "run 30", "mouse 671 472", "run 1",
             "button down left", "run 2", "button up left", "run 5", "look",
             "key down Escape", "run 2", "key up Escape", "run 10", "click " + Pause + "ToMainMenu", "run 200", "look",
             "mouse 1297 540", "run 1", "button down left", "run 2", "button up left", "run 5",

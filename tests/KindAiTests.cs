@@ -19,12 +19,13 @@ public class KindAiTests
         Assert.Contains("/PaperZombie/Body/Head/EyeLine ", looks[1]);
     }
 
-    // The pea shooter aimed up (the arm turns toward the pointer) breaks the flying balloon zombie's balloon: it falls and walks.
+    // The pea shooter aimed up (the arm turns toward the pointer) from x = 2.65 (a step right of where the player walks in)
+    // breaks the flying balloon zombie's balloon: it falls and walks.
     [Fact]
     public void AShotAimedUpBreaksTheBalloonAndItsZombieFalls()
     {
-        var look = ZombieTests.Play(ZombieTests.Save(true), 3, "run 60", "mouse 1500 740", "run 2", "button down left", "run 1",
-            "button up left", "run 120", "look");
+        var look = ZombieTests.Play(ZombieTests.Save(true), 3, "key down D", "run 15", "key up D", "run 45", "mouse 1500 740", "run 2",
+            "button down left", "run 1", "button up left", "run 120", "look");
         Assert.DoesNotContain("/BallonZombie/Body/Head/Armor/Ballon ", look);
         Assert.InRange(ZombieTests.Positions(look, "/BallonZombie")[0].y, -0.05f, 0.1f);
     }

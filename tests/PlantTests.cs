@@ -120,7 +120,7 @@ public class PlantTests
     public void AfterTheFlowerTreasureAPickedFlowerIsThrown()
     {
         var save = StartProcess.NewSaveFolder();
-        var output = Play(save, Walk(90).Concat(Pick).Concat(new[] { "look", "key down A", "run 275", "key up A", "key down W", "run 60", "key up W", "run 120",
+        var output = Play(save, Walk(74).Concat(Pick).Concat(new[] { "look", "key down A", "run 275", "key up A", "key down W", "run 60", "key up W", "run 120",
             "key down Escape", "run 2", "key up Escape", "run 10", "click " + Forms + "Pause/ToMainMenu", "run 200",
             "click " + Forms + "MenuMain/Root_Menu/Button_Challenge", "run 5", "click " + Forms + "MenuMain/Root_ChallageModeMenu/Container/MenuLevelButton", "run 200",
             "key down A", "run 220", "key up A", "run 20" }).Concat(Pick).Concat(new[] { "run 100", "key down F", "run 2", "key up F", "run 120", "look" }).ToArray());

@@ -44,12 +44,12 @@ public class WeaponTests
         Assert.True(bullet[0].x - bullet[1].x > 2f, "the bullet flies");
     }
 
-    // The arm turns toward the pointer (the skeleton's IK on the aim bone): level 1's iron-hat zombie at x = 6 takes a
-    // shot aimed level on its body and one aimed a little up on its hat.
+    // The arm turns toward the pointer (the skeleton's IK on the aim bone): level 1's iron-hat zombie at x = 6 takes, from
+    // x = 2.65 (a step right of where the player walks in), a shot aimed level on its body and one aimed a little up on its hat.
     [Fact]
     public void AShotAimedUpHitsHigherThanALevelOne()
     {
-        var output = Play("run 2", "button down left", "run 1", "button up left", "run 30",
+        var output = Play("key down D", "run 11", "key up D", "run 2", "button down left", "run 1", "button up left", "run 30",
             "mouse 1500 650", "run 60", "button down left", "run 1", "button up left", "run 30");
         var shots = output.Split("play 'pea_shoot'").Skip(1).ToArray(); // a pea may fly on through what it hit
         Assert.Equal(new[] { "zombie", "iron" }, shots.Select(s => Regex.Match(s, "play '(zombie|iron)_hit'").Groups[1].Value));

@@ -77,7 +77,7 @@ public class WorldTests
         StartProcess.Run(saves, "click " + Forms + "MenuMain/Root_Menu/Button_Setting", "run 30",
             "mouse 960 660", "run 1", "click " + Forms + "SettingMenu/Fx/Slider", "click " + Forms + "SettingMenu/Confirm", "run 30");
         // A jump carries the player over the trigger at x = 4 without a footstep after the zombie appears at x = 19.
-        var across = new[] { "mouse 300 500", "key down D", "key down Space", "run 16", "key up D", "key up Space", "run 80", "look" };
+        var across = new[] { "mouse 300 500", "key down D", "key down Space", "run 16", "key up Space", "run 14", "key up D", "run 66", "look" };
         var quiet = Looks(Play(saves, 4, across.Concat(new[] { "run 300", "look" }).ToArray()));
         var shot = Play(saves, 4, across.Concat(new[] { "button down left", "run 10", "button up left", "run 660", "look" }).ToArray());
         Assert.Matches(@"MasterAudio play 'pea_shoot' volume 0\.46\d", shot); // 0.935 at full effect volume
@@ -176,17 +176,17 @@ public class WorldTests
     [Fact]
     public void WaterSlowsThePlayerAndTheDolphinSwimsThroughIt()
     {
-        // Level 3: water at x = 8..11. The player walks in (a splash, the in-water buff slows it, ripples while in) and out
-        // again; the dolphin zombie (x = 17) coming after it swims on the water (its UnitSwim keeps it 0.1 above the ground)
-        // and walks again once out.
-        var lines = new[] { "key down D", "run 30", "look", "run 10", "look", "run 70", "look", "run 10", "look", "key up D", "run 230", "key down A" }
+        // Level 3: water at x = 8..11. The player walks in (a splash, the in-water buff slows it, ripples while in; its step
+        // measured once past the paper zombie that meets it at the water's edge) and out again; the dolphin zombie (x = 17)
+        // coming after it swims on the water (its UnitSwim keeps it 0.1 above the ground) and walks again once out.
+        var lines = new[] { "key down D", "run 30", "look", "run 10", "look", "run 160", "look", "run 10", "look", "key up D", "run 230", "key down A" }
             .Concat(Enumerable.Repeat(new[] { "run 20", "look" }, 12).SelectMany(l => l)).Concat(new[] { "key up A", "run 80", "look" }).ToArray();
         var output = Play(Save(), 3, lines);
         var looks = Looks(output);
         float Step(int from) => At(looks[from + 1], "/Player")[0] - At(looks[from], "/Player")[0];
         Assert.Null(At(looks[1], "/Player/InWater"));
         Assert.NotNull(At(looks[3], "/Player/InWater"));
-        Assert.InRange(Step(2) / Step(0), 0.4f, 0.8f);               // slower in the water
+        Assert.InRange(Step(2) / Step(0), 0.6f, 0.8f);               // slower in the water: 0.5 / 0.7 of the walk (0.2 off its 0.7)
         Assert.Contains("MasterAudio play 'water_splash'", output);
         Assert.Contains("/Fx_water_ripple", output);
         Assert.Null(At(looks.Last(), "/Player/InWater"));

@@ -55,8 +55,8 @@ public class ZombieKindTests
         return Mathf.Abs(go.transform.position.x - x);
     }
 
-    // SlowMoveBuff takes 0.2 off the walk's speed scale (0.7 walking), which UnitWalkPlayer applies twice (direction and speed).
-    static void Slowed(float normal, float moved) => Near(normal * 0.5f / 0.7f * 0.5f / 0.7f, moved);
+    // SlowMoveBuff takes 0.2 off the walk's speed scale (0.7 walking), which UnitWalkPlayer applies once (to the speed).
+    static void Slowed(float normal, float moved) => Near(normal * 0.5f / 0.7f, moved);
 
     static void Near(float expected, float actual) => Assert.InRange(actual, expected - 0.02f, expected + 0.02f);
 
@@ -229,24 +229,24 @@ public class ZombieKindTests
         Assert.True(GameEntry.SkillManager.JudgeSkillIsOver(running));
     }
 
-    // Half a second each, at the move data's speed times the scale: the paper zombie at half its 1, the giant at its 0.6, walking
-    // and on order (OrderMove, as a rush moves its unit); the dolphin swims at its 2 in the water, and stops short of the
-    // ground's end (x = 40) where its ground ray finds nothing ahead.
+    // Half a second each, at the move data's speed times the scale: the paper zombie at half its 1, the giant at its 0.6 (right
+    // first, away from the dolphin beside it), walking and on order (OrderMove, as a rush moves its unit); the dolphin swims at
+    // its 2 in the water, and stops short of the ground's end (x = 40) where its ground ray finds nothing ahead.
     static void KindSpeeds()
     {
         EnterLevel3();
         var paper = Kind("PaperZombie").GetComponent<UnitWalkEnemy>();
         var giant = Kind("JurenZombie").GetComponent<UnitWalkJuren>();
         paper.SetDirection(Vector3.right, 0.5f);
-        giant.SetDirection(Vector3.left);
+        giant.SetDirection(Vector3.right);
         float paperX = paper.transform.position.x, giantX = giant.transform.position.x;
         CombatTests.Play("run 30");
         Near(0.25f, paper.transform.position.x - paperX);
-        Near(0.3f, giantX - giant.transform.position.x);
+        Near(0.3f, giant.transform.position.x - giantX);
         paper.EnableMovement(ControllerState.Disable);
         giant.EnableMovement(ControllerState.Disable);
         paper.SetDirection(Vector3.left, 0.5f);
-        giant.SetDirection(Vector3.right);
+        giant.SetDirection(Vector3.left);
         paperX = paper.transform.position.x;
         giantX = giant.transform.position.x;
         for (int i = 0; i < 30; i++)
@@ -256,7 +256,7 @@ public class ZombieKindTests
             CombatTests.Play("run 1");
         }
         Near(0.25f, paperX - paper.transform.position.x);
-        Near(0.3f, giant.transform.position.x - giantX);
+        Near(0.3f, giantX - giant.transform.position.x);
 
         var dolphin = Kind("HaiTunZombie");
         var swim = dolphin.GetComponent<UnitSwim>();
