@@ -36,10 +36,10 @@ namespace GARMERO.Utility
 {
     public class Controller<T> : IDisposable
     {
-        private System.Collections.Generic.Dictionary<int, T> levelStates;
-        private System.Func<Controller<T>, T> _getStateFunction;
-        private System.Func<Controller<T>, int> _getLevelStrategy;
-        private System.Action<Controller<T>, T, int> _setStateStrategy;
+        private Dictionary<int, T> levelStates;
+        private Func<Controller<T>, T> _getStateStrategy;
+        private Func<Controller<T>, int> _getLevelStrategy;
+        private Action<Controller<T>, T, int> _setStateStrategy;
         private T defaultState;
 
         public Controller(T defaultState, Action<Controller<T>, T, int> setStateStrategy,
@@ -47,7 +47,7 @@ namespace GARMERO.Utility
         {
             levelStates = new Dictionary<int, T>();
             this.defaultState = defaultState;
-            _getStateFunction = getStateStrategy;
+            _getStateStrategy = getStateStrategy;
             _getLevelStrategy = getLevelStrategy;
             _setStateStrategy = setStateStrategy;
         }
@@ -64,7 +64,7 @@ namespace GARMERO.Utility
             levelStates.Remove(level);
         }
 
-        public (int level, T state)? Find(System.Func<int, T, bool> find)
+        public (int level, T state)? Find(Func<int, T, bool> find)
         {
             foreach (var levelState in levelStates)
             {
@@ -84,8 +84,8 @@ namespace GARMERO.Utility
 
         public T GetState()
         {
-            if (_getStateFunction != null)
-                return _getStateFunction.Invoke(this);
+            if (_getStateStrategy != null)
+                return _getStateStrategy.Invoke(this);
 
             return defaultState;
         }
