@@ -9,7 +9,7 @@ public class ControllerTests
     private static Controller<ControllerState> NewInputController() =>
         new Controller<ControllerState>(ControllerState.Normal,
             SetStateStrategy<ControllerState>.SetNormalStateStrategy,
-            GetStateStrategy<ControllerState>.HighestGetState<ControllerState>,
+            GetStateStrategy<ControllerState>.HighestGetState,
             GetLevelStrategy<ControllerState>.HighestGetLevel);
 
     [Fact]

@@ -168,7 +168,7 @@ public class InputManager :ManagerBase<InputManager>, IInputManager
         _multiTouch = new MultiTouch();
         _playerInputController = new Controller(ControllerState.Normal,
             SetStateStrategy<ControllerState>.SetNormalStateStrategy,
-            GetStateStrategy<ControllerState>.HighestGetState<ControllerState>,
+            GetStateStrategy<ControllerState>.HighestGetState,
             GetLevelStrategy<ControllerState>.HighestGetLevel);
         PlayerInput.Enable();
         _mainUIform = ImportantObjectSetting.GetUIFormParent().GetComponent<RectTransform>();

@@ -41,7 +41,7 @@ public class ComboManager : ManagerBase<ComboManager>
         gameEntry = GameEntryBase.Instance;
         _timeScaleController = new Controller(ControllerState.Normal,
             SetStateStrategy<ControllerState>.SetNormalStateStrategy,
-            GetStateStrategy<ControllerState>.HighestGetState<ControllerState>,
+            GetStateStrategy<ControllerState>.HighestGetState,
             GetLevelStrategy<ControllerState>.HighestGetLevel);
         nowTokenSource = new CancellationTokenSource();
         currentMaxCombcount = MaxComboCount;

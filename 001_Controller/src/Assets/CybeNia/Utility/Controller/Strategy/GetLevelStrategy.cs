@@ -7,12 +7,12 @@ namespace GARMERO.Utility
 		public static int HighestGetLevel(Controller<T> stateLevels)
 		{
 			var maxLevel = int.MinValue;
-			var highestState = stateLevels.GetDefaultState;
+			var defaultState = stateLevels.GetDefaultState;
 			EqualityComparer<T> comparer = EqualityComparer<T>.Default;
 			(int level, T state)? maxLevelFind = null;
 			stateLevels.Find((level, state) =>
 			{
-				if (level >= maxLevel && !comparer.Equals(highestState, state))
+				if (level >= maxLevel && !comparer.Equals(defaultState, state))
 				{
 					maxLevel = level;
 					maxLevelFind = (level, state);

@@ -4,15 +4,15 @@ namespace GARMERO.Utility
 {
     public class GetStateStrategy<T>
 	{
-		public static T HighestGetState<T>(Controller<T> stateLevels)
+		public static T HighestGetState(Controller<T> stateLevels)
 		{
 			var maxLevel = int.MinValue;
-			var highestState = stateLevels.GetDefaultState;
+			var defaultState = stateLevels.GetDefaultState;
 			EqualityComparer<T> comparer = EqualityComparer<T>.Default;
 			(int level, T state)? maxLevelFind = null;
 			stateLevels.Find((level, state) =>
 			{
-				if (level >= maxLevel && !comparer.Equals(highestState, state))
+				if (level >= maxLevel && !comparer.Equals(defaultState, state))
 				{
 					maxLevel = level;
 					maxLevelFind = (level, state);
@@ -21,7 +21,7 @@ namespace GARMERO.Utility
 				return false;
 			});
 			if (maxLevelFind == null)
-				return highestState;
+				return defaultState;
 
 			return maxLevelFind.Value.state;
 		}
