@@ -3,6 +3,6 @@ public class Logic_BallonZombie : Logic_Zombie
     protected override void OnShow()
     {
         base.OnShow();
-        ((IMovement)gameObject.GetInterface<IFlyAble>()).EnableMovement();
+        gameObject.GetInterface<IFlyAble>().EnableMovement();
     }
 }

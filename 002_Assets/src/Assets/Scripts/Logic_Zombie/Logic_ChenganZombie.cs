@@ -6,7 +6,7 @@ public class Logic_ChenganZombie : Logic_Zombie
     protected override void OnShow()
     {
         base.OnShow();
-        ((IMovement)gameObject.GetInterface<IWalkAble>()).EnableMovement();
+        gameObject.GetInterface<IWalkAble>().EnableMovement();
     }
 
 }

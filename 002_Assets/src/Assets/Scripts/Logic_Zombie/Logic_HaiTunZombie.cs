@@ -3,7 +3,7 @@ public class Logic_HaiTunZombie : Logic_Zombie
     protected override void OnShow()
     {
         base.OnShow();
-        ((IMovement)gameObject.GetInterface<IWalkAble>()).EnableMovement();
+        gameObject.GetInterface<IWalkAble>().EnableMovement();
     }
 
     public void OpenSwim()
@@ -13,13 +13,13 @@ public class Logic_HaiTunZombie : Logic_Zombie
         {
             item.EnableMovement(ControllerState.Disable);
         }
-        ((IMovement)gameObject.GetInterface<ISwim>()).EnableMovement();
+        gameObject.GetInterface<ISwim>().EnableMovement();
     }
 
     public void CloseSwim()
     {
         gameObject.GetInterface<IPlayAnimation>().SetBool("swim", false);
-        ((IMovement)gameObject.GetInterface<ISwim>()).EnableMovement(ControllerState.Disable);
-        ((IMovement)gameObject.GetInterface<IWalkAble>()).EnableMovement();
+        gameObject.GetInterface<ISwim>().EnableMovement(ControllerState.Disable);
+        gameObject.GetInterface<IWalkAble>().EnableMovement();
     }
 }

@@ -5,6 +5,6 @@ public class Logic_NormalZombie : Logic_Zombie
     protected override void OnShow()
     {
         base.OnShow();
-        ((IMovement)gameObject.GetInterface<IWalkAble>()).EnableMovement();
+        gameObject.GetInterface<IWalkAble>().EnableMovement();
     }
 }
