@@ -26,8 +26,8 @@ public class UI_EquipSlot : MonoBehaviour,IContainer<GameObject>,ISceneEnter
             }
         }
     }
-    public GARMERO.Item.UIData UIItem;
-    public GARMERO.GameProgress.SoundData putSound;
+    public UIData UIItem;
+    public SoundData putSound;
 
     public PlayerSkill NeedSkill;
     public event Action<GameObject> OnChange;
@@ -69,7 +69,7 @@ public class UI_EquipSlot : MonoBehaviour,IContainer<GameObject>,ISceneEnter
 
     public bool AddItem(GameObject item)
     {
-        GARMERO.Item.ActiveItemData itemData = item.GetComponent<GARMERO.Item.IActiveItemData>().ActiveData;
+        ActiveItemData itemData = item.GetComponent<IActiveItemData>().ActiveData;
         if (itemData == null)
         {
             return false;
@@ -113,7 +113,7 @@ public class UI_EquipSlot : MonoBehaviour,IContainer<GameObject>,ISceneEnter
         
         Debug_M.Log($"Equipment移除8:{itemData.GetHashCode()}");
         
-        (itemData as GARMERO.Item.ActiveEquipmentItemData).BodyPointPart = BodyPointType;
+        (itemData as ActiveEquipmentItemData).BodyPointPart = BodyPointType;
         (itemData as IActiveEquipment).IsEquiped = true;
 
         TargetInventor.GetInventory.AddItem(itemData);
@@ -144,7 +144,7 @@ public class UI_EquipSlot : MonoBehaviour,IContainer<GameObject>,ISceneEnter
 
         var itemData = RoleData.Player.EquipItems.GetInventory.FindByRule(p =>
         {
-            if (p != null && (p as GARMERO.Item.ActiveEquipmentItemData).BodyPointPart == BodyPointType)
+            if (p != null && (p as ActiveEquipmentItemData).BodyPointPart == BodyPointType)
             {
                 (p as IActiveEquipment).IsEquiped = true;
                 return true;

@@ -24,7 +24,7 @@ public class UI_EquipSlot_InGame : MonoBehaviour, IContainer<GameObject>
             }
         }
     }
-    public GARMERO.Item.UIData UIItem;
+    public UIData UIItem;
     public GARMERO.GameProgress.SoundData putSound;
     public PlayerSkill NeedSkill;
 
@@ -65,7 +65,7 @@ public class UI_EquipSlot_InGame : MonoBehaviour, IContainer<GameObject>
     public bool AddItem(GameObject item)
     {
         var itemData =
-            item.GetComponent<GARMERO.Item.IActiveItemData>().ActiveData; //需要移动的装备（背包或应该装备栏位有的装备）
+            item.GetComponent<IActiveItemData>().ActiveData; //需要移动的装备（背包或应该装备栏位有的装备）
         if (itemData == null)
         {
             return false;
@@ -131,11 +131,11 @@ public class UI_EquipSlot_InGame : MonoBehaviour, IContainer<GameObject>
 
         Debug_M.Log($"Equipment移除8:{itemData.GetHashCode()}");
 
-        (itemData as GARMERO.Item.ActiveEquipmentItemData).BodyPointPart = BodyPointType;
+        (itemData as ActiveEquipmentItemData).BodyPointPart = BodyPointType;
         (itemData as IActiveEquipment).IsEquiped = true;
         
         TargetInventor.GetInventory.AddItem(itemData); //物体放到他应在位置
-        GARMERO.Item.ActiveEquipmentItemData t = itemData as GARMERO.Item.ActiveEquipmentItemData;
+        ActiveEquipmentItemData t = itemData as ActiveEquipmentItemData;
         var equipment = itemData.ItemData.CreateLogicGo(activeItemData: t).ToolEquipment();
         if (!LogicSingleton<Logic_Player>.GO.ToolRole().EquipEquipment(equipment))
         {
@@ -177,7 +177,7 @@ public class UI_EquipSlot_InGame : MonoBehaviour, IContainer<GameObject>
         }
         var itemData = RoleData.Player.EquipItems.GetInventory.FindByRule(p =>
         {
-            if (p != null && (p as GARMERO.Item.ActiveEquipmentItemData).BodyPointPart == BodyPointType && (p as GARMERO.Item.ActiveEquipmentItemData).IsEquiped)
+            if (p != null && (p as ActiveEquipmentItemData).BodyPointPart == BodyPointType && (p as ActiveEquipmentItemData).IsEquiped)
             {
                 return true;
             }

@@ -9,7 +9,7 @@ public class UI_RabishSlot_InGame : UI_ItemSlot
 {
     public override bool Contains(GameObject item)
     {
-        GARMERO.Item.ActiveItemData data = item.GetActiveItemData();
+        ActiveItemData data = item.GetActiveItemData();
         if (data is IActiveEquipment && (data as IActiveEquipment).IsEquiped)
         {
             ManagerBase<GARMERO.Frame.GameMessageManager>.Instance.Show(new GARMERO.Frame.NormalTips("此物品正在装备", 1));

@@ -137,7 +137,7 @@ public class Logic_Player : LogicSingleton<Logic_Player>
 
         gameObject.GetInterface<IItemBag>().BindData(WelvavelGameData.PlayerRoleData.BagItems);
         var dates = WelvavelGameData.PlayerRoleData.EquipItems.GetInventory.GetAllItem();
-        var exr = gameObject.GetInterface<GARMERO.Item.IReceive<ActiveItemData>>();
+        var exr = gameObject.GetInterface<IReceive<ActiveItemData>>();
         foreach (var data in dates)
         {
             if (data is IActiveEquipment ie)
