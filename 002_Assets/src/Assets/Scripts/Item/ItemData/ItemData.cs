@@ -72,27 +72,27 @@ namespace GARMERO.Item
         public virtual GameObject CreateLogicGo(Vector3? spawnPos=null,ActiveItemData activeItemData=null)
         {
             var spawnLogic=LogicManager.Instance.ShowLogic(this,LogicPrefab,spawnPos,OnLogicInit,OnLogicShow);
-            if (spawnLogic.TryGetInterface<IActiveItemData>(out var activeItemData1))
+            if (spawnLogic.TryGetInterface<IActiveItemData>(out var dataHolder))
             {
                 if (activeItemData ==null)
                 {
                     activeItemData = CreateActiveItemData();
                 }
 
-                activeItemData1.ActiveData = activeItemData;
+                dataHolder.ActiveData = activeItemData;
             }
             return spawnLogic;
         }
         public virtual GameObject CreateUIItem(ActiveItemData activeItemData=null,Vector3? anchorPos=null,Transform parent=null)
         {
             var spawnLogic=LogicManager.Instance.ShowUILogic(this,UIPrefab,anchorPos,OnLogicInit,OnLogicShow,parent);
-            if (spawnLogic.TryGetInterface<IActiveItemData>(out var activeItemData1))
+            if (spawnLogic.TryGetInterface<IActiveItemData>(out var dataHolder))
             {
                 if (activeItemData ==null)
                 {
                     activeItemData = CreateActiveItemData();
                 }
-                activeItemData1.ActiveData=(activeItemData);
+                dataHolder.ActiveData=(activeItemData);
             }
             spawnLogic.transform.localScale =Vector3.one;
             return spawnLogic;

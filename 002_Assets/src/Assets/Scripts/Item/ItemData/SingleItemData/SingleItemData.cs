@@ -21,9 +21,9 @@ namespace GARMERO.Item
              {
                  if (item!=null)
                  {
-                     var item1 = item as MonoBehaviour;
-                     position = item1.transform.position;
-                     Object.Destroy(item1.gameObject);
+                     var behaviour = item as MonoBehaviour;
+                     position = behaviour.transform.position;
+                     Object.Destroy(behaviour.gameObject);
                      break;
                  }
              }

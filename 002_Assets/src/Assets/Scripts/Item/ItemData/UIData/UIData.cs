@@ -39,9 +39,9 @@ namespace GARMERO.Item
                 }
                 if (_uiActiveDataStaging.Value.UIData==null)
                 {
-                    var temdata = _uiActiveDataStaging.Value;
-                    temdata.UIData=this;
-                    _uiActiveDataStaging =temdata;
+                    var uiActiveData = _uiActiveDataStaging.Value;
+                    uiActiveData.UIData=this;
+                    _uiActiveDataStaging =uiActiveData;
                 }
 
                 uIDefault.SetDefaultData(_uiActiveDataStaging.Value.UIData);

@@ -135,8 +135,8 @@ public class UI_EquipSlot_InGame : MonoBehaviour, IContainer<GameObject>
         (itemData as IActiveEquipment).IsEquiped = true;
         
         TargetInventor.GetInventory.AddItem(itemData); //物体放到他应在位置
-        ActiveEquipmentItemData t = itemData as ActiveEquipmentItemData;
-        var equipment = itemData.ItemData.CreateLogicGo(activeItemData: t).ToolEquipment();
+        ActiveEquipmentItemData equipmentItemData = itemData as ActiveEquipmentItemData;
+        var equipment = itemData.ItemData.CreateLogicGo(activeItemData: equipmentItemData).ToolEquipment();
         if (!LogicSingleton<Logic_Player>.GO.ToolRole().EquipEquipment(equipment))
         {
             equipment.BackToPool();
