@@ -12,13 +12,13 @@ namespace GameMain.Tool
             BoxCollider col = GetComponent<BoxCollider>();
             Gizmos.color = gizmoColor;
             Matrix4x4 rotationMatrix = Matrix4x4.TRS(transform.position, transform.rotation, transform.lossyScale);
-            Matrix4x4 temp = Gizmos.matrix;
+            Matrix4x4 oldMatrix = Gizmos.matrix;
             Gizmos.matrix = rotationMatrix;
             if (IsWire)
                 Gizmos.DrawWireCube(col.center, col.size);
             else
                 Gizmos.DrawCube(col.center, col.size);
-            Gizmos.matrix = temp;
+            Gizmos.matrix = oldMatrix;
         }
     }
 }

@@ -75,9 +75,9 @@ public class RogueSpawnZombieDataCollect : ScriptDataBase
           if (UnityEngine.Random.Range(0f, 1f) <= probilty)
           {
             equipExp += (int)(equipmentsCombine.MaxAddExp * equipmentsCombine.AddExpCurve.Evaluate(_currentlevel));
-            for (int i1 = 0; i1 < equipmentsCombine.Spawns.Length; i1++)
+            for (int i = 0; i < equipmentsCombine.Spawns.Length; i++)
             {
-              RogueEquipmentSpawnProbilty equipmentSpawnProbilty = equipmentsCombine.Spawns[i1];
+              RogueEquipmentSpawnProbilty equipmentSpawnProbilty = equipmentsCombine.Spawns[i];
               var equipProbilty = equipmentSpawnProbilty.EquipmentProbility.Evaluate(_currentlevel);
               if (UnityEngine.Random.Range(0f, 1f) < equipProbilty)
               {
@@ -99,16 +99,16 @@ public class RogueSpawnZombieDataCollect : ScriptDataBase
           {
             if (rogueSpawnZombieData.DropDatas != null && rogueSpawnZombieData.DropDatas.Length > 0)
             {
-              for (int i2 = 0; i2 < rogueSpawnZombieData.DropDatas.Length; i2++)
+              for (int i = 0; i < rogueSpawnZombieData.DropDatas.Length; i++)
               {
-                var dropItem = rogueSpawnZombieData.DropDatas[i2];
+                var dropItem = rogueSpawnZombieData.DropDatas[i];
                 var dropData = RogueDropDatas[dropItem];
                 if (UnityEngine.Random.Range(0f, 1f) <= dropData.DropProbility.Evaluate(_currentlevel))
                 {
                   var dropAmount = dropData.DropAmount.Evaluate(_currentlevel) * dropData.MaxSpawnAmount;
-                  for (int i3 = 0; i3 < dropAmount; i3++)
+                  for (int j = 0; j < dropAmount; j++)
                   {
-                    TimeLineManager.AddTimingAction(0.1f * i3, _ =>
+                    TimeLineManager.AddTimingAction(0.1f * j, _ =>
                     {
                       dropItem.CreateGroundItem(damageInfo.vicitim.transform.position)
                         .GetComponent_C<Logic_BoomBase>().BeginBoom(damageInfo.vicitim);

@@ -53,18 +53,18 @@ namespace GARMERO
 
         public FxData[] GetFxData(string aimTag)
         {
-            if (getImpactRules.TryGetValue(aimTag, out int o))
+            if (getImpactRules.TryGetValue(aimTag, out int index))
             {
-                return ImpactRules[o].fx;
+                return ImpactRules[index].fx;
             }
             return null;
         }
 
         public SoundData[] GetSoundData(string aimTag)
         {
-            if (getImpactRules.TryGetValue(aimTag, out int o))
+            if (getImpactRules.TryGetValue(aimTag, out int index))
             {
-                return ImpactRules[o].SoundData;
+                return ImpactRules[index].SoundData;
             }
             return null;
         }

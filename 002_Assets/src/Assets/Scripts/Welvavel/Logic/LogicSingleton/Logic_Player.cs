@@ -130,22 +130,22 @@ public class Logic_Player : LogicSingleton<Logic_Player>
 
     private void EquipRoleData()
     {
-        foreach (var aia in gameObject.GetInterfaces<IEquipAbleSlots>())
+        foreach (var slots in gameObject.GetInterfaces<IEquipAbleSlots>())
         {
-            aia.BindData(RoleData.Player.EquipItems);
+            slots.BindData(RoleData.Player.EquipItems);
         }
 
         gameObject.GetInterface<IItemBag>().BindData(WelvavelGameData.PlayerRoleData.BagItems);
         var dates = WelvavelGameData.PlayerRoleData.EquipItems.GetInventory.GetAllItem();
-        var exr = gameObject.GetInterface<IReceive<ActiveItemData>>();
+        var receiver = gameObject.GetInterface<IReceive<ActiveItemData>>();
         foreach (var data in dates)
         {
-            if (data is IActiveEquipment ie)
+            if (data is IActiveEquipment activeEquipment)
             {
-                if (ie.IsEquiped)
+                if (activeEquipment.IsEquiped)
                 {
                     var id = data;
-                    exr.Receive(id);
+                    receiver.Receive(id);
                 }
             }
         }

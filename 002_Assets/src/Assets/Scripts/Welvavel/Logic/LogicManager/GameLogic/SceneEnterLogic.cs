@@ -5,8 +5,8 @@ public class SceneEnterLogic : MonoBehaviour,ISceneEnter
 {
     public void OnSceneEnter(SceneType sceneType)
     {
-        var l = gameObject.GetComponent<Logic>();
-        l.Init();
-        l.Show();
+        var logic = gameObject.GetComponent<Logic>();
+        logic.Init();
+        logic.Show();
     }
 }
