@@ -144,8 +144,7 @@ public class Logic_Player : LogicSingleton<Logic_Player>
             {
                 if (activeEquipment.IsEquiped)
                 {
-                    var id = data;
-                    receiver.Receive(id);
+                    receiver.Receive(data);
                 }
             }
         }
