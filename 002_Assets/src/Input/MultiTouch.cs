@@ -9,7 +9,7 @@ public class MultiTouch : IDisposable
     public static MultiTouch instance;
 
     private MultiTouches _multiTouches;
-    private List<FingerData> _activetouchid;
+    private List<FingerData> _activeFingers;
     private List<int> _allNoPressButtonsFinger;
     private List<int> _allPressFinger;
     private UtilityPoint _utilityPoint;
@@ -27,15 +27,15 @@ public class MultiTouch : IDisposable
         else
             newFingerid = -1;
 
-        for (int i = 0; i < _activetouchid.Count; i++)
+        for (int i = 0; i < _activeFingers.Count; i++)
         {
-            if (_activetouchid[i].FingerID != newFingerid)
+            if (_activeFingers[i].FingerID != newFingerid)
                 continue;
-            FingerData finger = _activetouchid[i];
+            FingerData finger = _activeFingers[i];
             Vector2 current = GetfingerAction(newFingerid).ReadValue<Vector2>();
             Vector2 drag = finger.beginDragPos - current;
             finger.beginDragPos = current;
-            _activetouchid[i] = finger;
+            _activeFingers[i] = finger;
             return drag;
         }
         return Vector2.zero;
@@ -69,14 +69,14 @@ public class MultiTouch : IDisposable
         return true;
     }
 
-    private bool JudgeFingerIsPressUi(int oldfingerid)
+    private bool JudgeFingerIsNotPressUi(int oldfingerid)
     {
         return _allNoPressButtonsFinger.Count > 0 && _allNoPressButtonsFinger.Contains(oldfingerid);
     }
 
     private void AddFinger(int fingerID)
     {
-        _activetouchid.Add(new FingerData(fingerID, Time.unscaledTime, GetfingerAction(fingerID).ReadValue<Vector2>()));
+        _activeFingers.Add(new FingerData(fingerID, Time.unscaledTime, GetfingerAction(fingerID).ReadValue<Vector2>()));
         _allPressFinger.Add(fingerID);
         if (!_utilityPoint.IsPointerOverGameObject(GetfingerAction(fingerID).ReadValue<Vector2>())
             && !_allNoPressButtonsFinger.Contains(fingerID))
@@ -88,13 +88,13 @@ public class MultiTouch : IDisposable
 
     private void RemoveFinger(int fingerID)
     {
-        for (int i = 0; i < _activetouchid.Count; i++)
+        for (int i = 0; i < _activeFingers.Count; i++)
         {
-            FingerData finger = _activetouchid[i];
+            FingerData finger = _activeFingers[i];
             if (finger.FingerID != fingerID)
                 continue;
 
-            if (JudgeFingerIsPressUi(finger.FingerID))
+            if (JudgeFingerIsNotPressUi(finger.FingerID))
             {
                 Vector2 endPos = GetfingerAction(finger.FingerID).ReadValue<Vector2>();
                 Vector2 direction = (endPos - finger.beginPos).normalized;
@@ -108,7 +108,7 @@ public class MultiTouch : IDisposable
                     OnSwipe?.Invoke(direction);
                 }
             }
-            _activetouchid.RemoveAt(i);
+            _activeFingers.RemoveAt(i);
             _allPressFinger.Remove(fingerID);
         }
 
@@ -145,7 +145,7 @@ public class MultiTouch : IDisposable
         Debug_M.Log($"New MultiTouch,hashcode:{GetHashCode()}");
         _multiTouches = new MultiTouches();
         _multiTouches.Enable();
-        _activetouchid = new List<FingerData>();
+        _activeFingers = new List<FingerData>();
         _allPressFinger = new List<int>();
         _allNoPressButtonsFinger = new List<int>();
 
@@ -201,18 +201,18 @@ public class MultiTouch : IDisposable
 
     public int GetFreeFinger()
     {
-        if (_activetouchid.Count <= 0)
+        if (_activeFingers.Count <= 0)
             return -1;
-        int lastIndex = _activetouchid.Count - 1;
+        int lastIndex = _activeFingers.Count - 1;
         Debug_M.Log($"Pressfinger:{lastIndex},hashcode:{GetHashCode()}");
-        return _activetouchid[lastIndex].FingerID;
+        return _activeFingers[lastIndex].FingerID;
     }
 
     public void Dispose()
     {
         instance = null;
         Debug_M.Log($"MultityTouch Dispose,hashcode:{GetHashCode()}");
-        _activetouchid.Clear();
+        _activeFingers.Clear();
         _allPressFinger.Clear();
         _allNoPressButtonsFinger.Clear();
 
