@@ -181,9 +181,9 @@ public class WelvavelRogueData : ScriptDataBase
 
   public List<RogueSkillData> GetRandomRogueDatas(int baseCardAmount)
   {
-    var random = baseCardAmount + (int)_rogueDatas[RogueType.卡牌数量].GetResultValue();
-    var take = _randomRogueDatas.OrderBy(x => Guid.NewGuid()).Take(random).ToList();
-    if (take.Count < random)
+    var cardAmount = baseCardAmount + (int)_rogueDatas[RogueType.卡牌数量].GetResultValue();
+    var take = _randomRogueDatas.OrderBy(x => Guid.NewGuid()).Take(cardAmount).ToList();
+    if (take.Count < cardAmount)
     {
       take.Add(take[UnityEngine.Random.Range(0, take.Count)]);
     }

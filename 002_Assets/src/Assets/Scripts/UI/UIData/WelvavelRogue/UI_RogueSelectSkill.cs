@@ -43,8 +43,8 @@ public class UI_SelectRogueSkill : UI_Logic
             var scalevalue = Mathf.Abs(3 - infos.Count) * 0.1f;
             horizontalLayoutGroup.spacing = 124.88f-scalevalue*800;
             var skill = Instantiate(UISelectSkillButton, container).GetComponent<UI_SelectSkillButton>();
-            var roguetype = infos[i];
-            skill.Init(roguetype, () =>
+            var skillData = infos[i];
+            skill.Init(skillData, () =>
             {
                 buttonSkills.Remove(skill);
                 TimeLineManager.AddTimingAction(1f, _ =>
@@ -52,7 +52,7 @@ public class UI_SelectRogueSkill : UI_Logic
                     Destroy(skill.gameObject);
                     _publisher.Publish(new OnSelectRogueSkillSuccess());
                 });
-                roguetype.LevelUp(); 
+                skillData.LevelUp(); 
                 return true; }
             );
             skill.transform.localScale=Vector3.one*(1- scalevalue);
