@@ -68,7 +68,7 @@ public class Logic_Camera : LogicSingleton<Logic_Camera>, ICamera
         _defaultOrthoSize= CameraData.OrthoSize;
         _appendView = 0;
         _focosView = 0;
-        _triggerObj=TriggerData.CreateTrigger(transform.position, 1, (LayerMask)(1 << 22), null, "FindShelterTrigger");
+        _triggerObj=TriggerData.CreateTrigger(transform.position, 1, (LayerMask)Global.LayerMask.Shelter, null, "FindShelterTrigger");
         _triggerObj.SubTriggerCallBack(FindShelter);
         _triggerObj.SubExitTriggerCallBack(ExitShelter);
     }
