@@ -22,9 +22,9 @@ public class ZombieSpawnHuge : MonoBehaviour, GARMERO.IProgress
     {
         var children = MyTools.GetAllChild(transform);
         _spawnWavePoints = new List<GARMERO.IProgress>();
-        foreach (var VARIABLE in children)
+        foreach (var child in children)
         {
-            _spawnWavePoints.Add(VARIABLE.GetComponent<GARMERO.IProgress>());
+            _spawnWavePoints.Add(child.GetComponent<GARMERO.IProgress>());
         }
     }
 

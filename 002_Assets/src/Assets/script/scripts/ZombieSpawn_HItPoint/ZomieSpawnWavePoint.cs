@@ -105,14 +105,14 @@ public class ZomieSpawnWavePoint : MonoBehaviour, GARMERO.IProgress
 
         var cameraSize = LogicSingleton<Logic_Camera>.Instance.GetCameraViewSize();
 
-        var p = LogicSingleton<Logic_Player>.GO.transform.position;
+        var playerPos = LogicSingleton<Logic_Player>.GO.transform.position;
 
 
-        var o = UtilityCamera.ClampPos(RandomSpawnOffset + SpawnOffset, cameraSize, p, 5f);
+        var spawnPos = UtilityCamera.ClampPos(RandomSpawnOffset + SpawnOffset, cameraSize, playerPos, 5f);
 
 
         var zombieGo =
-            spawnData.Zombie.CreateLogicGo(o);
+            spawnData.Zombie.CreateLogicGo(spawnPos);
 
         zombieGo.AddBuffs(AppendBuff);
         zombieGo.AddBuffs(SetZombieSpawnWaveData.AppendBuffs);

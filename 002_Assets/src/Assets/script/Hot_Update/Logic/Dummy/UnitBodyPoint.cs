@@ -36,10 +36,10 @@ public class UnitBodyPoint : UnitBase, IBodyPoint
     {
         if (child==null&&bodyPoints[bodyPointType].chils.Count>0)
         {
-            var obj= bodyPoints[bodyPointType].chils[0];
+            var firstChild= bodyPoints[bodyPointType].chils[0];
             bodyPoints[bodyPointType].chils.RemoveAt(0);
-            obj.parent=null;
-            return obj;
+            firstChild.parent=null;
+            return firstChild;
         }
 
         if (child==null)
@@ -56,9 +56,9 @@ public class UnitBodyPoint : UnitBase, IBodyPoint
             return;
         }
         var bodyPoint = bodyPoints[bodyPointType];
-        foreach (var _tar in bodyPoint.chils)
+        foreach (var child in bodyPoint.chils)
         {
-            _tar.parent = null;
+            child.parent = null;
         }
         bodyPoint.chils.Clear();
     }
@@ -81,9 +81,9 @@ public class UnitBodyPoint : UnitBase, IBodyPoint
     {
         foreach (var bpair in bodyPoints)
         {
-            foreach (var _tar in bpair.Value.chils)
+            foreach (var child in bpair.Value.chils)
             {
-                _tar.parent = null;
+                child.parent = null;
             }
 
             bpair.Value.chils.Clear();
