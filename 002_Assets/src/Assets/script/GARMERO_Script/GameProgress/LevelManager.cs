@@ -115,10 +115,10 @@ namespace GARMERO.GameProgress
         }
         void SceneMonoExit()
         {
-            var ISceneExits = MonoBehaviour.FindObjectsByType<MonoBehaviour>(
+            var sceneExits = MonoBehaviour.FindObjectsByType<MonoBehaviour>(
                  _findObjectsInactive, FindObjectsSortMode.InstanceID)
                  .OfType<ISceneExit>();
-            foreach (var item in ISceneExits)
+            foreach (var item in sceneExits)
             {
                 item.OnSceneExit();
             }
@@ -128,12 +128,12 @@ namespace GARMERO.GameProgress
         {
             //设计给一旦载入就去做初始化的
             Debug_M.Log("Find_ISceneEnter>>>>>");
-            var ISceneEnters = MonoBehaviour.FindObjectsByType<MonoBehaviour>(
+            var sceneEnters = MonoBehaviour.FindObjectsByType<MonoBehaviour>(
                 _findObjectsInactive, FindObjectsSortMode.InstanceID).OfType<ISceneEnter>();
-            foreach (var ISceneEnter in ISceneEnters)
+            foreach (var sceneEnter in sceneEnters)
             {
-                Debug_M.Log("ISceneEnter:" + ((ISceneEnter as MonoBehaviour).gameObject.name));
-                ISceneEnter.OnSceneEnter(NowLevel.sceneType);
+                Debug_M.Log("ISceneEnter:" + ((sceneEnter as MonoBehaviour).gameObject.name));
+                sceneEnter.OnSceneEnter(NowLevel.sceneType);
             }
         }
         public void OnGamePass(OnGamePassEvent onGamePassEvent)

@@ -243,11 +243,11 @@ namespace GARMERO.Item.DragSystem
 
         public static void RemoveHandItemFromUIContainer(GameObject item)
         {
-            var mycontainer = item.GetComponent<IClickAble>();
+            var clickAble = item.GetComponent<IClickAble>();
 
             //归还到我以前的容器里
-            mycontainer.GetContainer().RemovedItem(item);
-            mycontainer.UpdateContainer(null);
+            clickAble.GetContainer().RemovedItem(item);
+            clickAble.UpdateContainer(null);
         }
         #endregion
         #region 设置相关
