@@ -82,8 +82,7 @@ public class InputManager :ManagerBase<InputManager>, IInputManager
                     {
                         if(_aim && _isOpenScreenAim)
                         {
-                            Vector3 screenpositon = screenPos;
-                            Vector3 mouseWorldPos = LogicSingleton<Logic_Camera>.Instance.Camera.ScreenToWorldPoint(screenpositon);
+                            Vector3 mouseWorldPos = LogicSingleton<Logic_Camera>.Instance.Camera.ScreenToWorldPoint(screenPos);
                             mouseWorldPos.z = playerPos.z;
                             _beforeMouseWorldPos = mouseWorldPos;
                             Vector3 position = new Vector3(Screen.width / 2f, Screen.height / 2f, LogicSingleton<Logic_Camera>.Instance.Camera.nearClipPlane);

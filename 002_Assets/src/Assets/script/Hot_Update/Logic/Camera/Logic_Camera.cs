@@ -210,8 +210,7 @@ public class Logic_Camera : LogicSingleton<Logic_Camera>, ICamera
         
         CinemachineConfiner.m_BoundingVolume = newRange;
         CinemachineConfiner.m_Damping = 0.15f/ smooth;
-        var c = Camera.main.aspect;
-        _focosView = newRange.size.x/2/c- _defaultOrthoSize;
+        _focosView = newRange.size.x/2/Camera.main.aspect- _defaultOrthoSize;
     }
 
     public void ClearFocos( float smooth = 0.15f)
