@@ -14,7 +14,7 @@ namespace GARMERO.GameProgress
         public float SpawnProblity = 1f;
         [SerializeField] public float Duration;
         public Vector3 OffsetScale = Vector3.one;
-        [UnityEngine.HideInInspector] float[] weights;
+        [HideInInspector] float[] weights;
         public Vector3 FixedDir = Vector3.one;
         public bool IsFollowParent;
         public Vector3 OffsetPos = Vector3.zero;
@@ -155,7 +155,7 @@ namespace GARMERO.GameProgress
                 if (sortingGroup!=null)
                 {
                     sortingGroup.sortingOrder = -(int)(fxInstance.transform.position.z
-                    * Setting<GameProgress.Game25DSetting>.Instance.SortingOrderScale);
+                    * Setting<Game25DSetting>.Instance.SortingOrderScale);
                 }
 
             }

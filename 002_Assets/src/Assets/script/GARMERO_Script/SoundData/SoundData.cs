@@ -20,7 +20,7 @@ namespace GARMERO.GameProgress
         [RangeAttribute(0f,1f)]
         public float SpawnProblity =1f;
 
-        [UnityEngine.HideInInspector] float[] weights;
+        [HideInInspector] float[] weights;
 
         public bool Sound3D = true;
         protected override void OnEnable()

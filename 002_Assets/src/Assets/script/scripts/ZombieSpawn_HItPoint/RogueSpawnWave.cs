@@ -70,7 +70,7 @@ public class RogueSpawnWave : MonoBehaviour, ISceneExit, ISceneEnter
     }
 
 
-    [SerializeField] private GARMERO.GameProgress.FxData hugeWaveFx = null;
+    [SerializeField] private FxData hugeWaveFx = null;
     
     
     private async UniTaskVoid StartSpawning()

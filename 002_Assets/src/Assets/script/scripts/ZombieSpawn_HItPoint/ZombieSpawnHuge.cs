@@ -4,27 +4,27 @@ using GARMERO;
 using GARMERO.GameProgress;
 using UnityEngine;
 
-public class ZombieSpawnHuge : MonoBehaviour, GARMERO.IProgress
+public class ZombieSpawnHuge : MonoBehaviour, IProgress
 {
     public float Duration = 10f;
     public float Delay = 3;
 
-    private List<GARMERO.IProgress> _spawnWavePoints;
+    private List<IProgress> _spawnWavePoints;
 
     [System.NonSerialized] public bool isProgressing = true;
 
     private bool isCancle = false;
 
-    public GARMERO.GameProgress.FxData HugeComingFx = null;
-    public GARMERO.GameProgress.SoundData ZombieShowSound = null;
+    public FxData HugeComingFx = null;
+    public SoundData ZombieShowSound = null;
 
     private void Awake()
     {
         var children = MyTools.GetAllChild(transform);
-        _spawnWavePoints = new List<GARMERO.IProgress>();
+        _spawnWavePoints = new List<IProgress>();
         foreach (var child in children)
         {
-            _spawnWavePoints.Add(child.GetComponent<GARMERO.IProgress>());
+            _spawnWavePoints.Add(child.GetComponent<IProgress>());
         }
     }
 

@@ -9,7 +9,7 @@ using UnityEngine.Serialization;
 
 using Random = UnityEngine.Random;
 
-public class ZomieSpawnWavePoint : MonoBehaviour, GARMERO.IProgress
+public class ZomieSpawnWavePoint : MonoBehaviour, IProgress
 {
     public ZombieSpawnWaveData SetZombieSpawnWaveData;
     public Vector2 SpawnRandom_X;
