@@ -9,7 +9,7 @@ using UnityEngine.Serialization;
 
 using Random = UnityEngine.Random;
 
-public class ZomieSpawnWavePoint : MonoBehaviour, GARMERO.IProgress
+public class ZomieSpawnWavePoint : MonoBehaviour, IProgress
 {
     public ZombieSpawnWaveData SetZombieSpawnWaveData;
     public Vector2 SpawnRandom_X;
@@ -105,14 +105,14 @@ public class ZomieSpawnWavePoint : MonoBehaviour, GARMERO.IProgress
 
         var cameraSize = LogicSingleton<Logic_Camera>.Instance.GetCameraViewSize();
 
-        var p = LogicSingleton<Logic_Player>.GO.transform.position;
+        var playerPos = LogicSingleton<Logic_Player>.GO.transform.position;
 
 
-        var o = UtilityCamera.ClampPos(RandomSpawnOffset + SpawnOffset, cameraSize, p, 5f);
+        var spawnPos = UtilityCamera.ClampPos(RandomSpawnOffset + SpawnOffset, cameraSize, playerPos, 5f);
 
 
         var zombieGo =
-            spawnData.Zombie.CreateLogicGo(o);
+            spawnData.Zombie.CreateLogicGo(spawnPos);
 
         zombieGo.AddBuffs(AppendBuff);
         zombieGo.AddBuffs(SetZombieSpawnWaveData.AppendBuffs);

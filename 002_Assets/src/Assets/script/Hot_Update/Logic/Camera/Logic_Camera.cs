@@ -68,7 +68,7 @@ public class Logic_Camera : LogicSingleton<Logic_Camera>, ICamera
         _defaultOrthoSize= CameraData.OrthoSize;
         _appendView = 0;
         _focosView = 0;
-        _triggerObj=TriggerData.CreateTrigger(transform.position, 1, (LayerMask)(1 << 22), null, "FindShelterTrigger");
+        _triggerObj=TriggerData.CreateTrigger(transform.position, 1, (LayerMask)Global.LayerMask.Shelter, null, "FindShelterTrigger");
         _triggerObj.SubTriggerCallBack(FindShelter);
         _triggerObj.SubExitTriggerCallBack(ExitShelter);
     }
@@ -210,8 +210,7 @@ public class Logic_Camera : LogicSingleton<Logic_Camera>, ICamera
         
         CinemachineConfiner.m_BoundingVolume = newRange;
         CinemachineConfiner.m_Damping = 0.15f/ smooth;
-        var c = Camera.main.aspect;
-        _focosView = newRange.size.x/2/c- _defaultOrthoSize;
+        _focosView = newRange.size.x/2/Camera.main.aspect- _defaultOrthoSize;
     }
 
     public void ClearFocos( float smooth = 0.15f)
