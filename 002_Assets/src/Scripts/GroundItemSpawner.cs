@@ -34,8 +34,8 @@ public class GroundItemSpawner :MonoBehaviour, ISceneEnter
 
     private void OnDrawGizmosSelected()
     {
-        var i = HitGround();
+        var point = HitGround();
         Gizmos.color = Color.yellow;
-        Gizmos.DrawSphere(i, 0.5f);
+        Gizmos.DrawSphere(point, 0.5f);
     }
 }

@@ -118,15 +118,15 @@ public class UI_MessageBox_Mono : UI_Logic ,IUIText, IUISprite ,IUIButtons,IUICo
 
     protected async UniTask  BeginDelay(float time)
     {
-        float begintime = Time.unscaledTime + time;
+        float endTime = Time.unscaledTime + time;
 
-        while (Time.unscaledTime < begintime&&!_closePanle&&GlobalCancel.GetNotCancle(GlobalCancel.TockenType.NowScene))
+        while (Time.unscaledTime < endTime&&!_closePanle&&GlobalCancel.GetNotCancle(GlobalCancel.TockenType.NowScene))
         {
                   await UniTask.Yield(PlayerLoopTiming.Update,GlobalCancel.GetTocken(GlobalCancel.TockenType.Main));
         }
-        foreach (var gameObject in _buttons)
+        foreach (var button in _buttons)
         {
-            _logicManager.BackToLogicPool(gameObject);
+            _logicManager.BackToLogicPool(button);
         }
         GameEntryBase.PauseGame(false,1);
         

@@ -124,17 +124,17 @@ namespace GARMERO.GameProgress
         private float GetStateStrategy(Controller<float> stateLevels)
         {
             int maxLevel = int.MinValue;
-            var highestState = stateLevels.GetDefaultState;
+            var defaultState = stateLevels.GetDefaultState;
             var findResult = stateLevels.Find((level,state)=> 
             {
-                if (level >= maxLevel && MyTools.GetAbs(highestState - state) >= 0.0001f)
+                if (level >= maxLevel && MyTools.GetAbs(defaultState - state) >= 0.0001f)
                 {
                     return true;
                 }
                 return false;
             });
 
-            return findResult == null ? highestState : findResult.Value.Item2;
+            return findResult == null ? defaultState : findResult.Value.Item2;
         }
 
         private void SetTimeScaleStrategy(Controller<float> data, float state, int level)

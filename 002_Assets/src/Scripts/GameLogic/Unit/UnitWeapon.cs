@@ -60,8 +60,8 @@ public class UnitWeapon :UnitBase, IWeaponAble
         _attackDatas = new AttackData[unitWeaponData.NeedAttacks.Length];
         for (int i = 0; i < unitWeaponData.NeedAttacks.Length; i++)
         {
-            var cloneCopy = unitWeaponData.NeedAttacks[i];
-            var attack = cloneCopy.CloneAttackData(cloneCopy);
+            var attackData = unitWeaponData.NeedAttacks[i];
+            var attack = attackData.CloneAttackData(attackData);
             _attackDatas[i] = attack.InitAttack(this.gameObject, this.gameObject.GetInterface<IEquipAble>().Equiper);
         }
     }

@@ -13,7 +13,7 @@ public class AI_Action_LookTarget : Action
 
     public TriggerData triggerData;
     private IBodyPoint _bodyPoint;
-    private IFaceAble _moveAble;
+    private IFaceAble _faceAble;
     private IDieAble _dieAble;
     private ITriggerObj triggerObj;
     private bool beginFind;
@@ -24,7 +24,7 @@ public class AI_Action_LookTarget : Action
         beginFind = false;
         _ihaveTarget = gameObject.GetInterface<IHaveTarget>();
         _bodyPoint = gameObject.GetInterface<IBodyPoint>();
-        _moveAble = gameObject.GetInterface<IFlipAble>();
+        _faceAble = gameObject.GetInterface<IFlipAble>();
         _dieAble = gameObject.GetInterface<IDieAble>();
         SpawnTrigger();
         _dieAble.OnDie += Ondie;
@@ -47,7 +47,7 @@ public class AI_Action_LookTarget : Action
     private void SpawnTrigger()
     {
         Debug_M.Log($"LookTrigger:{include},custom:{CampTag.Role | CampTag.Equipment}");
-        triggerObj = triggerData.CreateTrigger(_bodyPoint.GetBodyPoint(BodyPointType.Mid).position, _moveAble.GetFace(), gameObject.ToolCombat().GetAttackLayerMask(include), name: gameObject.name + ":LookTrigger");
+        triggerObj = triggerData.CreateTrigger(_bodyPoint.GetBodyPoint(BodyPointType.Mid).position, _faceAble.GetFace(), gameObject.ToolCombat().GetAttackLayerMask(include), name: gameObject.name + ":LookTrigger");
 
         triggerObj.SubTriggerCallBack(OnTrigger);
         beginFind = true;
@@ -60,7 +60,7 @@ public class AI_Action_LookTarget : Action
             var tri = triggerObj.GetGameObject();
             var pos = _bodyPoint.GetBodyPoint(BodyPointType.Mid).position;
             tri.transform.position = pos;
-            tri.transform.rotation = MyTools.Angle.RotateToDirection(tri.transform.rotation, Vector3.right * _moveAble.GetFace());
+            tri.transform.rotation = MyTools.Angle.RotateToDirection(tri.transform.rotation, Vector3.right * _faceAble.GetFace());
         }
     }
 

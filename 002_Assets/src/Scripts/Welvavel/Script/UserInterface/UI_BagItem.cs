@@ -105,9 +105,9 @@ public class UI_BagItem : MonoBehaviour,IContainer<GameObject>
 
     public void HideItems()
     {
-        foreach (var item in _slots)
+        foreach (var slot in _slots)
         {
-            ClearAction(item);
+            ClearAction(slot);
         }
     }
 

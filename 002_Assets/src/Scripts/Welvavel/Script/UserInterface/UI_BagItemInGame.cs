@@ -73,9 +73,9 @@ public class UI_BagItemInGame : MonoBehaviour, IContainer<GameObject>
 
     public void HideItems()
     {
-        foreach (var item in _slots)
+        foreach (var slot in _slots)
         {
-            ClearAction(item);
+            ClearAction(slot);
         }
     }
 
