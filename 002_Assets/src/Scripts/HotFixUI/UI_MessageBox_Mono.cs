@@ -82,17 +82,17 @@ public class UI_MessageBox_Mono : UI_Logic ,IUIText, IUISprite ,IUIButtons,IUICo
     {
         foreach (var b in buttons)
         {
-        var obj = _logicManager.ShowUILogic(null, ButtonPrefab, null, null, null,ButtonContainer);
-            obj.transform.localPosition = Vector3.zero;
-            if (obj.TryGetComponent<IUIText>(out var text))
+        var button = _logicManager.ShowUILogic(null, ButtonPrefab, null, null, null,ButtonContainer);
+            button.transform.localPosition = Vector3.zero;
+            if (button.TryGetComponent<IUIText>(out var text))
             {
                 text.SetText(b.Content);
             }
-            if (obj.TryGetComponent<IUIOnClick>(out var onClick))
+            if (button.TryGetComponent<IUIOnClick>(out var onClick))
             {
                 onClick.SetOnClick(ClosePanel + b.OnClickAction); 
             }
-            _buttons.Add(obj);
+            _buttons.Add(button);
         }
     }
 

@@ -51,13 +51,13 @@ namespace GARMERO.Combat
         public CampType ResetCampType(CampType? campType = null)
         {
             var resultToCampType = (campType == null ? defaultCampType : campType.Value);
-            var resqMe = campType == null ? defaultCampType : campType.Value;
-            SetCampType(resqMe);
-            if(followCampType.HasFlag(resqMe))
+            var campTypeToSet = campType == null ? defaultCampType : campType.Value;
+            SetCampType(campTypeToSet);
+            if(followCampType.HasFlag(campTypeToSet))
             {
                 foreach (var followCampInfo in followCampInfos)
                 {
-                    followCampInfo?.SetCampType(resqMe);
+                    followCampInfo?.SetCampType(campTypeToSet);
                 }
             }
             return resultToCampType;

@@ -62,12 +62,12 @@ namespace GARMERO.Combat
             _attackerCdDic = new Dictionary<GameObject, AttackedData>();
             if (Debug_M.IsDebug)
             {
-                foreach (var do1  in  _gameCampDatasDic)
+                foreach (var campTypeData  in  _gameCampDatasDic)
                 {
-                    Debug_M.Log($"_gameCampDatasDic:{do1.Key}");
-                    foreach (var do2 in do1.Value.CampTagDatas)
+                    Debug_M.Log($"_gameCampDatasDic:{campTypeData.Key}");
+                    foreach (var tagData in campTypeData.Value.CampTagDatas)
                     {
-                        Debug_M.Log($"_gameCampDatasDic Tag:{do2.Key}");
+                        Debug_M.Log($"_gameCampDatasDic Tag:{tagData.Key}");
                     }
                 }
             }
@@ -246,7 +246,7 @@ namespace GARMERO.Combat
         public bool DoDirectionAttack(ref DamageInfo damageInfo,Vector3 origin,BulletImpactRuleData bulletImpactRuleData,
             out  GameObject endHit)
         {
-            var temp_masked = damageInfo.attacker.ToolCombat().GetAttackLayerMask(CampTag.Body | CampTag.Armor);
+            var attackLayerMask = damageInfo.attacker.ToolCombat().GetAttackLayerMask(CampTag.Body | CampTag.Armor);
             Vector3 shootPoint = origin;
             
             float maxDistance = Vector2.Distance(origin, damageInfo.hitpoint);
@@ -255,7 +255,7 @@ namespace GARMERO.Combat
             endHit = damageInfo.vicitim;
             
             //检查是否打到盔甲
-            if (JudgeArmorRay.Shoot2DGetNear(shootPoint, out var hitData, temp_masked,
+            if (JudgeArmorRay.Shoot2DGetNear(shootPoint, out var hitData, attackLayerMask,
                     direction, maxDistance,JudgeCanAttack))
             {
                 //射到装甲

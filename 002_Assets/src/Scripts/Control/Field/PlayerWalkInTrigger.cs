@@ -15,9 +15,9 @@ public class PlayerWalkInTrigger : MonoBehaviour
     private void Awake()
     {
         childs = new List<LogicSpawner>();
-        foreach (var VARIABLE in MyTools.GetChildrenByDeep(transform,1))
+        foreach (var child in MyTools.GetChildrenByDeep(transform,1))
         {
-            var cp = VARIABLE.GetComponent<LogicSpawner>();
+            var cp = child.GetComponent<LogicSpawner>();
             if (cp != null)
             {
                 childs.Add(cp);

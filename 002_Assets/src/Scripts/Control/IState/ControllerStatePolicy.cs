@@ -7,12 +7,12 @@ public class ControllerStatePolicy<T>
         int topPriority = int.MinValue;
         T topState = default;
 
-        foreach (var VARIABLE in stateLevels)
+        foreach (var stateLevel in stateLevels)
         {
-            if (VARIABLE.Key > topPriority)
+            if (stateLevel.Key > topPriority)
             {
-                topPriority = VARIABLE.Key;
-                topState = VARIABLE.Value;
+                topPriority = stateLevel.Key;
+                topState = stateLevel.Value;
             }
         }
 
@@ -26,11 +26,11 @@ public class ControllerLevelPolicy<T>
     {
         int topPriority = int.MinValue;
 
-        foreach (var VARIABLE in stateLevels)
+        foreach (var stateLevel in stateLevels)
         {
-            if (VARIABLE.Key > topPriority)
+            if (stateLevel.Key > topPriority)
             {
-                topPriority = VARIABLE.Key;
+                topPriority = stateLevel.Key;
             }
         }
 

@@ -77,10 +77,10 @@ public class UnitWeapon :UnitBase, IWeaponAble
         }
         foreach (var item in _attackDatas)
         {
-            var temp = item as T;
-            if (temp != null)
+            var attack = item as T;
+            if (attack != null)
             {
-                arr.Add(temp);
+                arr.Add(attack);
             }
         }
         return arr.ToArray();
@@ -92,10 +92,10 @@ public class UnitWeapon :UnitBase, IWeaponAble
         {
             for (int i = 0; i < _attackDatas.Length; i++)
             {
-                var temp = _attackDatas[i] as T;
-                if (temp != null)
+                var attack = _attackDatas[i] as T;
+                if (attack != null)
                 {
-                    return temp;
+                    return attack;
                 }
             }
         }

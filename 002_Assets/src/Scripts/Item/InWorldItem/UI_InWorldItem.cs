@@ -34,20 +34,20 @@ public class UI_InWorldItem : ItemData
             return;
         var data = needUseActiveData.Value;
 
-        if (data.Sprite != null && willspawnLogic.TryGetInterface<IUISprite>(out var temp))
+        if (data.Sprite != null && willspawnLogic.TryGetInterface<IUISprite>(out var uiSprite))
         {
-            temp.SetImage(data.Sprite);
+            uiSprite.SetImage(data.Sprite);
         }
 
-        if (data.Text.Length > 0 && willspawnLogic.TryGetInterface<IUIText>(out var temp1))
+        if (data.Text.Length > 0 && willspawnLogic.TryGetInterface<IUIText>(out var uiText))
         {
-            temp1.SetText(data.Text);
+            uiText.SetText(data.Text);
         }
         if (
-            data.FontColor.HasValue && willspawnLogic.TryGetInterface<IUIColor>(out var temp2)
+            data.FontColor.HasValue && willspawnLogic.TryGetInterface<IUIColor>(out var uiColor)
         )
         {
-            temp2.SetColor(data.FontColor.Value);
+            uiColor.SetColor(data.FontColor.Value);
         }
     }
 }

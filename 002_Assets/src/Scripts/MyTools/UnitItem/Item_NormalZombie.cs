@@ -37,11 +37,11 @@ public class Item_NormalZombie : ItemZombie
                 TimeLineManager.AddTimingAction(t,
                     _ =>
                     {
-                        var ball1 = drop.CreateGroundItem(
+                        var boom = drop.CreateGroundItem(
                             damageInfo.hitpoint).GetComponent_C<Logic_BoomBase>();
-                        if (ball1 != null)
+                        if (boom != null)
                         {
-                            ball1.BeginBoom(damageInfo.vicitim);
+                            boom.BeginBoom(damageInfo.vicitim);
                         }
                     });
                 t += 0.01f;

@@ -13,14 +13,14 @@ public class ZombieBodyData : ScriptDataBase
     public void Confirm()
     {
         LimbDatas = new List<LimbData>();
-        var datA = MyTools.GetAllChild(ZombiePrefab.transform);
-        for (var i = 0; i < datA.Count; i++)
+        var children = MyTools.GetAllChild(ZombiePrefab.transform);
+        for (var i = 0; i < children.Count; i++)
         {
-            var obj = datA[i];
+            var obj = children[i];
             var limb = obj.GetComponent<LimbBase>();
             var collider = obj.GetComponent<BoxCollider2D>();
             var h = obj.GetComponent<HingeJoint2D>();
-            var h2d = h != null ? h.connectedBody : null;
+            var connectedBody = h != null ? h.connectedBody : null;
             var health = obj.GetComponent<UnitBattleHealth>();
             if (limb != null)
             {
@@ -31,7 +31,7 @@ public class ZombieBodyData : ScriptDataBase
                     COlliderOffset = collider != null ? collider.offset:Vector2.zero,
                     IsRigidy = (obj.GetComponent<Rigidbody2D>() != null),
                     IsHingeJoint = h != null,
-                    AnchorRigid = h2d != null ? h2d.gameObject.name : "",
+                    AnchorRigid = connectedBody != null ? connectedBody.gameObject.name : "",
                     Anchor=h!=null?(Vector3)h.anchor:Vector3.zero,
                     ConnectAnchor = h!=null?(Vector3)h.connectedAnchor:Vector3.zero,
                     IsHealth = health!=null,HealthValue = ((bool)health? health.MaxHealth:1),

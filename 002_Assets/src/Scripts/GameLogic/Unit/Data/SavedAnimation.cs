@@ -10,9 +10,9 @@ public struct SavedAnimation
     public readonly string[] OtherAnimation;
     public readonly string[] Triggers;
 
-    public SavedAnimation(string thisname, int layer = 0, float? normalized = null, BoolAnimation[] bools = null, string[] othersAnimation = null, string[] triggers = null)
+    public SavedAnimation(string animationName, int layer = 0, float? normalized = null, BoolAnimation[] bools = null, string[] othersAnimation = null, string[] triggers = null)
     {
-        AnimationName = thisname;
+        AnimationName = animationName;
         Layer = layer;
         if (!normalized.HasValue)
         {
