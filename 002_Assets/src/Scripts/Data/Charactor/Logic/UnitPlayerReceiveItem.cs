@@ -56,8 +56,8 @@ public class UnitPlayerReceiveItem : UnitBase,IReceive<ActiveItemData>
     public void  Receive(ActiveItemData thing)
     {
         Debug_M.Log(gameObject.name + " : Receive : " + thing.ItemData.ItemName);
-        bool receiveShortExit = false;
-        var iAciEquipment = thing as IActiveEquipment;
+        bool isAppended = false;
+        var activeEquipment = thing as IActiveEquipment;
         GameObject newEquipment = null;
         
         if (thing.ItemData.ItemType.HasFlag(ItemType.Flower) && !_gameData.PlayerRoleData.ContainSkill(PlayerSkill.Flower))
@@ -105,12 +105,12 @@ public class UnitPlayerReceiveItem : UnitBase,IReceive<ActiveItemData>
                 
                 if (Picktype == PickEquipmentType.Exchange)
                 {
-                    _armorSlots.GetEquipmentByBodyPoint(iAciEquipment.BodyPointPart).ToolEquipment().UnEquip().BackToPool();
-                    receiveShortExit = _armorSlots.AppendItem(armorGo);
+                    _armorSlots.GetEquipmentByBodyPoint(activeEquipment.BodyPointPart).ToolEquipment().UnEquip().BackToPool();
+                    isAppended = _armorSlots.AppendItem(armorGo);
                 }
                 else
                 {
-                    receiveShortExit = _armorSlots.AppendItem(armorGo);
+                    isAppended = _armorSlots.AppendItem(armorGo);
                 }
 
                 newEquipment = armorGo;
@@ -122,13 +122,13 @@ public class UnitPlayerReceiveItem : UnitBase,IReceive<ActiveItemData>
                 Debug_M.Log($"Picktype:{Picktype}");
                 if (Picktype == PickEquipmentType.Exchange)
                 {
-                    _weaponSlots.GetEquipmentByBodyPoint(iAciEquipment.BodyPointPart).ToolEquipment().UnEquip().BackToPool();
-                    receiveShortExit = _weaponSlots.AppendItem(weaponGo);
-                    Debug_M.Log($"{gameObject.name}AppendItem Result:{receiveShortExit}");
+                    _weaponSlots.GetEquipmentByBodyPoint(activeEquipment.BodyPointPart).ToolEquipment().UnEquip().BackToPool();
+                    isAppended = _weaponSlots.AppendItem(weaponGo);
+                    Debug_M.Log($"{gameObject.name}AppendItem Result:{isAppended}");
                 }
                 else
                 {
-                    receiveShortExit = _weaponSlots.AppendItem(weaponGo);
+                    isAppended = _weaponSlots.AppendItem(weaponGo);
                 }
 
                 newEquipment = weaponGo;
@@ -139,20 +139,20 @@ public class UnitPlayerReceiveItem : UnitBase,IReceive<ActiveItemData>
                 Debug_M.Log($"Picktype:{Picktype}");
                 if (Picktype == PickEquipmentType.Exchange)
                 {
-                    _flowerSlot.GetEquipmentByBodyPoint(iAciEquipment.BodyPointPart).ToolEquipment().UnEquip().BackToPool();
-                    receiveShortExit = _flowerSlot.AppendItem(flowerGo);
-                    Debug_M.Log($"{gameObject.name}AppendItem Result:{receiveShortExit}");
+                    _flowerSlot.GetEquipmentByBodyPoint(activeEquipment.BodyPointPart).ToolEquipment().UnEquip().BackToPool();
+                    isAppended = _flowerSlot.AppendItem(flowerGo);
+                    Debug_M.Log($"{gameObject.name}AppendItem Result:{isAppended}");
                 }
                 else
                 {
-                    receiveShortExit = _flowerSlot.AppendItem(flowerGo);
+                    isAppended = _flowerSlot.AppendItem(flowerGo);
                 }
 
                 newEquipment = flowerGo;
             }
         }
 
-        if (!receiveShortExit)
+        if (!isAppended)
         {
             newEquipment.ToolEquipment().BackToPool();
         }

@@ -51,8 +51,8 @@ public class UnitZombieReceiveItem : UnitBase, IReceive<ActiveItemData>
     public void Receive(ActiveItemData thing)
     {
         Debug_M.Log(gameObject.name + " : Receive : " + thing.ItemData.ItemName);
-        bool receiveShortExit = false;
-        var iAciEquipment = thing as IActiveEquipment;
+        bool isAppended = false;
+        var activeEquipment = thing as IActiveEquipment;
         GameObject newEquipment = null;
 
         if (_itemBag == null)
@@ -76,12 +76,12 @@ public class UnitZombieReceiveItem : UnitBase, IReceive<ActiveItemData>
 
                 if (Picktype == PickEquipmentType.Exchange)
                 {
-                    _armorSlots.GetEquipmentByBodyPoint(iAciEquipment.BodyPointPart).ToolEquipment().UnEquip().BackToPool();
-                    receiveShortExit = _armorSlots.AppendItem(armorGo);
+                    _armorSlots.GetEquipmentByBodyPoint(activeEquipment.BodyPointPart).ToolEquipment().UnEquip().BackToPool();
+                    isAppended = _armorSlots.AppendItem(armorGo);
                 }
                 else
                 {
-                    receiveShortExit = _armorSlots.AppendItem(armorGo);
+                    isAppended = _armorSlots.AppendItem(armorGo);
                 }
 
                 newEquipment = armorGo;
@@ -93,19 +93,19 @@ public class UnitZombieReceiveItem : UnitBase, IReceive<ActiveItemData>
                 Debug_M.Log($"Picktype:{Picktype}");
                 if (Picktype == PickEquipmentType.Exchange)
                 {
-                    _weaponSlots.GetEquipmentByBodyPoint(iAciEquipment.BodyPointPart).ToolEquipment().UnEquip().BackToPool();
-                    receiveShortExit = _weaponSlots.AppendItem(weaponGo);
-                    Debug_M.Log($"{gameObject.name}AppendItem Result:{receiveShortExit}");
+                    _weaponSlots.GetEquipmentByBodyPoint(activeEquipment.BodyPointPart).ToolEquipment().UnEquip().BackToPool();
+                    isAppended = _weaponSlots.AppendItem(weaponGo);
+                    Debug_M.Log($"{gameObject.name}AppendItem Result:{isAppended}");
                 }
                 else
                 {
-                    receiveShortExit = _weaponSlots.AppendItem(weaponGo);
+                    isAppended = _weaponSlots.AppendItem(weaponGo);
                 }
 
                 newEquipment = weaponGo;
             }
             
-            if (!receiveShortExit)
+            if (!isAppended)
             {
                 newEquipment.ToolEquipment().BackToPool();
             }
