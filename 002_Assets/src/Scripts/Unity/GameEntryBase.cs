@@ -199,7 +199,7 @@ namespace GARMERO.GameProgress
             foreach (var mono in NeedManagers)
             {
                 _managers[mono.GetType()] = mono;
-                ((IManager)mono).Initialize();
+                mono.Initialize();
             }
         }
 

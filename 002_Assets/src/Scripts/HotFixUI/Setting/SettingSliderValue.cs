@@ -20,12 +20,12 @@ public class SettingSliderValue:UI_Logic, IUIBindData<SettingSliderValue.DataTyp
   {
       if (_dataType.IsInt)
       {
-         int d =  (int) GameSetting.SetSetting<int>(_dataType.Key, (int)data);
+         int d =  GameSetting.SetSetting<int>(_dataType.Key, (int)data);
          text.text = $"{d}";
       }
       else
       {
-         GameSetting.SetSetting<float>(_dataType.Key,(float) data);
+         GameSetting.SetSetting<float>(_dataType.Key,data);
          text.text = data.ToString("F1");
       }
   }

@@ -26,7 +26,7 @@ public class ZombieBodyData : ScriptDataBase
             {
                 LimbDatas.Add(new LimbData
                 {
-                    LimbType = ((object)limb).GetType(), LimbName = obj.gameObject.name, IsCollider = collider != null,
+                    LimbType = limb.GetType(), LimbName = obj.gameObject.name, IsCollider = collider != null,
                     ColliderSize = collider != null ? collider.size : Vector2.zero,
                     COlliderOffset = collider != null ? collider.offset:Vector2.zero,
                     IsRigidy = (obj.GetComponent<Rigidbody2D>() != null),
