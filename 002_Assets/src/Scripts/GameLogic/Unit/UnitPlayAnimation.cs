@@ -85,8 +85,7 @@ public class UnitPlayAnimation : UnitBase, IPlayAnimation, IResetState
             animator.runtimeAnimatorController = runtimeAnimatorController;
         }
 
-        var array = gameObject.GetInterfaces<IResetState>();
-        foreach (var item in array)
+        foreach (var item in gameObject.GetInterfaces<IResetState>())
         {
             item.ResetState();
         }

@@ -28,8 +28,7 @@ public abstract class AttackData : ScriptDataBase, IAttackAble
 
     public virtual AttackData CloneAttackData(AttackData self)
     {
-        var aa = GameEntry.ScriptableObjectManager.Spawn(self);
-        return aa;
+        return GameEntry.ScriptableObjectManager.Spawn(self);
     }
 
     public void Clear()
