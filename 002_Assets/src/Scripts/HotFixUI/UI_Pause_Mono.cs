@@ -10,8 +10,8 @@ public class UI_Pause_Mono : UI_Logic
 {
     public bool PauseGame = true;
 
-    public UnityEngine.UI.Button Confirm;
-    public UnityEngine.UI.Button Restart;
+    public Button Confirm;
+    public Button Restart;
     public Button ToMainMenu;
     public Button GotoNorvenorSpace;
 

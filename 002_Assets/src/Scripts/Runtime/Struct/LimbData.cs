@@ -5,7 +5,7 @@ using UnityEngine;
 public struct LimbData
 {
     public string LimbName;
-    public System.Type LimbType;
+    public Type LimbType;
 
     public bool IsHingeJoint;
 

@@ -8,7 +8,7 @@ using GARMERO.Combat;
 [TaskCategory("Ai")]
 public class AI_Action_LookTarget : Action
 {
-    public GARMERO.Combat.CampTag include = GARMERO.Combat.CampTag.Role | GARMERO.Combat.CampTag.Equipment;
+    public CampTag include = CampTag.Role | CampTag.Equipment;
 
 
     public TriggerData triggerData;

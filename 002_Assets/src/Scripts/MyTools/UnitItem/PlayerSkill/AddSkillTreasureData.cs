@@ -9,7 +9,7 @@ public class AddSkillTreasureData : Item_Treasure
 {
     [Inject] private IPublisher<OnGamePassEvent> gamepass;
     [Inject]private InputManager _inputManager;
-    [Inject] private GARMERO.Sound.ISoundManager _soundManager;
+    [Inject] private ISoundManager _soundManager;
     public override void PickTreasure(GameObject trigger, GameObject self)
     {
         base.PickTreasure(trigger, self);

@@ -8,7 +8,7 @@ using GARMERO.Item;
 using GARMERO.UI;
 using Spine.Unity;
 
-public class UI_AmountShow : UI_Logic, GARMERO.UI.IUISprite, IInterface, GARMERO.UI.IUIText, GARMERO.UI.IUIBindData<GARMERO.Data.IntegerVariable> {
+public class UI_AmountShow : UI_Logic, IUISprite, IInterface, IUIText, IUIBindData<IntegerVariable> {
 
     [SerializeField]
     Image image;
@@ -17,7 +17,7 @@ public class UI_AmountShow : UI_Logic, GARMERO.UI.IUISprite, IInterface, GARMERO
     TMP_Text text;
     [SerializeField]
     Animator animator;
-    public GARMERO.Data.IntegerVariable IntegerVariable;
+    public IntegerVariable IntegerVariable;
     public bool EnableShow = false;
     private void OnEnable() {
         if (EnableShow) {
@@ -56,7 +56,7 @@ public class UI_AmountShow : UI_Logic, GARMERO.UI.IUISprite, IInterface, GARMERO
         this.text.text = text;
     }
 
-    public void BindData(GARMERO.Data.IntegerVariable data) {
+    public void BindData(IntegerVariable data) {
         IntegerVariable = data;
     }
 
