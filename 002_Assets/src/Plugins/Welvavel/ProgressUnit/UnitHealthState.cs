@@ -70,16 +70,16 @@ namespace Welvavel
 
                 if (otherColliders  != null && otherColliders.Length >0)
                 {
-                    foreach (var temp2 in otherColliders)
+                    foreach (var collider in otherColliders)
                     {
-                        temp2.enabled = true;
+                        collider.enabled = true;
                     }   
                 }
                 if (otherColliders2D != null && otherColliders2D.Length >0)
                 {
-                    foreach (var temp2 in otherColliders2D)
+                    foreach (var collider in otherColliders2D)
                     {
-                        temp2.enabled = true;
+                        collider.enabled = true;
                     }   
                 }
             }
@@ -91,16 +91,16 @@ namespace Welvavel
                 }
                 if (otherColliders  != null && otherColliders.Length >0)
                 {
-                    foreach (var temp2 in otherColliders)
+                    foreach (var collider in otherColliders)
                     {
-                        temp2.enabled = false;
+                        collider.enabled = false;
                     }   
                 }
                 if (otherColliders2D != null && otherColliders2D.Length >0)
                 {
-                    foreach (var temp2 in otherColliders2D)
+                    foreach (var collider in otherColliders2D)
                     {
-                        temp2.enabled = false;
+                        collider.enabled = false;
                     }   
                 }
             }

@@ -82,9 +82,9 @@ namespace Welvavel
 
             if (gameObject.TryGetInterfaces<IMovement>(out _movements))
             {
-                foreach (var temp in _movements)
+                foreach (var movement in _movements)
                 {
-                    temp.OnMove += UpdateShadow;
+                    movement.OnMove += UpdateShadow;
 
                 }
             }
@@ -97,9 +97,9 @@ namespace Welvavel
             ShowShadow(false);
             if (_movements != null)
             {
-                foreach (var temp in _movements)
+                foreach (var movement in _movements)
                 {
-                    temp.OnMove -= UpdateShadow;
+                    movement.OnMove -= UpdateShadow;
                     
                 }
             }

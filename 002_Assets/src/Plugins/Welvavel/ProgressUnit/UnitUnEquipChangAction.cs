@@ -9,9 +9,9 @@ namespace Welvavel
         public UnityEvent OnUnEquiped;
         public override void Show()
         {
-            if (gameObject.TryGetInterface(out IEquipAble temp))
+            if (gameObject.TryGetInterface(out IEquipAble equipAble))
             {
-                temp.OnUnEquip += ChangAnimation;
+                equipAble.OnUnEquip += ChangAnimation;
             }
         }
 
@@ -21,9 +21,9 @@ namespace Welvavel
         }
         public override void Hide()
         {
-            if (gameObject.TryGetInterface(out IEquipAble temp))
+            if (gameObject.TryGetInterface(out IEquipAble equipAble))
             {
-                temp.OnUnEquip -= ChangAnimation;
+                equipAble.OnUnEquip -= ChangAnimation;
             }
         }
         

@@ -8,24 +8,24 @@ namespace Welvavel
         public string animationName ;
         public override void Show()
         {
-            if (gameObject.TryGetInterface(out IEquipAble temp))
+            if (gameObject.TryGetInterface(out IEquipAble equipAble))
             {
-                temp.OnUnEquip += ChangAnimation;
+                equipAble.OnUnEquip += ChangAnimation;
             }
         }
 
         void ChangAnimation(GameObject self,GameObject equiper)
         {
-            if (animationName.Length>0 && equiper.TryGetInterface(out IPlayAnimation temp))
+            if (animationName.Length>0 && equiper.TryGetInterface(out IPlayAnimation playAnimation))
             {
-                temp.PlayAnimation(animationName);
+                playAnimation.PlayAnimation(animationName);
             }
         }
         public override void Hide()
         {
-            if (gameObject.TryGetInterface(out IEquipAble temp))
+            if (gameObject.TryGetInterface(out IEquipAble equipAble))
             {
-                temp.OnUnEquip -= ChangAnimation;
+                equipAble.OnUnEquip -= ChangAnimation;
             }
         }
         

@@ -10,29 +10,29 @@ namespace Welvavel
         public string animationName; 
         public override void Show()
         {
-            if (gameObject.TryGetInterface(out IEquipAble temp))
+            if (gameObject.TryGetInterface(out IEquipAble equipAble))
             {
-                temp.OnUnEquip += ChangeMove;
+                equipAble.OnUnEquip += ChangeMove;
             }
         }
 
         void ChangeMove(GameObject self,GameObject equiper)
         {
-            if (aimMoveType == MoveType.Walk && equiper.TryGetInterface(out IWalkAble temp))
+            if (aimMoveType == MoveType.Walk && equiper.TryGetInterface(out IWalkAble walkAble))
             { 
-                ((IMovement)temp).EnableMovement(ControllerState.Rushing);
-                if (equiper.TryGetInterface(out IPlayAnimation temp2))
+                ((IMovement)walkAble).EnableMovement(ControllerState.Rushing);
+                if (equiper.TryGetInterface(out IPlayAnimation playAnimation))
                 {
-                    temp2.PlayAnimation(animationName);
+                    playAnimation.PlayAnimation(animationName);
                 }
             }
 
         } 
         public override void Hide()
         {
-            if (gameObject.TryGetInterface(out IEquipAble temp))
+            if (gameObject.TryGetInterface(out IEquipAble equipAble))
             {
-                temp.OnUnEquip -= ChangeMove;
+                equipAble.OnUnEquip -= ChangeMove;
             }
         }
         

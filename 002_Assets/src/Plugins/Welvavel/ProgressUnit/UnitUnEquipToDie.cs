@@ -14,9 +14,9 @@ namespace Welvavel
 
         void ToDie(GameObject self,GameObject equiper)
         {
-            if (gameObject.TryGetInterface(out IHealth temp))
+            if (gameObject.TryGetInterface(out IHealth health))
             {
-                temp.CurrentHealth.Value = 0;
+                health.CurrentHealth.Value = 0;
             }
         }
 
