@@ -20,7 +20,7 @@ namespace Welvavel
         {
             if (aimMoveType == MoveType.Walk && equiper.TryGetInterface(out IWalkAble walkAble))
             { 
-                ((IMovement)walkAble).EnableMovement(ControllerState.Rushing);
+                walkAble.EnableMovement(ControllerState.Rushing);
                 if (equiper.TryGetInterface(out IPlayAnimation playAnimation))
                 {
                     playAnimation.PlayAnimation(animationName);
