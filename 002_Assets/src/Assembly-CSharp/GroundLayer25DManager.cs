@@ -53,7 +53,7 @@ public class GroundLayer25DManager : ManagerBase<GroundLayer25DManager>, System.
         public float shrinkSpeed = 1;
     }
 
-    UnityEngine.GameObject Spawn2DColliderGround()
+    GameObject Spawn2DColliderGround()
     {
         return GameEntry.ObjectPoolManager.SpawnObject(CurrentGroundLayerData.GroundPrefab);
     }

@@ -336,7 +336,7 @@ public static class ToolEquipmentSlotExtension
             var bag = (slots as MonoBehaviour).gameObject.GetInterface<IItemBag>();
             //判断 是 正 开始 
             //遍历当前部位的 找到 符合的
-            var activedata = goitems.GetInterface<GARMERO.Item.IActiveItemData>().ActiveData;
+            var activedata = goitems.GetInterface<IActiveItemData>().ActiveData;
 
 
             var index = bag.GetIndexByRule(p => p == activedata) + dir;
@@ -376,7 +376,7 @@ public static class ToolEquipmentSlotExtension
                         }
                     }
                 }
-                if (activeItemData is not null && activeItemData != goitems.GetInterface<GARMERO.Item.IActiveItemData>().ActiveData)
+                if (activeItemData is not null && activeItemData != goitems.GetInterface<IActiveItemData>().ActiveData)
                 {
                     var go = activeItemData.ItemData.CreateLogicGo(null, activeItemData);
                     slots.GetEquipmentByBodyPoint(bodyPointType).ToolEquipment().UnEquip().BackToPool();
@@ -417,7 +417,7 @@ public static class ToolEquipmentSlotExtension
                         }
                     }
                 }
-                if (activeItemData is not null && activeItemData != goitems.GetInterface<GARMERO.Item.IActiveItemData>().ActiveData)
+                if (activeItemData is not null && activeItemData != goitems.GetInterface<IActiveItemData>().ActiveData)
                 {
                     var go = activeItemData.ItemData.CreateLogicGo(null, activeItemData);
                     slots.GetEquipmentByBodyPoint(bodyPointType).ToolEquipment().UnEquip().BackToPool();
