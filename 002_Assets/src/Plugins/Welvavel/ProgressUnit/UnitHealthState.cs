@@ -42,13 +42,12 @@ namespace Welvavel
 
         public void ResetState()
         {
-            foreach (var temp in AllState)
+            foreach (var state in AllState)
             {
-                HealthState tempState = temp;
-                if (current_health_normalize <= tempState.NormalizedHealth.y 
-                      && current_health_normalize >= tempState.NormalizedHealth.x)
+                if (current_health_normalize <= state.NormalizedHealth.y 
+                      && current_health_normalize >= state.NormalizedHealth.x)
                 {
-                    SetNowState(tempState);
+                    SetNowState(state);
                     return;
                 }
             }

@@ -45,8 +45,7 @@ public class BloodShow : UI_Logic, IUIBindData<IntegerVariable>
         {
             for (int i = last; i < count; i++)
             {
-                var tempItem = GameEntry.ObjectPoolManager.SpawnObjectUI(_uiDataBloodShow.BloodSprite, Vector3.zero, bloodContainer);
-                curentRenderObjects.Add(tempItem);
+                curentRenderObjects.Add(GameEntry.ObjectPoolManager.SpawnObjectUI(_uiDataBloodShow.BloodSprite, Vector3.zero, bloodContainer));
             }
         }
         else if (last > count)

@@ -136,8 +136,7 @@ public class UnitWalkPlayer : UnitBase, IWalkAble, IJumpAble, GameMain.IGetForce
             return _currentMoveDirection;
         }
 
-        var dir = _currentMoveDirection * (IsFaceMoveSame() ? 1 : 0.7f);
-        return dir;
+        return _currentMoveDirection * (IsFaceMoveSame() ? 1 : 0.7f);
     }
 
 
