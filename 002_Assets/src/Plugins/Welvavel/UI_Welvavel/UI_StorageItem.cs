@@ -34,14 +34,14 @@ public class UI_StorageItem : MonoBehaviour,IContainer<GameObject>
 
         if (_playersStorages != null)
         {
-            foreach (var temp in _playersStorages)
+            foreach (var activeItemData in _playersStorages)
             {
-                if(temp==null)
+                if(activeItemData==null)
                     continue;
-                var temp1 = UIItem.SpawnUI(new UIActiveData(null,temp.ItemData.ItemName,null),temp, Container);
-                temp1.GetComponent<IClickAble>().UpdateContainer(this);
+                var itemObject = UIItem.SpawnUI(new UIActiveData(null,activeItemData.ItemData.ItemName,null),activeItemData, Container);
+                itemObject.GetComponent<IClickAble>().UpdateContainer(this);
             
-                _nowitems.Add(temp1); 
+                _nowitems.Add(itemObject); 
             }
         }
     }
@@ -49,18 +49,18 @@ public class UI_StorageItem : MonoBehaviour,IContainer<GameObject>
     public void HideItems()
     {
         
-        foreach (var temp in _nowitems)
+        foreach (var item in _nowitems)
         {
            
-            temp.GetComponent<IActiveItemData>().ActiveData.ItemData.BackToPool(temp);
+            item.GetComponent<IActiveItemData>().ActiveData.ItemData.BackToPool(item);
         }
         _nowitems.Clear();
     }
 
     public bool Contains(GameObject item)
     {
-        var temp = item.GetComponent<IActiveItemData>();
-        if (_playersStorages.Contains(temp.ActiveData))
+        var active = item.GetComponent<IActiveItemData>();
+        if (_playersStorages.Contains(active.ActiveData))
         {
             return true;
         }
@@ -70,8 +70,8 @@ public class UI_StorageItem : MonoBehaviour,IContainer<GameObject>
     public bool AddItem(GameObject item)
     {
         Debug_M.Log("Storage InsertItem 1");
-        var temp = item.GetComponent<IActiveItemData>();
-        if (temp == null)
+        var active = item.GetComponent<IActiveItemData>();
+        if (active == null)
         {
             return false;
         }
@@ -83,7 +83,7 @@ public class UI_StorageItem : MonoBehaviour,IContainer<GameObject>
 
         }
         Debug_M.Log("Storage InsertItem 3");
-        if (RoleData.Player.AddStoragesItem(temp.ActiveData))
+        if (RoleData.Player.AddStoragesItem(active.ActiveData))
         {
             Debug_M.Log("Storage InsertItem 4");
             _nowitems.Add(item);
@@ -115,9 +115,9 @@ public class UI_StorageItem : MonoBehaviour,IContainer<GameObject>
 
     public bool RemovedItem(GameObject item)
     {
-        var temp = item.GetComponent<IActiveItemData>();
-        RoleData.Player.RemoveStoragesItem(temp.ActiveData);
-        Debug_M.Log("Menu移除:"+temp.ActiveData.ItemData.ItemName);
+        var active = item.GetComponent<IActiveItemData>();
+        RoleData.Player.RemoveStoragesItem(active.ActiveData);
+        Debug_M.Log("Menu移除:"+active.ActiveData.ItemData.ItemName);
         return _nowitems.Remove(item);
     }
 
