@@ -27,15 +27,15 @@ public class AI_Action_Attack : Action
 
         _flipAble.SetFace(Mathf.Sign(GameObjectTarget.Value.transform.position.x - transform.position.x));
 
-        GameObject firstKnifeWeapoonEquipmentGameObje = _weaponSlots.GetFirstEquipment();
-        IMeleeAttack meleeAttackAble = firstKnifeWeapoonEquipmentGameObje.GetInterface<IWeaponAble>().GetIntefaceByIndex<IMeleeAttack>(0);
+        GameObject firstEquipment = _weaponSlots.GetFirstEquipment();
+        IMeleeAttack meleeAttackAble = firstEquipment.GetInterface<IWeaponAble>().GetIntefaceByIndex<IMeleeAttack>(0);
         meleeAttackAble.AttackShakeBegin();
     }
 
     public override TaskStatus OnUpdate()
     {
-        GameObject firstKnifeWeapoonEquipmentGameObje = _weaponSlots.GetFirstEquipment();
-        IMeleeAttack meleeAttackAble = firstKnifeWeapoonEquipmentGameObje.GetInterface<IWeaponAble>().GetIntefaceByIndex<IMeleeAttack>(0);
+        GameObject firstEquipment = _weaponSlots.GetFirstEquipment();
+        IMeleeAttack meleeAttackAble = firstEquipment.GetInterface<IWeaponAble>().GetIntefaceByIndex<IMeleeAttack>(0);
         if (meleeAttackAble.IsAttacking(true))
         {
             return TaskStatus.Running;

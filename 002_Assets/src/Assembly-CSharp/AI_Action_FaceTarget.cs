@@ -19,8 +19,8 @@ public class AI_Action_FaceTarget : Action
     }
     public override TaskStatus OnUpdate()
     {
-        int offestPos = (int)Mathf.Sign(targetTransfom.position.x - transform.position.x);
-        _flipAble.SetFace(offestPos);
+        int targetFace = (int)Mathf.Sign(targetTransfom.position.x - transform.position.x);
+        _flipAble.SetFace(targetFace);
         _walkAble.SetDirection(Vector3.zero);
         return ReturnRunning;
     }

@@ -12,13 +12,13 @@ public class AI_Action_Fall : Action
     public override void OnStart()
     {
         base.OnStart();
-        gameObject.TryGetInterfaceRunAction<IWalkAble>((get) =>
+        gameObject.TryGetInterfaceRunAction<IWalkAble>((walkAble) =>
         {
-            get.EnableMovement(ControllerState._3D, 1);
+            walkAble.EnableMovement(ControllerState._3D, 1);
         });
-        FindGroundRay.Shoot3DGetNear(transform.localPosition, out RayHitData find);
+        FindGroundRay.Shoot3DGetNear(transform.localPosition, out RayHitData hitData);
 
-        groundPoint = find.HitPoint;
+        groundPoint = hitData.HitPoint;
     }
 
     public override TaskStatus OnUpdate()
