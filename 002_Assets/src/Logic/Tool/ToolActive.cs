@@ -18,11 +18,11 @@ public static class ToolActiveExtension
         var components = role.GetInterfaces<IEquipAbleSlots>();
         foreach (var c in components)
         {
-            var isHaving = c.GetIndexByRule(p => p != null && p.GetActiveItemData() == active._activeItemData);
-            if (isHaving >= 0)
+            var index = c.GetIndexByRule(p => p != null && p.GetActiveItemData() == active._activeItemData);
+            if (index >= 0)
             {
-                Debug_M.Log($"FindEquipment {active._activeItemData.ItemData.ItemName} findIndex:{isHaving}");
-                return c.GetItemByIndex(isHaving);
+                Debug_M.Log($"FindEquipment {active._activeItemData.ItemData.ItemName} findIndex:{index}");
+                return c.GetItemByIndex(index);
             }
         }
     

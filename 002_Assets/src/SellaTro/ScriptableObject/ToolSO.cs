@@ -265,9 +265,9 @@ public static class ToolEquipmentExtension
 
         GameObject owner = go.GetInterface<IEquipAble>().Equiper;
         bool remove = false;
-        foreach (var eqpable in owner.GetInterfaces<IEquipAbleSlots>())
+        foreach (var slots in owner.GetInterfaces<IEquipAbleSlots>())
         {
-            if (eqpable.RemoveByItem(go))
+            if (slots.RemoveByItem(go))
             {
                 remove = true;
                 break;
@@ -485,13 +485,13 @@ public static class ToolEquipmentSlotExtension
         var weapon = equipment.GetComponent<IActiveItemData>().ActiveData as IActiveEquipment;
         var type = weapon.BodyPointPart;
         IEquipAbleSlots slot = toolEquipmentSlot.EquipAbleSlots;
-        var be = slot.GetEquipmentByBodyPoint(type);
-        if (be is not null)
+        var before = slot.GetEquipmentByBodyPoint(type);
+        if (before is not null)
         {
-            slot.RemoveByItem(be);
+            slot.RemoveByItem(before);
         }
         slot.AppendItem(equipment);
-        beforetool = be.ToolEquipment();
+        beforetool = before.ToolEquipment();
         return true;
     }
 }
@@ -513,20 +513,20 @@ public static class ItemToolExtension
 {
     public static void PickSomeThingAround(this ToolItem toolItem, LayerMask layerMask, Vector3 pos, float radius = 1f)
     {
-        var collidersInS = Physics.OverlapSphere(pos, radius, layerMask);
+        var colliders = Physics.OverlapSphere(pos, radius, layerMask);
         IPickedAble pickedAble = null;
-        float dic = Mathf.Infinity;
-        foreach (var col in collidersInS)
+        float nearestDistance = Mathf.Infinity;
+        foreach (var col in colliders)
         {
-            var pi = col.gameObject.GetInterface<IPickedAble>();
+            var candidate = col.gameObject.GetInterface<IPickedAble>();
 
-            if (pi is not null)
+            if (candidate is not null)
             {
-                var newdic = Vector3.Distance(pos, col.transform.position);
-                if (newdic < dic)
+                var distance = Vector3.Distance(pos, col.transform.position);
+                if (distance < nearestDistance)
                 {
-                    pickedAble = pi;
-                    dic = newdic;
+                    pickedAble = candidate;
+                    nearestDistance = distance;
                 }
 
             }
@@ -560,7 +560,7 @@ public struct ToolBlackBoard
 #region Controll
 public class ControllWrapper : MonoBehaviour
 {
-    IRushAble _iruRushAble;
+    IRushAble _rushAble;
     IJumpAble _jumpAble;
     IWalkAble _iWalkAble;
     IPlayAnimation _playAnimation;
@@ -571,7 +571,7 @@ public class ControllWrapper : MonoBehaviour
     [SerializeField] string jumpFallAnimation = "jumpfall";
     private void Awake()
     {
-        _iruRushAble = gameObject.GetInterface<IRushAble>();
+        _rushAble = gameObject.GetInterface<IRushAble>();
         _jumpAble = gameObject.GetInterface<IJumpAble>();
         _iWalkAble = gameObject.GetInterface<IWalkAble>();
         _playAnimation = gameObject.GetInterface<IPlayAnimation>();
@@ -604,21 +604,21 @@ public class ControllWrapper : MonoBehaviour
 
     private void RushBegin()
     {
-        if (!_iruRushAble.IsRushing())
+        if (!_rushAble.IsRushing())
         {
-            _iruRushAble.BeginRush();
+            _rushAble.BeginRush();
         }
     }
 
     public void RushOver()
     {
-        _iruRushAble.RushOver();
+        _rushAble.RushOver();
     }
 
 
     void JumpBegin()
     {
-        if (!_iruRushAble.IsRushing())
+        if (!_rushAble.IsRushing())
         {
             _jumpAble.Jump(new Vector3(0.13f * _playerInputWrapper.Horizontal.x, 0f, 0f));
             _playAnimation.PlayAnimation(jumpupAnimation);
@@ -629,14 +629,14 @@ public class ControllWrapper : MonoBehaviour
     {
         
 
-        if (_jumpAble.IsOnGround() && !_iruRushAble.IsRushing())
+        if (_jumpAble.IsOnGround() && !_rushAble.IsRushing())
             gameObject.GetInterface<IPlayAnimation>().PlayAnimation(onGroundAnimation);
     }
 
     public void JudgeFall()
     {
         var speed = _jumpAble.GetFallSpeed();
-        if (speed <= -20f && !_iruRushAble.IsRushing())
+        if (speed <= -20f && !_rushAble.IsRushing())
         {
             _playAnimation.PlayAnimation(jumpFallAnimation);
         }
