@@ -18,14 +18,14 @@ namespace GARMERO.Data
         public SaveDataContainer(string filename)
         {
             this.filename = filename;
-            var t = FileHelper.LoadSerializationClass<SaveDataContainer>(FileHelper.PathType.ApplicationSave, filename);
-            if (t == null)
+            var saved = FileHelper.LoadSerializationClass<SaveDataContainer>(FileHelper.PathType.ApplicationSave, filename);
+            if (saved == null)
             {
                 saveFiles = new List<SaveData>();
             }
             else
             {
-                saveFiles = t.saveFiles;
+                saveFiles = saved.saveFiles;
             }
 
             // 创建字典，忽略为 null 的元素和数据为 null 的元素
@@ -43,9 +43,9 @@ namespace GARMERO.Data
             }
         }
 
-        public void AddData(SaveData asaveData)
+        public void AddData(SaveData saveData)
         {
-            saveFilesDic[asaveData.key] = asaveData;
+            saveFilesDic[saveData.key] = saveData;
         }
 
         public void RemoveData(string key)
@@ -54,9 +54,9 @@ namespace GARMERO.Data
         }
         public T GetData<T>(string key) where T : ISaveReadAble
         {
-            if (saveFilesDic.TryGetValue(key, out var t))
+            if (saveFilesDic.TryGetValue(key, out var saveData))
             {
-                return (T)t.data;
+                return (T)saveData.data;
             }
             return default(T);
         }

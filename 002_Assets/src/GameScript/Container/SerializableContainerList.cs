@@ -112,10 +112,10 @@ namespace GARMERO.Data
         public bool RemovedItem(T item)
         {
             JudgeNull();
-            var v = container.IndexOf(item);
-            if (v >= 0)
+            var index = container.IndexOf(item);
+            if (index >= 0)
             {
-                container[v] = null;
+                container[index] = null;
                 OnRemoveEvent?.Invoke(item);
                 return true;
             }

@@ -43,10 +43,10 @@ namespace GARMERO.Frame
             }
         }
 
-        public void Show<T>(T dataa)where T : struct
+        public void Show<T>(T data)where T : struct
         {
             Debug_M.Log($"展示信息");
-            Messages.Enqueue(delegate () { ShowMessage(dataa); });
+            Messages.Enqueue(delegate () { ShowMessage(data); });
         }
     }
 }

@@ -16,9 +16,9 @@ namespace GARMERO.Frame
         public ItemWeapon[] ItemWeapons;
 
 
-        protected override void OnSpawnEntity(GameObject spwaner)
+        protected override void OnSpawnEntity(GameObject entity)
         {
-            if (spwaner == null)
+            if (entity == null)
             {
                 return;
             }
@@ -26,7 +26,7 @@ namespace GARMERO.Frame
             {
                 foreach (var item in ItemArmors)
                 {
-                    spwaner.GetInterface<IReceive<ActiveItemData>>().Receive(item.CreateActiveItemData(transform.position));
+                    entity.GetInterface<IReceive<ActiveItemData>>().Receive(item.CreateActiveItemData(transform.position));
                 }
 
             }
@@ -34,21 +34,21 @@ namespace GARMERO.Frame
             {
                 foreach (var item in ItemWeapons)
                 {
-                    spwaner.GetInterface<IReceive<ActiveItemData>>().Receive(item.CreateActiveItemData(transform.position));
+                    entity.GetInterface<IReceive<ActiveItemData>>().Receive(item.CreateActiveItemData(transform.position));
                 }
             }
             if (BuffDatas != null)
             {
                 foreach (var item in BuffDatas)
                 {
-                    spwaner.AddBuff(item);
+                    entity.AddBuff(item);
                 }
             }
-            if (DieDropThing!= null&&spwaner.TryGetInterface<IDieAble>(out var dieAble))
+            if (DieDropThing!= null&&entity.TryGetInterface<IDieAble>(out var dieAble))
             {
                 dieAble.OnDie += DropThing;
             }
-            if (spwaner.TryGetInterface<IFaceAble>(out var faceAble))
+            if (entity.TryGetInterface<IFaceAble>(out var faceAble))
             {
                 faceAble.SetFace(transform.localScale.x);
             }
