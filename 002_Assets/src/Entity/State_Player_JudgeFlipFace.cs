@@ -6,17 +6,17 @@ namespace GARMERO.Entity
     {
         public override void OnEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
-            if (_gameObject.TryGetInterface<IFlipAble>(out var filp))
+            if (_gameObject.TryGetInterface<IFlipAble>(out var flipAble))
             {
-                filp.OpenJudgeFlip();
+                flipAble.OpenJudgeFlip();
             }
         }
 
         public override void OnExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
-            if (_gameObject.TryGetInterface<IFlipAble>(out var filp))
+            if (_gameObject.TryGetInterface<IFlipAble>(out var flipAble))
             {
-                filp.CloseJudgeFlip();
+                flipAble.CloseJudgeFlip();
             }
         }
     }

@@ -7,7 +7,7 @@ public class UnitActiveShowHide : UnitBase
 
     private ITriggerObj _triggerObj;
 
-    private GameObject ITriggerObj => _triggerObj?.GetGameObject();
+    private GameObject TriggerObject => _triggerObj?.GetGameObject();
 
     public override void Show()
     {

@@ -67,8 +67,8 @@ namespace Welvavel
             _jumpAble.SetFallSpeed(0);
             _walkAble.SetDirection( new Vector3(_rushDir.x,0,0), rushData.rushSpeed);
             _walkAble.OrderMove();
-            float curveFloat1 = MyMath.GetCurveFloat(rushData.RushHight, rushData.RushMaxHeightNormalized, timeAction.RemainTimeNormalized);
-            transform.position = new Vector3(transform.position.x,_beginY + curveFloat1,transform.position.z);
+            float height = MyMath.GetCurveFloat(rushData.RushHight, rushData.RushMaxHeightNormalized, timeAction.RemainTimeNormalized);
+            transform.position = new Vector3(transform.position.x,_beginY + height,transform.position.z);
         }
         public bool BeginRush()
         {

@@ -144,11 +144,11 @@ public class UnitWalkEnemy : UnitBase, IWalkAble
         {
             case ControllerState.Enabled:
             case ControllerState.Hurting:
-                if (gameObject.TryGetInterfaces<IMovement>(out var mvs))
+                if (gameObject.TryGetInterfaces<IMovement>(out var movements))
                 {
-                    foreach (var i in mvs)
+                    foreach (var movement in movements)
                     {
-                        i.EnableMovement(ControllerState.Closed);
+                        movement.EnableMovement(ControllerState.Closed);
                     }
                 }
 

@@ -386,8 +386,8 @@ public class UnitWalkPlayer : UnitBase, IWalkAble, IJumpAble, GameMain.IGetForce
     public void OrderMove()
     {
         GetFinalSpeed(); 
-        var speed = GetFinalDirection()+force;
-        SetMove(speed * Time.deltaTime * _currentSpeed + _jumpDirection * Time.deltaTime);
+        var dir = GetFinalDirection()+force;
+        SetMove(dir * Time.deltaTime * _currentSpeed + _jumpDirection * Time.deltaTime);
         //限定位置
         var zrange = GroundLayer25DManager.Instance.WalkZRange;
         transform.position = new Vector3(transform.position.x, transform.position.y,
