@@ -42,13 +42,12 @@ namespace Welvavel
 
         public void ResetState()
         {
-            foreach (var temp in AllState)
+            foreach (var state in AllState)
             {
-                HealthState tempState = temp;
-                if (current_health_normalize <= tempState.NormalizedHealth.y 
-                      && current_health_normalize >= tempState.NormalizedHealth.x)
+                if (current_health_normalize <= state.NormalizedHealth.y 
+                      && current_health_normalize >= state.NormalizedHealth.x)
                 {
-                    SetNowState(tempState);
+                    SetNowState(state);
                     return;
                 }
             }
@@ -70,16 +69,16 @@ namespace Welvavel
 
                 if (otherColliders  != null && otherColliders.Length >0)
                 {
-                    foreach (var temp2 in otherColliders)
+                    foreach (var collider in otherColliders)
                     {
-                        temp2.enabled = true;
+                        collider.enabled = true;
                     }   
                 }
                 if (otherColliders2D != null && otherColliders2D.Length >0)
                 {
-                    foreach (var temp2 in otherColliders2D)
+                    foreach (var collider in otherColliders2D)
                     {
-                        temp2.enabled = true;
+                        collider.enabled = true;
                     }   
                 }
             }
@@ -91,16 +90,16 @@ namespace Welvavel
                 }
                 if (otherColliders  != null && otherColliders.Length >0)
                 {
-                    foreach (var temp2 in otherColliders)
+                    foreach (var collider in otherColliders)
                     {
-                        temp2.enabled = false;
+                        collider.enabled = false;
                     }   
                 }
                 if (otherColliders2D != null && otherColliders2D.Length >0)
                 {
-                    foreach (var temp2 in otherColliders2D)
+                    foreach (var collider in otherColliders2D)
                     {
-                        temp2.enabled = false;
+                        collider.enabled = false;
                     }   
                 }
             }

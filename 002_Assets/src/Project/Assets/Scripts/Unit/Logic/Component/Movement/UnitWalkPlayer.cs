@@ -136,8 +136,7 @@ public class UnitWalkPlayer : UnitBase, IWalkAble, IJumpAble, GameMain.IGetForce
             return _currentMoveDirection;
         }
 
-        var dir = _currentMoveDirection * (IsFaceMoveSame() ? 1 : 0.7f);
-        return dir;
+        return _currentMoveDirection * (IsFaceMoveSame() ? 1 : 0.7f);
     }
 
 
@@ -387,8 +386,8 @@ public class UnitWalkPlayer : UnitBase, IWalkAble, IJumpAble, GameMain.IGetForce
     public void OrderMove()
     {
         GetFinalSpeed(); 
-        var speed = GetFinalDirection()+force;
-        SetMove(speed * Time.deltaTime * _currentSpeed + _jumpDirection * Time.deltaTime);
+        var dir = GetFinalDirection()+force;
+        SetMove(dir * Time.deltaTime * _currentSpeed + _jumpDirection * Time.deltaTime);
         //限定位置
         var zrange = GroundLayer25DManager.Instance.WalkZRange;
         transform.position = new Vector3(transform.position.x, transform.position.y,
