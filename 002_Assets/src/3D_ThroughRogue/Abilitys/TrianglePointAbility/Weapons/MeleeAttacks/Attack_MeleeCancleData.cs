@@ -104,7 +104,7 @@ public class Attack_MeleeCancleData : AttackData<Attack_MeleeCancleData>, IMelee
         int damage = SelfData.Damage;
         if (holder.ToolCombat().GetCampType() == Combat.CampType.Player)
         {
-            damage = (int)(damage * (float)SelfData.welvavelRogueData.GetRogueData(RogueType.增加近战伤害)
+            damage = (int)(damage * SelfData.welvavelRogueData.GetRogueData(RogueType.增加近战伤害)
                 .GetResultValue());
         }
         var damageInfo =

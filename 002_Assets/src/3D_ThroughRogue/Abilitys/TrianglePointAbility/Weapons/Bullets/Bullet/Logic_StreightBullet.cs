@@ -52,7 +52,7 @@ public class Logic_StreightBullet : LogicBulletBase, Bullet.IBulletOnHit, Bullet
                 int damage = _streightData.Damage;
                 if (_shooter.ToolCombat().GetCampType() == Combat.CampType.Player)
                 {
-                    damage = (int)(damage * (float) _rogueData.GetRogueData(RogueType.增加射击伤害)
+                    damage = (int)(damage * _rogueData.GetRogueData(RogueType.增加射击伤害)
                         .GetResultValue());
                 }
                 
