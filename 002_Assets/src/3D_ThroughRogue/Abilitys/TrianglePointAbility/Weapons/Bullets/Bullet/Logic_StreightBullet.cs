@@ -78,7 +78,7 @@ public class Logic_StreightBullet : LogicBulletBase, Bullet.IBulletOnHit, Bullet
 
                 //使用了投射找到的最近的射线 dis是之前发射点到现在的距离
                 if (_streightData.ShootAim.Shoot3DGetNear(_holdPos.position, out var  nearHitRay,
-                       (LayerMask)8, _shootDiretion,dis,fliter:false))
+                       (LayerMask)Global.LayerMask.Ground, _shootDiretion,dis,fliter:false))
                 {
                     isCancle = true;
                     finddirName = nearHitRay.HitObj.tag;
