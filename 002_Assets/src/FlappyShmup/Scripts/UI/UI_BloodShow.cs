@@ -25,9 +25,9 @@ public class UI_BloodShow : UI_Logic,IUIBindData<IntegerVariable>
         if (curentRenderObjects.Count > 0)
         {
             //回收当前使用中的
-            foreach (var VARIABLE in curentRenderObjects)
+            foreach (var renderObject in curentRenderObjects)
             {
-                GameEntry.ObjectPoolManager.BackToPool(VARIABLE);
+                GameEntry.ObjectPoolManager.BackToPool(renderObject);
             }
         }
         _integerVariable.OnValueChanged -= RefreshRenderCount;

@@ -40,10 +40,10 @@ public class FactoryManager : ManagerBase<FactoryManager>,IFactory
     public override void Build(IContainerBuilder builder)
     {
         base.Build(builder);
-        foreach (var VARIABLE in Products)
+        foreach (var product in Products)
         {
-            builder.RegisterInstance(VARIABLE).AsImplementedInterfaces();
-            Debug_M.Log("注册产品:"+VARIABLE.name);
+            builder.RegisterInstance(product).AsImplementedInterfaces();
+            Debug_M.Log("注册产品:"+product.name);
         }
     }
 }
