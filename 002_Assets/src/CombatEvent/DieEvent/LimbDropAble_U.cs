@@ -27,9 +27,9 @@ public class LimbDropAble_U : LimbBase
     public void GetAttack(DamageInfo damageInfo)
     {
         Debug_M.Log("LimbDropAble_U force:" + damageInfo.strenth + "");
-        var damageInfo2 = damageInfo;
-        damageInfo2.ChangeVicitim(Zombie).ChangeDamage(0);
-        GameEntry.CombatManager.DoAttack(damageInfo2);
+        var zombieDamageInfo = damageInfo;
+        zombieDamageInfo.ChangeVicitim(Zombie).ChangeDamage(0);
+        GameEntry.CombatManager.DoAttack(zombieDamageInfo);
     }
 
     public void Die(DamageInfo damageInfo)

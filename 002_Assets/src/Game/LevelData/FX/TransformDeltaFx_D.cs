@@ -25,8 +25,8 @@ public class TransformDeltaFx_D : FxData
         Vector3 defaultScale = fxInstance.transform.localScale;
         Vector3 startPosition = fxInstance.transform.position;
         Vector3 startRotation = fxInstance.transform.eulerAngles;
-        var alhpa = fxInstance.GetComponentInChildren_C<SpriteRenderer>();
-        Color defaultColor = alhpa.color;
+        var spriteRenderer = fxInstance.GetComponentInChildren_C<SpriteRenderer>();
+        Color defaultColor = spriteRenderer.color;
 
         float nextTime = Duration + Time.time;
         fxInstance.SetActive(true);
@@ -54,13 +54,13 @@ public class TransformDeltaFx_D : FxData
                 startRotation + EndEuler,
                 ease
             );
-            alhpa.color = alhpa.color.SetAlpha(Mathf.Lerp(alhpa.color.a, EndAlpha, ease));
+            spriteRenderer.color = spriteRenderer.color.SetAlpha(Mathf.Lerp(spriteRenderer.color.a, EndAlpha, ease));
             await UniTask.Yield(
                 PlayerLoopTiming.Update,
                 GlobalCancel.GetTocken(GlobalCancel.TockenType.Fx)
             );
         }
         fxInstance.transform.localScale = defaultScale;
-        alhpa.color = defaultColor;
+        spriteRenderer.color = defaultColor;
     }
 }

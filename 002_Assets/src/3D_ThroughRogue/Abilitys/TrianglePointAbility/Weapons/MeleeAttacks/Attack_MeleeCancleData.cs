@@ -64,28 +64,28 @@ public class Attack_MeleeCancleData : AttackData<Attack_MeleeCancleData>, IMelee
         var attackDiretion = towardVec.normalized;
         //伤害CampType
         var damaged_camp = holder.ToolCombat().GetCampType();
-        var meleeitg = SelfData.MeleeTriggerData.CreateTrigger(HoldPointTra.position, (int)Mathf.Sign(attackDiretion.x), null, damaged_camp, $"{holder},AttackTrigger:");
-        meleeitg.SubTriggerCallBack(OnTriggerTarget);
-        meleeitg.SubTriggerCallBack(OnHit);
+        var meleeTrigger = SelfData.MeleeTriggerData.CreateTrigger(HoldPointTra.position, (int)Mathf.Sign(attackDiretion.x), null, damaged_camp, $"{holder},AttackTrigger:");
+        meleeTrigger.SubTriggerCallBack(OnTriggerTarget);
+        meleeTrigger.SubTriggerCallBack(OnHit);
 
         _beforeMeleePos = HoldPointTra.transform.position;
         while (!isCancle && isAttacking && GlobalCancel.GetNotCancle(GlobalCancel.TockenType.Bullet))
         {
             towardVec = AttackPointTra.transform.position - HoldPointTra.transform.position;
             attackDiretion = towardVec.normalized;
-            meleeitg.GetGameObject().transform.position = HoldPointTra.transform.position;
-            meleeitg.GetGameObject().transform.rotation = MyTools.Angle.RotateToDirection(meleeitg.GetGameObject().transform.rotation, attackDiretion);
+            meleeTrigger.GetGameObject().transform.position = HoldPointTra.transform.position;
+            meleeTrigger.GetGameObject().transform.rotation = MyTools.Angle.RotateToDirection(meleeTrigger.GetGameObject().transform.rotation, attackDiretion);
             _beforeMeleePos = AttackPointTra.transform.position;
             var dis = Vector2.Distance(AttackPointTra.position, HoldPointTra.position);
-            meleeitg.SetCollderSize(new Vector3(dis,0.2f, 0));
+            meleeTrigger.SetCollderSize(new Vector3(dis,0.2f, 0));
             if(_dieAble!=null && _dieAble.IsDie)
                 isCancle = true;
             await UniTask.Yield(PlayerLoopTiming.Update, GlobalCancel.GetTocken(GlobalCancel.TockenType.Bullet));
         }
 
-        meleeitg.UnSubTriggerCallBack(OnTriggerTarget);
-        meleeitg.UnSubTriggerCallBack(OnHit);
-        SelfData.MeleeTriggerData.BackToPool(meleeitg);
+        meleeTrigger.UnSubTriggerCallBack(OnTriggerTarget);
+        meleeTrigger.UnSubTriggerCallBack(OnHit);
+        SelfData.MeleeTriggerData.BackToPool(meleeTrigger);
     }
 
     public override void AttackStop()

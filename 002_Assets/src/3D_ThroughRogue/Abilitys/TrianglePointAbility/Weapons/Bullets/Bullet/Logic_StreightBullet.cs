@@ -37,7 +37,7 @@ public class Logic_StreightBullet : LogicBulletBase, Bullet.IBulletOnHit, Bullet
         float arrivetime = Time.time + _streightData.Duration;
         _streightData.ShootSound?.PlaySound(_shooter.transform.position, 1f,_shooter);
         float endSpeed = _streightData.Speed + _additiveSpeed;
-        string finddirName = "UnKnown";
+        string hitTag = "UnKnown";
         var bulletRender = gameObject;
         
         var dirStart = bulletRender.transform.position;
@@ -81,10 +81,10 @@ public class Logic_StreightBullet : LogicBulletBase, Bullet.IBulletOnHit, Bullet
                        (LayerMask)Global.LayerMask.Ground, _shootDiretion,dis,fliter:false))
                 {
                     isCancle = true;
-                    finddirName = nearHitRay.HitObj.tag;
+                    hitTag = nearHitRay.HitObj.tag;
                     dirStart = nearHitRay.HitPoint;
-                    _streightData.BulletImpactRuleData.PlayFx_Sound(dirStart, _shootDiretion, finddirName);
-                    if (_shooter.TryGetInterface(out IJumpAble ablesjump)&&!ablesjump.IsOnGround())
+                    _streightData.BulletImpactRuleData.PlayFx_Sound(dirStart, _shootDiretion, hitTag);
+                    if (_shooter.TryGetInterface(out IJumpAble jumpAble)&&!jumpAble.IsOnGround())
                     {
                         var invertDir = _shootDiretion;
                         invertDir.y *= -1;
