@@ -11,9 +11,9 @@ public abstract class LogicDataContainer<T> : ScriptDataBase
 
     public void 添加()
     {
-        foreach (var needAddId in NeedAdd)
+        foreach (var data in NeedAdd)
         {
-            DataList.Add(DataList.Count + 1, needAddId);
+            DataList.Add(DataList.Count + 1, data);
         }
 
         NeedAdd.Clear();

@@ -86,19 +86,19 @@ public class WelvavelLevel : Level
             )
         )
         {
-            float Begin = 0;
+            float saturation = 0;
             DOTween.To(
-                    () => Begin,
-                    get =>
+                    () => saturation,
+                    value =>
                     {
-                        Begin = get;
+                        saturation = value;
                     },
                     -100,
                     1
                 )
                 .OnUpdate(() =>
                 {
-                    comp.saturation.value = Begin;
+                    comp.saturation.value = saturation;
                 });
         }
 

@@ -17,12 +17,12 @@ public class WoundFx:FxData
         
         float showtime = this.Duration * ShowFadeTimeScale;
         float durtime = this.Duration * StayTimeScale;
-        float dipptime = this.Duration * DisappearTimeScale;
+        float disappearTime = this.Duration * DisappearTimeScale;
         
         await base.BeginFx(fxInstance, dir, pos);
         var image = fxInstance.GetComponentInChildren_C<Image>();
         DOTween.Sequence().Append(DOTweenModuleUI.DOFade(image, 0, 0)).Append(DOTweenModuleUI.DOFade(image, 1, showtime)).AppendInterval(durtime)
-            .Append(DOTweenModuleUI.DOFade(image, 0, dipptime)).Play();
+            .Append(DOTweenModuleUI.DOFade(image, 0, disappearTime)).Play();
         await UniTask.WaitForSeconds(Duration);
 
 
