@@ -228,9 +228,9 @@ public static class ComponentToolExtension
     /// <returns></returns>
     public static T GetInterface<T>(this GameObject gameObject) where T : class
     {
-        var _interfaceType = typeof(T);
-        if (!_interfaceType.IsInterface)
-            throw new ArgumentException(string.Format("{0} is not an interface", _interfaceType));
+        var interfaceType = typeof(T);
+        if (!interfaceType.IsInterface)
+            throw new ArgumentException(string.Format("{0} is not an interface", interfaceType));
         T lastgetinterface;
         lastgetinterface = default(T);
         if (!ComponentCacheTool.InterfaceCache.ContainsKey(gameObject))
@@ -238,14 +238,14 @@ public static class ComponentToolExtension
             ComponentCacheTool.InterfaceCache.Add(gameObject, new Dictionary<Type, object>());
         }
 
-        if (!ComponentCacheTool.InterfaceCache[gameObject].ContainsKey(_interfaceType))
+        if (!ComponentCacheTool.InterfaceCache[gameObject].ContainsKey(interfaceType))
         {
             lastgetinterface = gameObject.GetComponent<T>();
-            ComponentCacheTool.InterfaceCache[gameObject][_interfaceType] = lastgetinterface;
+            ComponentCacheTool.InterfaceCache[gameObject][interfaceType] = lastgetinterface;
         }
         else
         {
-            lastgetinterface = (T)ComponentCacheTool.InterfaceCache[gameObject][_interfaceType];
+            lastgetinterface = (T)ComponentCacheTool.InterfaceCache[gameObject][interfaceType];
         }
         //缓存在ctool里
 
@@ -311,10 +311,10 @@ public static class ComponentToolExtension
 
             if (dicComponents.ContainsKey(componentType))
             {
-                var temp = dicComponents[componentType];
-                Array.Resize(ref temp, temp.Length + 1);
-                temp[temp.Length - 1] = component;
-                dicComponents[componentType] = temp;
+                var typeComponents = dicComponents[componentType];
+                Array.Resize(ref typeComponents, typeComponents.Length + 1);
+                typeComponents[typeComponents.Length - 1] = component;
+                dicComponents[componentType] = typeComponents;
             }
             else
             {
@@ -327,10 +327,10 @@ public static class ComponentToolExtension
             {
                 if (dic.ContainsKey(@interface))
                 {
-                    var temp = dic[@interface];
-                    Array.Resize(ref temp, temp.Length + 1);
-                    temp[temp.Length - 1] = component;
-                    dic[@interface] = temp;
+                    var implementers = dic[@interface];
+                    Array.Resize(ref implementers, implementers.Length + 1);
+                    implementers[implementers.Length - 1] = component;
+                    dic[@interface] = implementers;
                 }
                 else
                 {
