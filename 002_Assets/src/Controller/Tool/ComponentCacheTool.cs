@@ -429,9 +429,7 @@ public static class ComponentToolExtension
 
         if (!cache.TryGetValue(typeof(T), out var get) || !(get is T[]))
         {
-            var componentsArray = gameObject.GetComponents<T>();
-
-            get = componentsArray;
+            get = gameObject.GetComponents<T>();
 
             cache[typeof(T)] = get;
         }
