@@ -66,8 +66,8 @@ public class SkillManager : ManagerBase<SkillManager>,ISkillManager
 
     public int UseSkill(SkillData skillData, HolderData skillHolderData)
     {
-        var buffData = OnRunningSKillData.CreateSKill(skillData);
-        skillsById[buffData.Id] = buffData;
+        var runningSkill = OnRunningSKillData.CreateSKill(skillData);
+        skillsById[runningSkill.Id] = runningSkill;
 
         
         if (!skillsByInstanceId.TryGetValue(skillHolderData.Holder, out var skillDatas))
@@ -75,10 +75,10 @@ public class SkillManager : ManagerBase<SkillManager>,ISkillManager
             skillsByInstanceId.Add(skillHolderData.Holder, new List<OnRunningSKillData>());
         }
         
-        skillsByInstanceId[skillHolderData.Holder].Add(buffData);
-        buffData.BeginSkill(cancellationTokenSource.Token, skillHolderData, skillData).Forget();
+        skillsByInstanceId[skillHolderData.Holder].Add(runningSkill);
+        runningSkill.BeginSkill(cancellationTokenSource.Token, skillHolderData, skillData).Forget();
         
-        return buffData.Id;
+        return runningSkill.Id;
     }
 
     public bool JudgeSkillIsOver(int skillId)
@@ -95,9 +95,9 @@ public class SkillManager : ManagerBase<SkillManager>,ISkillManager
 
     public int UseSkill(string skillName, HolderData holderData)
     {
-        if (skillTemplates.TryGetValue(skillName, out var buffData))
+        if (skillTemplates.TryGetValue(skillName, out var skillData))
         {
-            return UseSkill(buffData,holderData);
+            return UseSkill(skillData,holderData);
         }
 
         return -1;
@@ -107,15 +107,15 @@ public class SkillManager : ManagerBase<SkillManager>,ISkillManager
 
     public void RemoveSkill(GameObject instanceId, string skillName)
     {
-        if (skillsByInstanceId.TryGetValue(instanceId, out var buffDatas))
+        if (skillsByInstanceId.TryGetValue(instanceId, out var runningSkills))
         {
-            for (int i = buffDatas.Count - 1; i >= 0; i--)
+            for (int i = runningSkills.Count - 1; i >= 0; i--)
             {
-                if (buffDatas[i].SkillName.Equals(skillName))
+                if (runningSkills[i].SkillName.Equals(skillName))
                 {
-                    skillsById.Remove(buffDatas[i].Id);
-                    ReferencePool.Release(buffDatas[i]);
-                    buffDatas.RemoveAt(i);
+                    skillsById.Remove(runningSkills[i].Id);
+                    ReferencePool.Release(runningSkills[i]);
+                    runningSkills.RemoveAt(i);
                 }
             }
         }
@@ -124,22 +124,22 @@ public class SkillManager : ManagerBase<SkillManager>,ISkillManager
     public void RemoveSkillById(int skillId)
     {
         Debug_M.Log($"移除buff:{skillId}");
-        if (skillsById.TryGetValue(skillId, out var buffData))
+        if (skillsById.TryGetValue(skillId, out var runningSkill))
         {
-            if (skillsByInstanceId.TryGetValue(buffData._SkillHolderData.Holder, out var buffDatas))
+            if (skillsByInstanceId.TryGetValue(runningSkill._SkillHolderData.Holder, out var runningSkills))
             {
-                for (int i = 0; i < buffDatas.Count; i++)
+                for (int i = 0; i < runningSkills.Count; i++)
                 {
-                    if (buffDatas[i].Id == skillId)
+                    if (runningSkills[i].Id == skillId)
                     {
                         Debug_M.Log($"移除buff成功:{skillId}");
-                        buffDatas.RemoveAt(i);
+                        runningSkills.RemoveAt(i);
                         break;
                     }
                 }
             }
 
-            ReferencePool.Release(buffData);
+            ReferencePool.Release(runningSkill);
             skillsById.Remove(skillId);
         }
         else
@@ -151,25 +151,25 @@ public class SkillManager : ManagerBase<SkillManager>,ISkillManager
 
     public void RemoveAllSkill(GameObject instanceId)
     {
-        if (skillsByInstanceId.TryGetValue(instanceId, out var buffDatas))
+        if (skillsByInstanceId.TryGetValue(instanceId, out var runningSkills))
         {
-            foreach (var buffData in buffDatas)
+            foreach (var runningSkill in runningSkills)
             {
-                skillsById.Remove(buffData.Id);
-                ReferencePool.Release(buffData);
+                skillsById.Remove(runningSkill.Id);
+                ReferencePool.Release(runningSkill);
             }
         }
 
-        buffDatas?.Clear();
+        runningSkills?.Clear();
     }
 
     public void Clear()
     {
-        foreach (var buffDatas in skillsByInstanceId)
+        foreach (var holderSkills in skillsByInstanceId)
         {
-            foreach (var buffData in buffDatas.Value)
+            foreach (var runningSkill in holderSkills.Value)
             {
-                ReferencePool.Release(buffData);
+                ReferencePool.Release(runningSkill);
             }
         }
 
@@ -200,18 +200,18 @@ public class OnRunningSKillData : IReference
         return SkillID++;
     }
     CancellationTokenSource cancellationTokenSource;
-    public async UniTask BeginSkill(CancellationToken cancellationToken, HolderData skillHolderHolderData,SkillData skillData)
+    public async UniTask BeginSkill(CancellationToken cancellationToken, HolderData skillHolderData,SkillData skillData)
     {
         if (skillData == null)
         {
             return ;
         }
-        _SkillHolderData = skillHolderHolderData;
+        _SkillHolderData = skillHolderData;
         int id = Id;
         cancellationTokenSource = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
         try
         {
-            await skillData.UseSkill(cancellationTokenSource.Token,skillHolderHolderData);
+            await skillData.UseSkill(cancellationTokenSource.Token,skillHolderData);
         }
         catch (OperationCanceledException)
         {
