@@ -92,14 +92,14 @@ public class UnitBag : UnitBase, IItemBag, IBindData<Inventory>
     public ActiveItemData[] GetAllItem()
     {
         var allItems = _bag.GetAllItem();
-        ActiveItemData[] removeNullItem = new ActiveItemData[allItems.Length]; 
+        ActiveItemData[] items = new ActiveItemData[allItems.Length]; 
         var idx = 0;
         foreach (var activeItemData in allItems)
         {
-            removeNullItem[idx] = activeItemData;
+            items[idx] = activeItemData;
             idx++;
         }
-        return removeNullItem;
+        return items;
     }
 
     public void ClearAll()
