@@ -88,12 +88,12 @@ public abstract class StateMatchineBase : StateMachineBehaviour
     {
         normallized = stateInfo.normalizedTime * stateInfo.speed % 1;
         var isIntransition = animator.IsInTransition(SelfLayer);
-        var isnextMask = false;
+        var isEnterTransition = false;
         if (isIntransition)
         {
             if (animator.GetNextAnimatorStateInfo(SelfLayer).fullPathHash == stateInfo.fullPathHash)
             {
-                isnextMask = true;
+                isEnterTransition = true;
             }
         }
 
@@ -136,12 +136,12 @@ public abstract class StateMatchineBase : StateMachineBehaviour
                 if (isIntransition)
                 {
                     //进入过渡，但需要判断是否是当前状态的过渡，如果是当前状态的过渡则运行，否则不运行，因为已经是下一个状态的过渡了
-                    if (isnextMask && IncludeEnterTranslation)
+                    if (isEnterTransition && IncludeEnterTranslation)
                     {
                         OnUpdate(animator, stateInfo, layerIndex);
                         RunOnce_isRun = true;
                     }
-                    else if (!isnextMask && IncludeExitTranslation)
+                    else if (!isEnterTransition && IncludeExitTranslation)
                     {
                         OnUpdate(animator, stateInfo, layerIndex);
                         RunOnce_isRun = true;
