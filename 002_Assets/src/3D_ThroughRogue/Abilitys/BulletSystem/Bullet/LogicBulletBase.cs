@@ -6,7 +6,7 @@ using Cysharp.Threading.Tasks;
 
 public abstract class LogicBulletBase : Logic, Bullet.IBullet, Bullet.IBulletDefault
 {
-    public UnityEngine.LayerMask AttackLayer;
+    public LayerMask AttackLayer;
     [SerializeField] protected BulletData _bulletData;
     protected GameObject _shooter; //子弹发射者
     protected Collider2D _collider2D;
