@@ -37,7 +37,7 @@ public class Logic_StreightBullet : LogicBulletBase, Bullet.IBulletOnHit, Bullet
         float arrivetime = Time.time + _streightData.Duration;
         _streightData.ShootSound?.PlaySound(_shooter.transform.position, 1f,_shooter);
         float endSpeed = _streightData.Speed + _additiveSpeed;
-        string finddirName = "UnKnown";
+        string hitTag = "UnKnown";
         var bulletRender = gameObject;
         
         var dirStart = bulletRender.transform.position;
@@ -52,7 +52,7 @@ public class Logic_StreightBullet : LogicBulletBase, Bullet.IBulletOnHit, Bullet
                 int damage = _streightData.Damage;
                 if (_shooter.ToolCombat().GetCampType() == Combat.CampType.Player)
                 {
-                    damage = (int)(damage * (float) _rogueData.GetRogueData(RogueType.增加射击伤害)
+                    damage = (int)(damage * _rogueData.GetRogueData(RogueType.增加射击伤害)
                         .GetResultValue());
                 }
                 
@@ -78,13 +78,13 @@ public class Logic_StreightBullet : LogicBulletBase, Bullet.IBulletOnHit, Bullet
 
                 //使用了投射找到的最近的射线 dis是之前发射点到现在的距离
                 if (_streightData.ShootAim.Shoot3DGetNear(_holdPos.position, out var  nearHitRay,
-                       (LayerMask)8, _shootDiretion,dis,fliter:false))
+                       (LayerMask)Global.LayerMask.Ground, _shootDiretion,dis,fliter:false))
                 {
                     isCancle = true;
-                    finddirName = nearHitRay.HitObj.tag;
+                    hitTag = nearHitRay.HitObj.tag;
                     dirStart = nearHitRay.HitPoint;
-                    _streightData.BulletImpactRuleData.PlayFx_Sound(dirStart, _shootDiretion, finddirName);
-                    if (_shooter.TryGetInterface(out IJumpAble ablesjump)&&!ablesjump.IsOnGround())
+                    _streightData.BulletImpactRuleData.PlayFx_Sound(dirStart, _shootDiretion, hitTag);
+                    if (_shooter.TryGetInterface(out IJumpAble jumpAble)&&!jumpAble.IsOnGround())
                     {
                         var invertDir = _shootDiretion;
                         invertDir.y *= -1;
