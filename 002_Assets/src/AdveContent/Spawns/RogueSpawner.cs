@@ -61,15 +61,15 @@ public class RogueSpawner : CharactorSpawner
         return go;
     }
 
-    protected override void OnSpawnEntity(GameObject spwaner)
+    protected override void OnSpawnEntity(GameObject entity)
     {
-        base.OnSpawnEntity(spwaner);
+        base.OnSpawnEntity(entity);
 
-        if (spwaner == null)
+        if (entity == null)
         {
             return;
         }
 
-        spwaner.GetInterface<IDieAble>().OnDie += (info) => { _welvavelRogue.AliveEnemy--; };
+        entity.GetInterface<IDieAble>().OnDie += (info) => { _welvavelRogue.AliveEnemy--; };
     }
 }

@@ -83,7 +83,7 @@ namespace GARMERO.Frame
         }
 
 
-        protected virtual void OnSpawnEntity(GameObject spawner) { }
+        protected virtual void OnSpawnEntity(GameObject entity) { }
 
         private void OnDrawGizmosSelected()
         {
