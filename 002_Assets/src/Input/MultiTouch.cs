@@ -170,7 +170,7 @@ public class MultiTouch : IDisposable
         touches.Finger_9.canceled += RemoveFinger9;
     }
 
-    public bool IsFingerHaveUIButton(int fingerid)
+    public bool IsFingerHaveNoUIButton(int fingerid)
     {
         return _allNoPressButtonsFinger.Contains(fingerid);
     }
