@@ -86,7 +86,7 @@ public class Attack_ThrowWeaponData : AttackData<Attack_ThrowWeaponData>, ICharg
             _verticalSpeed += SelfData.Gravity * Time.deltaTime;
             _verticalSpeed = Mathf.Clamp(_verticalSpeed, 0, SelfData.MaxFallSpeed);
             attackDir.y -= _verticalSpeed * Time.deltaTime;
-            var angle = Mathf.Atan2(attackDir.y, attackDir.x) * 57.29578f;
+            var angle = Mathf.Atan2(attackDir.y, attackDir.x) * Mathf.Rad2Deg;
             var Euler = new Vector3(0, 0, angle);
             self.transform.eulerAngles = Euler;
             trigger.GetGameObject().transform.position = attackTriggerPoint.position;
