@@ -49,7 +49,7 @@ public abstract class SkillRunningData :IReference
 public class SkillManager : ManagerBase<SkillManager>,ISkillManager
 {
     private Dictionary<int, OnRunningSKillData> skillsById = new Dictionary<int, OnRunningSKillData>();
-    private Dictionary<GameObject, List<OnRunningSKillData>> skillsByInstanceId =
+    private Dictionary<GameObject, List<OnRunningSKillData>> skillsByHolder =
         new Dictionary<GameObject, List<OnRunningSKillData>>();
 
     CancellationTokenSource cancellationTokenSource = new CancellationTokenSource();
@@ -70,12 +70,12 @@ public class SkillManager : ManagerBase<SkillManager>,ISkillManager
         skillsById[runningSkill.Id] = runningSkill;
 
         
-        if (!skillsByInstanceId.TryGetValue(skillHolderData.Holder, out var skillDatas))
+        if (!skillsByHolder.TryGetValue(skillHolderData.Holder, out var skillDatas))
         {
-            skillsByInstanceId.Add(skillHolderData.Holder, new List<OnRunningSKillData>());
+            skillsByHolder.Add(skillHolderData.Holder, new List<OnRunningSKillData>());
         }
         
-        skillsByInstanceId[skillHolderData.Holder].Add(runningSkill);
+        skillsByHolder[skillHolderData.Holder].Add(runningSkill);
         runningSkill.BeginSkill(cancellationTokenSource.Token, skillHolderData, skillData).Forget();
         
         return runningSkill.Id;
@@ -105,9 +105,9 @@ public class SkillManager : ManagerBase<SkillManager>,ISkillManager
     }
 
 
-    public void RemoveSkill(GameObject instanceId, string skillName)
+    public void RemoveSkill(GameObject holder, string skillName)
     {
-        if (skillsByInstanceId.TryGetValue(instanceId, out var runningSkills))
+        if (skillsByHolder.TryGetValue(holder, out var runningSkills))
         {
             for (int i = runningSkills.Count - 1; i >= 0; i--)
             {
@@ -126,7 +126,7 @@ public class SkillManager : ManagerBase<SkillManager>,ISkillManager
         Debug_M.Log($"移除buff:{skillId}");
         if (skillsById.TryGetValue(skillId, out var runningSkill))
         {
-            if (skillsByInstanceId.TryGetValue(runningSkill._SkillHolderData.Holder, out var runningSkills))
+            if (skillsByHolder.TryGetValue(runningSkill._SkillHolderData.Holder, out var runningSkills))
             {
                 for (int i = 0; i < runningSkills.Count; i++)
                 {
@@ -149,9 +149,9 @@ public class SkillManager : ManagerBase<SkillManager>,ISkillManager
         }
     }
 
-    public void RemoveAllSkill(GameObject instanceId)
+    public void RemoveAllSkill(GameObject holder)
     {
-        if (skillsByInstanceId.TryGetValue(instanceId, out var runningSkills))
+        if (skillsByHolder.TryGetValue(holder, out var runningSkills))
         {
             foreach (var runningSkill in runningSkills)
             {
@@ -165,7 +165,7 @@ public class SkillManager : ManagerBase<SkillManager>,ISkillManager
 
     public void Clear()
     {
-        foreach (var holderSkills in skillsByInstanceId)
+        foreach (var holderSkills in skillsByHolder)
         {
             foreach (var runningSkill in holderSkills.Value)
             {
@@ -173,7 +173,7 @@ public class SkillManager : ManagerBase<SkillManager>,ISkillManager
             }
         }
 
-        skillsByInstanceId.Clear();
+        skillsByHolder.Clear();
         skillsById.Clear();
     }
 

@@ -7,15 +7,15 @@ public interface ISkillManager
     /// <returns>返回技能唯一ID</returns>
     public int UseSkill(string skillName, HolderData skillHolderData);
 
-    public void RemoveSkill(GameObject instanceId, string skillName);
+    public void RemoveSkill(GameObject holder, string skillName);
 
     public void RemoveSkillById(int Skillid);
 
     /// <summary>
     /// 移除所有技能
     /// </summary>
-    /// <param name="instanceId"></param>
-    public void RemoveAllSkill(GameObject instanceId);
+    /// <param name="holder"></param>
+    public void RemoveAllSkill(GameObject holder);
 
     public void Clear(); // 清理全局技能
 }
