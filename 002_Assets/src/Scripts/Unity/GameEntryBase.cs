@@ -196,10 +196,10 @@ namespace GARMERO.GameProgress
         private void InitManager()
         {
             _managers = new Dictionary<Type, ManagerBase>();
-            foreach (var mono in NeedManagers)
+            foreach (var manager in NeedManagers)
             {
-                _managers[mono.GetType()] = mono;
-                mono.Initialize();
+                _managers[manager.GetType()] = manager;
+                manager.Initialize();
             }
         }
 
@@ -220,17 +220,17 @@ namespace GARMERO.GameProgress
 
         private void InitTools()
         {
-            foreach (var mono in NeedToolBases)
+            foreach (var tool in NeedToolBases)
             {
-                mono.InitTool();
+                tool.InitTool();
             }
         }
 
         private void QuitTools()
         {
-            foreach (var mono in NeedToolBases)
+            foreach (var tool in NeedToolBases)
             {
-                mono.QuitGame();
+                tool.QuitGame();
             }
         }
         
@@ -240,19 +240,19 @@ namespace GARMERO.GameProgress
             {
                 builder.RegisterInstance(scriptData).AsSelf();
             }
-            foreach (var mono in NeedManagers)
+            foreach (var manager in NeedManagers)
             {
-                mono.Build(builder);
-                builder.RegisterInstance<ManagerBase>(mono).AsSelf().AsImplementedInterfaces();
-                Debug_M.Log("加载Manager:" + mono.name);
+                manager.Build(builder);
+                builder.RegisterInstance<ManagerBase>(manager).AsSelf().AsImplementedInterfaces();
+                Debug_M.Log("加载Manager:" + manager.name);
             }
         }
 
         private void InjectManager(IObjectResolver inject)
         {
-            foreach (var mono in NeedManagers)
+            foreach (var manager in NeedManagers)
             {
-                inject.Inject(mono);
+                inject.Inject(manager);
             }
             
         }
@@ -273,9 +273,9 @@ namespace GARMERO.GameProgress
         public virtual void QuitScene()
         {
             SetGameSate(GameState.QuitScene);
-            foreach (var mono in NeedManagers)
+            foreach (var manager in NeedManagers)
             {
-                (mono as IManager)?.OnQuitScene();
+                (manager as IManager)?.OnQuitScene();
             }
 
             if (_sceneLifeTimeScope != null)
@@ -295,9 +295,9 @@ namespace GARMERO.GameProgress
             _sceneLifeTimeScope = _rootLifetimeScope.CreateChild(SceneBuild);
             SceneInject(_sceneLifeTimeScope.Container);
             ResetPauseState();
-            foreach (var mono in NeedManagers)
+            foreach (var manager in NeedManagers)
             {
-                (mono as IManager)?.OnEnterScene();
+                (manager as IManager)?.OnEnterScene();
             }
             SetGameSate(GameState.Running);
             OnGameFrameChange(GameSetting.SubSettingChange<int>("GameFrame",OnGameFrameChange));
@@ -306,9 +306,9 @@ namespace GARMERO.GameProgress
 
         public virtual void QuitGame()
         {
-            foreach (var mono in NeedManagers)
+            foreach (var manager in NeedManagers)
             {
-                mono.OnQuitGame();
+                manager.OnQuitGame();
             }
             QuitTools();
             TimeScale = 1;
