@@ -3,7 +3,6 @@ using UnityEngine;
 namespace GARMERO.Item.DragSystem
 {
     using TMPro;
-    using UnityEngine;
     using UnityEngine.UI;
 
     public class UI_DescribeShow: UI_Logic

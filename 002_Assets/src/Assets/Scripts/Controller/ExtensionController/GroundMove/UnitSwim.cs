@@ -3,7 +3,6 @@ using Cysharp.Threading.Tasks;
 using VContainer;
 using MessagePipe;
 using UnityEngine;
-using VContainer;
 
 public class UnitSwim : UnitBase, ISwim
 {

@@ -1,7 +1,6 @@
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using VContainer;
-using VContainer;
 using VContainer.Unity;
 using GameKit.Dependencies.Utilities;
 

@@ -93,7 +93,7 @@ namespace GARMERO.Item
 
         private void OnDrawGizmosSelected()
         {
-            Gizmos.color = Color.yellow;;
+            Gizmos.color = Color.yellow;
             Gizmos.DrawSphere(transform.localPosition+ IconSpawnPos,0.2f);
         }
     }

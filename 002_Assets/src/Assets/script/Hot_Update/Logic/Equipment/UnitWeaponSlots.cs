@@ -54,6 +54,6 @@ public class UnitWeaponSlots:UnitEquipAbleSlots,IWeaponSlots
    
             } 
         }
-        return _result.ToArray();;        
+        return _result.ToArray();        
     }
 }
